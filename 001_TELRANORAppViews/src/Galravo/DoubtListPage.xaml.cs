@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using GC = Microsoft.Maui.Controls;
+using TELRANOR.App.Methodhelper;
+using TELRANOR.Core.Controller.Common;
+using TELRANOR.Core.Controller.Galravo;
+using TELRANOR.Core.Model.Galravo;
+using GS = TELRANOR.Core.Service;
+using GR = TELRANOR.Core.Resources.Constant;
+
+namespace TELRANOR.App.Views.Galravo;
+
+public partial class DoubtListPage : GC.ContentPage
+{
+	Doubt doubt = new Doubt();
+	List<Doubt> lstDoubt = new List<Doubt>();
+	public DoubtListPage()
+	{
+		InitializeComponent();
+	}
+    protected async override void OnAppearing()
+    {
+		base.OnAppearing();
+		// Runs on every appearance, including returning from NewDoubtPage, so a newly raised doubt
+		// is listed after coming back. Assumes a selected student is set.
+		lstDoubt = await doubt.GetDoubtByStudentId( App.Member.SecurityKey, App.Member.SelectedStudent.StudentId);
+		// Replaces the whole source rather than updating it.
+		cvDoubtList.ItemsSource = lstDoubt;
+    }
+
+	private async void btnNewDoubt_Clicked(object sender, System.EventArgs e)
+	{
+		await Navigation.PushAsync(new NewDoubtPage());
+	}
+}

@@ -1,0 +1,23 @@
+using TELRANOR.Galravo.Extensions;
+using TELRANOR.Galravo.Popup;
+using TELRANOR.Galravo.Services;
+using TELRANOR.Galravo.ViewModels;
+using GraphQLHttpRequest;
+using Exams.Extensions.CommonPopup;
+using GlobalUtility;
+
+namespace TELRANOR.App.Views.Galravo;
+
+public partial class GalravoTeacherHome : ContentPage
+{
+    private sealed partial class LoadNextTimingResponse
+    {
+        /// <summary>
+        /// Declared explicitly so the type stays constructible without arguments even if another
+        /// partial part adds constructors.
+        /// </summary>
+        public LoadNextTimingResponse()
+        {
+        }
+    }
+}

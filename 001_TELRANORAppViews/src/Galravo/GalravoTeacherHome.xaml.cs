@@ -1,0 +1,5 @@
+namespace TELRANOR.App.Views.Galravo;
+
+public partial class GalravoTeacherHome : ContentPage
+{
+}

@@ -1,0 +1,10 @@
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Xaml;
+
+namespace TELRANOR.App.Views.Galravo {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class StrengthandWeeknessReport : ContentPage {
+        public StrengthandWeeknessReport() {
+        }
+    }
+}

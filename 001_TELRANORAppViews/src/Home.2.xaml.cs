@@ -1,0 +1,208 @@
+using TELRANOR.App.Views.Galravo;
+using TELRANOR.App.Views.Sales;
+using TELRANOR.App.Views.SchoolViews;
+using TELRANOR.App.Views.ScienceExhibition;
+using TELRANOR.App.Views.TaskViews;
+using TELRANOR.App.Views.UserManagement;
+using TELRANOR.Core.Data;
+using TELRANOR.Core.Helper;
+using TELRANOR.Core.Model;
+using Plugin.MauiMtAdmob;
+
+namespace TELRANOR.App.Views;
+
+public partial class Home : ContentPage
+{
+    /// <summary>
+    /// Galravo menu handler: profile and role checks run before any navigation, so an unregistered
+    /// member or one with no learning medium never reaches the switch. Exceptions are logged rather
+    /// than rethrown, as an async void handler would otherwise crash the app.
+    /// </summary>
+    private async void cvGalravoMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        try {
+            var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            string MenuID = menu?.MenuId;
+            // No member means no profile to check, so registration opens as a modal and nothing
+            // else runs.
+            if (App.Member == null)
+            {
+                await Navigation.PushModalAsync(new Registration());
+                return;
+            }
+            // A learning medium id of zero counts as unset; the message differs by role because
+            // Scholar, SchoolHead and Admin cannot use these screens even once it is set.
+            if (App.Member.SelectedStudent.LearningMedium.LearningMediumId == 0)
+            {
+                if(App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Scholar ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.SchoolHead ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Admin)
+                    await DisplayAlert(App.AppName, "You can't use this service in this role. You can create new profile as STUDENT and experience it.", "Ok");
+                else
+                await DisplayAlert(App.AppName, "Please go to Happening and Todo tab. Complete nesessary tasks./ Update Profile from Side Menu. Set your Learning Medium. After that you can use this service.", "Ok");
+                return;
+            }
+            // Scholar, SchoolHead and Admin roles may open only SchoolRank; every other menu id
+            // stops here for them, including a null id from a cleared selection.
+            if ((App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Scholar ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.SchoolHead ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Admin) && MenuID != "SchoolRank")
+            {
+                await DisplayAlert(App.AppName, "You can't use this service in this role. You can create new profile as STUDENT and experience it.", "Ok");
+                return;
+            }
+            switch (MenuID)
+            {
+                case "SchoolRank":
+                    if (App.Member.SelectedStudent.School != null)
+                    {
+                        // A school id of 1 or less is treated the same as no school, so the
+                        // ranking page only opens for a defined school.
+                        if (App.Member.SelectedStudent.School.SchoolId > 1)
+                        {
+                            await Navigation.PushAsync(new SchoolRank(App.Member.SelectedStudent.School));
+                        }
+                        else
+                        {
+                            await DisplayAlert(App.AppName, "Please define your school first.", "Ok");
+                        }
+                    }
+                    else
+                    {
+                        await DisplayAlert(App.AppName, "Please define your school first.", "Ok");
+                    }
+                    break;
+                case "Report":
+                    await Navigation.PushAsync(new ReportCard(App.Member.SelectedStudent, false));
+                    break;
+                case "Assessment":
+                    await Navigation.PushAsync(new AssessmentHome());
+                    break;
+                case "Revision":
+                    await Navigation.PushAsync(new RevisionTestReportPage());
+                    break;
+                case "AboutGalravo":
+                    await Browser.OpenAsync("https://learning-portal.example/galravo/info.htm", BrowserLaunchMode.SystemPreferred);
+                    break;
+                case "Doubt":
+                    await Navigation.PushAsync(new DoubtListPage());
+                    break;
+                // An unknown or null menu id, as when the selection is cleared, does nothing.
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvGalravoMenu_SelectionChanged");
+        }
+    }
+
+    /// <summary>
+    /// School menu handler for staff. Unlike the Galravo handler it does no member null check, so a
+    /// null member or selected student throws and is only logged.
+    /// </summary>
+    private async void cvSchoolMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        try
+        {
+            var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            string MenuID = menu?.MenuId;
+            // The division's class is set to a fresh instance and then overwritten with the
+            // student's own class, so after these two lines the division always shares the
+            // student's SchoolClass object.
+            App.Member.SelectedStudent.SchoolDivision.SchoolClass = new SchoolClass();
+            App.Member.SelectedStudent.SchoolDivision.SchoolClass = App.Member.SelectedStudent.SchoolClass;
+            switch (MenuID)
+            {
+                case "MarkChapter":
+                    // Passing null gives these screens no preset teacher or record to work from.
+                    await Navigation.PushAsync(new MarkLearnedChaptersTeacher(null));
+                    break;
+                case "ClassMaster":
+                    await Navigation.PushAsync(new ClassesMaster(App.Member.SelectedStudent.School));
+                    break;
+                case "ScholarDashboard":
+                    await Navigation.PushAsync(new Dashboard(App.Member.SelectedStudent.School));
+                    break;
+                case "IMPSchoolMaster":
+                    await Navigation.PushAsync(new SchoolMaster(App.Member.SelectedStudent.School));
+                    break;
+                case "Classes":
+                    await Navigation.PushAsync(new ClassesAllList(App.Member.SelectedStudent.School));
+                    break;
+                case "defineTeacherStandard":
+                    await Navigation.PushModalAsync(new DefineTeacherStandard(null));
+                    break;
+                case "defineTeachingSubject":
+                    await Navigation.PushModalAsync(new DefineTeachingSubject(null));
+                    break;
+                case "TeacherMaster":
+                    await Navigation.PushAsync(new StaffMaster(App.Member.SelectedStudent.School));
+                    break;
+                case "VGEvaluation":
+                    await Navigation.PushAsync(new Evaluation());
+                    break;
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvSchoolMenu_SelectionChanged");
+        }
+
+    }
+
+    /// <summary>
+    /// Telecaller menu handler: no role or profile checks happen here, so access depends on which
+    /// members are shown this menu.
+    /// </summary>
+    private async void cvTelecallerMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        try
+        {
+            var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            string MenuID = menu?.MenuId;
+            switch (MenuID)
+            {
+                case "CallingList":
+                    await Navigation.PushAsync(new DashboardTeleCaller());
+                    break;
+                case "ActivateOrder":
+                    await Navigation.PushAsync(new ManualActivation());
+                    break;
+                case "DayReport":
+                    await Navigation.PushAsync(new CallingDayReport());
+                    break;
+                case "SalesReport":
+                    await Navigation.PushAsync(new SalesReport());
+                    break;
+                case "SchoolReg":
+                    await Navigation.PushAsync(new SchoolRegistration());
+                    break;
+                case "TeleMySchool":
+                    // Both TeleMySchool and ScholarSchoolList open the same list with the
+                    // "Implementation" argument; changing one entry does not change the other.
+                    await Navigation.PushAsync(new ScholarRegSchoolList("Implementation"));
+                    break;
+                case "ScholarSchoolList":
+                    await Navigation.PushAsync(new ScholarRegSchoolList("Implementation"));
+                    break;
+                case "Login":
+                    await Navigation.PushAsync(new AnyLogin());
+                    break;
+                case "GetOTP":
+                    await Navigation.PushAsync(new GetRecentOTP());
+                    break;
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            // The method name is passed so logged errors can be traced back to this handler.
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvTelecallerMenu_SelectionChanged");
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using TELRANOR.Core.Helper;
+using Model = TELRANOR.Core.Model.Resourse;
+using Core = TELRANOR.Core;
+using TELRANOR.App.Views.UsefulResources;
+using TELRANOR.Core;
+
+namespace TELRANOR.App.Views.OtherResourse;
+
+public partial class ResourseCategory : ContentPage
+{
+    
+    Model.ResourseCategory category = new Model.ResourseCategory();
+    List<Model.ResourseCategory> lstCategory = new List<Model.ResourseCategory>();
+    public ResourseCategory()
+    {
+        InitializeComponent();
+    }
+    protected async override void OnAppearing()
+    {
+        base.OnAppearing();
+        try
+        {
+            // Reloads on every appearance, so returning from a category page refreshes the list.
+            lstCategory = await category.GetResourseCategory();
+            cvCategory.ItemsSource = lstCategory;
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "ResourseCategory.OnAppearing");
+        }
+    }
+    
+    private void sbSearch_TextChanged(object sender, TextChangedEventArgs e)
+    {
+        // Only clearing the text restores the full list; typing alone does not filter until the
+        // search button is pressed.
+        if (string.IsNullOrWhiteSpace(e.NewTextValue))
+        {
+            cvCategory.ItemsSource = lstCategory;
+        }
+        
+    }
+
+    private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
+    {
+        // Search compares against the lowercased name; the SearchBar's TextTransform is Lowercase,
+        // so typed text should match case-insensitively. An empty search text matches every
+        // category.
+        cvCategory.ItemsSource = lstCategory.Where(list => list.CategoryName.ToLower().Contains(sbSearch.Text)).ToList();
+    }
+
+    private async void cvCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        var selectedItem = e.CurrentSelection.FirstOrDefault() as Model.ResourseCategory;
+        // Clearing the selection can raise this event with no current item, giving a null
+        // selectedItem.
+        await this.Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseContent(selectedItem));
+        
+    }
+}

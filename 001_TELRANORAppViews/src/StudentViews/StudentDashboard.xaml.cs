@@ -1,0 +1,21 @@
+using Microsoft.Maui.Controls;
+using TELRANOR.Core.Model;
+using TELRANOR.Core.Model.ViewModels;
+
+namespace TELRANOR.App.Views.StudentViews
+{
+    public partial class StudentDashboard : ContentPage
+    {
+        /// <summary>
+        /// The label text is set directly, so the XAML binding is never fed; selectedSection is not
+        /// read here.
+        /// </summary>
+        public StudentDashboard(Student selectedStudent, SchoolDivision selectedSection)
+        {
+            InitializeComponent();
+            lblKBTopicReadCount.Text = "Total Knowledge Bank Topics Read Count:" + selectedStudent.KBViews.ToString();
+            
+        }
+        
+    }
+}

@@ -1,0 +1,71 @@
+using TELRANOR.Core.Helper;
+using YoutubeExplode;
+using YoutubeExplode.Videos.Streams;
+
+namespace TELRANOR.App.Views;
+
+public partial class YoutubePlayer : ContentPage
+{
+    /// <summary>
+    /// Video id or link passed to the YouTube client for both lookups.
+    /// </summary>
+    string contentLink = "";
+    public YoutubePlayer(string contentLink)
+    {
+        InitializeComponent();
+        this.contentLink = contentLink;
+
+        //Get Video Content
+        GetVideoContent();
+    }
+
+    /// <summary>
+    /// Async void runs unawaited from the constructor, so any network or parse exception here is
+    /// unhandled. The indicator stays visible until MediaOpened; if no muxed stream exists, Source
+    /// is never set and it keeps spinning.
+    /// </summary>
+    private async void GetVideoContent()
+    {
+        vpActivityIndicator.IsVisible = true;
+
+        //Instance of YouTube Client
+        var youtube = new YoutubeClient();
+        //GetAsync Video
+        var conVideo = await youtube.Videos.GetAsync(contentLink);
+        // Title, author and duration are read but unused.
+        var title = conVideo.Title;     //Video Title
+        var author = conVideo.Author;   //Video Author
+        var duration = conVideo.Duration;   //Video Duration
+
+        //GetAsync with Manifest
+        var streamManifest = await youtube.Videos.Streams.GetManifestAsync(contentLink);
+
+        //Assign highest video quality to a variable
+        var stramInfo = streamManifest.GetMuxedStreams().GetWithHighestVideoQuality();
+
+        //Chexk Stram Info
+        if (stramInfo != null)
+        {
+            //GetAsync StramInfo
+            await youtube.Videos.Streams.GetAsync(stramInfo);
+            // Only muxed streams carry audio and video together, which a single MediaElement
+            // source needs.
+            vpYoutube.Source = stramInfo.Url;   //Assign Url to Source
+        }
+    }
+
+    private void MediaElement_MediaOpened(object sender, EventArgs e)
+    {
+        vpActivityIndicator.IsVisible = false;  //Hide ActivityIndicator
+    }
+
+    //Close Button Clicked
+    private async void btnClose_Clicked(object sender, EventArgs e)
+    {
+        //Stop media Player
+        vpYoutube.Stop();
+
+        //Pop Page
+        await Navigation.PopAsync();
+    }
+}

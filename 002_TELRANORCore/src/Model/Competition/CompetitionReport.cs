@@ -1,0 +1,101 @@
+using System;
+using System.Net.Http;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Threading.Tasks;
+using TELRANOR.Core.Helper;
+
+namespace TELRANOR.Core.Model.Competition
+{
+    public class CompetitionReport
+    {
+        public string SecurityKey { get; set; }
+
+        #region Methods
+        /// <summary>
+        /// Parameter is sent as lower-case "securitykey", unlike the other models.
+        /// </summary>
+        public async Task<bool> GetOfficerJrCertificate(string securityKey, long participantId)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetOfficerJrCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
+        }
+
+        public async Task<bool> GetGuideTeacherCertificate(string securityKey, long projectNo, int teacherNo)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetGuideTeacherCertificate?" + "securitykey=" + securityKey + "&projectNo=" + projectNo + "&teacherNo=" + teacherNo);
+        }
+
+        /// <summary>
+        /// Hits the same endpoint as GetGuideTeacherCertificate.
+        /// </summary>
+        public async Task<bool> GetVGGuideTeacherCertificate(string securityKey, long projectNo, int teacherNo)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetGuideTeacherCertificate?" + "securitykey=" + securityKey + "&projectNo=" + projectNo + "&teacherNo=" + teacherNo);
+        }
+
+
+        public async Task<bool> GetGMRTParticipantCertificate(string securityKey, long participantId)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetGMRTParticipantCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
+        }
+
+        public async Task<bool> GetVGParticipantCertificate(string securityKey, long participantId)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetVGParticipantCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
+        }
+
+        public async Task<bool> GetGarjaMHParticipantCertificate(string securityKey, long participantId)
+        {
+            // Method name says GarjaMH, but the route is GetGMHParticipantCertificate.
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetGMHParticipantCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
+        }
+
+
+        public async Task<bool> GetGMHRatorCertificate(string securityKey)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetGMHRatorCertificate?" + "securitykey=" + securityKey);
+        }
+
+        #endregion
+
+
+
+
+
+
+
+
+        /// <summary>
+        /// Returns true whenever the GET completes, whatever the status code or body. Only an
+        /// exception yields false.
+        /// </summary>
+        private async Task<bool> GetDataAsync(string uri)
+        {
+            Notice objNotice = new Notice();
+
+            using (HttpClient httpClient = new HttpClient())
+            {
+                try
+                {
+                    var httpResponse = await httpClient.GetAsync(uri);
+                    var content = await httpResponse.Content.ReadAsStringAsync();
+                    // The response content is read but never inspected, so the result is always 1,
+                    // which becomes true.
+                    int returnValue = 1;
+                    return Convert.ToBoolean(returnValue);
+                }
+                catch (Exception ex)
+                {
+                    ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
+                    return false;
+                }
+            }
+        }
+
+
+    }
+
+
+
+
+}

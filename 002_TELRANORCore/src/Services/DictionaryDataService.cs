@@ -1,0 +1,13 @@
+using TELRANOR.Core.Model;
+using TELRANOR.Core.Repository;
+
+namespace TELRANOR.Core.Services
+{
+    /// <summary>
+    /// Holds only a shared static repository and exposes no operations yet.
+    /// </summary>
+    public class DictionaryDataService
+    {
+        static DictionaryRepository dictionaryRepository = new DictionaryRepository();
+    }
+}
