@@ -1,5 +1,4 @@
 using TELRANOR.Core.Enum;
-using TELRANOR.Core.Enum.Lists;
 using System;
 
 namespace TELRANOR.Core.Model

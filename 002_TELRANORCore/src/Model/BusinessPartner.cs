@@ -1,4 +1,3 @@
-using TELRANOR.Core.Enum.Lists;
 using System;
 
 namespace TELRANOR.Core.Model

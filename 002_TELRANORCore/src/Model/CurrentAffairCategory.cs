@@ -1,4 +1,3 @@
-using TELRANOR.Core.Enum.Lists;
 using System.Collections.Generic;
 
 namespace TELRANOR.Core.Model

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Enum.Lists;
+using static TELRANOR.Core.Enum.Lists;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Text.Json;

@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Enum.Lists;
 using System.Text.Json;
 
 namespace TELRANOR.Core.Model

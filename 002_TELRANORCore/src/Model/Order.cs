@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Net.Http;
 using System.Threading.Tasks;
-using TELRANOR.Core.Model.Marketing;
-using TELRANOR.Core.Enum.Lists;
+using static TELRANOR.Core.Enum.Lists;
 using System.Text.Json;
 
 namespace TELRANOR.Core.Model

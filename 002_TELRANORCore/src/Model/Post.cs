@@ -1,4 +1,4 @@
-using TELRANOR.Core.Enum.Lists;
+using static TELRANOR.Core.Enum.Lists;
 
 using System;
 using System.Collections.Generic;

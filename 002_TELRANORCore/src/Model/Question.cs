@@ -1,4 +1,3 @@
-using TELRANOR.Core.Enum.Lists;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

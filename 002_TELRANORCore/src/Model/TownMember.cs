@@ -1,5 +1,4 @@
 using System;
-using TELRANOR.Core.Enum.Lists;
 
 namespace TELRANOR.Core.Model
 {

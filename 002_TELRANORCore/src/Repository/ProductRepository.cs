@@ -1,6 +1,5 @@
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Model.Marketing;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Model.Marketing;
 using TELRANOR.Core.Repository;
 
 namespace TELRANOR.Core.Services

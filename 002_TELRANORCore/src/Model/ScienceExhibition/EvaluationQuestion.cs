@@ -1,5 +1,4 @@
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
