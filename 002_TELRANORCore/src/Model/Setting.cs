@@ -10,9 +10,10 @@ namespace TELRANOR.Core.Model
     {
         public static bool IsDebug = false;
         /// <summary>
-        /// Each path below is appended directly, so this base must keep its trailing slash.
+        /// Each path below is appended directly, so this base must keep its trailing slash. The host
+        /// that runs the app sets it (e.g. to a server on this machine).
         /// </summary>
-        private static string strhttp = "https://portal.example/";
+        public static string strhttp = "https://portal.example/";
 
         public static string apiURI { get { return strhttp + "api/"; } }
         /// <summary>
