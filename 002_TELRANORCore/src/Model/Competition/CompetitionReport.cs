@@ -44,6 +44,11 @@ namespace TELRANOR.Core.Model.Competition
             return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetVGParticipantCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
         }
 
+        public async Task<bool> GetVELSAFENParticipantCertificate(string securityKey, long participantId)
+        {
+            return await GetDataAsync(Setting.apiURI + "CompetitionReport/GetVELSAFENParticipantCertificate?" + "securitykey=" + securityKey + "&participantId=" + participantId);
+        }
+
         public async Task<bool> GetGarjaMHParticipantCertificate(string securityKey, long participantId)
         {
             // Method name says GarjaMH, but the route is GetGMHParticipantCertificate.

@@ -21,6 +21,15 @@ namespace TELRANOR.Core.Model.Task
         public int Sequence { get; set; }
         public string TaskRelatedTo { get; set; }
 
+        /// <summary>
+        /// Task type ids the app sets itself. Revision is the revision-test task type
+        /// ("galravo_revision_test"); this repo does not show the server's number for it.
+        /// </summary>
+        public enum TaskTypeList
+        {
+            Revision = 1
+        }
+
         public async Task<List<TaskMaster>> GetTaskMaster()
         {
             // Create url
