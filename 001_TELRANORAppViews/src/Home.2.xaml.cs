@@ -7,7 +7,6 @@ using TELRANOR.App.Views.UserManagement;
 using TELRANOR.Core.Data;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
-using Plugin.MauiMtAdmob;
 
 namespace TELRANOR.App.Views;
 

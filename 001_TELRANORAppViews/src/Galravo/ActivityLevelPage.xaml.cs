@@ -7,7 +7,6 @@ using TELRANOR.Core.Model.Communication;
 using TELRANOR.Core.Model.Task;
 using TELRANOR.Core.Model.Information.Galravo;
 using TELRANOR.Core.Model.Information.Task;
-using InputKit.Shared.Services;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel.Communication;

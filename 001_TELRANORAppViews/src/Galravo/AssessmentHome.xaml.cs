@@ -9,7 +9,6 @@ using TELRANOR.Core.Model.Marketing;
 using TELRANOR.Core.Model.Report;
 using TELRANOR.Core.Model.Writing;
 using TELRANOR.App.Views.Sales;
-using static MonkeyCache.FileStore.Barrel;
 using Microsoft.Maui.Controls;
 
 namespace TELRANOR.App.Views.Galravo;

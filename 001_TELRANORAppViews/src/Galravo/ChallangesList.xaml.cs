@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using TELRANOR.Core.Model.Galravo;
 
 namespace TELRANOR.App.Views.Galravo;

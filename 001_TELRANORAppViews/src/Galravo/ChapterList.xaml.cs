@@ -2,8 +2,6 @@ using TELRANOR.App.AttrixPopup;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Request;
 using System.Text.Json;
-using Microcharts;
-using Microcharts.Maui;
 using SkiaSharp;
 
 namespace TELRANOR.App.Views.Galravo;

@@ -1,4 +1,3 @@
-using InputKit.Shared.Controls;
 using TELRANOR.App.Components;
 using TELRANOR.App.ViewModels;
 using YoutubeExplode.Search;

@@ -2,7 +2,6 @@ using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Galravo;
 using TELRANOR.Core.Model.Task;
-using Plugin.MauiMTAdmob;
 using System;
 using System.Collections.Generic;
 using System.Linq;

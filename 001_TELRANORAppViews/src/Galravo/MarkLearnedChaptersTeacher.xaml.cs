@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
-using InputKit.Shared.Controls;
 
 namespace TELRANOR.App.Views.Galravo;
 

@@ -1,6 +1,5 @@
 using TELRANOR.App.Services;
 using TELRANOR.Core.Model;
-using Microcharts;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using SkiaSharp;

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Core.Primitives;
 using TELRANOR.App.Helper;
 using TELRANOR.App.ViewModels;
 using TELRANOR.Core.Helper;

@@ -1,7 +1,6 @@
 using TELRANOR.Core.Model;
 using TELRANOR.App.Config;
 using Microsoft.Maui.Controls.Xaml;
-using CommunityToolkit.Maui;
 
 namespace TELRANOR.App.Views.Sales;
 [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -1,4 +1,3 @@
-using InputKit.Shared.Validations;
 
 namespace TELRANOR.App.Views.Sales;
 

@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model;
-using InputKit.Shared.Controls;
 using System.Text.Json;
 
 namespace TELRANOR.App.Views.Sales;

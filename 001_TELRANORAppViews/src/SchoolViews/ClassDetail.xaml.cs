@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Converters;
 using TELRANOR.Core.Interfaces;
 using TELRANOR.Core.IoC;
 using TELRANOR.Core.Model;

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Behaviors;
 using TELRANOR.Core.Enums;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;

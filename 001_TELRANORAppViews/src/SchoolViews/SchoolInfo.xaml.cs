@@ -1,6 +1,5 @@
 using TELRANOR.App.Helper;
 using TELRANOR.Core.Model;
-using InputKit.Shared.Validations;
 
 namespace TELRANOR.App.Views.SchoolViews;
 

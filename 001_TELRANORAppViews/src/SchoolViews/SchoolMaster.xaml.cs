@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model;
-using Plugin.MauiMtAdmob;
 
 namespace TELRANOR.App.Views.SchoolViews;
 

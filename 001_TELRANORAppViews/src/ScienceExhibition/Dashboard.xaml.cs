@@ -1,7 +1,6 @@
 using TELRANOR.App.Views.AdViews;
 using TELRANOR.Core.Model;
 using Microsoft.Maui.Controls;
-using MonkeyCache.FileStore;
 using System.Collections.Generic;
 
 namespace TELRANOR.App.Views.ScienceExhibition

@@ -8,13 +8,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
-using MonkeyCache.FileStore;
 using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using Microsoft.Maui.ApplicationModel;
 
-using CommunityToolkit.Maui.Views;
 using TELRANOR.Core.Model.Drawings;
 using static System.Net.WebRequestMethods;
 

@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model;
-using InputKit.Shared.Validations;
 namespace TELRANOR.App.Views.ScienceExhibition;
 
 public partial class SchoolProject : ContentPage

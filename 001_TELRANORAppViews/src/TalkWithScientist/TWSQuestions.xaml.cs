@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
 using TELRANOR.App.Views.UserManagement;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;

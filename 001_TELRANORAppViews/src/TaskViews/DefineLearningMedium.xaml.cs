@@ -5,7 +5,6 @@ using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Task;
 using TELRANOR.Core.Services;
 using TELRANOR.Core.Settings;
-using MonkeyCache.FileStore;
 using static System.Net.Mime.MediaTypeNames;
 using TELRANOR.App.Views;
 namespace TELRANOR.App.Views.TaskViews;

@@ -2,7 +2,6 @@ using TELRANOR.App.LocalDatabase;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
-using InputKit.Shared.Helpers;
 
 namespace TELRANOR.App.Views.UserManagement;
 

@@ -3,7 +3,6 @@ using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
 using System.Net.Mail;
 using Microsoft.Maui.Controls;
-using Plugin.MauiMtAdmob;
 using Microsoft.Maui;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;

@@ -9,7 +9,6 @@ using TELRANOR.App.Views.UserManagement;
 using System.Diagnostics;
 using System.Net.Http.Json;
 using TELRANOR.App.Views.CustomViews;
-using Plugin.MauiMtAdmob;
 
 namespace TELRANOR.App
 {

@@ -1,5 +1,4 @@
 using Plugin.MauiMTAdmob;
-using Plugin.MauiMTAdmob.Extra;
 using System;
 
 namespace TELRANOR.App.Helper

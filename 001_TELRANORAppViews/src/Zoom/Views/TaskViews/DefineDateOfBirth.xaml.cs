@@ -8,7 +8,6 @@ using TELRANOR.App;
 using System;
 using Microsoft.Maui.Controls;
 using TELRANOR.Core.Services;
-using CommunityToolkit.Maui.Views;
 using TELRANOR.App.ViewModels;
 using System.Linq;
 
