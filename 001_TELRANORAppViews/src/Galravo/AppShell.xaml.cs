@@ -136,7 +136,7 @@ namespace TELRANOR.App.Views.Galravo
             }
             catch (Exception ex)
             {
-                _ = TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.LoadPhotoAsync");
+                TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.LoadPhotoAsync");
             }
         }
 
@@ -149,7 +149,7 @@ namespace TELRANOR.App.Views.Galravo
             }
             catch (FeatureNotSupportedException ex)
             {
-                _ = TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
+                TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
             }
             catch (PermissionException pEx)
             {
@@ -159,7 +159,7 @@ namespace TELRANOR.App.Views.Galravo
             }
             catch (Exception ex)
             {
-                _ = TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
+                TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
             }
         }
 
@@ -172,7 +172,7 @@ namespace TELRANOR.App.Views.Galravo
             }
             catch (FeatureNotSupportedException ex)
             {
-                _ = TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
+                TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
             }
             catch (PermissionException pEx)
             {
@@ -181,7 +181,7 @@ namespace TELRANOR.App.Views.Galravo
             }
             catch (Exception ex)
             {
-                _ = TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
+                TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "EditProfile.btnImage_Clicked");
             }
         }
 

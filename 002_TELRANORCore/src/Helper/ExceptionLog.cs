@@ -8,13 +8,13 @@ using TELRANOR.Core.Services;
 
 namespace TELRANOR.Core.Helper
 {
-    public class ExceptionLog
+    public static class ExceptionLog
     {
         /// <summary>
         /// Sends up to three entries for one exception to the remote error log, one per stack
         /// frame, starting at the frame where it was thrown.
         /// </summary>
-        public static void SaveErrorLog(Exception e, Member member,string functionName)
+        public static void SaveErrorLog(this Exception e, Member member,string functionName)
         {
             
                 try

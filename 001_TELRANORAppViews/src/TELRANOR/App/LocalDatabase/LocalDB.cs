@@ -27,7 +27,7 @@ namespace TELRANOR.App.LocalDatabase
             }
             catch (SQLiteException ex)
             {
-                var err = ExceptionLog.SaveErrorLog("LocalDB not create.");
+                ExceptionLog.SaveErrorLog("LocalDB not create.");
                 return false;
             }
         }
