@@ -8,9 +8,8 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Storage;
 using TELRANOR.App.LocalDatabase;
 using TELRANOR.Core.Services;
-using TELRANOR.Core.SignalR;
 using TELRANOR.Core.Model.IASHonar;
-using static TELRANOR.Core.Model.Galravo;
+using TELRANOR.Core.Model.Galravo;
 
 namespace TELRANOR.App.Helper
 {
