@@ -1,15 +1,11 @@
 using TELRANOR.App.Helper;
-using TELRANOR.App.ViewModels;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
-using TELRANOR.App.Views.Forum;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TELRANOR.App.Views.Events;
 using System.Timers;
-using TELRANOR.Core.Enums;
 
 namespace TELRANOR.App.Views.KnowledgeBank;
 

@@ -1,7 +1,6 @@
 using TELRANOR.Core.Helper;
 using Model = TELRANOR.Core.Model.Resourse;
 using Core = TELRANOR.Core;
-using TELRANOR.App.Views.UsefulResources;
 using TELRANOR.Core;
 
 namespace TELRANOR.App.Views.OtherResourse;
@@ -9,8 +8,8 @@ namespace TELRANOR.App.Views.OtherResourse;
 public partial class ResourseCategory : ContentPage
 {
     
-    Model.ResourseCategory category = new Model.ResourseCategory();
-    List<Model.ResourseCategory> lstCategory = new List<Model.ResourseCategory>();
+    TELRANOR.Core.Model.Resourse.ResourseCategory category = new TELRANOR.Core.Model.Resourse.ResourseCategory();
+    List<TELRANOR.Core.Model.Resourse.ResourseCategory> lstCategory = new List<TELRANOR.Core.Model.Resourse.ResourseCategory>();
     public ResourseCategory()
     {
         InitializeComponent();
@@ -51,7 +50,7 @@ public partial class ResourseCategory : ContentPage
 
     private async void cvCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        var selectedItem = e.CurrentSelection.FirstOrDefault() as Model.ResourseCategory;
+        var selectedItem = e.CurrentSelection.FirstOrDefault() as TELRANOR.Core.Model.Resourse.ResourseCategory;
         // Clearing the selection can raise this event with no current item, giving a null
         // selectedItem.
         await this.Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseContent(selectedItem));

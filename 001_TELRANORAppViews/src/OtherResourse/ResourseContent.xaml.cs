@@ -1,17 +1,16 @@
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Resourse;
-using TELRANOR.Core.Model.User;
 
 namespace TELRANOR.App.Views.OtherResourse;
 
 public partial class ResourseContent : ContentPage
 {
-    ResourseCategory category = new ResourseCategory();
+    TELRANOR.Core.Model.Resourse.ResourseCategory category = new TELRANOR.Core.Model.Resourse.ResourseCategory();
     TELRANOR.Core.Model.Resourse.ResourseContent content = new TELRANOR.Core.Model.Resourse.ResourseContent();
     List<TELRANOR.Core.Model.Resourse.ResourseContent> lstContent = new List<TELRANOR.Core.Model.Resourse.ResourseContent>();
 
-    public ResourseContent(ResourseCategory category)
+    public ResourseContent(TELRANOR.Core.Model.Resourse.ResourseCategory category)
     {
         InitializeComponent();
         this.category = category;

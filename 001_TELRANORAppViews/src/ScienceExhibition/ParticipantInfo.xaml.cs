@@ -13,7 +13,6 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using Microsoft.Maui.ApplicationModel;
 
-using TELRANOR.Core.Model.Drawings;
 using static System.Net.WebRequestMethods;
 
 namespace TELRANOR.App.Views.ScienceExhibition;
@@ -27,11 +26,11 @@ public partial class ParticipantInfo : ContentPage
 	/// </summary>
 	ScienceProject selectedProject = new ScienceProject();
 	List<SchoolClass> lstStandard = new List<SchoolClass>();
-	Participant selParticipant = new Participant();
+	TELRANOR.Core.Model.ScienceExhibition.Participant selParticipant = new TELRANOR.Core.Model.ScienceExhibition.Participant();
 
     SchoolClass standard = new SchoolClass();
-	Participant participant = new Participant();
-	List<Participant> lstParticipant = new List<Participant>();
+	TELRANOR.Core.Model.ScienceExhibition.Participant participant = new TELRANOR.Core.Model.ScienceExhibition.Participant();
+	List<TELRANOR.Core.Model.ScienceExhibition.Participant> lstParticipant = new List<TELRANOR.Core.Model.ScienceExhibition.Participant>();
 
 	public ParticipantInfo(TELRANOR.Core.Model.ScienceExhibition.ScienceProject selectedProject)
 	{
@@ -88,7 +87,7 @@ public partial class ParticipantInfo : ContentPage
 	{
         try
         {
-            Participant seParticipant = new Participant();
+            TELRANOR.Core.Model.ScienceExhibition.Participant seParticipant = new TELRANOR.Core.Model.ScienceExhibition.Participant();
             if (!string.IsNullOrWhiteSpace(txtFirstName.Text) && !string.IsNullOrWhiteSpace(txtMiddleName.Text)
                                                 && !string.IsNullOrWhiteSpace(txtLastName.Text) && pickStandard.SelectedIndex != -1
                                                 && !string.IsNullOrWhiteSpace(txtParticipantMobile.Text))
@@ -156,7 +155,7 @@ public partial class ParticipantInfo : ContentPage
 		try
 		{
             // Null when the selection is cleared; the next line then throws and is caught below.
-            selParticipant = e.CurrentSelection.FirstOrDefault() as Participant;
+            selParticipant = e.CurrentSelection.FirstOrDefault() as TELRANOR.Core.Model.ScienceExhibition.Participant;
             txtFirstName.Text = selParticipant.FirstName;
             txtMiddleName.Text = selParticipant.MiddleName;
             txtLastName.Text = selParticipant.LastName;
@@ -180,7 +179,7 @@ public partial class ParticipantInfo : ContentPage
     /// </summary>
     void btnNewStudent_Clicked(System.Object sender, System.EventArgs e)
     {
-        selParticipant = new Participant();
+        selParticipant = new TELRANOR.Core.Model.ScienceExhibition.Participant();
         txtFirstName.Text = "";
         txtMiddleName.Text = "";
         txtLastName.Text = "";
@@ -198,7 +197,7 @@ public partial class ParticipantInfo : ContentPage
         try
         {
             var btn = sender as Button;
-            Participant selProject = btn.CommandParameter as Participant;
+            TELRANOR.Core.Model.ScienceExhibition.Participant selProject = btn.CommandParameter as TELRANOR.Core.Model.ScienceExhibition.Participant;
             string filePath = "";
             // The report call must finish before launching, because the PDF is opened by a path
             // built from the participant id.
@@ -223,7 +222,7 @@ public partial class ParticipantInfo : ContentPage
         try
         {
             var btn = sender as ImageButton;
-            selParticipant = btn.CommandParameter as Participant;
+            selParticipant = btn.CommandParameter as TELRANOR.Core.Model.ScienceExhibition.Participant;
             txtFirstName.Text = selParticipant.FirstName;
             txtMiddleName.Text = selParticipant.MiddleName;
             txtLastName.Text = selParticipant.LastName;

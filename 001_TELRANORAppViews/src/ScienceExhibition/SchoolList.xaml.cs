@@ -1,5 +1,3 @@
-using TELRANOR.App.Models;
-using TELRANOR.Core.Helpers;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.ScienceExhibition;
 using Microsoft.Extensions.Logging;

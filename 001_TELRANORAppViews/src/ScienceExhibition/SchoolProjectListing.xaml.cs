@@ -1,4 +1,3 @@
-using TELRANOR.App.Controllers.ScienceExhibition;
 using TELRANOR.Core.Model.ScienceExhibition;
 using Microsoft.Maui.Controls.Shapes;
 using System.Linq;

@@ -16,8 +16,8 @@ public partial class TWSQuestions : ContentPage
     }
 
 	CompetitionActivity selectedCompetition = new CompetitionActivity();
-	Question question=new Question();
-    List<Question> lstQuestion = new List<Question>();
+	TELRANOR.Core.Model.TalkWithScientist.Question question=new TELRANOR.Core.Model.TalkWithScientist.Question();
+    List<TELRANOR.Core.Model.TalkWithScientist.Question> lstQuestion = new List<TELRANOR.Core.Model.TalkWithScientist.Question>();
 	int onePageItems = 5;
 	int displyItemFrom;
 	int displyItemTo;
@@ -136,7 +136,7 @@ public partial class TWSQuestions : ContentPage
         // showing the whole list.
         if (displyItemFrom >= 0 && displyItemFrom < lstQuestion.Count && pageItmes >= 0 && (displyItemFrom + pageItmes) <= lstQuestion.Count)
         {
-            List<Question> subQuestions = new List<Question>();
+            List<TELRANOR.Core.Model.TalkWithScientist.Question> subQuestions = new List<TELRANOR.Core.Model.TalkWithScientist.Question>();
             subQuestions = lstQuestion.GetRange(displyItemFrom, pageItmes);
             cvQuestion.ItemsSource = subQuestions;
         }

@@ -1,7 +1,6 @@
 using TELRANOR.App.Views.AdViews;
 using TELRANOR.App.Views.UserManagement;
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Model.Sponsor;
 using TELRANOR.Core.Model.VidnyanGanga;
 using System.Linq;
 using static Microsoft.Maui.ApplicationModel.Permissions;

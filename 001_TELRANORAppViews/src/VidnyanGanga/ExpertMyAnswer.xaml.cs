@@ -23,7 +23,7 @@ public partial class ExpertMyAnswer : ContentPage
         }
         catch (Exception ex)
         {
-            Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "ExpertMyAnswer.OnAppearing");
+            TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "ExpertMyAnswer.OnAppearing");
         }
     }
     private async void btnviewAnswer_Clicked(object sender, EventArgs e)

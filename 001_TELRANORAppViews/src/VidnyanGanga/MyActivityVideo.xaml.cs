@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model.VidnyanGanga;
-using TELRANOR.Core.Utitilies;
 
 namespace TELRANOR.App.Views.VidnyanGanga;
 

@@ -1,8 +1,5 @@
-using TELRANOR.App.Data;
-using TELRANOR.Core.Data;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model.VidnyanGanga;
-using TELRANOR.Core.CommonModels;
 using TELRANOR.App.Views.AdViews;
 
 namespace TELRANOR.App.Views.VidnyanGanga;

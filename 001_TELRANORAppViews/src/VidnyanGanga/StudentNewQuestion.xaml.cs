@@ -1,4 +1,3 @@
-using TELRANOR.App.Data;
 using System.Net.Http.Json;
 
 namespace TELRANOR.App.Views.VidnyanGanga;

@@ -1,4 +1,3 @@
-using TELRANOR.App.Data;
 using TELRANOR.App.Views.VidnyanGanga;
 using System.Net.Http.Json;
 
