@@ -1,5 +1,3 @@
-using TELRANOR.Core.Interfaces;
-using TELRANOR.Core.IoC;
 using TELRANOR.Core.Model;
 namespace TELRANOR.App.Views.SchoolViews;
 

@@ -1,4 +1,3 @@
-using TELRANOR.Core.Enums;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 

@@ -1,4 +1,3 @@
-using TELRANOR.App.Views.AdViews;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 namespace TELRANOR.App.Views.SchoolViews;

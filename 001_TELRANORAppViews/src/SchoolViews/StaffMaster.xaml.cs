@@ -1,8 +1,6 @@
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
-using TELRANOR.App.Views.BaseViews;
 using TELRANOR.App.Views.StudentViews;
-using TELRANOR.Core.Global;
 using Microsoft.Maui.ApplicationModel.Communication;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using TELRANOR.App.Resources.Languages;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
@@ -12,8 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Storage;
-using TELRANOR.Core.Model.ResponseModels;
-using TELRANOR.Core.Helper.LocalNotification;
 
 namespace TELRANOR.App.Views.SchoolViews;
 

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Model.ViewModels;
 
 namespace TELRANOR.App.Views.StudentViews
 {

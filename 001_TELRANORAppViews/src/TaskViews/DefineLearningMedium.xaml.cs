@@ -1,10 +1,7 @@
-using TELRANOR.App.Resources;
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Modal;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Task;
 using TELRANOR.Core.Services;
-using TELRANOR.Core.Settings;
 using static System.Net.Mime.MediaTypeNames;
 using TELRANOR.App.Views;
 namespace TELRANOR.App.Views.TaskViews;

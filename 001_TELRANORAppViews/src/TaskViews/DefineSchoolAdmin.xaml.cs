@@ -2,8 +2,6 @@ using TELRANOR.Core.Helper;
 using static System.Net.Mime.MediaTypeNames;
 using TELRANOR.Core.Model;
 using TELRANOR.App.Views;
-using TELRANOR.App.Resources;
-using TELRANOR.Core.Settings;
 namespace TELRANOR.App.Views.TaskViews;
 
 public partial class DefineSchoolAdmin : ContentPage

@@ -1,6 +1,5 @@
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Resource;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Media;

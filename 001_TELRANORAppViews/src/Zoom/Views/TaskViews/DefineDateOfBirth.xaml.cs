@@ -2,13 +2,11 @@ using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Task;
 
-using TELRANOR.App.Services;
 using TELRANOR.App;
 
 using System;
 using Microsoft.Maui.Controls;
 using TELRANOR.Core.Services;
-using TELRANOR.App.ViewModels;
 using System.Linq;
 
 namespace Zoom.Views.TaskViews;
@@ -32,12 +30,12 @@ public partial class DefineDateOfBirth : ContentPage
     {
         try
         {
-            DateTime dobDate = pickDob.Date;
+            DateTime? dobDate = pickDob.Date;
 
             TELRANOR.Core.Model.Student s = new TELRANOR.Core.Model.Student
             {
                 SecurityKey = App.Member.SecurityKey,
-                BirthDate = pickDob.Date.ToString("yyyy-MM-dd"),
+                BirthDate = pickDob.Date?.ToString("yyyy-MM-dd"),
                 StudentId = App.Member.SelectedStudent.StudentId,
                 Task = selectedTask
             };
