@@ -11,7 +11,7 @@ public partial class GalravoStudentHome : ContentPage
     /// Runs on each menu pick; any exception is logged rather than rethrown, since an async void
     /// handler has no caller to receive it.
     /// </summary>
-    async void cvGalravoMenu_SelectionChanged(System.Object sender, SelectionChangedEventArgs e)
+    async void cvGalravoSchoolMenu_SelectionChanged(System.Object sender, SelectionChangedEventArgs e)
     {
         try
         {

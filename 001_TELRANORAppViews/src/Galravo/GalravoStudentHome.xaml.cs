@@ -1,4 +1,3 @@
-using TELRANOR.App.Data;
 using TELRANOR.App.ViewModels.Galravo;
 
 
@@ -28,6 +27,8 @@ public partial class GalravoStudentHome : ContentPage
     {
         // Clearing SelectedItem below raises this event again with an empty selection. This check
         // returns early on that second call.
+        // A SchoolMenu item (Core's SchoolMenu.GetGalravoMenu(int)) goes to piece 2's menu handler.
+        if (e.CurrentSelection.FirstOrDefault() is SchoolMenu) { cvGalravoSchoolMenu_SelectionChanged(sender, e); return; }
         if (e.CurrentSelection.FirstOrDefault() is not GalravoSubjectMenu model) return;
 
         ((CollectionView)sender).SelectedItem = null;

@@ -6,11 +6,6 @@ namespace TELRANOR.App.Views.Galravo;
 
 public partial class GalravoTeacherHome : ContentPage
 {
-	public GalravoTeacherHome()
-	{
-		InitializeComponent();
-	}
-
     private async void NavigateToPageOnTap(object sender, SelectionChangedEventArgs e)
     {
         // Selection can be cleared or hold a non-SchoolMenu item, giving a null menuId that

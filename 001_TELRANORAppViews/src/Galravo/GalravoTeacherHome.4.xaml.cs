@@ -1,11 +1,3 @@
-using TELRANOR.Galravo.Extensions;
-using TELRANOR.Galravo.Popup;
-using TELRANOR.Galravo.Services;
-using TELRANOR.Galravo.ViewModels;
-using GraphQLHttpRequest;
-using Exams.Extensions.CommonPopup;
-using GlobalUtility;
-
 namespace TELRANOR.App.Views.Galravo;
 
 public partial class GalravoTeacherHome : ContentPage
