@@ -1,12 +1,7 @@
 using TELRANOR.App.Helper;
-using TELRANOR.App.Views.ViewModel;
-using TELRANOR.App.Views.Task;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Model.Communication;
 using TELRANOR.Core.Model.Task;
-using TELRANOR.Core.Model.Information.Galravo;
-using TELRANOR.Core.Model.Information.Task;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel.Communication;

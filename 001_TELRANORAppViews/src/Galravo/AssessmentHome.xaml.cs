@@ -1,13 +1,9 @@
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Galravo;
-using TELRANOR.App.Views.Writing;
 using Microsoft.Maui.Controls.Xaml;
 using System.Collections.Generic;
-using TELRANOR.App.Resources.Helpers;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model.Marketing;
-using TELRANOR.Core.Model.Report;
-using TELRANOR.Core.Model.Writing;
 using TELRANOR.App.Views.Sales;
 using Microsoft.Maui.Controls;
 
@@ -180,17 +176,17 @@ public partial class AssessmentHome : ContentPage
         {
             if (lvl.TotalQues == lvl.SolvedQues)
             {
-                await Navigation.PushModalAsync(new AssessmentResult(lvl.UserLevelId));
+                await Navigation.PushModalAsync(new AssessmentResult(lvl.UserLevelId, null));
             }
             else
             {
-                await Navigation.PushModalAsync(new AssessmentPage(lvl.UserLevelId));
+                await Navigation.PushModalAsync(new AssessmentPage(lvl.UserLevelId, null));
 
             }
         }
         else
         {
-            await Navigation.PushModalAsync(new ActivityLevelPage(lvl.UserLevelId));
+            await Navigation.PushModalAsync(new ActivityLevelPage(lvl.UserLevelId, null));
 
         }
         
@@ -199,7 +195,7 @@ public partial class AssessmentHome : ContentPage
  
     private async void btnMarkChapters_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushModalAsync(new MarkLearnedChapters());
+        await Navigation.PushModalAsync(new MarkLearnedChapters(null));
     }
 
   

@@ -1,12 +1,6 @@
-using TELRANOR.Core.Api;
-using TELRANOR.Core.Model.Account;
-using TELRANOR.Core.Model.Content;
 using TELRANOR.Core.Model.Galravo;
 using System.Collections.Generic;
 using Microsoft.Maui.Controls;
-using TELRANOR.Core.Model.Microlearning;
-using TELRANOR.Core.Model.Registration;
-using TELRANOR.App.Misc;
 
 namespace TELRANOR.App.Views.Galravo;
 public partial class ChallengeParticipant : ContentPage

@@ -1,10 +1,7 @@
 using TELRANOR.App.Views.AdViews;
-using TELRANOR.App.Views.Mocktest;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Model.Pariksha;
 using TELRANOR.Core.Model.Galravo;
-using TELRANOR.Core.static_class;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using SkiaSharp;

@@ -1,4 +1,3 @@
-using TELRANOR.App.Services;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Model.Galravo;

@@ -1,6 +1,4 @@
-using TELRANOR.App.AttrixPopup;
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Request;
 using System.Text.Json;
 using SkiaSharp;
 

@@ -1,7 +1,6 @@
 namespace TELRANOR.App.Views.Galravo;
 
 using TELRANOR.Core.Model;
-using TELRANOR.Core.Request;
 using System.Text.Json;
 using Microsoft.Maui.Controls.Xaml;
 

@@ -1,4 +1,3 @@
-using TELRANOR.App.Resources;
 using TELRANOR.Core.Model;
 using static Microsoft.Maui.Controls.Button;
 

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using GC = Microsoft.Maui.Controls;
-using TELRANOR.App.Methodhelper;
-using TELRANOR.Core.Controller.Common;
-using TELRANOR.Core.Controller.Galravo;
 using TELRANOR.Core.Model.Galravo;
-using GS = TELRANOR.Core.Service;
-using GR = TELRANOR.Core.Resources.Constant;
 
 namespace TELRANOR.App.Views.Galravo;
 

@@ -1,4 +1,3 @@
-using TELRANOR.App.Services;
 using TELRANOR.Core.Model;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;

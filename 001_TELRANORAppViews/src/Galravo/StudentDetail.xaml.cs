@@ -1,4 +1,3 @@
-using TELRANOR.App.Services;
 using TELRANOR.Core.Model;
 using TELRANOR.Core;
 

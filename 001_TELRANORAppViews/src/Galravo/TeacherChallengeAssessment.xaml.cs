@@ -1,4 +1,3 @@
-using TELRANOR.App.ViewModels;
 
 
 namespace TELRANOR.App.Views.Galravo;

@@ -1,9 +1,6 @@
 using Microsoft.Maui.Controls.Xaml;
-using TELRANOR.App.ViewModels.Galravo;
-using TELRANOR.App.ViewModels.Veda;
 using TELRANOR.App.Views.AdViews;
 using TELRANOR.App.Views.Galravo;
-using TELRANOR.App.Views.Veda;
 
 namespace TELRANOR.App.Views.Galravo;
 

@@ -1,7 +1,7 @@
 using TELRANOR.App.Model;
 using TELRANOR.Core.Model;
 using System.Text.Json;
-using AppScript = TELRANOR.App.Global;
+using AppScript = TELRANOR.App.App;
 using Student = TELRANOR.Core.Model.Student;
 
 namespace TELRANOR.App.Views.Galravo;
