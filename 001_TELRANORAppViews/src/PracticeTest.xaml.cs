@@ -1,7 +1,6 @@
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using TELRANOR.Core.Services;
-using TELRANOR.Core.Services.Interface;
 
 namespace TELRANOR.App.Views;
 

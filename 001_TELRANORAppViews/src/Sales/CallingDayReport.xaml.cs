@@ -46,7 +46,7 @@ namespace TELRANOR.App.Views.Sales
         private void pickDate_DateSelected(object sender, DateChangedEventArgs e)
         {
             // Built in the same yyyy-MM-dd form as on appearing so both paths query alike.
-            currentDate = pickDate.Date.Year.ToString() + "-" + pickDate.Date.Month.ToString("d2") + "-" + pickDate.Date.Day.ToString("d2");
+            currentDate = pickDate.Date.Value.Year.ToString() + "-" + pickDate.Date.Value.Month.ToString("d2") + "-" + pickDate.Date.Value.Day.ToString("d2");
             LoadAttendanceData();
         }
 

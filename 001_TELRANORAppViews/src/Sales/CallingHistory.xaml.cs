@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model;
-using TELRANOR.App.Config;
 using Microsoft.Maui.Controls.Xaml;
 
 namespace TELRANOR.App.Views.Sales;

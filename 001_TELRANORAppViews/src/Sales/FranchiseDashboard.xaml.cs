@@ -1,5 +1,4 @@
 using TELRANOR.Core.Model;
-using TELRANOR.Core.ViewModel;
 
 namespace TELRANOR.App.Views.Sales;
 

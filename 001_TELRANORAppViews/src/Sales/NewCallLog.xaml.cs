@@ -65,7 +65,7 @@ public partial class NewCallLog : ContentPage
                     // Sent as text in the form "yyyy-MM-dd hh:mm:ss": TimeSpan.ToString() gives
                     // e.g. "11:00:00", so a date of 5 March 2025 yields "2025-03-05 11:00:00". The
                     // picker's "T" format affects only what is shown, not this value.
-                    callLog.NextCallingDate = pickDate.Date.ToString("yyyy-MM-dd") + " " + pickTime.Time.ToString();
+                    callLog.NextCallingDate = pickDate.Date.Value.ToString("yyyy-MM-dd") + " " + pickTime.Time.ToString();
                 }
                 else
                 {

@@ -32,8 +32,8 @@ public partial class SalesReport : ContentPage
     private void btnGetOrders_Clicked(object sender, EventArgs e)
     {
         // Dates go to the query as yyyy-MM-dd strings, with month and day zero-padded.
-        fromDate = pickFromDate.Date.Year.ToString() + "-" + pickFromDate.Date.Month.ToString("d2") + "-" + pickFromDate.Date.Day.ToString("d2");
-        toDate = pickToDate.Date.Year.ToString() + "-" + pickToDate.Date.Month.ToString("d2") + "-" + pickToDate.Date.Day.ToString("d2");
+        fromDate = pickFromDate.Date.Value.Year.ToString() + "-" + pickFromDate.Date.Value.Month.ToString("d2") + "-" + pickFromDate.Date.Value.Day.ToString("d2");
+        toDate = pickToDate.Date.Value.Year.ToString() + "-" + pickToDate.Date.Value.Month.ToString("d2") + "-" + pickToDate.Date.Value.Day.ToString("d2");
 
         LoadOrders(fromDate, toDate);
     }

@@ -1,6 +1,5 @@
 using TELRANOR.Core;
 using TELRANOR.Core.Helper;
-using TELRANOR.Core.Interface;
 using TELRANOR.Core.Model;
 
 

@@ -226,7 +226,7 @@ public partial class EditProfile : ContentPage
             student.Gender.GenderId = lstGender[this.pickGender.SelectedIndex].GenderId;
             // The ISO-style yyyy-MM-dd text is independent of the device culture. OnAppearing
             // parses it back with Convert.ToDateTime, which uses the current culture.
-            student.BirthDate = this.pickBirthDate.Date.ToString("yyyy-MM-dd");
+            student.BirthDate = this.pickBirthDate.Date.Value.ToString("yyyy-MM-dd");
             student.Pincode = this.txtPincode.Text;
             student.Language = new Language();
             student.Language.LanguageId = lstLanguage[this.pickLanguage.SelectedIndex].LanguageId;
