@@ -44,6 +44,10 @@ internal sealed class StandInHandler : IViewHandler
         // A NavigationPage asks its platform to show the new stack and waits to hear it is done.
         if (command == "RequestNavigation" && VirtualView is IStackNavigation stack && args is NavigationRequest request)
             _phone.Ui.Post(() => stack.NavigationFinished(request.NavigationStack));
+        else if (VirtualView is IApplication && command == "Terminate")
+            _phone.Print("[host] the app closed itself (Application.Quit)");
+        else if (VirtualView is IApplication && command == "OpenWindow")
+            _phone.Print("[host] the app asked for a second window (a phone has one)");
     }
 
     public void DisconnectHandler()

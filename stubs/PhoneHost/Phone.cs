@@ -175,6 +175,7 @@ public sealed partial class Phone : IDisposable
             _context = new MauiContext(new HostServices(_scope.ServiceProvider, _dialogs));
             foreach (var init in _scope.ServiceProvider.GetServices<IMauiInitializeScopedService>())
                 init.Initialize(_scope.ServiceProvider);
+            if (app is Element appElement) Attach(appElement);
 
             var window = app.CreateWindow(new ActivationState(_context)) as Window
                 ?? throw new InvalidOperationException("The app's CreateWindow gave no Microsoft.Maui.Controls.Window.");
@@ -205,13 +206,16 @@ public sealed partial class Phone : IDisposable
     }
 
     /// <summary>The default way to point the app at the backend stand-in: TELRANOR.Core.Model.Setting.strhttp.</summary>
-    private static void SetTelranorBaseAddress(string baseAddress)
+    private void SetTelranorBaseAddress(string baseAddress)
     {
         var setting = Type.GetType("TELRANOR.Core.Model.Setting, TELRANOR.Core");
-        var field = setting?.GetField("strhttp", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
-        if (field != null) { field.SetValue(null, baseAddress); return; }
-        var prop = setting?.GetProperty("strhttp", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
-        prop?.SetValue(null, baseAddress);
+        var field = setting?.GetField("strhttp", BindingFlags.Public | BindingFlags.Static);
+        if (field == null || field.FieldType != typeof(string))
+        {
+            Print("[host] the app's base address was not set: no public static TELRANOR.Core.Model.Setting.strhttp (give PhoneOptions.SetBaseAddress)");
+            return;
+        }
+        field.SetValue(null, baseAddress);
     }
 
     /// <summary>What an earlier phone left in MAUI's statics goes before the next app starts.</summary>

@@ -14,7 +14,7 @@ internal sealed class Screen
 {
     private readonly Phone _phone;
     private readonly Dictionary<Element, string> _names = new(ReferenceEqualityComparer.Instance);
-    private readonly HashSet<Type> _namedTypes = new();
+    private readonly HashSet<Element> _learned = new(ReferenceEqualityComparer.Instance);
 
     public Screen(Phone phone) => _phone = phone;
 
@@ -96,7 +96,7 @@ internal sealed class Screen
 
         string tabs = TabsLine(page);
         if (tabs != null) _phone.Print(tabs);
-        var toolbar = page.ToolbarItems.Where(t => t.IsEnabled || true).Select(t => t.Text).ToList();
+        var toolbar = page.ToolbarItems.Select(t => (t.Text ?? NameOf(t) ?? "(icon)") + (t.IsEnabled ? "" : " (disabled)")).ToList();
         if (toolbar.Count > 0) _phone.Print("toolbar: " + string.Join(" | ", toolbar));
         if (page is Shell) return;
 
@@ -156,9 +156,14 @@ internal sealed class Screen
             return;
         }
         if (IsLeaf(e)) return;
-        if (e is IVisualTreeElement vte)
-            foreach (var child in vte.GetVisualChildren())
-                if (child is Element ce) Visit(ce, list, index, result);
+        foreach (var child in Children(e)) Visit(child, list, index, result);
+    }
+
+    /// <summary>What is on screen inside an element (a SwipeView's items show only when swiped).</summary>
+    private static IEnumerable<Element> Children(Element e)
+    {
+        if (e is SwipeView sv) return sv.Content == null ? Array.Empty<Element>() : new Element[] { sv.Content };
+        return e is IVisualTreeElement vte ? vte.GetVisualChildren().OfType<Element>() : Array.Empty<Element>();
     }
 
     private static bool IsLeaf(Element e) => e is Label || e is Button || e is ImageButton || e is InputView || e is Picker
@@ -170,7 +175,7 @@ internal sealed class Screen
     private void Learn(Element e)
     {
         var type = e.GetType();
-        if (!_namedTypes.Add(type) && !(e is Page) && !(e is ContentView) && !(e is TemplatedView)) return;
+        if (type.Assembly == typeof(Element).Assembly || !_learned.Add(e)) return;
         for (var t = type; t != null && t.Assembly != typeof(Element).Assembly && t != typeof(object); t = t.BaseType)
         {
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -256,7 +261,7 @@ internal sealed class Screen
         return items;
     }
 
-    private static string HeaderText(ItemsView iv, object group)
+    private string HeaderText(ItemsView iv, object group)
     {
         if (iv is GroupableItemsView g && g.GroupHeaderTemplate != null && g.GroupHeaderTemplate.CreateContent() is View v)
         {
@@ -294,7 +299,7 @@ internal sealed class Screen
         return items;
     }
 
-    private static IEnumerable<string> CellTexts(Cell cell) => cell switch
+    private IEnumerable<string> CellTexts(Cell cell) => cell switch
     {
         TextCell tc => new[] { tc.Text, tc.Detail }.Where(s => !string.IsNullOrEmpty(s)),
         SwitchCell sc => new[] { sc.Text, sc.On ? "on" : "off" },
@@ -311,7 +316,7 @@ internal sealed class Screen
     }
 
     /// <summary>The texts a person reads in a piece of the screen, in order.</summary>
-    private static IEnumerable<string> Texts(Element root)
+    private IEnumerable<string> Texts(Element root)
     {
         var texts = new List<string>();
         void Go(Element e)
@@ -330,10 +335,13 @@ internal sealed class Screen
                 _ => GenericText(e),
             };
             if (!string.IsNullOrWhiteSpace(v)) texts.Add(OneLine(v));
+            if (e is ItemsView || e is ListView)
+            {
+                foreach (var item in Items(e)) texts.Add(ItemText(item));
+                return;
+            }
             if (IsLeaf(e)) return;
-            if (e is IVisualTreeElement vte)
-                foreach (var c in vte.GetVisualChildren())
-                    if (c is Element ce) Go(ce);
+            foreach (var c in Children(e)) Go(c);
         }
         Go(root);
         return texts;
@@ -377,7 +385,7 @@ internal sealed class Screen
         yield return name + " " + kind + (tap ? " (tap)" : "") + (value == null ? "" : ": " + value);
     }
 
-    private static string Value(Element e) => e switch
+    private string Value(Element e) => e switch
     {
         Label l => OneLine(LabelText(l)) ?? "",
         Button b => "[" + b.Text + "]" + Disabled(b),
@@ -420,7 +428,7 @@ internal sealed class Screen
     private static string LabelText(Label l) =>
         l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
 
-    private static string ContentText(object content) => content switch
+    private string ContentText(object content) => content switch
     {
         null => "",
         string s => s,
@@ -457,7 +465,7 @@ internal sealed class Screen
     // ---- finding what a command names ----------------------------------------------------------
 
     /// <summary>The text a person would call a control by.</summary>
-    private static string CallText(Element e) => e switch
+    private string CallText(Element e) => e switch
     {
         Label l => OneLine(LabelText(l)),
         Button b => b.Text,
@@ -469,21 +477,22 @@ internal sealed class Screen
         _ => e.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance)?.GetValue(e) as string,
     };
 
-    /// <summary>Visible controls called `what` (x:Name first, then their text), in screen order;
-    /// `what` may end with an occurrence number N (0-based) to take the N-th of several.</summary>
+    /// <summary>Visible controls called by the first words of `what` (x:Name first, then their
+    /// text), in screen order, taking as few words as match; `rest` is the text after them.</summary>
     private List<Seen> Find(Page page, string what, Func<Element, bool> accept, out string rest)
     {
         var seen = Walk(page).Where(s => accept(s.Element)).ToList();
-        var words = what.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        rest = null;
-        // Longest-first is wrong for "type NAME TEXT": take the shortest name that matches.
-        for (int k = 1; k <= words.Length; k++)
+        rest = "";
+        int end = 0;
+        while (end < what.Length)
         {
-            string key = string.Join(' ', words.Take(k));
-            var hits = Match(seen, key);
+            // the next word boundary
+            while (end < what.Length && what[end] == ' ') end++;
+            while (end < what.Length && what[end] != ' ') end++;
+            var hits = Match(seen, what.Substring(0, end).Trim());
             if (hits.Count > 0)
             {
-                rest = string.Join(' ', words.Skip(k));
+                rest = end < what.Length ? what.Substring(end + 1) : "";
                 return hits;
             }
         }
@@ -492,31 +501,44 @@ internal sealed class Screen
 
     private List<Seen> Match(List<Seen> seen, string key)
     {
+        if (key.Length == 0) return new List<Seen>();
         var byName = seen.Where(s => NameOf(s.Element) == key).ToList();
         if (byName.Count == 0) byName = seen.Where(s => string.Equals(NameOf(s.Element), key, StringComparison.OrdinalIgnoreCase)).ToList();
         if (byName.Count > 0) return byName;
         return seen.Where(s => string.Equals(CallText(s.Element)?.Trim(), key, StringComparison.OrdinalIgnoreCase)).ToList();
     }
 
-    /// <summary>Resolves "NAME" or "NAME N" to one control; prints why not when it cannot.</summary>
-    private Seen FindOne(Page page, string what, Func<Element, bool> accept, string kinds, out string rest)
+    /// <summary>Resolves "NAME [TEXT]" or "NAME N" (the N-th, from 0, of several called NAME) to one
+    /// control; prints why not when it cannot (unless quiet).</summary>
+    private Seen FindOne(Page page, string what, Func<Element, bool> accept, string kinds, out string rest, bool quiet = false)
     {
         rest = "";
-        if (string.IsNullOrWhiteSpace(what)) { _phone.Print("[host] say which " + kinds); return null; }
+        what = what.Trim();
+        if (what.Length == 0)
+        {
+            if (!quiet) _phone.Print("[host] say which " + kinds);
+            return null;
+        }
         var hits = Find(page, what, accept, out rest);
         int n = 0;
-        if (hits.Count == 0)
+        int space = what.LastIndexOf(' ');
+        if (hits.Count == 0 && space > 0 && int.TryParse(what.Substring(space + 1), out n))
         {
-            // "NAME N": the N-th of several with that name or text.
-            int space = what.LastIndexOf(' ');
-            if (space > 0 && int.TryParse(what.Substring(space + 1), out n))
-                hits = Match(Walk(page).Where(s => accept(s.Element)).ToList(), what.Substring(0, space).Trim());
+            hits = Match(Walk(page).Where(s => accept(s.Element)).ToList(), what.Substring(0, space).Trim());
             rest = "";
         }
-        else if (rest.Length > 0 && int.TryParse(rest, out n) && hits.Count > 1)
+        else if (hits.Count > 1 && int.TryParse(rest.Trim(), out n))
             rest = "";
-        if (hits.Count == 0) { _phone.Print("[host] no " + kinds + " \"" + what + "\" on this page"); return null; }
-        if (n < 0 || n >= hits.Count) { _phone.Print("[host] only " + hits.Count + " of \"" + what + "\" on this page"); return null; }
+        if (hits.Count == 0)
+        {
+            if (!quiet) _phone.Print("[host] no " + kinds + " \"" + what + "\" on this page");
+            return null;
+        }
+        if (n < 0 || n >= hits.Count)
+        {
+            if (!quiet) _phone.Print("[host] only " + hits.Count + " of \"" + what + "\" on this page");
+            return null;
+        }
         return hits[n];
     }
 
@@ -567,9 +589,42 @@ internal sealed class Screen
             ((IMenuItemController)tool).Activate();
             return;
         }
-        var hit = FindOne(page, args, e => e is VisualElement, "control", out _);
-        if (hit == null) return;
-        TapElement(hit);
+        var hit = FindOne(page, args, e => e is VisualElement, "control", out _, quiet: true);
+        if (hit != null) { TapElement(hit); return; }
+        // A swipe item of a SwipeView, or a context action of a list cell, by its text.
+        var menus = MenuItemsOn(page).ToList();
+        string key = args;
+        int n = 0;
+        var found = menus.Where(m => string.Equals(m.Text?.Trim(), key, StringComparison.OrdinalIgnoreCase)).ToList();
+        int sp = args.LastIndexOf(' ');
+        if (found.Count == 0 && sp > 0 && int.TryParse(args.Substring(sp + 1), out n))
+        {
+            key = args.Substring(0, sp).Trim();
+            found = menus.Where(m => string.Equals(m.Text?.Trim(), key, StringComparison.OrdinalIgnoreCase)).ToList();
+        }
+        if (found.Count > n && n >= 0)
+        {
+            var item = found[n];
+            if (!item.IsEnabled) { _phone.Print("[host] " + item.Text + " is disabled"); return; }
+            if (item is Microsoft.Maui.ISwipeItem swipe) swipe.OnInvoked();
+            else ((IMenuItemController)item).Activate();
+            return;
+        }
+        FindOne(page, args, e => e is VisualElement, "control", out _);
+    }
+
+    /// <summary>Swipe items and cell context actions on the page, in screen order.</summary>
+    private IEnumerable<MenuItem> MenuItemsOn(Page page)
+    {
+        foreach (var s in Walk(page))
+        {
+            if (s.Element is SwipeView sv)
+                foreach (var items in new[] { sv.LeftItems, sv.RightItems, sv.TopItems, sv.BottomItems })
+                    if (items != null)
+                        foreach (var i in items.OfType<MenuItem>()) yield return i;
+            if (s.Element is Cell cell)
+                foreach (var i in cell.ContextActions) yield return i;
+        }
     }
 
     private void TapElement(Seen hit)
@@ -753,10 +808,8 @@ internal sealed class Screen
     private static IEnumerable<Element> Texts0(Element root)
     {
         yield return root;
-        if (root is IVisualTreeElement vte)
-            foreach (var c in vte.GetVisualChildren())
-                if (c is Element ce)
-                    foreach (var x in Texts0(ce)) yield return x;
+        foreach (var c in Children(root))
+            foreach (var x in Texts0(c)) yield return x;
     }
 
     private string Who(Seen s) => NameOf(s.Element) ?? ("\"" + CallText(s.Element) + "\"");
