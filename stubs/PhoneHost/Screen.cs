@@ -135,11 +135,12 @@ internal sealed class Screen
     internal sealed record Seen(Element Element, Element List, int Index);
 
     /// <summary>Visible elements in visual-tree order; the contents of list items follow their list.</summary>
-    private List<Seen> Walk(Page page)
+    private List<Seen> Walk(Element root)
     {
         var result = new List<Seen>();
-        Learn(page);
-        Visit(page, null, -1, result);
+        if (root == null) return result;
+        Learn(root);
+        Visit(root, null, -1, result);
         return result;
     }
 
@@ -479,7 +480,7 @@ internal sealed class Screen
 
     /// <summary>Visible controls called by the first words of `what` (x:Name first, then their
     /// text), in screen order, taking as few words as match; `rest` is the text after them.</summary>
-    private List<Seen> Find(Page page, string what, Func<Element, bool> accept, out string rest)
+    private List<Seen> Find(Element page, string what, Func<Element, bool> accept, out string rest)
     {
         var seen = Walk(page).Where(s => accept(s.Element)).ToList();
         rest = "";
@@ -510,7 +511,7 @@ internal sealed class Screen
 
     /// <summary>Resolves "NAME [TEXT]" or "NAME N" (the N-th, from 0, of several called NAME) to one
     /// control; prints why not when it cannot (unless quiet).</summary>
-    private Seen FindOne(Page page, string what, Func<Element, bool> accept, string kinds, out string rest, bool quiet = false)
+    private Seen FindOne(Element page, string what, Func<Element, bool> accept, string kinds, out string rest, bool quiet = false)
     {
         rest = "";
         what = what.Trim();
@@ -833,11 +834,28 @@ internal sealed class Screen
         if (string.IsNullOrWhiteSpace(args))
         {
             _phone.Print("menu:");
+            if (shell.FlyoutHeader is View header && Texts(header).ToList() is { Count: > 0 } head)
+                _phone.Print("  header: " + string.Join(" | ", head));
             foreach (var e in entries) _phone.Print("  " + ItemTitle(e));
+            if (shell.FlyoutFooter is View footer && Texts(footer).ToList() is { Count: > 0 } foot)
+                _phone.Print("  footer: " + string.Join(" | ", foot));
             return;
         }
         var hit = entries.FirstOrDefault(e => string.Equals(ItemTitle(e)?.Trim(), args.Trim(), StringComparison.OrdinalIgnoreCase));
-        if (hit == null) { _phone.Print("[host] no menu item \"" + args + "\" (menu lists them)"); return; }
+        if (hit == null)
+        {
+            // A control in the flyout's header or footer, by its name or text.
+            foreach (var part in new[] { shell.FlyoutHeader as View, shell.FlyoutFooter as View })
+            {
+                var control = part == null ? null : FindOne(part, args, e => e is VisualElement, "control", out _, quiet: true);
+                if (control == null) continue;
+                shell.FlyoutIsPresented = true;
+                TapElement(control);
+                return;
+            }
+            _phone.Print("[host] no menu item \"" + args + "\" (menu lists them)");
+            return;
+        }
         shell.FlyoutIsPresented = true;
         _ = _phone.Run(() => ((IShellController)shell).OnFlyoutItemSelectedAsync(hit));
     }
