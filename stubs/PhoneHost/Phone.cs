@@ -319,14 +319,14 @@ public sealed partial class Phone : IDisposable
             case "back": Back(); break;
             case "menu": screen.Menu(rest); break;
             case "tab": screen.Tab(rest); break;
-            case "file": File_(rest); break;
+            case "file": NextFile(rest); break;
             case "requests": PrintRequests(rest.Equals("all", StringComparison.OrdinalIgnoreCase)); break;
             case "quit": case "exit": HasQuit = true; Print("[host] bye"); break;
             default: Print("[host] unknown command: " + verb + " (show, type, tap, pick, check, enter, file, back, menu, tab, requests, quit)"); break;
         }
     }
 
-    private void File_(string path)
+    private void NextFile(string path)
     {
         if (path.Length == 0) { _nextFile = null; Print("[host] no file for the next picker"); return; }
         string full = Path.GetFullPath(path.Trim('"'));
