@@ -13,6 +13,30 @@ namespace TELRANOR.App.Views;
 public partial class Home : ContentPage
 {
     /// <summary>
+    /// Fills the menus whose ids this piece's handlers switch on from Core's SchoolMenu factories and
+    /// shows the sections the member's role uses: the Galravo menu for everyone, the school admin
+    /// panel for school staff (roles 18 to 22, Principal to SchoolStaff), the telecaller menu for
+    /// Telecaller (38) and ScholarImplementation (39). The sign-in button shows until someone signs in.
+    /// </summary>
+    private void SetupPage()
+    {
+        SchoolMenu schoolMenu = new SchoolMenu();
+        long roleId = App.Member?.SelectedStudent?.Role?.RoleId ?? 0;
+        btnRegistration.IsVisible = App.Member == null;
+        cvGalravoMenu.ItemsSource = schoolMenu.GetGalravoMenu();
+        if (roleId >= 18 && roleId <= 22)
+        {
+            cvSchoolMenu.ItemsSource = schoolMenu.GetSchoolMenu(roleId);
+            slSchoolMenu.IsVisible = true;
+        }
+        if (roleId == 38 || roleId == 39)
+        {
+            cvTelecallerMenu.ItemsSource = roleId == 38 ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
+            slTelecallerMenu.IsVisible = true;
+        }
+    }
+
+    /// <summary>
     /// Galravo menu handler: profile and role checks run before any navigation, so an unregistered
     /// member or one with no learning medium never reaches the switch. Exceptions are logged rather
     /// than rethrown, as an async void handler would otherwise crash the app.
@@ -20,6 +44,8 @@ public partial class Home : ContentPage
     private async void cvGalravoMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         try {
+            // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
+            if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvGalravoMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
             string MenuID = menu?.MenuId;
             // No member means no profile to check, so registration opens as a modal and nothing
@@ -105,6 +131,8 @@ public partial class Home : ContentPage
     {
         try
         {
+            // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
+            if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvSchoolMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
             string MenuID = menu?.MenuId;
             // The division's class is set to a fresh instance and then overwritten with the
@@ -122,7 +150,7 @@ public partial class Home : ContentPage
                     await Navigation.PushAsync(new ClassesMaster(App.Member.SelectedStudent.School));
                     break;
                 case "ScholarDashboard":
-                    await Navigation.PushAsync(new Dashboard(App.Member.SelectedStudent.School));
+                    await Navigation.PushAsync(new SchoolViews.Dashboard(App.Member.SelectedStudent.School));
                     break;
                 case "IMPSchoolMaster":
                     await Navigation.PushAsync(new SchoolMaster(App.Member.SelectedStudent.School));
@@ -161,6 +189,8 @@ public partial class Home : ContentPage
     {
         try
         {
+            // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
+            if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvTelecallerMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
             string MenuID = menu?.MenuId;
             switch (MenuID)
@@ -178,7 +208,7 @@ public partial class Home : ContentPage
                     await Navigation.PushAsync(new SalesReport());
                     break;
                 case "SchoolReg":
-                    await Navigation.PushAsync(new SchoolRegistration());
+                    await Navigation.PushAsync(new SchoolViews.SchoolRegistration());
                     break;
                 case "TeleMySchool":
                     // Both TeleMySchool and ScholarSchoolList open the same list with the

@@ -5,7 +5,7 @@ using Plugin.MauiMTAdmob;
 using System.Text.Json;
 #if WINDOWS
 using Windows.UI.Popups;
-#else
+#elif ANDROID
 using System;
 using Android.Content.PM;
 using Android.Widget;
@@ -145,6 +145,7 @@ public partial class Home : ContentPage
             Preferences.Set("AppVersionURLInfo", appVersionURLInfo);
             Preferences.Set("AppVersionURLInstall", appVersionURLInstall);
 
+#if INDIA
             FirebaseEvents firebaseEvents = new()
             {
                 AppVersionURLInfo = appVersionURLInfo,
@@ -157,6 +158,7 @@ public partial class Home : ContentPage
             };
 
             firebaseEvents.LTT(true);
+#endif
         }
         catch (Exception ex)
         {
@@ -172,11 +174,11 @@ public partial class Home : ContentPage
         }
         else
         {
-            _ = Shell.Current.Navigation.PushAsync(new VerifyAuthentication());
+            _ = Shell.Current.Navigation.PushAsync(new UserManagement.Registration());
         }
     }
 
-    private async void cvSchoolMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    private async void cvSchoolMenu_ApplicationMenuSelected(object sender, SelectionChangedEventArgs e)
     {
         try
         {
@@ -190,14 +192,16 @@ public partial class Home : ContentPage
             switch (schoolMenu.NAVIGATION_PAGE_CATEGORY_ID)
             {
                 case NavigationPageCategory.GMRT_REGISTRATION_INDIVIDUAL:
-                    await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Individuals, schoolMenu.APP_DISPLAY_CATEGORY));
+                    await Shell.Current.Navigation.PushAsync(new GMRTIndividualRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                     break;
                 case NavigationPageCategory.GMRT_REGISTRATION_INSTITUTE:
-                    await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Institutes, ""));
+                    await Shell.Current.Navigation.PushAsync(new ScienceExhibition.SchoolRegistration(0, "", null));
                     break;
+#if INDIA
                 case NavigationPageCategory.TELECALLERS:
                     await Shell.Current.Navigation.PushAsync(new TelecallersRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                     break;
+#endif
                 case NavigationPageCategory.NAVIGATE_TO_WEBSITE:
                     {
                         await Shell.Current.Navigation.PushAsync(new WebDisplay(schoolMenu.URL, schoolMenu.NAME));
@@ -209,10 +213,13 @@ public partial class Home : ContentPage
                 case NavigationPageCategory.PRESCHOOL:
                     if (schoolMenu.URL == "LP")
                         await Shell.Current.Navigation.PushAsync(new WebDisplay("LeadPolicy", schoolMenu.NAME));
+#if INDIA
                     else
                         await Shell.Current.Navigation.PushAsync(new SchoolStudentRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
+#endif
 
                     break;
+#if INDIA
                 case NavigationPageCategory.MEMBER_SERVICES:
                     switch (schoolMenu.ONLY_WEB_REGISTER_WITH_ROLE_ID_CSV)
                     {
@@ -240,6 +247,7 @@ public partial class Home : ContentPage
                             return;
                     }
                     break;
+#endif
                 default:
                     break;
             }
@@ -249,7 +257,7 @@ public partial class Home : ContentPage
             _ = await Tool.ExceptionHandler(ex, "TELRANOR.App/Views");
         }
     }
-    private async void cvTelecallerMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    private async void cvTelecallerMenu_ApplicationMenuSelected(object sender, SelectionChangedEventArgs e)
     {
 #if INDIA
         if (Tool.CheckAdVisibility() && Tool.can_show_ad())
@@ -284,14 +292,16 @@ public partial class Home : ContentPage
             switch (schoolMenu.NAVIGATION_PAGE_CATEGORY_ID)
             {
                 case NavigationPageCategory.GMRT_REGISTRATION_INDIVIDUAL:
-                    await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Individuals, schoolMenu.APP_DISPLAY_CATEGORY));
+                    await Shell.Current.Navigation.PushAsync(new GMRTIndividualRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                     break;
                 case NavigationPageCategory.GMRT_REGISTRATION_INSTITUTE:
-                    await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Institutes, ""));
+                    await Shell.Current.Navigation.PushAsync(new ScienceExhibition.SchoolRegistration(0, "", null));
                     break;
+#if INDIA
                 case NavigationPageCategory.TELECALLERS:
                     await Shell.Current.Navigation.PushAsync(new TelecallersRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                     break;
+#endif
                 case NavigationPageCategory.NAVIGATE_TO_WEBSITE:
                     {
                         await Shell.Current.Navigation.PushAsync(new WebDisplay(schoolMenu.URL, schoolMenu.NAME));
@@ -302,10 +312,13 @@ public partial class Home : ContentPage
                 case NavigationPageCategory.PRESCHOOL:
                     if (schoolMenu.URL == "LP")
                         await Shell.Current.Navigation.PushAsync(new WebDisplay("LeadPolicy", schoolMenu.NAME));
+#if INDIA
                     else
                         await Shell.Current.Navigation.PushAsync(new SchoolStudentRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
+#endif
 
                     break;
+#if INDIA
                 case NavigationPageCategory.MEMBER_SERVICES:
                     switch (schoolMenu.ONLY_WEB_REGISTER_WITH_ROLE_ID_CSV)
                     {
@@ -333,6 +346,7 @@ public partial class Home : ContentPage
                             return;
                     }
                     break;
+#endif
                 default:
                     break;
             }
@@ -343,7 +357,7 @@ public partial class Home : ContentPage
         }
     }
 
-    private async void cvGalravoMenu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    private async void cvGalravoMenu_ApplicationMenuSelected(object sender, SelectionChangedEventArgs e)
     {
         try
         {
@@ -388,23 +402,26 @@ public partial class Home : ContentPage
                             await Shell.Current.Navigation.PushAsync(new GMRTIndividualRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                             break;
                         default:
-                            await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Individuals, schoolMenu.APP_DISPLAY_CATEGORY));
+                            await Shell.Current.Navigation.PushAsync(new GMRTIndividualRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                             break;
                     }
                     break;
                 case NavigationPageCategory.GMRT_REGISTRATION_INSTITUTE:
-                    await Shell.Current.Navigation.PushAsync(new GraminUtthanYojanaRegistration(MemberType.Institutes, ""));
+                    await Shell.Current.Navigation.PushAsync(new ScienceExhibition.SchoolRegistration(0, "", null));
                     break;
+#if INDIA
                 case NavigationPageCategory.BLIND_STUDENT:
                 case NavigationPageCategory.DEAF_STUDENT:
                 case NavigationPageCategory.PRESCHOOL:
                     await Shell.Current.Navigation.PushAsync(new SchoolStudentRegistration(schoolMenu.APP_DISPLAY_CATEGORY));
                     break;
+#endif
                 case NavigationPageCategory.WEB_INSTALL:
                     {
                         await Launcher.OpenAsync(schoolMenu.URL);
                         return;
                     }
+#if INDIA
                 case NavigationPageCategory.TELECALLERS:
                 case NavigationPageCategory.MEMBER_SERVICES:
                     {
@@ -435,6 +452,7 @@ public partial class Home : ContentPage
                         }
                     }
                     break;
+#endif
                 default:
                     break;
             }
@@ -648,6 +666,7 @@ public partial class Home : ContentPage
             throw new Exception();
         }
     }
+#if INDIA
     private async void installguestapps()
     {
         try
@@ -678,10 +697,12 @@ public partial class Home : ContentPage
             await Tool.ExceptionHandler(ex, "Home.xaml.cs");
         }
     }
+#endif
     private void StartBackgroundJob(string PassingData)
     {
         try
         {
+#if ANDROID
             AndroidX.Work.Data passingData = new AndroidX.Work.Data.Builder().PutString("content", PassingData).Build();
             AndroidX.Work.Constraints constraints = new AndroidX.Work.Constraints.Builder().SetRequiredNetworkType(AndroidX.Work.NetworkType.Connected).Build();
 
@@ -691,6 +712,7 @@ public partial class Home : ContentPage
                     .SetConstraints(constraints)
                     .Build();
             AndroidX.Work.WorkManager.Instance.Enqueue(workRequest);
+#endif
         }
         catch (Exception ex)
         {
@@ -939,4 +961,26 @@ public partial class Home
             }
         };
     }
+
+    // Every menu list shows the same tile: the item's image over its name. Core's SchoolMenu items
+    // give MenuImage and MenuName; the server's ApplicationSchoolMenu items give NAME.
+    private static object CreateMenuTile()
+    {
+        Image image = new() { HeightRequest = 50, WidthRequest = 50 };
+        image.SetBinding(Image.SourceProperty, nameof(SchoolMenu.MenuImage));
+        Label name = new() { HorizontalTextAlignment = TextAlignment.Center, TextColor = Colors.Black, FontSize = 12 };
+        name.SetBinding(Label.TextProperty, nameof(SchoolMenu.MenuName));
+        Label serverName = new() { HorizontalTextAlignment = TextAlignment.Center, TextColor = Colors.Black, FontSize = 12 };
+        serverName.SetBinding(Label.TextProperty, nameof(ApplicationSchoolMenu.NAME));
+        return new StackLayout { Padding = new Thickness(5), Children = { image, name, serverName } };
+    }
+
+    private object CreateSchoolMenuItem() => CreateMenuTile();
+    private object CreateTelecallerMenuItem() => CreateMenuTile();
+    private object CreateGalravoMenuItem() => CreateMenuTile();
+    private object CreateGMRTMenuItem() => CreateMenuTile();
+    private object CreateKBMenuItem() => CreateMenuTile();
+    private object CreateVidnyangangaMenuItem() => CreateMenuTile();
+    private object CreateTwsMenuItem() => CreateMenuTile();
+    private object CreateLearnAcademicsMenuItem() => CreateMenuTile();
 }

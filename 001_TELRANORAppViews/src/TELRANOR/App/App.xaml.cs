@@ -1,12 +1,10 @@
 using TELRANOR.App.LocalDatabase;
-using TELRANOR.App.ViewModels;
 using TELRANOR.App.Views.UserProfile;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using MonkeyCache.FileStore;
 using System;
 using System.Collections.Generic;
-using WaitDialog = TELRANOR.Core.Common.WaitDialog;
 
 #if ANDROID
 using Android.App;
@@ -117,5 +115,13 @@ public partial class App : Application
         }
 
         return status == PermissionStatus.Granted;
+    }
+
+    /// <summary>
+    /// Shows a message of the app to the member, as an alert on the current page.
+    /// </summary>
+    public static async Task OpenNotification(TELRANOR.Core.Models.ViewModels.NotificationMessage notificationMessage)
+    {
+        await Current.MainPage.DisplayAlert(notificationMessage.Title, notificationMessage.Body, "Ok");
     }
 }

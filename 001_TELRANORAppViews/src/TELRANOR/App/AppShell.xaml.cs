@@ -31,6 +31,9 @@ namespace TELRANOR.App
                 // call below resolves only if the matching registration here stays in step with
                 // it.
                 Routing.RegisterRoute(nameof(Registration), typeof(Registration));
+                // Home's sign-in button goes to "MemberOptions" until the member has read it. Nothing
+                // here shows that page beyond its name, so the route opens the sign-in page.
+                Routing.RegisterRoute("MemberOptions", typeof(Registration));
                 Routing.RegisterRoute(nameof(GalravoStudentHome), typeof(GalravoStudentHome));
                 Routing.RegisterRoute(nameof(SchoolRank), typeof(SchoolRank));
                 Routing.RegisterRoute(nameof(ReportCard), typeof(ReportCard));
