@@ -31,7 +31,8 @@ public partial class ChangePassKey : ContentPage
             if (memberDataService.SaveSecurityKey(objLDBSetting))
             {
                 localDB.UpdateSetting(objLDBSetting);
-                App.Member.SecurityKey = localDB.GetSecurityKey();
+                // As UserList makes it: the local key with the selected profile's id appended.
+                App.Member.SecurityKey = localDB.GetSecurityKey() + "!" + App.Member.SelectedStudent.StudentId;
                 await DisplayAlert(App.AppName, "Login key changed.", "Ok");
             }
             else
