@@ -4,7 +4,6 @@ using TELRANOR.App.Views.SchoolViews;
 using TELRANOR.App.Views.ScienceExhibition;
 using TELRANOR.App.Views.TaskViews;
 using TELRANOR.App.Views.UserManagement;
-using TELRANOR.Core.Data;
 using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 
