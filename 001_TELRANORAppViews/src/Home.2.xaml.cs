@@ -143,7 +143,7 @@ public partial class Home : ContentPage
             {
                 case "MarkChapter":
                     // Passing null gives these screens no preset teacher or record to work from.
-                    await Navigation.PushAsync(new MarkLearnedChaptersTeacher(null));
+                    await Navigation.PushModalAsync(new MarkLearnedChaptersTeacher(null));
                     break;
                 case "ClassMaster":
                     await Navigation.PushAsync(new ClassesMaster(App.Member.SelectedStudent.School));

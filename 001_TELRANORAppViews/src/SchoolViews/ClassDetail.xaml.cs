@@ -44,7 +44,7 @@ public partial class ClassDetail : ContentPage
                 await Navigation.PushAsync(new TELRANOR.App.Views.Galravo.ClassChapterGalravoRank(selectedSection));
                 break;
             case "MarkChapter":
-                await Navigation.PushAsync(new Views.Galravo.MarkLearnedChaptersTeacher(null));
+                await Navigation.PushModalAsync(new Views.Galravo.MarkLearnedChaptersTeacher(null));
                 break;
         }
 
