@@ -63,7 +63,7 @@ public partial class ClassChapterGalravoRank : ContentPage
         else 
             this.btnBack.IsEnabled = true;
 
-        if (this.displyItemTo > this.lstUserLevel.Count)
+        if (this.displyItemTo >= this.lstUserLevel.Count)
         { 
             btnNext.IsEnabled = false;
             // On the short last page only the leftover items are taken: with 14 items and To moved

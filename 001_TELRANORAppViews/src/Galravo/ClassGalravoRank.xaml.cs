@@ -64,7 +64,7 @@ public partial class ClassGalravoRank : ContentPage
 		{
             btnBack.IsEnabled = true;
         }
-		if(displyItemTo> lstUserLevel.Count)
+		if(displyItemTo>= lstUserLevel.Count)
 		{
 			btnNext.IsEnabled = false;
 			// On the last page the window is shortened to what remains: with 14 students, from 12
