@@ -10,7 +10,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001"}]""");
         Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
         Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7,"SchoolName":"Sunrise School"},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolDivision":{"DivisionId":31}}]}]""");
+        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7,"SchoolName":"Sunrise School"},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
         Start();
         Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0");
         return Do("tab Services");
@@ -47,5 +47,38 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Report/GetSchoolScholarFacts?") && r.EndsWith("&schoolId=7"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/client/ApproveSchoolStaff?") && r.EndsWith("&studentId=3"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/client/GetClassSectionStudent?") && r.EndsWith("&sectionId=31"));
+    }
+
+    [Fact]
+    public void Job2_Teaching_standards_and_subjects_are_defined_from_the_school_menu()
+    {
+        Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}]""");
+        Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]""");
+        Reply("api/user/GetTeacherStandard.json", """[{"TeacherStandardMappingId":70,"Teacher":{"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":1}},"Stanadard":{"ClassId":8}}]""");
+        Reply("api/user/SaveTeacherStandard", "true");
+        Reply("api/user/GetStandardByTeacherId.json", """[{"TeacherStandardMappingId":70,"Stanadard":{"ClassId":8,"ClassName":"8th"},"School":{"SchoolId":7}},{"TeacherStandardMappingId":71,"Stanadard":{"ClassId":9,"ClassName":"9th"},"School":{"SchoolId":7}}]""");
+        Reply("api/client/GetDivisionByStandardId.json", """[{"DivisionId":31,"DivisionName":"A"},{"DivisionId":32,"DivisionName":"B"}]""");
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":11,"SubjectName":"Science"},{"SubjectId":12,"SubjectName":"Maths"}]""");
+        Reply("api/user/GetTeacherSubject.json", "[]");
+        Reply("api/user/SaveTeacherSubject", "true");
+        SignIn(18);
+
+        Assert.Contains("(DefineTeacherStandard)", Do("pick cvSchoolMenu 1"));
+        Assert.Contains("[0] [x] 8th", Do("show"));
+        Do("check 9th");
+        Assert.Contains("Saved Successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(Home)", Do("Ok"));
+
+        Assert.Contains("(DefineTeachingSubject)", Do("pick cvSchoolMenu 2"));
+        Assert.Contains("Please select teaching standard.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerStandard 0", "pick pickerDivision 0");
+        Assert.Contains("[1] [ ] Maths", Do("show"));
+        Do("check Maths");
+        Assert.Contains("Saved successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(Home)", Do("Ok", "tap btnComplete"));
+        Assert.Contains("POST /api/User/SaveTeacherStandard", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetTeacherSubject?") && r.EndsWith("&teacherId=501&divisionId=31"));
+        Assert.Contains("POST /api/user/SaveTeacherSubject", Requests);
     }
 }
