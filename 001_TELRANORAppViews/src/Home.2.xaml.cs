@@ -23,6 +23,7 @@ public partial class Home : ContentPage
         long roleId = App.Member?.SelectedStudent?.Role?.RoleId ?? 0;
         btnRegistration.IsVisible = App.Member == null;
         cvGalravoMenu.ItemsSource = schoolMenu.GetGalravoMenu();
+        cvGMRT.ItemsSource = schoolMenu.GetGMRTMenu().UnionBy(schoolMenu.GetMenu(), m => m.MenuId).ToList();
         if (roleId >= 18 && roleId <= 22)
         {
             cvSchoolMenu.ItemsSource = schoolMenu.GetSchoolMenu(roleId);
@@ -178,6 +179,45 @@ public partial class Home : ContentPage
             ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvSchoolMenu_SelectionChanged");
         }
 
+    }
+
+    /// <summary>
+    /// GMRT science exhibition menu handler: Core's exhibition ids (GetGMRTMenu and GetMenu) open the
+    /// ScienceExhibition pages; ids with no page here (aboutgmrt, Rules, result) do nothing.
+    /// </summary>
+    private async void cvGMRT_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        try
+        {
+            // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
+            if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvGMRT_ApplicationMenuSelected(sender, e); return; }
+            string MenuID = (e.CurrentSelection.FirstOrDefault() as SchoolMenu)?.MenuId;
+            ((CollectionView)sender).SelectedItem = null;
+            switch (MenuID)
+            {
+                case "MyProject":
+                    await Navigation.PushAsync(new MyProject(App.Member.SelectedStudent.School.SchoolId));
+                    break;
+                case "groupwise":
+                    await Navigation.PushAsync(new ExhibitionDetail());
+                    break;
+                case "schoolwise":
+                    await Navigation.PushAsync(new SchoolProjectListing());
+                    break;
+                case "ParticipantCertificate":
+                    await Navigation.PushAsync(new DownloadParticipantCertificate());
+                    break;
+                case "TeacherCertificate":
+                    await Navigation.PushAsync(new DownloadTeacherCertificate());
+                    break;
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvGMRT_SelectionChanged");
+        }
     }
 
     /// <summary>

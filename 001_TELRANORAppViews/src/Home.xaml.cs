@@ -381,7 +381,7 @@ public partial class Home : ContentPage
         }
     }
 
-    private async void cvGMRT_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    private async void cvGMRT_ApplicationMenuSelected(object sender, SelectionChangedEventArgs e)
     {
         try
         {

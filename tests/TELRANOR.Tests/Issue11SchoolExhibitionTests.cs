@@ -81,4 +81,34 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetTeacherSubject?") && r.EndsWith("&teacherId=501&divisionId=31"));
         Assert.Contains("POST /api/user/SaveTeacherSubject", Requests);
     }
+
+    [Fact]
+    public void Job3_A_school_registers_for_the_exhibition_and_edits_its_registration()
+    {
+        Reply("api/ScienceExhibition/GetProjectByStudentId.json", "[]");
+        Reply("api/ScienceExhibition/GetSchoolById.json", "[]");
+        Reply("api/ScienceExhibition/SaveSchool", "true");
+        Reply("api/ScienceExhibition/UpdateSchool", "true");
+        Assert.Contains("[2] My Project", SignIn(18) + Do("show"));
+
+        Assert.Contains("(SchoolProject)", Do("pick cvGMRT 2"));
+        Assert.Contains("btnSubmit Button: [Submit]", Do("tab School Registration", "show"));
+        Do("type txtSchoolName Sunrise School", "type txtSchoolAddress Main Road", "type txtSchoolTown Pune", "type txtSchoolPincode 411001",
+            "type txtPrincipalName R Patil", "type txtPrincipalMobileNo 55501", "type txtSciTeacherName1 M Joshi",
+            "type txtSciTeacherMobile1 5550100202", "type txtEmail s@school.example");
+        Assert.Contains("Principal mobile number only allowed 10 digit.", Do("tap btnSubmit"));
+        Do("Ok", "type txtPrincipalMobileNo 5550100201");
+        Assert.Contains("School information saved successfully.", Do("tap btnSubmit"));
+        Do("Ok");
+
+        Reply("api/ScienceExhibition/GetSchoolById.json", """[{"SchoolId":7,"SchoolName":"Sunrise School","SchoolAddress":"Main Road","SchoolTown":"Pune","SchoolPincode":"411001","PrincipalName":"R Patil","PrincipalMobileNo":"5550100201","SciTeacherName1":"M Joshi","SciTeacherMobileNo1":"5550100202","Email":"s@school.example"}]""");
+        string edit = Do("tab Projects", "tab School Registration", "show");
+        Assert.Contains("txtSchoolTown Entry: \"Pune\"", edit);
+        Assert.Contains("btnSubmit Button: [Update]", edit);
+        Do("type txtSchoolTown Pune City");
+        Assert.Contains("School information updated successfully.", Do("tap btnSubmit"));
+        Assert.Contains("POST /api/ScienceExhibition/SaveSchool", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/ScienceExhibition/GetSchoolById?") && r.EndsWith("&schoolId=7"));
+        Assert.Contains("PUT /api/ScienceExhibition/UpdateSchool", Requests);
+    }
 }
