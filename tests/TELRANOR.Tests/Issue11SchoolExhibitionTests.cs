@@ -111,4 +111,70 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/ScienceExhibition/GetSchoolById?") && r.EndsWith("&schoolId=7"));
         Assert.Contains("PUT /api/ScienceExhibition/UpdateSchool", Requests);
     }
+
+    const string Project301 = """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","ProjectConcept":"Sun heat","MaterialUsed":"Foil","SocietyBenefit":"Fuel saved","GuideTeacherName1":"M Joshi","GuideTeacherMobile1":"5550100202","CoverImage":"","VideoFileName":"","SchoolReg":{"SchoolId":7,"SchoolName":"Sunrise School"},"Group":{"GroupId":1},"Status":{"StatusId":13},"lstParticipant":[{"ParticipantId":41,"FirstName":"Om","MiddleName":"R","LastName":"Pawar","Standard":"8th","MobileNo":"5550100301"},{"ParticipantId":42,"FirstName":"Sia","MiddleName":"K","LastName":"More","Standard":"9th","MobileNo":"5550100302"}]}]""";
+
+    [Fact]
+    public void Job4_A_school_registers_a_project_adds_a_student_and_uploads_a_cover_photo()
+    {
+        Reply("api/ScienceExhibition/GetProjectByStudentId.json", """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","CoverImage":""},{"ProjectId":302,"ProjectNo":1202,"ProjectTitle":"Rain Alarm","CoverImage":"p302.jpg"}]""");
+        Reply("api/ScienceExhibition/GetSchoolById.json", "[]");
+        Reply("api/ScienceExhibition/GetAllProjectGroup.json", """[{"GroupId":1,"GroupName":"Energy"},{"GroupId":2,"GroupName":"Water"}]""");
+        Reply("api/ScienceExhibition/SaveProject", "305");
+        Reply("api/ScienceExhibition/GetProjectById.json", Project301);
+        Reply("api/ScienceExhibition/UpdateProject", "true");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}]""");
+        Reply("api/ScienceExhibition/SaveParticipant", "true");
+        Reply("api/ScienceExhibition/GetParticipantByProjectId.json", """[{"ParticipantId":41,"FirstName":"Om","MiddleName":"R","LastName":"Pawar","Standard":"8th"},{"ParticipantId":43,"FirstName":"Jay","MiddleName":"P","LastName":"Rao","Standard":"8th"}]""");
+        Reply("api/Competition/UploadVideo", "OK");
+        Reply("api/ScienceExhibition/UpdateCoverImageName", "true");
+        string cover = Path.Combine(Replies, "cover.jpg");
+        File.WriteAllBytes(cover, new byte[] { 0xff, 0xd8, 0xff, 0xd9 });
+        SignIn(18);
+
+        Do("pick cvGMRT 2");
+        Assert.Contains("[1] Project No: 1202 | Project Title: Rain Alarm", Do("show"));
+        Do("tap btnNewProject", "type txtProjectTitle Wind Mill");
+        Assert.Contains("Please fill all red color information.", Do("tap btnSubmitProject"));
+        Do("Ok", "pick pickGroup 1", "type txtSchoolName Sunrise School", "type txtProjectConcept Wind power", "type txtMaterialUsed Paper",
+            "type txtSocietyBenefit Power", "type txtGuideTeacher1 M Joshi", "type txtGuideTeacherMobile1 5550100202");
+        Assert.Contains("Project information saved successfully.", Do("tap btnSubmitProject"));
+        Assert.Contains("(SchoolProject)", Do("Ok"));
+
+        Do("pick cvSEVideos 0");
+        Assert.Contains("btnSubmitProject Button: [Update]", Do("show"));
+        Do("type txtProjectTitle Solar Cooker 2");
+        Assert.Contains("Project information updated successfully.", Do("tap btnSubmitProject"));
+        Do("Ok", "tap btnParticipant");
+        Assert.Contains("[1] Name: Sia K More", Do("show"));
+        Do("tap btnNewStudent", "type txtFirstName Jay", "type txtMiddleName P", "type txtLastName Rao", "pick pickStandard 0", "type txtParticipantMobile 5550100303");
+        Assert.Contains("Student information saved successfully.", Do("tap btnSubmitPersonalInfo"));
+        Assert.Contains("[1] Name: Jay P Rao", Do("Ok", "show"));
+
+        Do("back", "tap btnCoverImage");
+        Assert.Contains("Please select image.", Do("tap btnUploadImage"));
+        Do("Ok", "file " + cover, "tap imgCover");
+        Do("tap btnUploadImage");
+        Assert.Contains("Image uploaded successfully.", Do("Ok"));
+        Do("Ok", "back", "tap btnVideo");
+        Assert.Contains("Please select video file.", Do("tap btnUploadVideo"));
+
+        Assert.Contains("POST /api/ScienceExhibition/SaveProject", Requests);
+        Assert.Contains("PUT /api/ScienceExhibition/UpdateProject", Requests);
+        Assert.Contains("POST /api/ScienceExhibition/SaveParticipant", Requests);
+        Assert.Contains("POST /api/Competition/UploadVideo", Requests);
+        Assert.Contains("PUT /api/ScienceExhibition/UpdateCoverImageName", Requests);
+    }
+
+    [Fact]
+    public async Task Job4_Video_UploadFile_posts_the_exhibition_s_files_and_sends_nothing_for_a_name_it_does_not_know()
+    {
+        Reply("api/Competition/UploadVideo", "OK");
+        Start();
+        var video = new TELRANOR.Core.Model.Video { FileName = "1201.mp4", FileData = new byte[] { 1, 2, 3 } };
+
+        Assert.Equal("OK", await video.UploadFile(video, "video", "GMRT"));
+        Assert.Equal("OK", await video.UploadFile(video, "video", "VELSAFEN"));
+        Assert.Single(Requests, r => r == "POST /api/Competition/UploadVideo");
+    }
 }

@@ -133,7 +133,7 @@ public partial class UploadVideo : ContentPage
                 // re-uploading for the same project reuses the same name.
                 video.FileName = selectedProject.ProjectNo + ".mp4";
 
-                string saveResult = await video.UploadFile(video, "video", "VELSAFEN");
+                string saveResult = await video.UploadFile(video, "video", "GMRT");
                 if (saveResult == "OK")
                 {
                     // The file name is recorded against the project only after the server reports
