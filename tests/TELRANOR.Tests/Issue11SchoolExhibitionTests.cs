@@ -177,4 +177,39 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Equal("OK", await video.UploadFile(video, "video", "VELSAFEN"));
         Assert.Single(Requests, r => r == "POST /api/Competition/UploadVideo");
     }
+
+    [Fact]
+    public void Job5_Projects_are_browsed_by_group_and_by_school_rated_and_shared()
+    {
+        const string projects = """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","Participants":"Om Pawar","CoverImage":"x","VideoFileName":"1201.mp4","Views":12,"SchoolReg":{"SchoolId":7,"SchoolName":"Sunrise School","SchoolTown":"Pune"},"lstParticipant":[{"ParticipantId":41,"FirstName":"Om","LastName":"Pawar"}]},{"ProjectId":303,"ProjectNo":1203,"ProjectTitle":"Wind Mill","CoverImage":"","SchoolReg":{"SchoolId":8,"SchoolName":"Lotus School"},"lstParticipant":[]}]""";
+        Reply("api/ScienceExhibition/GetAllProjectGroup.json", """[{"GroupId":1,"GroupName":"Energy"},{"GroupId":2,"GroupName":"Water"}]""");
+        Reply("api/ScienceExhibition/GetProjectsByGroupId.json", projects);
+        Reply("api/ScienceExhibition/GetProjectsBySchoolId.json", projects);
+        Reply("api/ScienceExhibition/GetAllSchool.json", """[{"SchoolId":7,"SchoolName":"Sunrise School","SchoolTown":"Pune","ProjectCount":2},{"SchoolId":8,"SchoolName":"Lotus School","SchoolTown":"Nashik","ProjectCount":1},{"SchoolId":9,"SchoolName":"Empty School","ProjectCount":0}]""");
+        Reply("api/ScienceExhibition/GetAllEvaluationQuestion.json", """[{"QuestionId":1,"QuestionText":"Is the idea new?","IsPublicRatingQuestion":true,"Point":5},{"QuestionId":2,"QuestionText":"Judge only","Point":10}]""");
+        Reply("api/ScienceExhibition/SaveRating", "true");
+        SignIn(23);
+
+        Assert.Contains("(ProjectListing)", Do("pick cvGMRT 3"));
+        string group = Do("show");
+        Assert.Contains("[0] P No: 1201 | Solar Cooker | By: Om Pawar", group);
+        Assert.Contains("[1] P No: 1203 | Wind Mill", group);
+        Assert.Contains("https://links.example/link?gmrt=301", Do("tap ibShareProject 0"));
+        Do("tap btnRateProject 0");
+        Assert.Contains("Que 1/1) Is the idea new?", Do("show"));
+        Assert.Contains("Please give rating.", Do("tap btnRate"));
+        Do("Ok", "pick pickRating 3");
+        Assert.Contains("Thank you for your rating.", Do("tap btnRate"));
+        Assert.Contains("(ProjectListing)", Do("Ok"));
+
+        Do("tab School wise Projects");
+        string schools = Do("show");
+        Assert.Contains("[1] Lotus School | Place: Nashik", schools);
+        Assert.DoesNotContain("Empty School", schools);
+        Do("tap ibSchoolProject 1");
+        Assert.Contains("lblSchoolName Label: Lotus School (Nashik)", Do("show"));
+        Assert.Contains("GET /api/ScienceExhibition/GetProjectsByGroupId?groupId=1", Requests);
+        Assert.Contains("POST /api/ScienceExhibition/SaveRating", Requests);
+        Assert.Contains("GET /api/ScienceExhibition/GetProjectsBySchoolId?schoolId=8", Requests);
+    }
 }
