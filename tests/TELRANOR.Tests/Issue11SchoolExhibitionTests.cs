@@ -212,4 +212,29 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains("POST /api/ScienceExhibition/SaveRating", Requests);
         Assert.Contains("GET /api/ScienceExhibition/GetProjectsBySchoolId?schoolId=8", Requests);
     }
+
+    [Fact]
+    public void Job6_Participant_and_guide_teacher_certificates_open_as_PDFs()
+    {
+        Reply("api/ScienceExhibition/GetPendingCertificates.json", """[{"ParticipantId":41,"FirstName":"Om","LastName":"Pawar","Standard":"8th","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}},{"ParticipantId":42,"FirstName":"Sia","LastName":"More","Standard":"9th","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}}]""");
+        Reply("api/ScienceExhibition/GetGuideTeacherByProjectNo.json", """[{"ParticipantId":1,"FirstName":"M Joshi","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}},{"ParticipantId":2,"FirstName":"R Kale","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}}]""");
+        Reply("api/CompetitionReport/GetGMRTParticipantCertificate", "true");
+        Reply("api/CompetitionReport/GetGuideTeacherCertificate", "true");
+        SignIn(23);
+
+        Assert.Contains("(DownloadParticipantCertificate)", Do("pick cvGMRT 6"));
+        Do("type txtProjectNo 12a");
+        Assert.Contains("Please enter project no.", Do("tap btnSearchParticipant"));
+        Do("Ok", "type txtProjectNo 1201", "tap btnSearchParticipant");
+        Assert.Contains("[1] Name: Sia More Std: 9th | Project: Solar Cooker (1201)", Do("show"));
+        Assert.Contains("/reports/GMRTSEP202442.pdf", Do("tap ibDownloadCertificate 1"));
+
+        Do("back");
+        Assert.Contains("(DownloadTeacherCertificate)", Do("pick cvGMRT 7"));
+        Do("type txtProjectNo 1201", "tap btnSearchParticipant");
+        Assert.Contains("[1] R Kale", Do("show"));
+        Assert.Contains("/reports/GMRTSEGT202412011.pdf", Do("tap ibDownloadCertificate 0"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/CompetitionReport/GetGMRTParticipantCertificate?") && r.EndsWith("&participantId=42"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/CompetitionReport/GetGuideTeacherCertificate?") && r.EndsWith("&projectNo=1201&teacherNo=1"));
+    }
 }
