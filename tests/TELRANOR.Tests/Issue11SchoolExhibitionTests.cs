@@ -237,4 +237,29 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/CompetitionReport/GetGMRTParticipantCertificate?") && r.EndsWith("&participantId=42"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/CompetitionReport/GetGuideTeacherCertificate?") && r.EndsWith("&projectNo=1201&teacherNo=1"));
     }
+
+    [Fact]
+    public void Job7_An_evaluator_marks_an_allocated_project_question_by_question()
+    {
+        Reply("api/VidnyanGanga/GetProjectsForEvaluation.json", """[{"ProjectId":501,"ProjectNo":2201,"ProjectTitle":"Water Filter","AllocationId":900},{"ProjectId":502,"ProjectNo":2202,"ProjectTitle":"Seed Drone","AllocationId":901}]""");
+        Reply("api/VidnyanGanga/GetEvaluationQueByProjectId.json", """[{"ProjectId":501,"lstEvaQuestion":[{"QuestionId":1,"QuestionText":"Originality","Point":5,"Rating":-1},{"QuestionId":2,"QuestionText":"Presentation","Point":5,"Rating":2}]}]""");
+        Reply("api/VidnyanGanga/SaveEvaluationRating", "true");
+        SignIn(18);
+
+        Assert.Contains("(Evaluation)", Do("pick cvSchoolMenu 5"));
+        Assert.Contains("[1] Project Title: Seed Drone", Do("show"));
+        Do("tap btnRateProject 0");
+        Assert.Contains("Que 1/2) Originality", Do("show"));
+        Assert.Contains("(VideoPlayerView)", Do("tap btnPlay"));
+        Do("back");
+        Assert.Contains("Please give marks.", Do("tap btnRate"));
+        Do("Ok", "pick pickMarks 3");
+        Assert.Contains("Marks saved.", Do("tap btnRate"));
+        string second = Do("Ok", "show");
+        Assert.Contains("Que 2/2) Presentation", second);
+        Assert.Contains("pickMarks Picker: (Enter marks) 2 (disabled)", second);
+        Assert.Contains("(Evaluation)", Do("tap btnRate"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/VidnyanGanga/GetEvaluationQueByProjectId?") && r.EndsWith("&allocationId=900"));
+        Assert.Single(Requests, r => r == "POST /api/VidnyanGanga/SaveEvaluationRating");
+    }
 }
