@@ -1,0 +1,41 @@
+namespace TELRANOR.Tests;
+
+/// <summary>Issue 9 jobs 1-8: the account, the task list and the flyout's own pages, each run from the start.</summary>
+public class Issue9AccountTests : PhoneTest
+{
+    const string Asha = """{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","ReferralCode":"ASHA12","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","MemberId":112,"PhotoFileName":"","Role":{"RoleId":23,"RoleName":"Student"}}]}""";
+
+    /// <summary>The real sign-in (as StartTests does it): ends on the profile list.</summary>
+    string SignIn(string member = Asha)
+    {
+        Reply("api/user/SendLoginOTP.json", "[" + member + "]");
+        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
+        Reply("api/user/SaveSecurityKey", "true");
+        Reply("api/user/GetMemberById.json", "[" + member + "]");
+        Start();
+        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456");
+        return Do("tap btnLogin");
+    }
+
+    [Fact]
+    public void Job1_Register_by_OTP_checks_the_pincode_and_the_OTP_and_opens_the_app()
+    {
+        Reply("api/user/ValidateUser.json", """[{"MemberId":113,"FirstName":"Ravi","LastName":"Rao","MiddleName":"OTP sent to 5550100002","PrimaryMobileNo":"5550100002","lstStudent":[{"StudentId":502,"FirstName":"Ravi","LastName":"Rao","Role":{"RoleId":21}}]}]""");
+        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
+        Reply("api/user/SaveSecurityKey", "true");
+        Reply("api/user/GetMemberById.json", """[{"MemberId":113,"FirstName":"Ravi","LastName":"Rao","lstStudent":[{"StudentId":502,"FirstName":"Ravi","LastName":"Rao","PhotoFileName":"","Role":{"RoleId":21}}]}]""");
+        Start();
+        Do("tap Login OR Register", "tap rbOption2", "type FirstNameEntry Ravi", "type LastNameEntry Rao",
+           "type MobileEntry 5550100002", "type PincodeEntry 41100", "pick RolePicker 2");
+        Assert.Contains("[alert] Growing Dots | Please enter 6 digits pincode", Do("tap GetOtpButton"));
+        Do("Ok", "type PincodeEntry 411001", "tap GetOtpButton");
+        Assert.Contains("lblMsg Label: OTP sent to 5550100002", Do("show"));
+        Do("type OtpEntry 999999");
+        Assert.Contains("Please enter correct OTP.", Do("tap SubmitButton"));
+        Do("Ok", "type OtpEntry 123456");
+        Assert.Contains("(TaskPage)", Do("tap SubmitButton"));
+        Assert.Contains(Requests, r => r == "POST /api/user/ValidateUser");
+        Assert.Contains("PUT /api/user/SaveSecurityKey", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetMemberById?securityKey=113"));
+    }
+}
