@@ -38,4 +38,23 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("PUT /api/user/SaveSecurityKey", Requests);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetMemberById?securityKey=113"));
     }
+
+    [Fact]
+    public void Job2_Add_a_profile_pick_one_and_switch_profile_from_the_flyout()
+    {
+        Reply("api/Candidate/SaveStudent", "true");
+        SignIn("""{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23}},{"StudentId":503,"FirstName":"Mira","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23}}]}""");
+        Assert.Contains("[3] Add Parent profile", Do("show"));
+        Assert.Contains("(NewUserReg)", Do("pick cvUserList 2"));
+        Do("type FirstNameEntry Nina", "type LastNameEntry Patil");
+        Assert.Contains("Please select any option from who are you list", Do("tap SubmitButton"));
+        Do("Ok", "pick RolePicker 0");
+        Assert.Contains("(UserList)", Do("tap SubmitButton"));
+        Assert.Contains("POST /api/Candidate/SaveStudent", Requests);
+        Assert.Contains("(TaskPage)", Do("pick cvUserList 1"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask") && r.EndsWith("!503&studentId=503"));
+        Assert.Contains("(UserList)", Do("menu Switch Profile"));
+        Assert.Contains("(TaskPage)", Do("pick cvUserList 0"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask") && r.EndsWith("!501&studentId=501"));
+    }
 }
