@@ -57,4 +57,25 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("(TaskPage)", Do("pick cvUserList 0"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask") && r.EndsWith("!501&studentId=501"));
     }
+
+    [Fact]
+    public void Job3_Update_Profile_checks_the_pincode_and_saves_the_student()
+    {
+        Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"Marathi"},{"LearningMediumId":2,"LearningMediumName":"English"}]""");
+        Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
+        Reply("api/Client/GetDivisionByStandardId.json", """[{"DivisionId":1,"DivisionName":"A"},{"DivisionId":2,"DivisionName":"B"}]""");
+        Reply("api/Candidate/UpdateStudentMaster", "true");
+        SignIn("""{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","BirthDate":"2012-05-04","Pincode":"41100","Role":{"RoleId":23},"School":{"SchoolId":7,"SchoolName":"Green Valley School"},"SchoolBoard":{"BoardId":1},"SchoolClass":{"ClassId":6},"SchoolDivision":{"DivisionId":2},"LearningMedium":{"LearningMediumId":2},"Gender":{"GenderId":2},"Language":{"LanguageId":2}}]}""");
+        Do("pick cvUserList 0");
+        Assert.Contains("(EditProfile)", Do("menu Update Profile"));
+        string page = Do("show");
+        Assert.Contains("lblSchoolName Label: Green Valley School", page);
+        Assert.Contains("pickDivision Picker: (Select Division) B", page);
+        Assert.Contains("Please enter pincode in 6 digit only.", Do("tap btnSubmit"));
+        Do("Ok", "type txtPincode 411001");
+        Assert.Contains("Profile information updated successfully.", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/Candidate/UpdateStudentMaster", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=6&schoolId=7"));
+    }
 }
