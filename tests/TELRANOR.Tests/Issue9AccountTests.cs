@@ -78,4 +78,152 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("PUT /api/Candidate/UpdateStudentMaster", Requests);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=6&schoolId=7"));
     }
+
+    const string Student = """{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"School":{"SchoolId":7,"MembershipType":1},"SchoolBoard":{"BoardId":1},"SchoolClass":{"ClassId":6},"Language":{"LanguageId":2}}]}""";
+
+    /// <summary>Signs in, picks the profile and opens the task list's item 0 of the one task given (type, parameter).</summary>
+    string OpenTask(string type, string parameter = "", string member = Student)
+    {
+        Reply("api/user/GetStudentTask.json", $$$"""[{"StudentTaskId":9001,"TaskTitle":"Task {{{type}}}","TaskDescription":"To do","GDPoint":5,"Parameter":"{{{parameter}}}","TaskMaster":{"TaskTypeId":3,"TaskType":"{{{type}}}"}}]""");
+        Reply("api/user/UpdateTaskStatus", "true");
+        SignIn(member);
+        Do("pick cvUserList 0");
+        return Do("pick cvTask 0");
+    }
+
+    [Fact]
+    public void Job5_The_task_list_shows_each_task_and_an_info_task_is_read_and_completed()
+    {
+        Reply("api/user/GetTaskInfoByTaskTypeId.json", """[{"Title":"Galravo","Description":"<p>Short tests</p>"},{"Title":"Levels","Description":"<p>Ten questions</p>"}]""");
+        Reply("api/user/GetStudentTask.json", """[{"StudentTaskId":9001,"TaskTitle":"Welcome","TaskDescription":"Read how it works","Parameter":"","TaskMaster":{"TaskTypeId":3,"TaskType":"todo_info_student"}},{"StudentTaskId":9002,"TaskTitle":"Your gender","TaskDescription":"Tell us","Parameter":"","TaskMaster":{"TaskTypeId":10,"TaskType":"defineGender"}}]""");
+        Reply("api/user/UpdateTaskStatus", "true");
+        SignIn(Student);
+        Assert.Contains("(TaskPage)", Do("pick cvUserList 0"));
+        string list = Do("show");
+        Assert.Contains("[0] Welcome | Read how it works", list);
+        Assert.Contains("[1] Your gender | Tell us", list);
+        Assert.Contains("(DisplayTaskInfo)", Do("pick cvTask 0"));
+        Assert.Contains("lblTitle Label: Galravo (1/2)", Do("show"));
+        Do("tap btnSubmit");
+        Assert.Contains("btnSubmit Button: [Complete]", Do("show"));
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetTaskInfoByTaskTypeId") && r.EndsWith("&taskTypeId=3&languageId=2"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineGender_asks_for_a_gender_and_saves_it()
+    {
+        Reply("api/Candidate/UpdateGender", "true");
+        Assert.Contains("(DefineGender)", OpenTask("defineGender"));
+        Assert.Contains("Please select gender.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerGender 1");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/Candidate/UpdateGender", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineLanguage_asks_for_a_language_and_saves_it()
+    {
+        Reply("api/Candidate/UpdateAppLanguage", "true");
+        Assert.Contains("(DefineCommunicationLanguage)", OpenTask("defineLanguage"));
+        Assert.Contains("Please select your app language", Do("tap btnSubmit"));
+        Do("Ok", "pick LanguagePicker 1");
+        Assert.Contains("App language updated successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(TaskPage)", Do("Ok"));
+        Assert.Contains("PUT /api/Candidate/UpdateAppLanguage", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineLearningMedium_lists_the_boards_mediums_and_saves_one()
+    {
+        Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"Marathi"},{"LearningMediumId":2,"LearningMediumName":"English"}]""");
+        Reply("api/Candidate/UpdateLearningMedium", "true");
+        Assert.Contains("(DefineLearningMedium)", OpenTask("defineLearningMedium"));
+        Assert.Contains("[1] English", Do("show"));
+        Assert.Contains("Please select learning medium.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerLearningMedium 0");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Institute/GetLearningMedium") && r.EndsWith("&boardId=1"));
+        Assert.Contains("PUT /api/Candidate/UpdateLearningMedium", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineStandand_asks_for_board_and_standard_and_saves_them()
+    {
+        Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
+        Reply("api/Candidate/UpdateBoardStandard", "true");
+        Assert.Contains("(DefineStandard)", OpenTask("defineStandand"));
+        Assert.Contains("Please select standard.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerStandard 1");
+        Assert.Contains("Please select board.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerBoard 1");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/Candidate/UpdateBoardStandard", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineDOB_saves_the_birth_date()
+    {
+        Reply("api/Candidate/UpdateDateofBirth", "true");
+        Assert.Contains("(DefineDateOfBirth)", OpenTask("defineDOB"));
+        Assert.Contains("pickDob DatePicker:", Do("show"));
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/Candidate/UpdateDateofBirth", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_share_shares_the_text_and_completes()
+    {
+        Reply("api/user/GetShareContent.json", """[{"ContentId":21,"Content":"Join Galravo today","ImagePath":""}]""");
+        Assert.Contains("(ShareContentPage)", OpenTask("share", "21"));
+        Assert.Contains("lblMessage Label: Join Galravo today", Do("show"));
+        Assert.Contains("[share] RalneBex | Join Galravo today", Do("tap btnShareText"));
+        Assert.Contains("(TaskPage)", Do("tap btnComplete"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetShareContent") && r.EndsWith("&contentId=21"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_dbt_question_wants_an_option_and_tells_the_right_answer()
+    {
+        Reply("api/Content/GetQuestionById.json", """[{"QuestionText":"Capital of Maharashtra?","Options":[{"OptionText":"Nagpur"},{"OptionText":"Mumbai","isAnswer":true},{"OptionText":"Pune"},{"OptionText":"Nashik"}]}]""");
+        Assert.Contains("(DBTQuestion)", OpenTask("dbt_state", "31"));
+        Assert.Contains("lblQuestion Label: Capital of Maharashtra?", Do("show"));
+        Assert.Contains("Please select an option.", Do("tap btnSubmit"));
+        Do("OK", "check option1");
+        Assert.Contains("Your answer is wrong. Correct answer is Mumbai", Do("tap btnSubmit"));
+        Assert.Contains("(TaskPage)", Do("OK"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Content/GetQuestionById") && r.EndsWith("&questionId=31"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_curiosity_question_is_shown_and_completed()
+    {
+        Reply("api/Content/GetCuriosityQuestionById", "<p>Why is the sky blue?</p>");
+        Assert.Contains("(DisplayReportTask)", OpenTask("dbt_curiosity_que", "41"));
+        Assert.Contains("<body><p>Why is the sky blue?</p></body></html>\n", Do("show") + "\n");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_defineSchool_searches_the_tehsils_schools_and_saves_the_one_confirmed()
+    {
+        Reply("api/Common/GetState.json", """[{"StateId":1,"StateName":"Maharashtra"},{"StateId":2,"StateName":"Goa"}]""");
+        Reply("api/Common/GetDistrict.json", """[{"DistrictId":3,"DistrictName":"Pune"},{"DistrictId":4,"DistrictName":"Satara"}]""");
+        Reply("api/Common/GetSubDistrict.json", """[{"SubDistrictId":5,"SubDistrictName":"Haveli"},{"SubDistrictId":6,"SubDistrictName":"Mulshi"}]""");
+        Reply("api/Institute/SearchSchool.json", """[{"SchoolId":7,"SchoolName":"Green Valley School"},{"SchoolId":8,"SchoolName":"Green Hill School"}]""");
+        Reply("api/Candidate/UpdateSchool", "true");
+        Assert.Contains("(DefineSchools)", OpenTask("defineSchool"));
+        Assert.Contains("Please select Tahsil.", Do("tap btnSearch"));
+        Do("Ok", "pick pickerState 0", "pick pickerDistrict 0", "pick pickerSubDistrict 1", "type txtSchoolNameKeyword green", "tap btnSearch");
+        Assert.Contains("[1] Green Hill School", Do("show"));
+        Assert.Contains("You select Green Hill School. Is this your school?", Do("pick cvSchool 1"));
+        Assert.Contains("(TaskPage)", Do("Yes"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Institute/SearchSchool") && r.EndsWith("&subDistrictId=6&keyword=green"));
+        Assert.Contains("PUT /api/Candidate/UpdateSchool", Requests);
+    }
 }

@@ -45,11 +45,11 @@ public partial class DisplayReportTask : ContentPage
                     htmlContent = await new CuriosityQuestion().GetCuriosityQuestionById(App.Member.SecurityKey, Convert.ToInt64(selectedTask.Parameter));
                     // The fragment is wrapped in a full page whose body style lets long content
                     // scroll inside the WebView.
-                    htmlContent = "<!DOCTYPE html><html><head><style>body {overflow: auto;-webkit-overflow-scrolling: touch;}</style></head><body>" + htmlContent + "</body></html>\"";
+                    htmlContent = "<!DOCTYPE html><html><head><style>body {overflow: auto;-webkit-overflow-scrolling: touch;}</style></head><body>" + htmlContent + "</body></html>";
                     break;
                 case "day_in_history":
                     htmlContent = await Helper.Utilities.GetHtmlContentAsync(Setting.dnyContentURI + selectedTask.Parameter + ".htm");
-                    htmlContent = "<!DOCTYPE html><html><head><style>body {overflow: auto;-webkit-overflow-scrolling: touch;}</style></head><body>" + htmlContent + "</body></html>\"";
+                    htmlContent = "<!DOCTYPE html><html><head><style>body {overflow: auto;-webkit-overflow-scrolling: touch;}</style></head><body>" + htmlContent + "</body></html>";
                     break;
             }
             // Any exception from the fetch skips this call, so the WebView keeps its previous
