@@ -226,4 +226,79 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Institute/SearchSchool") && r.EndsWith("&subDistrictId=6&keyword=green"));
         Assert.Contains("PUT /api/Candidate/UpdateSchool", Requests);
     }
+
+    const string Teacher = """{"MemberId":114,"FirstName":"Sunil","LastName":"Joshi","lstStudent":[{"StudentId":601,"FirstName":"Sunil","LastName":"Joshi","PhotoFileName":"","Role":{"RoleId":21},"School":{"SchoolId":7},"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":2},"Language":{"LanguageId":2}}]}""";
+    const string TeacherStandards = """[{"TeacherStandardMappingId":71,"Stanadard":{"ClassId":5,"ClassName":"5th"},"School":{"SchoolId":7},"Board":{"BoardId":1},"LearningMedium":{"LearningMediumId":2},"Teacher":{"StudentId":601,"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":2}}},{"TeacherStandardMappingId":72,"Stanadard":{"ClassId":6,"ClassName":"6th"},"School":{"SchoolId":7},"Board":{"BoardId":1},"LearningMedium":{"LearningMediumId":2}}]""";
+    const string Divisions = """[{"DivisionId":1,"DivisionName":"A"},{"DivisionId":2,"DivisionName":"B"}]""";
+
+    [Fact]
+    public void Job5_Task_defineStandand_of_a_membership_5_school_saves_board_standard_and_division()
+    {
+        Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
+        Reply("api/Client/GetDivisionByStandardId.json", Divisions);
+        Reply("api/Candidate/UpdateBoardStandardDivision", "true");
+        Assert.Contains("(DefineStandardAndDivision)", OpenTask("defineStandand", "", Student.Replace("\"MembershipType\":1", "\"MembershipType\":5")));
+        Do("pick pickerBoard 0", "pick pickerStandard 1");
+        Assert.Contains("Please select division.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerDivision 1");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=6&schoolId=7"));
+        Assert.Contains("PUT /api/Candidate/UpdateBoardStandardDivision", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_define_teaching_standard_ticks_the_saved_standards_and_saves_the_change()
+    {
+        Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
+        Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
+        Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"Marathi"},{"LearningMediumId":2,"LearningMediumName":"English"}]""");
+        Reply("api/user/GetTeacherStandard.json", """[{"TeacherStandardMappingId":71,"Stanadard":{"ClassId":5},"Teacher":{"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":2}}}]""");
+        Reply("api/user/SaveTeacherStandard", "true");
+        Assert.Contains("(DefineTeacherStandard)", OpenTask("define_teaching_standard", "", Teacher));
+        string page = Do("show");
+        Assert.Contains("[0] [x] 5th", page);
+        Assert.Contains("pickerLearningMedium Picker: (Select Learning Medium) English", page);
+        Do("check 6th");
+        Assert.Contains("Saved Successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(TaskPage)", Do("Ok"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/User/GetTeacherStandard") && r.EndsWith("&teacherId=601"));
+        Assert.Contains("POST /api/User/SaveTeacherStandard", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_define_teaching_subject_saves_the_divisions_subjects_and_completes()
+    {
+        Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
+        Reply("api/Client/GetDivisionByStandardId.json", Divisions);
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":81,"SubjectName":"Maths"},{"SubjectId":82,"SubjectName":"Science"}]""");
+        Reply("api/user/GetTeacherSubject.json", """[{"TeacherSubjectSectionId":91,"Subject":{"SubjectId":81}}]""");
+        Reply("api/user/SaveTeacherSubject", "true");
+        Assert.Contains("(DefineTeachingSubject)", OpenTask("define_teaching_subject", "", Teacher));
+        Assert.Contains("Please select teaching standard.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerStandard 1", "pick pickerDivision 0");
+        string page = Do("show");
+        Assert.Contains("[2] Create new division (Click here)", page);
+        Assert.Contains("[0] [x] Maths", page);
+        Do("check Science");
+        Assert.Contains("Saved successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(TaskPage)", Do("Ok", "tap btnComplete"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetSubject") && r.EndsWith("&standardId=6&boardId=1&mediumId=2"));
+        Assert.Contains("POST /api/user/SaveTeacherSubject", Requests);
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_define_class_teacher_saves_the_division_picked()
+    {
+        Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
+        Reply("api/Client/GetDivisionByStandardId.json", Divisions);
+        Reply("api/user/UpdateClassTeacher", "true");
+        Assert.Contains("(DefineDivisionClassTeacher)", OpenTask("define_class_teacher", "", Teacher));
+        Assert.Contains("Please select division.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickerStandard 0", "pick pickerDivision 1");
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=5&schoolId=7"));
+        Assert.Contains("PUT /api/user/UpdateClassTeacher", Requests);
+    }
 }
