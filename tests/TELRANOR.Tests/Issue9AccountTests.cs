@@ -301,4 +301,18 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=5&schoolId=7"));
         Assert.Contains("PUT /api/user/UpdateClassTeacher", Requests);
     }
+
+    [Fact]
+    public void Job6_Notifications_from_the_flyout_list_the_profiles_messages()
+    {
+        Reply("api/user/GetStudentTask.json", "[]");
+        Reply("api/Notification/GetNotificationByStudentId.json", """[{"Title":"Exam on Monday","Description":"Maths level test","ImageName":"","CreateTime":"2026-12-10T09:00:00"},{"Title":"Holiday","Description":"School closed on Friday","ImageName":"","CreateTime":"2026-12-11T09:00:00"}]""");
+        SignIn(Student);
+        Do("pick cvUserList 0");
+        Assert.Contains("(NotificationList)", Do("menu Notifications"));
+        string page = Do("show");
+        Assert.Contains("[0] Exam on Monday | Maths level test", page);
+        Assert.Contains("[1] Holiday | School closed on Friday", page);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Notification/GetNotificationByStudentId") && r.EndsWith("!501&studentId=501"));
+    }
 }
