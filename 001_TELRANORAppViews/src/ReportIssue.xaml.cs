@@ -72,7 +72,7 @@ public partial class ReportIssue : ContentPage
         {
             var feedback = new Feedback();
             {
-                feedback.SecurityKey = App.Member.SecurityKey;
+                feedback.SecurityKey = App.Member?.SecurityKey;
                 if (!string.IsNullOrEmpty(photoImagePath))
                 {
                     // The stored name comes from the current Unix time in milliseconds, for

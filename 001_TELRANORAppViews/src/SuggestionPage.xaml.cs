@@ -38,12 +38,10 @@ public partial class SuggestionPage : ContentPage
         {
             var feedback = new Feedback();
             {
-                feedback.SecurityKey = App.Member.SecurityKey;
+                feedback.SecurityKey = App.Member?.SecurityKey;
                 feedback.Title = txtFeedbackTitle.Text;
                 feedback.Description = txtFeedbackDescription.Text;
                 feedback.Student = new Student();
-                // SecurityKey is read from App.Member before this check, so a null Member throws
-                // before the check is reached. The exception goes to the catch and is only logged.
                 if (App.Member != null)
                 {
                     feedback.Student.StudentId = App.Member.SelectedStudent.StudentId;

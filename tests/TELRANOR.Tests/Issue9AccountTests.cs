@@ -315,4 +315,28 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("[1] Holiday | School closed on Friday", page);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Notification/GetNotificationByStudentId") && r.EndsWith("!501&studentId=501"));
     }
+
+    [Fact]
+    public void Job7_Report_an_issue_with_a_photo_and_give_a_suggestion_before_signing_in()
+    {
+        Reply("api/feedback/SaveFeedback", "true");
+        Reply("photo.jpg", "JPEG");
+        Start();
+        Assert.Contains("(ReportIssue)", Do("menu Report Issue"));
+        Do("type txtFeedbackTitle App hangs");
+        Assert.Contains("Please enter issue details", Do("tap Submit"));
+        Do("Ok", "type txtFeedbackDescription The level list stops at 3", "file " + Path.Combine(Replies, "photo.jpg"), "tap imgIssue");
+        Assert.Contains("Issue saved successfully.", Do("tap Submit"));
+        Assert.Contains("(Home)", Do("Ok"));
+        string sent = Do("requests");
+        Assert.Contains("POST /api/feedback/SaveFeedback", sent);
+        Assert.Contains("\"FeedbackTypeId\":1,\"ImageName\":\"f_", sent);
+        Assert.Contains("\"ImageFileData\":\"SlBFRw==\"", sent);
+
+        Assert.Contains("(SuggestionPage)", Do("menu Give Suggestion to improve TELRANOR"));
+        Do("type txtFeedbackTitle Dark mode", "type txtFeedbackDescription Please add it");
+        Assert.Contains("Suggestion saved successfully.", Do("tap Submit"));
+        Assert.Contains("\"Title\":\"Dark mode\"", Do("Ok", "requests"));
+        Assert.Equal(2, Requests.Count(r => r == "POST /api/feedback/SaveFeedback"));
+    }
 }
