@@ -339,4 +339,32 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("\"Title\":\"Dark mode\"", Do("Ok", "requests"));
         Assert.Equal(2, Requests.Count(r => r == "POST /api/feedback/SaveFeedback"));
     }
+
+    [Fact]
+    public void Job8_The_flyouts_information_pages_links_and_a_parents_login_key()
+    {
+        foreach (var key in new[] { "about_zenrania", "gd_services", "reach_with_zenrania", "become_counsellor", "contact" })
+            Reply("DnyContent/" + key + ".htm", "<p>Text of " + key + "</p>");
+        Reply("api/user/GetStudentTask.json", "[]");
+        SignIn("""{"MemberId":115,"FirstName":"Lata","LastName":"Patil","PrimaryMobileNo":"5550100003","lstStudent":[{"StudentId":701,"FirstName":"Lata","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":14,"RoleName":"Parent"}}]}""");
+        Do("pick cvUserList 0");
+        Assert.Contains("(ChatPage)", Do("menu About Brightwater Academy (ZENRANIA)"));
+        Assert.Contains("<p>Text of about_zenrania</p>", Do("show"));
+        foreach (var (item, key) in new[] { ("RalneBex (TELRANOR) Services", "gd_services"), ("Reach 100K+ Student with ZENRANIA", "reach_with_zenrania"),
+                                            ("Become ZENRANIA's Education Counsellor", "become_counsellor"), ("Contact us", "contact") })
+        {
+            Do("back");
+            Assert.Contains("(DisplayHTMLPage)", Do("menu " + item));
+            Assert.Contains("<p>Text of " + key + "</p>", Do("show"));
+        }
+        Do("back");
+        Assert.Contains("[launcher] https://www.ralnebex.com/", Do("menu Visit RalneBex.com"));
+        Assert.Contains("[launcher] https://www.youtube.com/c/RalneBex", Do("menu Visit Youtube Channel"));
+        Assert.Contains("[launcher] https://www.facebook.com/iikralnebex", Do("menu Visit Facebook"));
+        Assert.Contains("[launcher] https://play.google.com/store/apps/details?id=", Do("menu Rate this app"));
+        Assert.Contains("(ChangePassKey)", Do("menu Change login key"));
+        Assert.Contains("Login key changed.", Do("tap btnChangeKey"));
+        Assert.Equal(2, Requests.Count(r => r == "PUT /api/user/SaveSecurityKey"));
+        Assert.Contains("GET /DnyContent/contact.htm", Requests);
+    }
 }
