@@ -367,4 +367,109 @@ public class Issue9AccountTests : PhoneTest
         Assert.Equal(2, Requests.Count(r => r == "PUT /api/user/SaveSecurityKey"));
         Assert.Contains("GET /DnyContent/contact.htm", Requests);
     }
+
+    const string GalravoStudent = """{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1}}]}""";
+    const string Level = """[{"UserLevelId":702,"LevelNo":2,"Chapter":{"ChapterId":42,"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"TotalQues":1,"SolvedQues":0,"Score":50}]""";
+
+    [Fact]
+    public void Job5_Task_complete_assessment_is_answered_to_its_report_card_and_completes()
+    {
+        Reply("api/galravo/GetGalravoUserLevelById.json", Level);
+        Reply("api/galravo/GetQuestionByGalravoLevel.json", """[{"Question":{"QuestionId":5,"QuestionText":"Which part makes food?","Option1Text":"Root","Option2Text":"Leaf","AnswerOption":2}}]""");
+        Reply("api/galravo/UpdateAnswerOfGalravoLevelQuestion", "true");
+        Reply("api/galravo/GetGalravoLevelScore.json", """[{"TotalQues":1,"CorrectAns":1,"Score":100}]""");
+        Assert.Contains("(AssessmentPage)", OpenTask("complete_assessment", "702", GalravoStudent));
+        Assert.Contains("Please select any one option.", Do("tap btnNext"));
+        Do("Ok", "check rbOption2");
+        Assert.Contains("Chapter Understanding score: 100%", Do("tap btnNext"));
+        Assert.Contains("(TaskPage)", Do("Ok"));
+        Assert.Contains("PUT /api/galravo/UpdateAnswerOfGalravoLevelQuestion", Requests);
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_view_assessment_result_pages_the_answer_sheet_and_completes()
+    {
+        Reply("api/galravo/GetGalravoUserLevelById.json", Level);
+        Reply("api/galravo/GetGalravoLevelResult.json", """[{"QuestionText":"Which part makes food?","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":2,"IsCorrect":true},{"QuestionText":"Plants need","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3}]""");
+        Assert.Contains("(AssessmentResult)", OpenTask("view_assessment_result", "702", GalravoStudent));
+        Assert.Contains("Your answer is correct.", Do("show"));
+        Do("tap btnNext");
+        Assert.Contains("Your answer is wrong.", Do("show"));
+        Assert.Contains("(TaskPage)", Do("tap Finished"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetGalravoLevelResult") && r.EndsWith("&userLevelId=702"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_galravo_activity_is_marked_complete()
+    {
+        Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":703,"LevelNo":2,"Chapter":{"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"LevelStatus":{"StatusId":173}}]""");
+        Reply("api/galravo/GetGalravoActivityLevelDetails.json", """[{"Link":""},{"Link":"https://diksha.example/v/1"}]""");
+        Reply("api/galravo/UpdateActivityCompletionStatus", "true");
+        Assert.Contains("(ActivityLevelPage)", OpenTask("galravo_activity", "703", GalravoStudent));
+        Assert.Contains("[1] [Diksha Videos]", Do("show"));
+        Assert.Contains("(TaskPage)", Do("tap btnSubmit"));
+        Assert.Contains("PUT /api/galravo/UpdateActivityCompletionStatus", Requests);
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_galravo_revision_test_is_answered_and_completes()
+    {
+        Reply("api/galravo/GetRevisionTestById.json", """[{"RevisionTestId":909,"RevisionTestNo":9,"ChapterNames":"Light","TotalQues":1,"SolvedQues":0}]""");
+        Reply("api/galravo/GetQuestionByRevisionTest.json", """[{"QuestionId":7,"QuestionText":"A shadow forms when light is ...","AnswerOption":1,"Chapter":{"ChapterName":"Light","Subject":{"SubjectName":"Science"}}}]""");
+        Reply("api/galravo/SaveAnswerRevisionTestQuestion", "true");
+        Assert.Contains("(RevisionAssessmentPage)", OpenTask("galravo_revision_test", "909", GalravoStudent));
+        Assert.Contains("Please select any one option.", Do("tap btnNext"));
+        Do("Ok", "check rbOption1");
+        Assert.Contains("(TaskPage)", Do("tap btnNext"));
+        Assert.Contains("POST /api/Galravo/SaveAnswerRevisionTestQuestion", Requests);
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_view_revision_test_result_pages_the_answer_sheet_and_completes()
+    {
+        Reply("api/galravo/GetRevisionTestById.json", """[{"RevisionTestId":909,"RevisionTestNo":9,"ChapterNames":"Light","TotalQues":2,"SolvedQues":2}]""");
+        Reply("api/galravo/GetRevisionTestResult.json", """[{"QuestionText":"A shadow forms when light is ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":1,"AnswerOption":1,"IsCorrect":true},{"QuestionText":"Light travels in ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3,"AnswerOption":2}]""");
+        Assert.Contains("(RevisionTestAnswersheetPage)", OpenTask("view_revision_test_result", "909", GalravoStudent));
+        Assert.Contains("Correct Answers: 1 (50.00%)", Do("show"));
+        Do("tap btnNext");
+        Assert.Contains("Correct Ans: 2", Do("show"));
+        Assert.Contains("(TaskPage)", Do("tap btnNext"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetRevisionTestResult") && r.EndsWith("&revisionTestId=909"));
+        Assert.Contains("PUT /api/user/UpdateTaskStatus", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_student_mark_chapter_wants_a_chapter_and_saves_it()
+    {
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
+        Reply("api/galravo/GetSubjectwiseUnlearnedChapter.json", """[{"ChapterId":43,"ChapterName":"Water"},{"ChapterId":44,"ChapterName":"Air"}]""");
+        Reply("api/galravo/SaveUserChapter", "true");
+        Assert.Contains("(MarkLearnedChapters)", OpenTask("student_mark_chapter", "", GalravoStudent));
+        Assert.Contains("lblTitle Label: Chapter List", Do("show"));
+        Assert.Contains("Please select chapters.", Do("tap btnLearnedChapers"));
+        Do("Ok", "pick pickSubject 0", "check Water");
+        Assert.Contains("(TaskPage)", Do("tap btnLearnedChapers"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseUnlearnedChapter") && r.EndsWith("&subjectId=1&studentId=501"));
+        Assert.Contains("POST /api/galravo/SaveUserChapter", Requests);
+    }
+
+    [Fact]
+    public void Job5_Task_teacher_mark_chapter_wants_a_chapter_and_saves_it()
+    {
+        Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
+        Reply("api/Client/GetDivisionByStandardId.json", Divisions);
+        Reply("api/galravo/GetSubjectByTeacherId.json", """[{"SubjectId":81,"SubjectName":"Maths"},{"SubjectId":82,"SubjectName":"Science"}]""");
+        Reply("api/galravo/GetTeacherSubjectwiseUnlearnedChapter.json", """[{"ChapterId":61,"ChapterName":"Fractions"},{"ChapterId":62,"ChapterName":"Angles"}]""");
+        Reply("api/galravo/SaveTeacherChapter", "true");
+        Assert.Contains("(MarkLearnedChaptersTeacher)", OpenTask("teacher_mark_chapter", "", Teacher));
+        Assert.Contains("Please select chapters.", Do("tap btnLearnedChapers"));
+        Do("Ok", "pick pickerStandard 1", "pick pickerDivision 0", "pick pickSubject 1", "pick pickChapter 1");
+        Assert.Contains("(TaskPage)", Do("tap btnLearnedChapers"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetTeacherSubjectwiseUnlearnedChapter") && r.EndsWith("&subjectId=82&divisionId=1"));
+        Assert.Contains("POST /api/galravo/SaveTeacherChapter", Requests);
+    }
 }
