@@ -309,6 +309,7 @@ public class Issue9AccountTests : PhoneTest
         Reply("api/Notification/GetNotificationByStudentId.json", """[{"Title":"Exam on Monday","Description":"Maths level test","ImageName":"","CreateTime":"2026-12-10T09:00:00"},{"Title":"Holiday","Description":"School closed on Friday","ImageName":"","CreateTime":"2026-12-11T09:00:00"}]""");
         SignIn(Student);
         Do("pick cvUserList 0");
+        Assert.Contains("No pending tasks. Click on Services tab.", Do("show"));
         Assert.Contains("(NotificationList)", Do("menu Notifications"));
         string page = Do("show");
         Assert.Contains("[0] Exam on Monday | Maths level test", page);
