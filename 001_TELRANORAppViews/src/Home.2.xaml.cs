@@ -33,6 +33,8 @@ public partial class Home : ContentPage
             cvTelecallerMenu.ItemsSource = roleId == 38 ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
             slTelecallerMenu.IsVisible = true;
         }
+        // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
+        cvVidnyanganga.ItemsSource = schoolMenu.GetVidnyanGangaMenu();
     }
 
     /// <summary>
@@ -231,6 +233,35 @@ public partial class Home : ContentPage
         {
             // The method name is passed so logged errors can be traced back to this handler.
             ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvTelecallerMenu_SelectionChanged");
+        }
+    }
+
+    /// <summary>
+    /// Opens the page of a Core SchoolMenu tile of the Vidnyan Ganga, Talk with Scientist, knowledge
+    /// bank and academic resource lists; their handlers in Home.xaml.cs pass those tiles here.
+    /// </summary>
+    private async Task OpenMenuPage(SchoolMenu menu)
+    {
+        try
+        {
+            switch (menu.MenuId)
+            {
+                case "ActivityVideos":
+                    await Navigation.PushAsync(new VidnyanGanga.AllActivityVideo());
+                    break;
+                case "HCSession":
+                    await Navigation.PushAsync(new VidnyanGanga.HCSession());
+                    break;
+                case "SubmitVideo":
+                    await Navigation.PushAsync(new VidnyanGanga.SubmitActivityVideo());
+                    break;
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.OpenMenuPage");
         }
     }
 }

@@ -1,0 +1,42 @@
+namespace TELRANOR.Tests;
+
+/// <summary>Issue 11 jobs 8 to 15: Vidnyan Ganga, Talk with Scientist and the learning resources from Home.</summary>
+public class Issue11VidnyanGangaResourceTests : PhoneTest
+{
+    /// <summary>Signs in as the student Asha Patil (as StartTests does) and opens Home's Services tab.</summary>
+    void SignIn()
+    {
+        Reply("api/Admin/ApkVersion.json", """{"AppVersionURL":"[]","ReferralLinkList":[{"reference_category_id":37}]}""");
+        Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001"}]""");
+        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
+        Reply("api/user/SaveSecurityKey", "true");
+        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
+        Start();
+        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0");
+        Assert.Contains("(Home)", Do("tab Services"));
+    }
+
+    [Fact]
+    public void Job8_hobby_class_sessions_activity_videos_and_submitting_a_link()
+    {
+        Reply("api/VGHC/GetHCSession.json", """[{"SessionId":1,"SessionName":"Paper Rockets","ExpertName":"Dr. Rao","Link":"https://video.example/s1"},{"SessionId":2,"SessionName":"Water Filters","ExpertName":"Ms. Joshi","Link":"https://video.example/s2"}]""");
+        Reply("api/VGHC/GetActivityVideoBySessionId.json", """[{"VideoId":11,"Title":"My rocket","Student":{"FirstName":"Asha"}},{"VideoId":12,"Title":"Rocket two","Student":{"FirstName":"Ravi"}}]""");
+        Reply("api/VGHC/GetActivityVideoByStudentId.json", """[{"VideoId":11,"Title":"My rocket","Student":{"FirstName":"Asha"}}]""");
+        Reply("api/VGHC/SaveActivityVideoLink", "true");
+        SignIn();
+
+        Assert.Contains("(HCSession)", Do("pick cvVidnyanganga 1"));
+        Assert.Contains("[browser] https://video.example/s2", Do("pick cvSession 1"));
+        Do("back");
+        Assert.Contains("(AllActivityVideo)", Do("pick cvVidnyanganga 0"));
+        Assert.Contains("[1] Title: Rocket two", Do("show"));
+        Assert.Contains("(MyActivityVideo)", Do("tap btnMyVideos"));
+        Assert.Contains("(SubmitActivityVideo)", Do("tap btnUploadVideos"));
+        Assert.Contains("Please fill all red color information.", Do("type txtTitle Rocket", "tap btnSubmit"));
+        Do("Ok", "type txtLink https://video.example/mine", "pick pickSessionName 1");
+        Assert.Contains("Video link saved successfully.", Do("tap btnSubmit"));
+        Assert.Contains("GET /api/VGHC/GetActivityVideoBySessionId?sessionId=1", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/VGHC/GetActivityVideoByStudentId?securityKey=112!") && r.EndsWith("&studentId=501"));
+        Assert.Contains("POST /api/VGHC/SaveActivityVideoLink", Requests);
+    }
+}
