@@ -255,6 +255,12 @@ public partial class Home : ContentPage
                 case "SubmitVideo":
                     await Navigation.PushAsync(new VidnyanGanga.SubmitActivityVideo());
                     break;
+                case "AskQuestion":
+                    await Navigation.PushAsync(new VidnyanGanga.StudentAllQuestion());
+                    break;
+                case "StudentQues":
+                    await Navigation.PushAsync(new VidnyanGanga.StudentUnAnsweredQuestions());
+                    break;
                 default:
                     break;
             }

@@ -39,4 +39,33 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/VGHC/GetActivityVideoByStudentId?securityKey=112!") && r.EndsWith("&studentId=501"));
         Assert.Contains("POST /api/VGHC/SaveActivityVideoLink", Requests);
     }
+
+    [Fact]
+    public void Job9_ask_an_expert_read_answers_and_an_expert_answers_students()
+    {
+        Reply("api/VGHC/GetHCSession.json", """[{"SessionId":1,"SessionName":"Paper Rockets"},{"SessionId":2,"SessionName":"Water Filters"}]""");
+        Reply("api/VGHC/GetAllStudentQue.json", """[{"QueId":71,"QueNo":1,"QueText":"Why is the sky blue?","Student":{"FirstName":"Asha"},"Session":{"SessionName":"Paper Rockets"},"AnswerText":"Scattering of light","AnsGivenByTeacher":{"FirstName":"Dr. Rao"},"AnswerImage":"","IsAnswerAvailable":true},{"QueId":72,"QueNo":2,"QueText":"How do rockets fly?","Student":{"FirstName":"Ravi"},"Session":{"SessionName":"Paper Rockets"}}]""");
+        Reply("api/VGHC/GetQueByStudentId.json", """[{"QueId":71,"QueNo":1,"QueText":"Why is the sky blue?","Student":{"FirstName":"Asha"},"Session":{"SessionName":"Paper Rockets"},"IsAnswerAvailable":true}]""");
+        Reply("api/VGHC/GetUnansweredStudentQue.json", """[{"QueId":72,"QueNo":2,"QueText":"How do rockets fly?","Student":{"FirstName":"Ravi"},"Session":{"SessionName":"Paper Rockets"}},{"QueId":73,"QueNo":3,"QueText":"What is a filter?","Student":{"FirstName":"Meera"},"Session":{"SessionName":"Water Filters"}}]""");
+        Reply("api/VGHC/SaveStudentQue", "true");
+        Reply("api/VGHC/UpdateExpertAns", "true");
+        SignIn();
+
+        Assert.Contains("(StudentAllQuestion)", Do("pick cvVidnyanganga 2"));
+        Assert.Contains("(ViewStudentQueAns)", Do("pick cvStudentAllQuestion 0"));
+        Assert.Contains("lblAnswer Label: Ans: Scattering of light", Do("show"));
+        Do("back");
+        Assert.Contains("(StudentMyQuestion)", Do("tap btnMyQuestions"));
+        Assert.Contains("(StudentNewQuestion)", Do("tap btnNewQuestion"));
+        Assert.Contains("Please fill all red color information.", Do("type txtTypeYourQuestion Why do magnets attract?", "tap btnSubmit"));
+        Do("Ok", "pick pickSessionName 1");
+        Assert.Contains("Question saved successfully.", Do("tap btnSubmit"));
+        Do("Ok", "back", "back", "back");
+        Assert.Contains("(StudentUnAnsweredQuestions)", Do("pick cvVidnyanganga 5"));
+        Assert.Contains("Que: What is a filter?", Do("tap Give Answer 1", "show"));
+        Assert.Contains("Answer saved successfully.", Do("type txtYourAnswer Sand and charcoal trap dirt.", "tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/VGHC/GetQueByStudentId?securityKey=112!") && r.EndsWith("&studentId=501"));
+        Assert.Contains("POST /api/VGHC/SaveStudentQue", Requests);
+        Assert.Contains("PUT /api/VGHC/UpdateExpertAns", Requests);
+    }
 }
