@@ -261,6 +261,9 @@ public partial class Home : ContentPage
                 case "StudentQues":
                     await Navigation.PushAsync(new VidnyanGanga.StudentUnAnsweredQuestions());
                     break;
+                case "ExpertQuestion":
+                    await Navigation.PushAsync(new VidnyanGanga.ExpertAllQuestions());
+                    break;
                 default:
                     break;
             }

@@ -68,4 +68,30 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains("POST /api/VGHC/SaveStudentQue", Requests);
         Assert.Contains("PUT /api/VGHC/UpdateExpertAns", Requests);
     }
+
+    [Fact]
+    public void Job10_expert_questions_answer_one_browse_answers_and_my_answers()
+    {
+        Reply("api/VGHC/GetAllExpertQue.json", """[{"QueId":81,"QueText":"What makes a paper rocket go farther?","Session":{"SessionName":"Paper Rockets"},"TotalAnswer":2},{"QueId":82,"QueText":"Which layer of a filter stops mud?","Session":{"SessionName":"Water Filters"}}]""");
+        Reply("api/VGHC/GetExpertQueAnsByQuestionId.json", """[{"AnswerId":91,"ExpertQue":{"QueText":"What makes a paper rocket go farther?"},"Student":{"FirstName":"Ravi"},"AnswerText":"More air pressure","AnswerImage":"http://media.example/vgmedia/"},{"AnswerId":92,"ExpertQue":{"QueText":"What makes a paper rocket go farther?"},"Student":{"FirstName":"Meera"},"AnswerText":"Lighter rocket","AnswerImage":"http://media.example/vgmedia/"}]""");
+        Reply("api/VGHC/GetExpertQueAnsByStudentId.json", """[{"AnswerId":93,"ExpertQue":{"QueText":"Which layer of a filter stops mud?"},"AnswerText":"Sand","AnswerImage":"http://media.example/vgmedia/"}]""");
+        Reply("api/VGHC/SaveStudentAnswer", "true");
+        SignIn();
+
+        Assert.Contains("(ExpertAllQuestions)", Do("pick cvVidnyanganga 3"));
+        Assert.Contains("(ExpertQueAllAnswer)", Do("tap View Answers 0"));
+        Assert.Contains("Ans Given By: Meera", Do("tap View Answer 1", "show"));
+        Do("back", "back");
+        Assert.Contains("(ExpertMyAnswer)", Do("tap btnMyAnswers"));
+        Assert.Contains("lblAnswer Label: Ans: Sand", Do("tap View Answer 0", "show"));
+        Do("back", "back");
+        Assert.Contains("Que: Which layer of a filter stops mud?", Do("tap Give Answer 1", "show"));
+        Assert.Contains("Please fill all red color information.", Do("tap btnSubmit"));
+        Do("Ok", "type txtYourAnswer Sand");
+        Assert.Contains("Answer saved successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(ExpertAllQuestions)", Do("Ok"));
+        Assert.Contains("GET /api/VGHC/GetExpertQueAnsByQuestionId?queId=81", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/VGHC/GetExpertQueAnsByStudentId?securityKey=112!") && r.EndsWith("&studentId=501"));
+        Assert.Contains("POST /api/VGHC/SaveStudentAnswer", Requests);
+    }
 }
