@@ -35,6 +35,7 @@ public partial class Home : ContentPage
         }
         // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
         cvVidnyanganga.ItemsSource = schoolMenu.GetVidnyanGangaMenu();
+        cvTws.ItemsSource = schoolMenu.GetTWSMenu();
     }
 
     /// <summary>
@@ -263,6 +264,12 @@ public partial class Home : ContentPage
                     break;
                 case "ExpertQuestion":
                     await Navigation.PushAsync(new VidnyanGanga.ExpertAllQuestions());
+                    break;
+                case "AskQue":
+                case "Episode":
+                    // The talk is the first of the member's competition activities from the backend.
+                    var talk = (await new TELRANOR.Core.Model.Competition.CompetitionActivity().GetCompetitionActivity(App.Member?.SecurityKey)).FirstOrDefault();
+                    await Navigation.PushAsync(menu.MenuId == "AskQue" ? new TalkWithScientist.TWSQuestions(talk) : new TalkWithScientist.Episodes(talk));
                     break;
                 default:
                     break;

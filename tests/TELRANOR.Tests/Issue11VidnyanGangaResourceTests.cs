@@ -94,4 +94,26 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/VGHC/GetExpertQueAnsByStudentId?securityKey=112!") && r.EndsWith("&studentId=501"));
         Assert.Contains("POST /api/VGHC/SaveStudentAnswer", Requests);
     }
+
+    [Fact]
+    public void Job11_talk_with_scientist_ask_a_question_and_watch_episodes()
+    {
+        Reply("api/Competition/GetCompetitionActivity.json", """[{"CompetitionId":5,"CompetitionName":"Talk with Scientist","BannerFile":"tws5.jpg"},{"CompetitionId":6,"CompetitionName":"Science Quiz"}]""");
+        Reply("api/Competition/GetTWSQuestions.json", """[{"QuestionText":"How big is a radio dish?","Student":{"FirstName":"Asha","LastName":"Patil","School":{"SchoolName":"Model School"}}},{"QuestionText":"Can it see black holes?","Student":{"FirstName":"Ravi","LastName":"K","School":{"SchoolName":"City School"}}}]""");
+        Reply("api/Competition/GetCompetitionLink.json", """[{"LinkId":1,"Link":"https://www.youtube.example/embed/ep1"},{"LinkId":2,"Link":"https://www.youtube.example/embed/ep2"}]""");
+        Reply("api/Competition/SaveTWSQuestion", "true");
+        SignIn();
+
+        Assert.Contains("(TWSQuestions)", Do("pick cvTws 0"));
+        Assert.Contains("[1] Que: Can it see black holes? | By: Ravi K | From: City School", Do("show"));
+        Assert.Contains("Please fill all required values.", Do("tap btnSaveQuestion"));
+        Do("Ok", "type txtQuestion What does a radio telescope hear?");
+        Assert.Contains("Your question sumitted successfully.", Do("tap btnSaveQuestion"));
+        Do("Ok", "back");
+        Assert.Contains("(Episodes)", Do("pick cvTws 1"));
+        Assert.Contains("cvEpisodes CollectionView: 2 items", Do("show"));
+        Assert.Contains("GET /api/Competition/GetTWSQuestions?programId=5", Requests);
+        Assert.Contains("POST /api/Competition/SaveTWSQuestion", Requests);
+        Assert.Contains("GET /api/Competition/GetCompetitionLink?competitionId=5", Requests);
+    }
 }
