@@ -36,6 +36,7 @@ public partial class Home : ContentPage
         // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
         cvVidnyanganga.ItemsSource = schoolMenu.GetVidnyanGangaMenu();
         cvTws.ItemsSource = schoolMenu.GetTWSMenu();
+        cvLearnAcademics.ItemsSource = schoolMenu.GetLearnAcademicMenu().Concat(schoolMenu.GetMenuByRole()).ToList();
     }
 
     /// <summary>
@@ -270,6 +271,12 @@ public partial class Home : ContentPage
                     // The talk is the first of the member's competition activities from the backend.
                     var talk = (await new TELRANOR.Core.Model.Competition.CompetitionActivity().GetCompetitionActivity(App.Member?.SecurityKey)).FirstOrDefault();
                     await Navigation.PushAsync(menu.MenuId == "AskQue" ? new TalkWithScientist.TWSQuestions(talk) : new TalkWithScientist.Episodes(talk));
+                    break;
+                case "KnowledgeResources":
+                    await Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseCategory());
+                    break;
+                case "Resourses":
+                    await Navigation.PushAsync(new OtherResourse.ResourseCategory());
                     break;
                 default:
                     break;

@@ -647,6 +647,8 @@ public partial class Home : ContentPage
             return;
         try
         {
+            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;

@@ -116,4 +116,27 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains("POST /api/Competition/SaveTWSQuestion", Requests);
         Assert.Contains("GET /api/Competition/GetCompetitionLink?competitionId=5", Requests);
     }
+
+    [Fact]
+    public void Job12_ALVANEX_and_other_resource_categories_and_their_contents()
+    {
+        Reply("api/Resourse/GetALVANEXResourseCategory.json", """[{"CategoryId":1,"CategoryName":"Physics"},{"CategoryId":2,"CategoryName":"Biology"}]""");
+        Reply("api/Resourse/GetALVANEXResourseByCategoryId.json", """[{"ContentName":"Newton laws","FileName":"newton.pdf"},{"ContentName":"Optics","FileName":"optics.pdf"}]""");
+        Reply("api/Resourse/GetResourseCategory.json", """[{"CategoryId":11,"CategoryName":"Mathematics"},{"CategoryId":12,"CategoryName":"History"}]""");
+        Reply("api/Resourse/GetResourseByCategoryId.json", """[{"ContentName":"Fractions worksheet","FileName":"fractions.pdf"},{"ContentName":"Algebra notes","FileName":"algebra.pdf"}]""");
+        SignIn();
+
+        Assert.Contains("(ALVANEXResourseCategory)", Do("pick cvLearnAcademics 1"));
+        Assert.Contains("cvCategory CollectionView: 1 item\n  [0] Biology", Do("type sbSearch bio", "enter sbSearch", "show"));
+        Assert.Contains("(ALVANEXResourseContent)", Do("pick cvCategory 0"));
+        Assert.Contains("/resourse/optics.pdf", Do("pick cvContent 1"));
+        Do("back", "back");
+        Assert.Contains("(ResourseCategory)", Do("pick cvLearnAcademics 2"));
+        Assert.Contains("(ResourseContent)", Do("pick cvCategory 0"));
+        Assert.Contains("No items to display", Do("type sbSearch geometry", "enter sbSearch", "show"));
+        Assert.Contains("/resourse/algebra.pdf", Do("type sbSearch alg", "enter sbSearch", "pick cvContent 0"));
+        Assert.Contains("GET /api/Resourse/GetALVANEXResourseByCategoryId?categoryId=2", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Resourse/GetResourseByCategoryId?securityKey=112!") && r.EndsWith("&categoryId=11"));
+        Assert.DoesNotContain("GET /api/Resourse/GetALVANEXResourseByCategoryId?categoryId=11", Requests);
+    }
 }

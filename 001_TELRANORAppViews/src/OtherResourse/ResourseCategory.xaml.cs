@@ -53,7 +53,7 @@ public partial class ResourseCategory : ContentPage
         var selectedItem = e.CurrentSelection.FirstOrDefault() as TELRANOR.Core.Model.Resourse.ResourseCategory;
         // Clearing the selection can raise this event with no current item, giving a null
         // selectedItem.
-        await this.Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseContent(selectedItem));
+        await this.Navigation.PushAsync(new ResourseContent(selectedItem));
         
     }
 }
