@@ -36,6 +36,7 @@ public partial class Home : ContentPage
         // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
         cvVidnyanganga.ItemsSource = schoolMenu.GetVidnyanGangaMenu();
         cvTws.ItemsSource = schoolMenu.GetTWSMenu();
+        cvKB.ItemsSource = schoolMenu.GetDBTMenu();
         cvLearnAcademics.ItemsSource = schoolMenu.GetLearnAcademicMenu().Concat(schoolMenu.GetMenuByRole()).ToList();
     }
 
@@ -277,6 +278,15 @@ public partial class Home : ContentPage
                     break;
                 case "Resourses":
                     await Navigation.PushAsync(new OtherResourse.ResourseCategory());
+                    break;
+                case "KnowState":
+                case "KnowWorld":
+                case "KnowCountry":
+                case "WhyWhereWhat":
+                case "Person":
+                case "Place":
+                    // The knowledge bank from its top (parent 0), under the tile's name.
+                    await Shell.Current.GoToAsync(nameof(KnowledgeBank.KBCategories) + "?title=" + Uri.EscapeDataString(menu.MenuName) + "&titleId=0");
                     break;
                 default:
                     break;

@@ -490,6 +490,8 @@ public partial class Home : ContentPage
         if (sender == null)
             return;
 
+        // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+        if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
         if (!(e.CurrentSelection.FirstOrDefault() is ApplicationSchoolMenu schoolMenu))
             return;
         ((CollectionView)sender).SelectedItem = null;

@@ -139,4 +139,21 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Resourse/GetResourseByCategoryId?securityKey=112!") && r.EndsWith("&categoryId=11"));
         Assert.DoesNotContain("GET /api/Resourse/GetALVANEXResourseByCategoryId?categoryId=11", Requests);
     }
+
+    [Fact]
+    public void Job13_knowledge_bank_categories_breadcrumb_and_an_article()
+    {
+        Reply("api/content/GetChildTitles.json", """[{"ContentTitleId":301,"TitleName":"Rivers","IsCategory":true,"CoverImage":""},{"ContentTitleId":302,"TitleName":"Forts of the State","IsCategory":false,"CoverImage":"forts.jpg"}]""");
+        Reply("DnyContent/302.htm", "<p>Stone forts on hills.</p>");
+        SignIn();
+
+        Assert.Contains("Know Our State (KBCategories)", Do("pick cvKB 1"));
+        string rivers = Do("pick cvSubCategory 0", "show");
+        Assert.Contains("[page] Rivers (KBCategories)", rivers);
+        Assert.Contains("- Button: [Rivers]", rivers);
+        Assert.DoesNotContain("[Rivers]", Do("tap Know Our State", "show"));
+        Assert.Contains("<p>Stone forts on hills.</p>", Do("pick cvSubCategory 1", "show"));
+        Assert.Equal(new[] { "GET /api/content/GetChildTitles?parentId=0", "GET /api/content/GetChildTitles?parentId=301", "GET /api/content/GetChildTitles?parentId=0", "GET /DnyContent/302.htm" },
+            Requests.Where(r => r.Contains("/content/") || r.Contains("/DnyContent/")));
+    }
 }
