@@ -279,6 +279,9 @@ public partial class Home : ContentPage
                 case "Resourses":
                     await Navigation.PushAsync(new OtherResourse.ResourseCategory());
                     break;
+                case "DayInHistory":
+                    await Navigation.PushAsync(new DailyBrainTonic.DayInHistory());
+                    break;
                 case "KnowState":
                 case "KnowWorld":
                 case "KnowCountry":

@@ -491,7 +491,7 @@ public partial class Home : ContentPage
             return;
 
         // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
-        if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
+        if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
         if (!(e.CurrentSelection.FirstOrDefault() is ApplicationSchoolMenu schoolMenu))
             return;
         ((CollectionView)sender).SelectedItem = null;
@@ -544,7 +544,7 @@ public partial class Home : ContentPage
         try
         {
             // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
-            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;
@@ -597,7 +597,7 @@ public partial class Home : ContentPage
         try
         {
             // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
-            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;
@@ -650,7 +650,7 @@ public partial class Home : ContentPage
         try
         {
             // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
-            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { await OpenMenuPage(menu); return; }
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;

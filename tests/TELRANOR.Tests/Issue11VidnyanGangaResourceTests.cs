@@ -156,4 +156,17 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Equal(new[] { "GET /api/content/GetChildTitles?parentId=0", "GET /api/content/GetChildTitles?parentId=301", "GET /api/content/GetChildTitles?parentId=0", "GET /DnyContent/302.htm" },
             Requests.Where(r => r.Contains("/content/") || r.Contains("/DnyContent/")));
     }
+
+    [Fact]
+    public void Job14_day_in_history_shows_todays_article_and_keeps_it_for_the_day()
+    {
+        Reply("api/content/GetDBT.json", """[{"DayInHistory":{"ContentTitle":"13 December","HTMLContent":"<p>A famous bridge opened.</p>"}}]""");
+        SignIn();
+
+        Assert.Contains("Today in History: ", Do("pick cvKB 0"));
+        Assert.Contains("wvContent WebView: html: <p>A famous bridge opened.</p>", Do("show"));
+        Do("back");
+        Assert.Contains("(DayInHistory)", Do("pick cvKB 0"));
+        Assert.Single(Requests, r => r.StartsWith("GET /api/content/GetDBT?securityKey=112!") && r.Contains("&dtdate=" + DateTime.Now.ToString("yyyy-MM-dd") + "&languageId=2"));
+    }
 }

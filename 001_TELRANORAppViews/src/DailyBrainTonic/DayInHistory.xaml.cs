@@ -53,7 +53,7 @@ public partial class DayInHistory : ContentPage
                     break;
             }
 
-            wvContent.Source = dbt.DayInHistory.HTMLContent;
+            wvContent.Source = new HtmlWebViewSource { Html = dbt.DayInHistory.HTMLContent };
         }
         catch (Exception ex)
         {
