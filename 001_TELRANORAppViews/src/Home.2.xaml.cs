@@ -273,6 +273,9 @@ public partial class Home : ContentPage
                     var talk = (await new TELRANOR.Core.Model.Competition.CompetitionActivity().GetCompetitionActivity(App.Member?.SecurityKey)).FirstOrDefault();
                     await Navigation.PushAsync(menu.MenuId == "AskQue" ? new TalkWithScientist.TWSQuestions(talk) : new TalkWithScientist.Episodes(talk));
                     break;
+                case "AcademicResources":
+                    await Navigation.PushAsync(new SyllabusContent.SyllabusContentPage());
+                    break;
                 case "KnowledgeResources":
                     await Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseCategory());
                     break;

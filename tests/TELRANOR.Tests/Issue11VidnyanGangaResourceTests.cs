@@ -169,4 +169,27 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
         Assert.Contains("(DayInHistory)", Do("pick cvKB 0"));
         Assert.Single(Requests, r => r.StartsWith("GET /api/content/GetDBT?securityKey=112!") && r.Contains("&dtdate=" + DateTime.Now.ToString("yyyy-MM-dd") + "&languageId=2"));
     }
+
+    [Fact]
+    public void Job15_syllabus_content_from_board_to_chapter_and_its_links()
+    {
+        Reply("api/Galravo/GetStandardMediumBoard.json", """[{"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}],"lstClass":[{"ClassId":7,"ClassName":"7th"},{"ClassId":8,"ClassName":"8th"}],"lstLearningMedium":[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]}]""");
+        Reply("api/Galravo/GetSubject.json", """[{"SubjectId":41,"SubjectName":"Science"},{"SubjectId":42,"SubjectName":"Geography"}]""");
+        Reply("api/galravo/GetSubjectwiseChapter.json", """[{"ChapterId":501,"ChapterName":"Light"},{"ChapterId":502,"ChapterName":"Sound"}]""");
+        // The video link is no valid video id, so the player stops before calling any host.
+        Reply("api/SyllabusChapter/GetContentByChaptorId.json", """[{"ContentLink":"https://youtu.be/abc"},{"ContentLink":"https://diksha.example/play/xyz"}]""");
+        SignIn();
+
+        Assert.Contains("(SyllabusContentPage)", Do("pick cvLearnAcademics 0"));
+        Assert.Contains("Please select board.", Do("pick pickStandard 1"));
+        Do("OK", "pick pickBoard 0", "pick pickMedium 1", "pick pickStandard 0", "pick pickSubject 0", "pick pickChapter 1");
+        string contents = Do("show");
+        Assert.Contains("[0] Click here for view video", contents);
+        Assert.Contains("[1] Click here for view Diksha video", contents);
+        Assert.Contains("[browser] https://diksha.example/play/xyz", Do("pick cvContentList 1"));
+        Assert.Contains("(YoutubePlayer)", Do("pick cvContentList 0"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetSubject?securityKey=112!") && r.EndsWith("&standardId=7&boardId=1&mediumId=2"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseChapter?") && r.EndsWith("&subjectId=41"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/SyllabusChapter/GetContentByChaptorId?") && r.EndsWith("&chaptorId=502"));
+    }
 }
