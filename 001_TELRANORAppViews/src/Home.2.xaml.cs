@@ -34,6 +34,11 @@ public partial class Home : ContentPage
             cvTelecallerMenu.ItemsSource = roleId == 38 ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
             slTelecallerMenu.IsVisible = true;
         }
+        // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
+        cvVidnyanganga.ItemsSource = schoolMenu.GetVidnyanGangaMenu();
+        cvTws.ItemsSource = schoolMenu.GetTWSMenu();
+        cvKB.ItemsSource = schoolMenu.GetDBTMenu();
+        cvLearnAcademics.ItemsSource = schoolMenu.GetLearnAcademicMenu().Concat(schoolMenu.GetMenuByRole()).ToList();
     }
 
     /// <summary>
@@ -271,6 +276,71 @@ public partial class Home : ContentPage
         {
             // The method name is passed so logged errors can be traced back to this handler.
             ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvTelecallerMenu_SelectionChanged");
+        }
+    }
+
+    /// <summary>
+    /// Opens the page of a Core SchoolMenu tile of the Vidnyan Ganga, Talk with Scientist, knowledge
+    /// bank and academic resource lists; their handlers in Home.xaml.cs pass those tiles here.
+    /// </summary>
+    private async Task OpenMenuPage(SchoolMenu menu)
+    {
+        try
+        {
+            switch (menu.MenuId)
+            {
+                case "ActivityVideos":
+                    await Navigation.PushAsync(new VidnyanGanga.AllActivityVideo());
+                    break;
+                case "HCSession":
+                    await Navigation.PushAsync(new VidnyanGanga.HCSession());
+                    break;
+                case "SubmitVideo":
+                    await Navigation.PushAsync(new VidnyanGanga.SubmitActivityVideo());
+                    break;
+                case "AskQuestion":
+                    await Navigation.PushAsync(new VidnyanGanga.StudentAllQuestion());
+                    break;
+                case "StudentQues":
+                    await Navigation.PushAsync(new VidnyanGanga.StudentUnAnsweredQuestions());
+                    break;
+                case "ExpertQuestion":
+                    await Navigation.PushAsync(new VidnyanGanga.ExpertAllQuestions());
+                    break;
+                case "AskQue":
+                case "Episode":
+                    // The talk is the first of the member's competition activities from the backend.
+                    var talk = (await new TELRANOR.Core.Model.Competition.CompetitionActivity().GetCompetitionActivity(App.Member?.SecurityKey)).FirstOrDefault();
+                    await Navigation.PushAsync(menu.MenuId == "AskQue" ? new TalkWithScientist.TWSQuestions(talk) : new TalkWithScientist.Episodes(talk));
+                    break;
+                case "AcademicResources":
+                    await Navigation.PushAsync(new SyllabusContent.SyllabusContentPage());
+                    break;
+                case "KnowledgeResources":
+                    await Navigation.PushAsync(new ALVANEXResources.ALVANEXResourseCategory());
+                    break;
+                case "Resourses":
+                    await Navigation.PushAsync(new OtherResourse.ResourseCategory());
+                    break;
+                case "DayInHistory":
+                    await Navigation.PushAsync(new DailyBrainTonic.DayInHistory());
+                    break;
+                case "KnowState":
+                case "KnowWorld":
+                case "KnowCountry":
+                case "WhyWhereWhat":
+                case "Person":
+                case "Place":
+                    // The knowledge bank from its top (parent 0), under the tile's name.
+                    await Shell.Current.GoToAsync(nameof(KnowledgeBank.KBCategories) + "?title=" + Uri.EscapeDataString(menu.MenuName) + "&titleId=0");
+                    break;
+                default:
+                    break;
+            }
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "Home.OpenMenuPage");
         }
     }
 }

@@ -490,6 +490,8 @@ public partial class Home : ContentPage
         if (sender == null)
             return;
 
+        // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+        if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
         if (!(e.CurrentSelection.FirstOrDefault() is ApplicationSchoolMenu schoolMenu))
             return;
         ((CollectionView)sender).SelectedItem = null;
@@ -541,6 +543,8 @@ public partial class Home : ContentPage
             return;
         try
         {
+            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;
@@ -592,6 +596,8 @@ public partial class Home : ContentPage
             return;
         try
         {
+            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;
@@ -643,6 +649,8 @@ public partial class Home : ContentPage
             return;
         try
         {
+            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
             ((CollectionView)sender).SelectedItem = null;
