@@ -34,4 +34,26 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderById?") && r.EndsWith("&orderId=57"));
         Assert.DoesNotContain(Requests, r => r.Contains("UpdateOrder"));
     }
+    [Fact]
+    public void Job10_Telecaller_calls_a_contact_from_the_calling_list_and_saves_the_call_log()
+    {
+        Reply("api/Marketing/GetStatuswiseContactsByCaller.json", """[{"StatusId":1,"StatusName":"New","Count":3},{"StatusId":2,"StatusName":"Interested","Count":5}]""");
+        Reply("api/Marketing/GetCallingList.json", """[{"AllocationId":801,"CustomerName":"Ravi Kale","MobileNo":"5550200001","CallingCustomer":{"MemberId":301}},{"AllocationId":802,"CustomerName":"Meena Joshi","MobileNo":"555","CallingCustomer":{"MemberId":302}}]""");
+        Reply("api/Marketing/GetStatusByType.json", """[{"StatusId":3,"StatusName":"Call back"},{"StatusId":4,"StatusName":"Not interested"}]""");
+        Reply("api/Marketing/SaveCallLog", "true");
+        SignIn(38);
+
+        Assert.Contains("[4] Calling List", Do("show"));
+        Assert.Contains("[1] Status: Interested | 5", Do("pick cvTelecallerMenu 4", "show"));
+        Assert.Contains("Name: Meena Joshi", Do("pick cvStatus 0", "show"));
+        Assert.Contains("[alert] Growing Dots | Mobile No not available.", Do("tap btnCall 1"));
+        Assert.Contains("[dialer] 5550200001", Do("Ok", "tap btnCall 0"));
+        Do("tap btnSaveLog 0");
+        Assert.Contains("[alert] Growing Dots | Please select status.", Do("tap btnSubmit"));
+        Do("Ok", "pick pickStatus 0", "type txtRemark rang twice");
+        Assert.Contains("[alert] Growing Dots | Log saved successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(CallingList)", Do("Ok"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Marketing/GetCallingList?") && r.EndsWith("&statusId=1"));
+        Assert.Contains("POST /api/Marketing/SaveCallLog", Requests);
+    }
 }
