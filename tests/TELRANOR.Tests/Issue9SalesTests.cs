@@ -56,4 +56,23 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Marketing/GetCallingList?") && r.EndsWith("&statusId=1"));
         Assert.Contains("POST /api/Marketing/SaveCallLog", Requests);
     }
+    [Fact]
+    public void Job11_Telecaller_sees_the_day_report_for_a_picked_date_and_the_sales_report_totals()
+    {
+        Reply("api/Marketing/GetCallerDayReport.json", """[{"LogId":11,"Contact":{"CustomerName":"Ravi Kale"},"Status":{"StatusName":"Call back"}},{"LogId":12,"Contact":{"CustomerName":"Meena Joshi"},"Status":{"StatusName":"Not interested"}}]""");
+        Reply("api/Marketing/GetCallerDayReportStatuswise.json", """[{"Status":{"StatusName":"Call back"},"CallNo":4},{"Status":{"StatusName":"Not interested"},"CallNo":2}]""");
+        Reply("api/Product/GetOrderByTelecaller.json", """[{"OrderNo":"GD0057","MemberName":"Ravi Kale","OrderAmt":1999},{"OrderNo":"GD0058","MemberName":"Meena Joshi","OrderAmt":2499}]""");
+        SignIn(38);
+
+        string day = Do("pick cvTelecallerMenu 6", "show");
+        Assert.Contains("[0] Call back | 4", day);
+        Assert.Contains("Name: Meena Joshi", day);
+        Do("pick pickDate 2025-01-15", "back");
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Marketing/GetCallerDayReport?") && r.EndsWith("&date=2025-01-15"));
+        string sales = Do("pick cvTelecallerMenu 7", "show");
+        Assert.Contains("Total Sales: 4498.00", sales);
+        Assert.Contains("Total Revenue: 1124.50", sales);
+        Assert.Contains("Order No: GD0058", sales);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByTelecaller?") && r.Contains("&startDate=") && r.Contains("-01&endDate="));
+    }
 }
