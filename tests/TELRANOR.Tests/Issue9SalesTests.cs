@@ -75,4 +75,28 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains("Order No: GD0058", sales);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByTelecaller?") && r.Contains("&startDate=") && r.Contains("-01&endDate="));
     }
+    [Fact]
+    public void Job12_Telecaller_claims_an_order_and_sends_its_receipt_photo_for_activation()
+    {
+        Reply("api/Product/GetOrderByMobileNo.json", """[{"OrderId":57,"OrderNo":"GD0057","MemberName":"Ravi Kale","OrderAmt":1999,"IsOrderGenerated":true,"TeleCaller":{"IsActive":true}},{"OrderId":58,"OrderNo":"GD0058","MemberName":"Ravi Kale","OrderAmt":0,"IsOrderGenerated":true,"IsActive":true}]""");
+        Reply("api/Product/ClaimOrder", "true");
+        string receipt = Path.Combine(Replies, "receipt.png");
+        File.WriteAllBytes(receipt, [0x89, 0x50, 0x4E, 0x47]);
+        SignIn(38);
+
+        Do("pick cvTelecallerMenu 5", "type txtMobileNo 55502");
+        Assert.Contains("[alert] Growing Dots | Please enter correct mobile no.", Do("tap btnSearch"));
+        string orders = Do("Ok", "type txtMobileNo 5550200001", "tap btnSearch", "show");
+        Assert.Contains("Order Amount: 1999 | Order No: GD0057", orders);
+        Assert.Contains("Order No: GD0058", orders);
+        Assert.Contains("[alert] Growing Dots | Order claimed successfully.", Do("tap btnClaimOrder 0"));
+        Do("Ok", "tap btnActivate 0");
+        Assert.Contains("[alert] Growing Dots | Please select image or enter payment details", Do("tap btnSubmit"));
+        Do("Ok", "file " + receipt, "tap imgReceipt", "type txtPaymentDetails UPI ref 4411");
+        // The backend stand-in has no reply for ActicateOrder: the order is not activated here.
+        Assert.Contains("[alert] Growing Dots | Order not activated successfully.", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByMobileNo?") && r.EndsWith("&mobileNo=5550200001"));
+        Assert.Contains("PUT /api/product/ClaimOrder", Requests);
+        Assert.Contains("PUT /api/product/ActicateOrder", Requests);
+    }
 }
