@@ -9,7 +9,7 @@ public class Issue9SalesTests : PhoneTest
         Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001"}]""");
         Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
         Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Role":{"RoleId":""" + roleId + """},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}]}]""");
+        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}]}]""");
         Start();
         Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton",
             "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0", "tab Services");
@@ -98,5 +98,53 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByMobileNo?") && r.EndsWith("&mobileNo=5550200001"));
         Assert.Contains("PUT /api/product/ClaimOrder", Requests);
         Assert.Contains("PUT /api/product/ActicateOrder", Requests);
+    }
+    [Fact]
+    public void Job13_Telecaller_registers_a_school_and_opens_a_school_of_the_list()
+    {
+        Reply("api/client/GetSchoolMaster.json", """[{"SchoolId":7,"lstLanguage":[{"LanguageId":1,"LanguageName":"English"},{"LanguageId":2,"LanguageName":"Marathi"}],"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]}]""");
+        Reply("api/Common/GetDistrict.json", """[{"DistrictId":21,"DistrictName":"Pune"},{"DistrictId":22,"DistrictName":"Satara"}]""");
+        Reply("api/Institute/SaveSchool", "true");
+        Reply("api/Institute/GetScholarSchool.json", """[{"SchoolId":71,"SchoolName":"Sunrise High","Address1":"Pune"},{"SchoolId":72,"SchoolName":"Lakeview School","Address1":"Satara"}]""");
+        SignIn(38);
+
+        Do("pick cvTelecallerMenu 1", "type txtSchoolName Hilltop School");
+        Assert.Contains("[alert] Growing Dots | Please fill all required fields.", Do("tap btnSubmit"));
+        Do("Ok", "type txtUDISENo 27250100101", "type txtAddress Wai", "type txtPincode 412803", "pick pickDistrict 1",
+            "type txtEmail hilltop@example.com", "pick pickLanguage 1", "pick pickBoard 0", "type txtTotalStudents 420",
+            "type txtPrincipalName R Deshmukh", "type txtPrincipalContactNo 5550500001", "type txtCoordinator1Name S More",
+            "type txtCoordinator1ContactNo 5550500002");
+        Assert.Contains("[alert] Growing Dots | School registered successfully.", Do("tap btnSubmit"));
+        Assert.Contains("(Home)", Do("Ok"));
+        Assert.Contains("POST /api/Institute/SaveSchool", Requests);
+
+        string schools = Do("pick cvTelecallerMenu 0", "show");
+        Assert.Contains("[1] Lakeview School | Place: Satara", schools);
+        Do("pick pickSchoolType 1");
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Institute/GetScholarSchool?") && r.EndsWith("&schoolType=4"));
+        Do("pick cvSchoolList 1");
+        Assert.Contains("[3] School Info", Do("show"));
+    }
+
+    [Fact]
+    public void Job13_Telecaller_reads_a_members_recent_OTP_and_logs_in_as_that_member()
+    {
+        SignIn(38);
+        // The same path answers the sign-in's OTP (above) and the telecaller's OTP list (here).
+        Reply("api/user/GetOTP.json", """[{"FirstName":"Kiran","LastName":"Shinde","MobileValidation":{"OTP":"482913"}},{"FirstName":"Tara","LastName":"Shinde","MobileValidation":{"OTP":"118822"}}]""");
+        Reply("api/user/GetChavi.json", """[{"MemberId":305,"SecurityKey":"305!5550600001!K7QW2!Mobile","FirstName":"Kiran","LastName":"Shinde","lstStudent":[{"StudentId":905,"FirstName":"Kiran","LastName":"Shinde","Role":{"RoleId":23}},{"StudentId":906,"FirstName":"Tara","LastName":"Shinde","Role":{"RoleId":23}}]}]""");
+
+        Do("pick cvTelecallerMenu 3", "type txtMobileNo 555060");
+        Assert.Contains("[alert] Growing Dots | Please enter correct mobile no.", Do("tap btnGetOTP"));
+        string otps = Do("Ok", "type txtMobileNo 5550600001", "tap btnGetOTP", "show");
+        Assert.Contains("OTP: 482913", otps);
+        Assert.Contains("[1] Tara Shinde", otps);
+        Do("back", "pick cvTelecallerMenu 2", "type txtMobileNo 5550600001");
+        Assert.Contains("(UserList)", Do("tap btnLogin"));
+        Assert.Contains("[1] Tara Shinde", Do("show"));
+        Assert.Contains("(TaskPage)", Do("pick cvUserList 1"));
+        Assert.Contains("header: Kiran Shinde", Do("menu"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetOTP?") && r.EndsWith("&mobileNo=5550600001"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask?securityKey=305!5550600001!K7QW2!Mobile!906"));
     }
 }
