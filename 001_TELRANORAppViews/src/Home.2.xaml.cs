@@ -15,7 +15,8 @@ public partial class Home : ContentPage
     /// Fills the menus whose ids this piece's handlers switch on from Core's SchoolMenu factories and
     /// shows the sections the member's role uses: the Galravo menu for everyone, the school admin
     /// panel for school staff (roles 18 to 22, Principal to SchoolStaff), the telecaller menu for
-    /// Telecaller (38) and ScholarImplementation (39). The sign-in button shows until someone signs in.
+    /// Telecaller (38) and ScholarImplementation (39), and there the franchise menu for BusinessAssociate (2)
+    /// and BusinessPartner (3). The sign-in button shows until someone signs in.
     /// </summary>
     private void SetupPage()
     {
@@ -31,6 +32,11 @@ public partial class Home : ContentPage
         if (roleId == 38 || roleId == 39)
         {
             cvTelecallerMenu.ItemsSource = roleId == 38 ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
+            slTelecallerMenu.IsVisible = true;
+        }
+        if (roleId == 2 || roleId == 3)
+        {
+            cvTelecallerMenu.ItemsSource = schoolMenu.GetFranchiseMenu(new Role().GetRole(roleId));
             slTelecallerMenu.IsVisible = true;
         }
     }
@@ -222,6 +228,19 @@ public partial class Home : ContentPage
                     break;
                 case "GetOTP":
                     await Navigation.PushAsync(new GetRecentOTP());
+                    break;
+                case "Dashboard":
+                case "BADashboard":
+                    await Navigation.PushAsync(new FranchiseDashboard(MenuID));
+                    break;
+                case "RegList":
+                    await Navigation.PushAsync(new FranchiseMemberDetail());
+                    break;
+                case "Orders":
+                    await Navigation.PushAsync(new FranchiseOrders());
+                    break;
+                case "TeamList":
+                    await Navigation.PushAsync(new TeamReport());
                     break;
                 default:
                     break;

@@ -27,7 +27,7 @@ public partial class Home : ContentPage
         }
         else
         {
-            slTelecallerMenu.IsVisible = false;
+            slTelecallerMenu.IsVisible = cvTelecallerMenu.ItemsSource != null;
             GetAppMenu();
 #if INDIA
             installguestapps();

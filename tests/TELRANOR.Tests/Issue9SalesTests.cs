@@ -147,4 +147,33 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetOTP?") && r.EndsWith("&mobileNo=5550600001"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask?securityKey=305!5550600001!K7QW2!Mobile!906"));
     }
+    [Fact]
+    public void Job14_Franchise_partner_sees_the_dashboard_free_and_paid_members_and_orders()
+    {
+        Reply("api/Marketing/GetFranchiseDashboard.json", """[{"Title":"Registrations","Value":"42"},{"Title":"Paid members","Value":"9"}]""");
+        Reply("api/Marketing/GetFranchiseFreeMember.json", """[{"FirstName":"Nina","LastName":"Rao"},{"FirstName":"Om","LastName":"Pawar"}]""");
+        Reply("api/Marketing/GetFranchisePaidMember.json", """[{"FirstName":"Raj","LastName":"Gore","TotalOrderAmt":1999},{"FirstName":"Sia","LastName":"Kale","TotalOrderAmt":2499}]""");
+        Reply("api/Product/GetOrderByFranchiseId.json", """[{"OrderNo":"GD0061","MemberName":"Raj Gore"},{"OrderNo":"GD0062","MemberName":"Sia Kale"}]""");
+        SignIn(3);
+
+        Assert.Contains("[2] My Orders", Do("show"));
+        Assert.Contains("[1] Paid members | 9", Do("pick cvTelecallerMenu 0", "show"));
+        Assert.Contains("[1] Name: Om Pawar", Do("back", "pick cvTelecallerMenu 1", "show"));
+        Assert.Contains("Name: Sia Kale | Mobile No: | Pincode: | Total Referral: 0 | Total Order Amt: 2499", Do("tab Paid Members", "show"));
+        Assert.Contains("Order No: GD0062", Do("back", "pick cvTelecallerMenu 2", "show"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Marketing/GetFranchiseDashboard?"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByFranchiseId?"));
+    }
+
+    [Fact]
+    public void Job11_Business_associate_sees_the_BA_dashboard_and_the_team_report()
+    {
+        Reply("api/Marketing/GetBADashboard.json", """[{"Title":"Team members","Value":"6"},{"Title":"Team revenue","Value":"35000"}]""");
+        Reply("api/Product/GetTeamReport.json", """[{"MemberName":"Raj Gore","OrderId":4,"BAShare":2000},{"MemberName":"Sia Kale","OrderId":2,"BAShare":900}]""");
+        SignIn(2);
+
+        Assert.Contains("[1] Team revenue | 35000", Do("pick cvTelecallerMenu 0", "show"));
+        Assert.Contains("[1] Name: Sia Kale | Total Orders: 2 | Total Revenue: 900", Do("back", "pick cvTelecallerMenu 1", "show"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetTeamReport?"));
+    }
 }
