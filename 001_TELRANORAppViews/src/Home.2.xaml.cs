@@ -24,6 +24,8 @@ public partial class Home : ContentPage
         long roleId = App.Member?.SelectedStudent?.Role?.RoleId ?? 0;
         btnRegistration.IsVisible = App.Member == null;
         cvGalravoMenu.ItemsSource = schoolMenu.GetGalravoMenu();
+        if (App.Member != null)
+            cvEduServices.ItemsSource = schoolMenu.GetEduServices();
         if (roleId >= 18 && roleId <= 22)
         {
             cvSchoolMenu.ItemsSource = schoolMenu.GetSchoolMenu(roleId);
@@ -184,6 +186,15 @@ public partial class Home : ContentPage
             ExceptionLog.SaveErrorLog(ex, App.Member, "Home.cvSchoolMenu_SelectionChanged");
         }
 
+    }
+
+    /// <summary>
+    /// Edu services menu handler (Core's GetEduServices): only GK Tests has a page here.
+    /// </summary>
+    private async void cvEduServices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        if ((e.CurrentSelection.FirstOrDefault() as SchoolMenu)?.MenuId == "GKTest")
+            await Navigation.PushAsync(new PracticeTestList());
     }
 
     /// <summary>

@@ -791,6 +791,7 @@ public partial class Home
     private CollectionView cvTelecallerMenu;
     private StackLayout slGalravo;
     private CollectionView cvGalravoMenu;
+    private CollectionView cvEduServices;
     private StackLayout slGMRT;
     private CollectionView cvGMRT;
     private CollectionView cvKB;
@@ -887,6 +888,10 @@ public partial class Home
             Children = { CreateHeading("परख (Galravo)"), slGalravo }
         });
 
+        // Core's GetEduServices menu (its ids: DBT, AAQ, GKTest, Video), switched on in Home.2.
+        cvEduServices = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateGalravoMenuItem, cvEduServices_SelectionChanged);
+        Frame eduServicesFrame = CreateMenuFrame(10, new StackLayout { HeightRequest = 105, Children = { CreateHeading("Edu Services"), cvEduServices } });
+
         cvGMRT = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateGMRTMenuItem, cvGMRT_SelectionChanged);
         slGMRT = new StackLayout
         {
@@ -937,6 +942,7 @@ public partial class Home
                 slSchoolMenu,
                 slTelecallerMenu,
                 galravoFrame,
+                eduServicesFrame,
                 gmrtFrame,
                 kbFrame,
                 new AdViews.AdViewControl { HeightRequest = 50 },

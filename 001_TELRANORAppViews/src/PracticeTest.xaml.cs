@@ -115,6 +115,11 @@ public partial class PracticeTest : ContentPage
     private void btnBack_Clicked(object sender, EventArgs e)
     {
         currentQuestionNo--;
+        // Cleared as on Next: ShowQuestion checks only an answered question's option.
+        rbOption1.IsChecked = false;
+        rbOption2.IsChecked = false;
+        rbOption3.IsChecked = false;
+        rbOption4.IsChecked = false;
         ShowQuestion(currentQuestionNo);
     }
 

@@ -56,6 +56,9 @@ internal static class Platform
                 new Action<Action>(a => (Phone.Active ?? throw new InvalidOperationException("no phone is running")).Ui.Post(a)),
             });
 
+            // A platform's font service: XAML's named font sizes (FontSize="Medium") ask it for the value.
+            DependencyService.Register<Microsoft.Maui.Controls.Internals.IFontNamedSizeService, FontNamedSizes>();
+
             Patches.Apply();
             _installed = true;
         }
@@ -68,6 +71,17 @@ internal static class Platform
                 && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == contract)
             ?? throw new MissingMethodException(holder.FullName + ".SetDefault/SetCurrent(" + contract.Name + ")");
         method.Invoke(null, new[] { impl });
+    }
+
+    /// <summary>The named font sizes a phone gives (points; Default, Small and the rest as on Android).</summary>
+    private sealed class FontNamedSizes : Microsoft.Maui.Controls.Internals.IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Medium => 17, NamedSize.Large => 22,
+            NamedSize.Body => 16, NamedSize.Header => 96, NamedSize.Title => 24, NamedSize.Subtitle => 16, NamedSize.Caption => 12,
+            _ => 14,
+        };
     }
 
     private static Phone P => Phone.Active ?? throw new InvalidOperationException("no phone is running");

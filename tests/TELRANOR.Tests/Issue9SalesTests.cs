@@ -176,4 +176,31 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains("[1] Name: Sia Kale | Total Orders: 2 | Total Revenue: 900", Do("back", "pick cvTelecallerMenu 1", "show"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetTeamReport?"));
     }
+    [Fact]
+    public void Job15_Student_takes_a_GK_practice_test_from_Edu_Services_and_sees_the_result()
+    {
+        string paper = """[{"QuestionText":"Capital of India?","Options":[{"OptionId":11,"OptionText":"Mumbai"},{"OptionId":12,"OptionText":"Delhi","isAnswer":true},{"OptionId":13,"OptionText":"Pune"},{"OptionId":14,"OptionText":"Nagpur"}]},{"QuestionText":"Largest planet?","Options":[{"OptionId":21,"OptionText":"Mars"},{"OptionId":22,"OptionText":"Earth"},{"OptionId":23,"OptionText":"Jupiter","isAnswer":true},{"OptionId":24,"OptionText":"Venus"}]}]""";
+        Reply("api/exam/GetSubjectTestListByAdmissionId.json", """[{"ExamNo":3},{"ExamNo":5}]""");
+        Reply("api/exam/GetSubjectExamsPaper.json", paper);
+        Reply("api/exam/SaveCandidateAnswer", "true");
+        Reply("api/exam/GetSubjectExamsResult.json", paper.Replace("\"QuestionText\":\"Capital", "\"userAnswerOptionId\":12,\"QuestionText\":\"Capital"));
+        SignIn(23);
+
+        Assert.Contains("[2] GK Tests", Do("show"));
+        string tests = Do("pick cvEduServices 2", "show");
+        Assert.Contains("[0] परीक्षा क्र.: 5", tests);
+        Assert.Contains("[1] परीक्षा क्र.: 3", tests);
+        Assert.Contains("lblQuestion Label: 1) Capital of India?", Do("tap btnNewPracticeTest", "show"));
+        Do("tap btnNext", "tap rbOption1");
+        Assert.Contains("Remaining Questions: 1", Do("show"));
+        // Back to the unanswered first question: none of its options is ticked.
+        Assert.Contains("rbOption1 RadioButton (tap): [ ] Mumbai", Do("tap btnBack", "show"));
+        Do("tap rbOption2", "tap btnNext");
+        Assert.Contains("(PracticeTestResult)", Do("tap btnNext"));
+        string result = Do("show");
+        Assert.Contains("सराव प्रश्नपत्रिका", result);
+        Assert.Contains("बरोबर उत्तरे: 1", result);
+        Assert.Contains("PUT /api/exam/SaveCandidateAnswer", Requests);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/exam/GetSubjectExamsResult?") && r.EndsWith("&admissionId=501&examNo=0"));
+    }
 }
