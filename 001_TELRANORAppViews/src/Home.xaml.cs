@@ -889,7 +889,7 @@ public partial class Home
         });
 
         // Core's GetEduServices menu (its ids: DBT, AAQ, GKTest, Video), switched on in Home.2.
-        cvEduServices = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateGalravoMenuItem, cvEduServices_SelectionChanged);
+        cvEduServices = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateMenuTile, cvEduServices_SelectionChanged);
         Frame eduServicesFrame = CreateMenuFrame(10, new StackLayout { HeightRequest = 105, Children = { CreateHeading("Edu Services"), cvEduServices } });
 
         cvGMRT = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateGMRTMenuItem, cvGMRT_SelectionChanged);
