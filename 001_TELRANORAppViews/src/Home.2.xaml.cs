@@ -15,7 +15,8 @@ public partial class Home : ContentPage
     /// Fills the menus whose ids this piece's handlers switch on from Core's SchoolMenu factories and
     /// shows the sections the member's role uses: the Galravo menu for everyone, the school admin
     /// panel for school staff (roles 18 to 22, Principal to SchoolStaff), the telecaller menu for
-    /// Telecaller (38) and ScholarImplementation (39). The sign-in button shows until someone signs in.
+    /// Telecaller (38) and ScholarImplementation (39), and there the franchise menu for BusinessAssociate (2)
+    /// and BusinessPartner (3). The sign-in button shows until someone signs in.
     /// </summary>
     private void SetupPage()
     {
@@ -24,6 +25,8 @@ public partial class Home : ContentPage
         btnRegistration.IsVisible = App.Member == null;
         cvGalravoMenu.ItemsSource = schoolMenu.GetGalravoMenu();
         cvGMRT.ItemsSource = schoolMenu.GetGMRTMenu().UnionBy(schoolMenu.GetMenu(), m => m.MenuId).ToList();
+        if (App.Member != null)
+            cvEduServices.ItemsSource = schoolMenu.GetEduServices();
         if (roleId >= 18 && roleId <= 22)
         {
             cvSchoolMenu.ItemsSource = schoolMenu.GetSchoolMenu(roleId);
@@ -39,6 +42,11 @@ public partial class Home : ContentPage
         cvTws.ItemsSource = schoolMenu.GetTWSMenu();
         cvKB.ItemsSource = schoolMenu.GetDBTMenu();
         cvLearnAcademics.ItemsSource = schoolMenu.GetLearnAcademicMenu().Concat(schoolMenu.GetMenuByRole()).ToList();
+        if (roleId == 2 || roleId == 3)
+        {
+            cvTelecallerMenu.ItemsSource = schoolMenu.GetFranchiseMenu(new Role().GetRole(roleId));
+            slTelecallerMenu.IsVisible = true;
+        }
     }
 
     /// <summary>
@@ -226,6 +234,15 @@ public partial class Home : ContentPage
     }
 
     /// <summary>
+    /// Edu services menu handler (Core's GetEduServices): only GK Tests has a page here.
+    /// </summary>
+    private async void cvEduServices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        if ((e.CurrentSelection.FirstOrDefault() as SchoolMenu)?.MenuId == "GKTest")
+            await Navigation.PushAsync(new PracticeTestList());
+    }
+
+    /// <summary>
     /// Telecaller menu handler: no role or profile checks happen here, so access depends on which
     /// members are shown this menu.
     /// </summary>
@@ -267,6 +284,19 @@ public partial class Home : ContentPage
                     break;
                 case "GetOTP":
                     await Navigation.PushAsync(new GetRecentOTP());
+                    break;
+                case "Dashboard":
+                case "BADashboard":
+                    await Navigation.PushAsync(new FranchiseDashboard(MenuID));
+                    break;
+                case "RegList":
+                    await Navigation.PushAsync(new FranchiseMemberDetail());
+                    break;
+                case "Orders":
+                    await Navigation.PushAsync(new FranchiseOrders());
+                    break;
+                case "TeamList":
+                    await Navigation.PushAsync(new TeamReport());
                     break;
                 default:
                     break;

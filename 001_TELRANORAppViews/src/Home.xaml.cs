@@ -27,7 +27,7 @@ public partial class Home : ContentPage
         }
         else
         {
-            slTelecallerMenu.IsVisible = false;
+            slTelecallerMenu.IsVisible = cvTelecallerMenu.ItemsSource != null;
             GetAppMenu();
 #if INDIA
             installguestapps();
@@ -799,6 +799,7 @@ public partial class Home
     private CollectionView cvTelecallerMenu;
     private StackLayout slGalravo;
     private CollectionView cvGalravoMenu;
+    private CollectionView cvEduServices;
     private StackLayout slGMRT;
     private CollectionView cvGMRT;
     private CollectionView cvKB;
@@ -895,6 +896,10 @@ public partial class Home
             Children = { CreateHeading("परख (Galravo)"), slGalravo }
         });
 
+        // Core's GetEduServices menu (its ids: DBT, AAQ, GKTest, Video), switched on in Home.2.
+        cvEduServices = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateMenuTile, cvEduServices_SelectionChanged);
+        Frame eduServicesFrame = CreateMenuFrame(10, new StackLayout { HeightRequest = 105, Children = { CreateHeading("Edu Services"), cvEduServices } });
+
         cvGMRT = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateGMRTMenuItem, cvGMRT_SelectionChanged);
         slGMRT = new StackLayout
         {
@@ -945,6 +950,7 @@ public partial class Home
                 slSchoolMenu,
                 slTelecallerMenu,
                 galravoFrame,
+                eduServicesFrame,
                 gmrtFrame,
                 kbFrame,
                 new AdViews.AdViewControl { HeightRequest = 50 },
