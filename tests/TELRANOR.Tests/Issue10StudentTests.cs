@@ -48,4 +48,39 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseUnlearnedChapter?") && r.Contains("subjectId=1&studentId=501"));
         Assert.Single(Requests, r => r == "POST /api/galravo/SaveUserChapter");
     }
+
+    [Fact]
+    public void Job2_an_assessment_level_is_answered_to_its_report_card_and_a_finished_ones_answer_sheet_read()
+    {
+        Reply("api/galravo/GetUserGalravoAssignmentLevels.json", """[{"UserLevelId":701,"LevelNo":1,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Light"},"TotalQues":2,"SolvedQues":2,"Score":50},{"UserLevelId":702,"LevelNo":2,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Plants"},"TotalQues":1,"SolvedQues":0}]""");
+        Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":702,"LevelNo":2,"Chapter":{"ChapterId":42,"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"TotalQues":1,"SolvedQues":0,"Score":50}]""");
+        Reply("api/galravo/GetQuestionByGalravoLevel.json", """[{"Question":{"QuestionId":5,"QuestionText":"Which part makes food?","Option1Text":"Root","Option2Text":"Leaf","AnswerOption":2}}]""");
+        Reply("api/galravo/UpdateAnswerOfGalravoLevelQuestion", "true");
+        Reply("api/galravo/GetGalravoLevelScore.json", """[{"TotalQues":1,"CorrectAns":1,"Score":100}]""");
+        Reply("api/galravo/GetGalravoLevelResult.json", """[{"QuestionText":"Which part makes food?","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":2,"IsCorrect":true},{"QuestionText":"Plants need","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3,"IsCorrect":false}]""");
+        SignInAsStudent();
+        Do("pick cvGalravoMenu Assess");
+
+        Assert.Contains("(AssessmentPage)", Do("pick cvGalravoLevel 1"));
+        Assert.Contains("1) Which part makes food?", Do("show"));
+        Assert.Contains("[alert] Growing Dots | Please select any one option.", Do("tap btnNext"));
+        Do("Ok", "check rbOption2");
+        string card = Do("tap btnNext");
+        Assert.Contains("[alert] Report Card | Assessment Level No:2", card);
+        Assert.Contains("Chapter Understanding score: 100%", card);
+        Assert.Contains("(AssessmentHome)", Do("Ok"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetQuestionByGalravoLevel?") && r.EndsWith("&studentId=501&userLevelId=702&chapterId=42"));
+        Assert.Single(Requests, r => r == "PUT /api/galravo/UpdateAnswerOfGalravoLevelQuestion");
+
+        Assert.Contains("(AssessmentResult)", Do("pick cvGalravoLevel 0"));
+        string sheet = Do("show");
+        Assert.Contains("Student Ans: B", sheet);
+        Assert.Contains("Your answer is correct.", sheet);
+        Do("tap btnNext");
+        sheet = Do("show");
+        Assert.Contains("Student Ans: C", sheet);
+        Assert.Contains("Your answer is wrong.", sheet);
+        Assert.Contains("(AssessmentHome)", Do("tap Finished"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetGalravoLevelResult?") && r.EndsWith("&userLevelId=702"));
+    }
 }
