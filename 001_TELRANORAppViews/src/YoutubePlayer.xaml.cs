@@ -65,7 +65,7 @@ public partial class YoutubePlayer : ContentPage
         //Stop media Player
         vpYoutube.Stop();
 
-        //Pop Page
-        await Navigation.PopAsync();
+        //Pop Page (ActivityLevelPage, itself modal, opens the player modally)
+        if (Navigation.ModalStack.Contains(this)) await Navigation.PopModalAsync(); else await Navigation.PopAsync();
     }
 }

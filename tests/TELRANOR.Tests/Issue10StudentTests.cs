@@ -83,4 +83,30 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains("(AssessmentHome)", Do("tap Finished"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetGalravoLevelResult?") && r.EndsWith("&userLevelId=702"));
     }
+
+    [Fact]
+    public void Job3_a_relearn_activity_shows_its_videos_and_is_marked_complete()
+    {
+        Reply("api/galravo/GetUserGalravoAssignmentLevels.json", """[{"UserLevelId":701,"LevelNo":1,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Light"}},{"UserLevelId":703,"LevelNo":2,"LevelType":{"LevelTypeId":2,"LevelTypeName":"Activity"},"Chapter":{"ChapterName":"Plants"}}]""");
+        Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":703,"LevelNo":2,"Chapter":{"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"LevelStatus":{"StatusId":173}}]""");
+        // The teacher's video link is no valid video id, so the player stops before calling any host.
+        Reply("api/galravo/GetGalravoActivityLevelDetails.json", """[{"Link":""},{"Link":"https://www.youtube.com/watch?v=abc"},{"Link":"https://diksha.example/v/1"}]""");
+        Reply("api/galravo/UpdateActivityCompletionStatus", "true");
+        SignInAsStudent();
+        Do("pick cvGalravoMenu Assess");
+
+        Assert.Contains("(ActivityLevelPage)", Do("pick cvGalravoLevel 1"));
+        string page = Do("show");
+        Assert.Contains("[0] [Understand this chapter again.]", page);
+        Assert.Contains("[1] [Teachers video]", page);
+        Assert.Contains("[2] [Diksha Videos]", page);
+        Assert.Contains("[alert] Growing Dots | Video link will be available soon.", Do("tap btnViewVideo 0"));
+        Do("Ok");
+        Assert.Contains("[browser] https://diksha.example/v/1", Do("tap btnViewVideo 2"));
+        Assert.Contains("(YoutubePlayer)", Do("tap btnViewVideo 1"));
+        Assert.Contains("(ActivityLevelPage)", Do("tap btnClose"));
+        Assert.Contains("(AssessmentHome)", Do("tap btnSubmit"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetGalravoActivityLevelDetails?") && r.EndsWith("&levelId=703"));
+        Assert.Single(Requests, r => r == "PUT /api/galravo/UpdateActivityCompletionStatus");
+    }
 }
