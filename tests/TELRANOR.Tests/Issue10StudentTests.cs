@@ -109,4 +109,30 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetGalravoActivityLevelDetails?") && r.EndsWith("&levelId=703"));
         Assert.Single(Requests, r => r == "PUT /api/galravo/UpdateActivityCompletionStatus");
     }
+
+    [Fact]
+    public void Job4_a_doubt_is_raised_from_Homes_Doubts_and_listed()
+    {
+        Reply("api/galravo/GetDoubtByStudentId.json", """[{"DoubtNo":1,"Chapter":{"ChapterName":"Light","Subject":{"SubjectName":"Science"}},"DoubtText":"Why is a shadow dark?"},{"DoubtNo":2,"Chapter":{"ChapterName":"Angles","Subject":{"SubjectName":"Maths"}},"DoubtText":"What is a right angle?"}]""");
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
+        Reply("api/galravo/GetSubjectwiseChapter.json", """[{"ChapterId":41,"ChapterName":"Light"},{"ChapterId":42,"ChapterName":"Plants"}]""");
+        Reply("api/galravo/SaveDoubt", "true");
+        SignInAsStudent();
+
+        Assert.Contains("(DoubtListPage)", Do("pick cvGalravoMenu Doubts"));
+        string list = Do("show");
+        Assert.Contains("Doubt No: 1", list);
+        Assert.Contains("Doubt: What is a right angle?", list);
+        Assert.Contains("(NewDoubtPage)", Do("tap btnNewDoubt"));
+        Assert.Contains("[alert] RalneBex | Please select Subject.", Do("tap btnSubmitDoubt"));
+        Do("Ok", "pick pickSubject Maths", "pick pickChapter Plants");
+        Assert.Contains("[alert] RalneBex | Please enter your Doubt.", Do("tap btnSubmitDoubt"));
+        Do("Ok", "type txtDoubt Why do leaves fall?");
+        Assert.Contains("[alert] RalneBex | Doubt saved successfully.", Do("tap btnSubmitDoubt"));
+        Assert.Contains("(DoubtListPage)", Do("Ok"));
+        Assert.Contains("(Home)", Do("back"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseChapter?") && r.EndsWith("&subjectId=2"));
+        Assert.Single(Requests, r => r == "POST /api/galravo/SaveDoubt");
+        Assert.Equal(2, Requests.Count(r => r.StartsWith("GET /api/galravo/GetDoubtByStudentId?") && r.EndsWith("&studentId=501")));
+    }
 }

@@ -81,7 +81,7 @@ public partial class NewDoubtPage : ContentPage
      			// The editor is cleared only after a successful save; on failure the text stays so
      			// the student can retry.
      			txtDoubt.Text = "";
-                await this.Navigation.PushAsync(new DoubtListPage());
+                await this.Navigation.PopAsync();
 
             }
             else
