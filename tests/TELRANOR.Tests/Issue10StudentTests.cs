@@ -9,7 +9,7 @@ public class Issue10StudentTests : PhoneTest
         Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","MiddleName":"OTP sent","PrimaryMobileNo":"5550100001"}]""");
         Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
         Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"LearningMedium":{"LearningMediumId":1},"School":""" + school + ""","SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
+        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":""" + school + ""","SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
         Start();
         Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton",
             "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0");
@@ -134,5 +134,50 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseChapter?") && r.EndsWith("&subjectId=2"));
         Assert.Single(Requests, r => r == "POST /api/galravo/SaveDoubt");
         Assert.Equal(2, Requests.Count(r => r.StartsWith("GET /api/galravo/GetDoubtByStudentId?") && r.EndsWith("&studentId=501")));
+    }
+
+    [Fact]
+    public void Job5_a_revision_test_is_created_from_learned_chapters_taken_and_its_answer_sheet_read()
+    {
+        Reply("api/galravo/GetRevisionTestByStudentId.json", "[" + string.Join(",", Enumerable.Range(1, 7).Select(i =>
+            "{\"RevisionTestId\":" + (900 + i) + ",\"RevisionTestNo\":" + i + ",\"ChapterNames\":\"Light\",\"TotalQues\":1,\"SolvedQues\":" + (i % 2) + "}")) + "]");
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
+        Reply("api/galravo/GetSubjectwiseLearnedChapter.json", """[{"ChapterId":41,"ChapterName":"Light"},{"ChapterId":42,"ChapterName":"Plants"}]""");
+        Reply("api/galravo/SaveRevisionTest", "909");
+        Reply("api/galravo/GetRevisionTestById.json", """[{"RevisionTestId":909,"RevisionTestNo":9,"ChapterNames":"Light","TotalQues":1,"SolvedQues":0}]""");
+        Reply("api/galravo/GetQuestionByRevisionTest.json", """[{"QuestionId":7,"QuestionText":"A shadow forms when light is ...","AnswerOption":1,"Chapter":{"ChapterName":"Light","Subject":{"SubjectName":"Science"}}}]""");
+        Reply("api/galravo/SaveAnswerRevisionTestQuestion", "true");
+        Reply("api/user/UpdateTaskStatusWithoutTaskId", "true");
+        Reply("api/galravo/GetRevisionTestResult.json", """[{"QuestionText":"A shadow forms when light is ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":1,"AnswerOption":1,"IsCorrect":true},{"QuestionText":"Light travels in ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3,"AnswerOption":2}]""");
+        SignInAsStudent();
+
+        Assert.Contains("(RevisionTestReportPage)", Do("pick cvGalravoMenu Revise"));
+        Assert.Contains("From 1 to 6 out of 7", Do("show"));
+        Do("tap btnNext");
+        Assert.Contains("[0] Test No: 7", Do("show"));
+        Assert.Contains("(NewRevisionTestPage)", Do("tap btnNewRevisionTest"));
+        Assert.Contains("[alert] Growing Dots | Please select chapters.", Do("tap btnNewRevisionTest"));
+        Do("Ok", "pick pickSubject Science");
+        Do("check Light");
+        Assert.Contains("[alert] Growing Dots | Revision test created.", Do("tap btnNewRevisionTest"));
+        Assert.Contains("(RevisionAssessmentPage)", Do("Ok"));
+        Assert.Contains("Test No: 9", Do("show"));
+        Assert.Contains("[alert] Growing Dots | Please select any one option.", Do("tap btnNext"));
+        Do("Ok", "check rbOption1");
+        Assert.Contains("(RevisionTestReportPage)", Do("tap btnNext"));
+        Assert.Single(Requests, r => r == "POST /api/galravo/SaveRevisionTest");
+        Assert.Single(Requests, r => r == "POST /api/Galravo/SaveAnswerRevisionTestQuestion");
+        Assert.Contains("PUT /api/user/UpdateTaskStatusWithoutTaskId", Requests);
+
+        Assert.Contains("(RevisionTestAnswersheetPage)", Do("pick cvRevisionTest 0"));
+        string sheet = Do("show");
+        Assert.Contains("Correct Answers: 1 (50.00%)", sheet);
+        Assert.Contains("Student Ans: 1", sheet);
+        Do("tap btnNext");
+        sheet = Do("show");
+        Assert.Contains("Student Ans: 3", sheet);
+        Assert.Contains("Correct Ans: 2", sheet);
+        Assert.Contains("(RevisionTestReportPage)", Do("tap btnNext"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetRevisionTestResult?") && r.EndsWith("&revisionTestId=909"));
     }
 }

@@ -111,9 +111,11 @@ public partial class NewRevisionTestPage : ContentPage
 
                 newTest = await newTest.GetRevisionTestById(App.Member.SecurityKey, testId);
                 // The selection page is popped before the new test opens, so going back skips it.
+                // The popped page navigates no more: the test opens as a modal (it closes with
+                // PopModalAsync) through the shell.
                 await Navigation.PopAsync();
 
-                await Navigation.PushAsync(new RevisionAssessmentPage(newTest.RevisionTestId, null));
+                await Shell.Current.Navigation.PushModalAsync(new RevisionAssessmentPage(newTest.RevisionTestId, null));
             }
         }
         else
