@@ -46,6 +46,9 @@ public partial class Home : ContentPage
             // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
             if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvGalravoMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            // Cleared (as Home's other menus do) so the same item opens again; the clearing comes back here with null.
+            if (menu == null) return;
+            ((CollectionView)sender).SelectedItem = null;
             string MenuID = menu?.MenuId;
             // No member means no profile to check, so registration opens as a modal and nothing
             // else runs.

@@ -180,4 +180,49 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains("(RevisionTestReportPage)", Do("tap btnNext"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Galravo/GetRevisionTestResult?") && r.EndsWith("&revisionTestId=909"));
     }
+
+    [Fact]
+    public void Job6_the_report_card_drills_down_to_subjects_chapters_levels_strengths_and_weaknesses()
+    {
+        Reply("api/galravo/GetReportCard.json", """[{"OrderDate":"","StandandName":"8th","Medium":"English","Levels":26,"CorrectAns":40,"Score":72.5,"TotalRevisionTests":8,"RelationshipManager":"Ravi"}]""");
+        Reply("api/galravo/GetSubjectScore.json", """[{"SubjectId":1,"SubjectName":"Science","Questions":40,"CorrectAns":30},{"SubjectId":2,"SubjectName":"Maths","Questions":20,"CorrectAns":10}]""");
+        Reply("api/galravo/GetChapterScoreBySubjectId.json", """[{"ChapterId":41,"ChapterName":"Light","Score":85},{"ChapterId":42,"ChapterName":"Plants","Score":60}]""");
+        Reply("api/galravo/GetLevelScoreByChapterId.json", """[{"LevelNo":1,"LevelType":{"LevelTypeId":1},"TotalQues":2,"CorrectAns":2,"Score":100},{"LevelNo":5,"LevelType":{"LevelTypeId":1},"TotalQues":2,"CorrectAns":1,"Score":50}]""");
+        Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
+        Reply("api/galravo/GetChapterScore.json", """[{"ChapterId":41,"ChapterName":"Light","Score":85,"Subject":{"SubjectName":"Science"}},{"ChapterId":51,"ChapterName":"Angles","Score":90,"Subject":{"SubjectName":"Maths"}}]""");
+        SignInAsStudent();
+
+        Assert.Contains("(ReportCard)", Do("pick cvGalravoMenu Report Card"));
+        string card = Do("show");
+        Assert.Contains("lblTotalLevelValue Label: 26", card);
+        Assert.Contains("lblGalravoScoreValue Label: 72.50", card);
+        Assert.Contains("(SubjectScore)", Do("tap btnsubjectScore"));
+        string subjects = Do("show");
+        Assert.Contains("[0] Subject: Science | Score: 75%", subjects);
+        Assert.Contains("[1] Subject: Maths | Score: 50%", subjects);
+        Assert.Contains("(ChapterWiseScoreReport)", Do("pick cvSubjectList Subject: Maths | Score: 50%"));
+        Assert.Contains("[1] Chapter: Plants | Score: 60%", Do("show"));
+        Assert.Contains("(ChapterLevelScoreReport)", Do("pick cvChapterList 1"));
+        string levels = Do("show");
+        Assert.Contains("Subject Name: Maths", levels);
+        Assert.Contains("[1] Level No: 5", levels);
+        Do("back", "back", "back");
+
+        Assert.Contains("(StrengthReport)", Do("tap btnStrength"));
+        Do("pick pickSubject Maths");
+        string strong = Do("show");
+        Assert.Contains("[0] Subject: Maths | Chapter: Angles | Score 90%", strong);
+        Assert.DoesNotContain("Chapter: Light", strong);
+        Do("back");
+        Assert.Contains("(WeaknessReport)", Do("tap btnWeakness"));
+        Assert.Contains("[0] Subject Name: Science | Chapter Name: Light | Score 85%", Do("show"));
+        Assert.Contains("(ChapterLevelScoreReport)", Do("pick cvChapterList 0"));
+        Do("back", "back", "back");
+        // Home's menu opens the same item again.
+        Assert.Contains("(ReportCard)", Do("pick cvGalravoMenu Report Card"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetChapterScoreBySubjectId?") && r.EndsWith("&studentId=501&subjectId=2"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetLevelScoreByChapterId?") && r.EndsWith("&studentId=501&chapterId=42"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetChapterScore?") && r.EndsWith("&isWeaknessRpt=False"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetChapterScore?") && r.EndsWith("&isWeaknessRpt=True"));
+    }
 }
