@@ -225,4 +225,29 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetChapterScore?") && r.EndsWith("&isWeaknessRpt=False"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetChapterScore?") && r.EndsWith("&isWeaknessRpt=True"));
     }
+
+    [Fact]
+    public void Job7_school_rank_by_standard_pages_and_searches()
+    {
+        Reply("api/galravo/GetStandardMediumBoard.json", """[{"lstClass":[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}]}]""");
+        string[] names = { "Asha Patil", "Ravi Kulkarni", "Meena Joshi", "Omkar Pawar", "Sneha More", "Kiran Shinde", "Asha Rao" };
+        Reply("api/galravo/GetSchoolStandardRank.json", "[" + string.Join(",", names.Select((n, i) =>
+            "{\"UserLevelId\":" + (i + 1) + ",\"Score\":" + (90 - i) + ",\"Student\":{\"FirstName\":\"" + n.Split(' ')[0] + "\",\"LastName\":\"" + n.Split(' ')[1] + "\"}}")) + "]");
+        SignInAsStudent();
+
+        Assert.Contains("(SchoolRank)", Do("pick cvGalravoMenu School Rank"));
+        string page = Do("show");
+        Assert.Contains("[0] Rank: 1 | Asha Patil | Galravo Score: 90.00", page);
+        Assert.Contains("From 1 to 6 out of 7", page);
+        Do("tap btnNext");
+        Assert.Contains("[0] Rank: 7 | Asha Rao", Do("show"));
+        Do("pick pickClass 9th");
+        Assert.Contains("From 1 to 6 out of 7", Do("show"));
+        Do("type sbSearch asha", "enter sbSearch");
+        string found = Do("show");
+        Assert.Contains("cvStudents CollectionView: 2 items", found);
+        Assert.Contains("[1] Rank: 7 | Asha Rao", found);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSchoolStandardRank?") && r.EndsWith("&schoolId=7&classId=8"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSchoolStandardRank?") && r.EndsWith("&schoolId=7&classId=9"));
+    }
 }
