@@ -114,6 +114,9 @@ public partial class Home : ContentPage
                 case "Doubt":
                     await Navigation.PushAsync(new DoubtListPage());
                     break;
+                case "TeacherChallenge":
+                    await Navigation.PushAsync(new ChallengeDetail());
+                    break;
                 // An unknown or null menu id, as when the selection is cleared, does nothing.
                 default:
                     break;

@@ -250,4 +250,58 @@ public class Issue10StudentTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSchoolStandardRank?") && r.EndsWith("&schoolId=7&classId=8"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSchoolStandardRank?") && r.EndsWith("&schoolId=7&classId=9"));
     }
+
+    [Fact]
+    public void Job8_teacher_challenges_are_solved_their_result_seen_ranked_and_shared()
+    {
+        Reply("api/galravo/GetSolvedChallenges.json", """[{"TeacherChallengeId":21,"ChallengeNo":21,"Student":{"FirstName":"Neha","LastName":"Sir"},"QuestionsSolved":10,"TotalPoints":80},{"TeacherChallengeId":22,"ChallengeNo":22,"Student":{"FirstName":"Neha","LastName":"Sir"},"QuestionsSolved":9,"TotalPoints":30}]""");
+        Reply("api/galravo/GetTeacherChallangesRandom.json", """[{"TeacherChallengeId":31,"ChallengeNo":31,"TotalParticipant":3},{"TeacherChallengeId":32,"ChallengeNo":32,"TotalParticipant":5}]""");
+        Reply("api/galravo/GetChallengeRanking.json", """[{"StudentId":502,"FirstName":"Ravi","LastName":"K","Rank":1,"TotalPoint":300},{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Rank":2,"TotalPoint":250}]""");
+        Reply("api/galravo/GetTeacherChallengeQuestion.json", """[{"QuestionNo":10,"QuestionText":"Speed of light?","QuestionImageName":"","Option1Text":"3 lakh km/s","Option1ImageName":"","Option2Text":"300 km/s","Option2ImageName":"","Option3ImageName":"","Option4ImageName":"","CorrectAnsOption":1,"Marks":10}]""");
+        Reply("api/galravo/UpdateChallengeAnswer", "true");
+        Reply("api/galravo/GetChallengeResultByChallengeId.json", """[{"QuestionText":"Speed of light?","QuestionImageName":"","Option1ImageName":"","Option2ImageName":"","Option3ImageName":"","Option4ImageName":"","UserAns":1,"CorrectAnsOption":1,"Marks":10,"TimeBonus":5}]""");
+        Reply("api/galravo/SaveUserTeacherChallenge", "true");
+        SignInAsStudent();
+
+        Assert.Contains("(SolvedChallanges)", Do("pick cvGalravoMenu Teacher Challenges"));
+        string mine = Do("show");
+        Assert.Contains("tabs (Teacher Challenges): *My Challenges | New Challenges | State Ranking", mine);
+        Assert.Contains("[1] Challenge No: 22 | Teacher: Neha Sir | Solved Question: 9 / 10", mine);
+        Assert.Contains("[alert] Growing Dots | Once the question comes up, it has to be answered.", Do("pick cvAssignment 1"));
+        Assert.Contains("(ChallengeExam)", Do("yes"));
+        Assert.Contains("lblQuestion Label: 10) Speed of light?", Do("show"));
+        Do("tap rbOption1");
+        Assert.Contains("[alert] Growing Dots | Congratulations !!! Your answer is correct. You earn 10 points", Do("tap btnNext"));
+        Do("Ok");
+        Assert.Contains("(ChallengeResult)", Do("yes"));
+        Assert.Contains("Total Earn Points: 15", Do("show"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetTeacherChallengeQuestion?") && r.EndsWith("&studentId=501&challengeId=22"));
+        Assert.Single(Requests, r => r == "PUT /api/galravo/UpdateChallengeAnswer");
+    }
+
+    [Fact]
+    public void Job8_new_teacher_challenges_are_listed_shared_and_taken_and_the_state_ranking_shown()
+    {
+        Reply("api/galravo/GetTeacherChallangesRandom.json", """[{"TeacherChallengeId":31,"ChallengeNo":31,"Student":{"FirstName":"Neha","LastName":"Sir"},"TotalParticipant":3},{"TeacherChallengeId":32,"ChallengeNo":32,"TotalParticipant":5}]""");
+        Reply("api/galravo/GetChallengeRanking.json", """[{"StudentId":502,"FirstName":"Ravi","LastName":"K","Rank":1,"TotalPoint":300},{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Rank":2,"TotalPoint":250}]""");
+        Reply("api/galravo/SaveUserTeacherChallenge", "true");
+        Reply("api/galravo/GetTeacherChallengeQuestion.json", """[{"QuestionNo":1,"QuestionText":"Speed of light?","QuestionImageName":"","Option1ImageName":"","Option2ImageName":"","Option3ImageName":"","Option4ImageName":"","CorrectAnsOption":1}]""");
+        SignInAsStudent();
+        Do("pick cvGalravoMenu Teacher Challenges");
+
+        Assert.Contains("(ChallangesList)", Do("tab New Challenges"));
+        string list = Do("show");
+        Assert.Contains("[0] Challenge No: 31 | Challenge By: Neha Sir | Total Participant : 3", list);
+        Assert.Contains("[share] The Officer - inculcates Competitive Exam | ", Do("tap btnShare 1"));
+        Assert.Contains("(ChallangeRanking)", Do("tab State Ranking"));
+        string ranking = Do("show");
+        Assert.Contains("[0] Rank: 2 | Total Points: 250 | Name: Asha Patil", ranking);
+        Assert.Contains("[1] Rank: 1 | Total Points: 300 | Name: Ravi K", ranking);
+        Do("tab New Challenges");
+        Assert.Contains("[alert] Growing Dots | Once the question comes up, it has to be answered.", Do("tap btnSolveChallenge 0"));
+        Assert.Contains("(ChallengeExam)", Do("yes"));
+        Assert.Contains("1) Speed of light?", Do("show"));
+        Assert.Single(Requests, r => r == "POST /api/galravo/SaveUserTeacherChallenge");
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetTeacherChallangesRandom?") && r.EndsWith("&studentId=501&standardId=8&boardId=1&mediumId=1"));
+    }
 }

@@ -81,6 +81,7 @@ namespace TELRANOR.Core.Model
             lstMenu.Add(new SchoolMenu("Report", "Report Card", Setting.Icon + "ico_analysis.png", ""));
             lstMenu.Add(new SchoolMenu("SchoolRank", "School Rank", Setting.Icon + "ranking.png", ""));
             lstMenu.Add(new SchoolMenu("Doubt", "Doubts", Setting.Icon + "ico_doubt.png", ""));
+            lstMenu.Add(new SchoolMenu("TeacherChallenge", "Teacher Challenges", Setting.Icon + "challenge.jpg", ""));
 
             return lstMenu;
         }
