@@ -30,12 +30,14 @@ public class Issue10StudentTests : PhoneTest
 
         Assert.Contains("(AssessmentHome)", Do("pick cvGalravoMenu Assess"));
         Assert.Contains("From 1 to 9 out of 26", Do("show"));
-        Do("tap btnNext", "tap btnNext", "tap btnNext");
+        Do("tap btnNext", "tap btnNext");
         string last = Do("show");
         Assert.Contains("From 19 to 26 out of 26", last);
         Assert.Contains("[7] L26 | Assessment | Angles", last);
-        Do("tap btnBack", "pick pickSubject Maths", "pick pickChapter Angles");
-        Assert.Contains("out of 13", Do("show"));
+        Do("pick pickSubject Maths");
+        Assert.Contains("From 1 to 9 out of 13", Do("show"));
+        Do("pick pickChapter Angles");
+        Assert.Contains("From 1 to 9 out of 13", Do("show"));
         Do("pick pickAssessmentType Completed Assessments");
         string completed = Do("show");
         Assert.Contains("[0] L3 | Assessment | Light", completed);

@@ -119,9 +119,10 @@ public partial class AssessmentHome : ContentPage
             pickChapter.ItemsSource = lstChapter.Select(x => x.ChapterName).ToArray();
         
             // Filters always start from the full lstUserLevel, so choosing a subject replaces any
-            // chapter or status filter rather than narrowing it. The paging window is not reset
-            // here.
+            // chapter or status filter rather than narrowing it. The paging window starts again
+            // at the first page.
             lstDisplayLevel = lstUserLevel.Where(x => x.Chapter.Subject.SubjectName == pickSubject.SelectedItem.ToString()).ToList();
+            displyItemFrom = 0; displyItemTo = onePageItems;
 
             DisplayItems();
         }
@@ -207,6 +208,7 @@ public partial class AssessmentHome : ContentPage
             // Matches on chapter name only, so same-named chapters in different subjects are all
             // shown.
             lstDisplayLevel = lstUserLevel.Where(x => x.Chapter.ChapterName == pickChapter.SelectedItem.ToString()).ToList();
+            displyItemFrom = 0; displyItemTo = onePageItems;
 
             DisplayItems();
         }
@@ -216,6 +218,7 @@ public partial class AssessmentHome : ContentPage
     {
         if (pickAssessmentType.SelectedIndex != -1)
         {
+            displyItemFrom = 0; displyItemTo = onePageItems;
             switch (pickAssessmentType.SelectedIndex)
             {
                 case 0:
