@@ -257,8 +257,8 @@ internal static class Platform
         }
     }
 
-    /// <summary>What has no setter at all is patched in place (Harmony): permissions are granted, and a
-    /// picked file opens from its path, as on a phone.</summary>
+    /// <summary>What has no setter at all is patched in place (Harmony): permissions are granted, a
+    /// picker takes any file type, and a picked file opens from its path, as on a phone.</summary>
     private static class Patches
     {
         public static void Apply()
@@ -276,6 +276,8 @@ internal static class Platform
             Patch(harmony, typeof(FileBase), "PlatformOpenReadAsync", nameof(OpenRead));
             Patch(harmony, typeof(FileBase), "PlatformGetContentType", nameof(ContentType));
             Patch(harmony, typeof(FileBase), "PlatformInit", nameof(Skip));
+            foreach (var name in new[] { "Image", "Png", "Jpeg", "Video", "Pdf" })
+                Patch(harmony, typeof(FilePickerFileType), "Platform" + name + "FileType", nameof(AnyFileType));
         }
 
         private static void Patch(Harmony harmony, Type type, string method, string prefix)
@@ -298,6 +300,13 @@ internal static class Platform
         }
 
         private static bool Skip() => false;
+
+        // FilePickerFileType.Images, Videos, … have no platform types here: any file may be picked.
+        private static bool AnyFileType(ref FilePickerFileType __result)
+        {
+            __result = new FilePickerFileType(new Dictionary<DevicePlatform, IEnumerable<string>>());
+            return false;
+        }
 
         private static bool OpenRead(FileBase __instance, ref Task<Stream> __result)
         {

@@ -128,6 +128,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Reply("api/ScienceExhibition/GetParticipantByProjectId.json", """[{"ParticipantId":41,"FirstName":"Om","MiddleName":"R","LastName":"Pawar","Standard":"8th"},{"ParticipantId":43,"FirstName":"Jay","MiddleName":"P","LastName":"Rao","Standard":"8th"}]""");
         Reply("api/Competition/UploadVideo", "OK");
         Reply("api/ScienceExhibition/UpdateCoverImageName", "true");
+        Reply("api/ScienceExhibition/UpdateVideoFileName", "true");
         string cover = Path.Combine(Replies, "cover.jpg");
         File.WriteAllBytes(cover, new byte[] { 0xff, 0xd8, 0xff, 0xd9 });
         SignIn(18);
@@ -158,12 +159,20 @@ public class Issue11SchoolExhibitionTests : PhoneTest
         Assert.Contains("Image uploaded successfully.", Do("Ok"));
         Do("Ok", "back", "tap btnVideo");
         Assert.Contains("Please select video file.", Do("tap btnUploadVideo"));
+        string video = Path.Combine(Replies, "big.mp4");
+        File.WriteAllBytes(video, new byte[61440 * 1024]);
+        Assert.Contains("File is more than 60 MB.", Do("Ok", "file " + video, "tap btnVideoFile"));
+        File.WriteAllBytes(video, new byte[1024]);
+        Assert.Contains("lblVideoFileName Label: big.mp4", Do("Ok", "file " + video, "tap btnVideoFile", "show"));
+        Do("tap btnUploadVideo");
+        Assert.Contains("Video uploaded successfully.", Do("Ok"));
 
         Assert.Contains("POST /api/ScienceExhibition/SaveProject", Requests);
         Assert.Contains("PUT /api/ScienceExhibition/UpdateProject", Requests);
         Assert.Contains("POST /api/ScienceExhibition/SaveParticipant", Requests);
         Assert.Contains("POST /api/Competition/UploadVideo", Requests);
         Assert.Contains("PUT /api/ScienceExhibition/UpdateCoverImageName", Requests);
+        Assert.Contains("PUT /api/ScienceExhibition/UpdateVideoFileName", Requests);
     }
 
     [Fact]
