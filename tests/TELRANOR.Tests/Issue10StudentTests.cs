@@ -4,17 +4,8 @@ namespace TELRANOR.Tests;
 public class Issue10StudentTests : PhoneTest
 {
     /// <summary>Signs in as the student Asha (as StartTests does) and opens the Services tab (Home).</summary>
-    string SignInAsStudent(string school = """{"SchoolId":7}""")
-    {
-        Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","MiddleName":"OTP sent","PrimaryMobileNo":"5550100001"}]""");
-        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
-        Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":""" + school + ""","SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
-        Start();
-        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton",
-            "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0");
-        return Do("tab Services");
-    }
+    string SignInAsStudent(string school = """{"SchoolId":7}""") =>
+        SignInWithProfile("""{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":""" + school + ""","SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}""");
 
     [Fact]
     public void Job1_levels_page_and_filter_and_learned_chapters_are_marked()

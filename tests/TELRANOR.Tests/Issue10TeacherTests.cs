@@ -4,16 +4,8 @@ namespace TELRANOR.Tests;
 public class Issue10TeacherTests : PhoneTest
 {
     /// <summary>Signs in Ravi Kulkarni (teacher 601, school 7) and opens Home's Services tab.</summary>
-    void SignInAsTeacher()
-    {
-        Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Ravi","LastName":"Kulkarni","PrimaryMobileNo":"5550100001"}]""");
-        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
-        Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Ravi","LastName":"Kulkarni","lstStudent":[{"StudentId":601,"FirstName":"Ravi","LastName":"Kulkarni","PhotoFileName":"","Role":{"RoleId":19},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolDivision":{"DivisionId":31,"DivisionName":"A"}}]}]""");
-        Start();
-        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton",
-           "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0", "tab Services");
-    }
+    void SignInAsTeacher() =>
+        SignInWithProfile("""{"StudentId":601,"FirstName":"Ravi","LastName":"Kulkarni","PhotoFileName":"","Role":{"RoleId":19},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolDivision":{"DivisionId":31,"DivisionName":"A"}}""", "\"FirstName\":\"Ravi\",\"LastName\":\"Kulkarni\"");
 
     [Fact]
     public void Job11_a_teacher_marks_a_chapter_taught_for_a_division()

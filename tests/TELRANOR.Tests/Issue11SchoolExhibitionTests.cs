@@ -7,13 +7,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     string SignIn(int roleId)
     {
         Reply("api/Admin/ApkVersion.json", """{"AppVersionURL":"[]","ReferralLinkList":[]}""");
-        Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001"}]""");
-        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
-        Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7,"SchoolName":"Sunrise School"},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}]}]""");
-        Start();
-        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0");
-        return Do("tab Services");
+        return SignInWithProfile("""{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7,"SchoolName":"Sunrise School"},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}""");
     }
 
     [Fact]

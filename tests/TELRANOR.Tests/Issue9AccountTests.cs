@@ -5,18 +5,6 @@ public class Issue9AccountTests : PhoneTest
 {
     const string Asha = """{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","ReferralCode":"ASHA12","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","MemberId":112,"PhotoFileName":"","Role":{"RoleId":23,"RoleName":"Student"}}]}""";
 
-    /// <summary>The real sign-in (as StartTests does it): ends on the profile list.</summary>
-    string SignIn(string member = Asha)
-    {
-        Reply("api/user/SendLoginOTP.json", "[" + member + "]");
-        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
-        Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", "[" + member + "]");
-        Start();
-        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456");
-        return Do("tap btnLogin");
-    }
-
     [Fact]
     public void Job1_Register_by_OTP_checks_the_pincode_and_the_OTP_and_opens_the_app()
     {

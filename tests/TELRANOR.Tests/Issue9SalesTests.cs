@@ -4,16 +4,8 @@ namespace TELRANOR.Tests;
 public class Issue9SalesTests : PhoneTest
 {
     /// <summary>Signs in by mobile OTP as StartTests does and picks the one profile, whose role is roleId.</summary>
-    void SignIn(int roleId)
-    {
-        Reply("api/user/SendLoginOTP.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001"}]""");
-        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
-        Reply("api/user/SaveSecurityKey", "true");
-        Reply("api/user/GetMemberById.json", """[{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}]}]""");
-        Start();
-        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton",
-            "type txtLoginOtpEntry 123456", "tap btnLogin", "pick cvUserList 0", "tab Services");
-    }
+    void SignIn(int roleId) =>
+        SignInWithProfile("""{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}""");
 
     [Fact]
     public void Job9_Subscribe_places_the_order_and_leaves_it_unpaid_at_the_gateway()

@@ -29,6 +29,27 @@ public abstract class PhoneTest : IDisposable
         return phone.StartOutput;
     }
 
+    /// <summary>Signs in by mobile OTP as the member (a GetMemberById row with its profiles) and returns
+    /// what the profile list showed.</summary>
+    protected string SignIn(string member)
+    {
+        Reply("api/user/SendLoginOTP.json", "[" + member + "]");
+        Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
+        Reply("api/user/SaveSecurityKey", "true");
+        Reply("api/user/GetMemberById.json", "[" + member + "]");
+        Start();
+        Do("tap Login OR Register", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 123456");
+        return Do("tap btnLogin");
+    }
+
+    /// <summary>Signs in with the one profile given (a Student row), picks it and opens Home.</summary>
+    protected string SignInWithProfile(string student, string name = "\"FirstName\":\"Asha\",\"LastName\":\"Patil\"")
+    {
+        SignIn("{\"MemberId\":112," + name + ",\"PrimaryMobileNo\":\"5550100001\",\"lstStudent\":[" + student + "]}");
+        Do("pick cvUserList 0");
+        return Do("tab Services");
+    }
+
     /// <summary>Runs each command and returns all that the screen printed.</summary>
     protected string Do(params string[] commands) => string.Join("\n", commands.Select(c => phone.Do(c)));
 
