@@ -3,8 +3,6 @@ namespace TELRANOR.Tests;
 /// <summary>Issue 9 jobs 1-8: the account, the task list and the flyout's own pages, each run from the start.</summary>
 public class Issue9AccountTests : PhoneTest
 {
-    const string Asha = """{"MemberId":112,"FirstName":"Asha","LastName":"Patil","PrimaryMobileNo":"5550100001","ReferralCode":"ASHA12","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","MemberId":112,"PhotoFileName":"","Role":{"RoleId":23,"RoleName":"Student"}}]}""";
-
     [Fact]
     public void Job1_Register_by_OTP_checks_the_pincode_and_the_OTP_and_opens_the_app()
     {
