@@ -60,6 +60,7 @@ public sealed partial class Phone : IDisposable
     private string _nextFile;
     private int _requestsShown;
     private int _clientInFlight;
+    private readonly HashSet<object> _requestsInFlight = new();
     private long _lastNetwork;
     private bool _disposed;
     private object _pageShown;
@@ -117,6 +118,11 @@ public sealed partial class Phone : IDisposable
     {
         ArgumentNullException.ThrowIfNull(createApp);
         options ??= new PhoneOptions();
+        // The host waits by blocking threads (the caller, the UI thread in sync-over-async calls):
+        // with the pool's few default threads a reply's continuation could wait for a new thread
+        // longer than the quiet time, and the app would look idle too early.
+        ThreadPool.GetMinThreads(out int workers, out int io);
+        ThreadPool.SetMinThreads(Math.Max(workers, 32), Math.Max(io, 32));
         lock (StartGate)
         {
             if (Active != null) throw new InvalidOperationException("A phone is already running in this process; Dispose it first.");
@@ -461,8 +467,15 @@ public sealed partial class Phone : IDisposable
         {
             var phone = Active;
             if (phone == null) return;
-            if (e.Key.EndsWith(".Start", StringComparison.Ordinal)) Interlocked.Increment(ref phone._clientInFlight);
-            else if (e.Key.EndsWith(".Stop", StringComparison.Ordinal)) Interlocked.Decrement(ref phone._clientInFlight);
+            // Counted per request, so a request that an earlier phone started and that ends now
+            // (an error log sent as a test ends) does not count against this phone.
+            object request = e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value);
+            lock (phone._requestsInFlight)
+            {
+                if (e.Key.EndsWith(".Start", StringComparison.Ordinal)) phone._requestsInFlight.Add(request);
+                else if (e.Key.EndsWith(".Stop", StringComparison.Ordinal)) phone._requestsInFlight.Remove(request);
+                phone._clientInFlight = phone._requestsInFlight.Count;
+            }
             Interlocked.Exchange(ref phone._lastNetwork, Environment.TickCount64);
         }
 
