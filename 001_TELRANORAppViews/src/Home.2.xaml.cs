@@ -116,11 +116,15 @@ public partial class Home : ContentPage
                 case "Report":
                     await Navigation.PushAsync(new ReportCard(App.Member.SelectedStudent, false));
                     break;
+                case "Home":
+                    await Shell.Current.GoToAsync(nameof(GalravoStudentHome));
+                    break;
+                // A member shown the school demo takes the demo assessment and revision test.
                 case "Assessment":
-                    await Navigation.PushAsync(new AssessmentHome());
+                    await Navigation.PushAsync(App.Member.ShowSchoolDemo ? new DemoAssessment() : new AssessmentHome());
                     break;
                 case "Revision":
-                    await Navigation.PushAsync(new RevisionTestReportPage());
+                    await Navigation.PushAsync(App.Member.ShowSchoolDemo ? new DemoRevisionTest() : new RevisionTestReportPage());
                     break;
                 case "AboutGalravo":
                     await Browser.OpenAsync("https://learning-portal.example/galravo/info.htm", BrowserLaunchMode.SystemPreferred);

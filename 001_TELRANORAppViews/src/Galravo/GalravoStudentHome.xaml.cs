@@ -98,15 +98,18 @@ public partial class GalravoStudentHome : ContentPage
     {
         _ = _vm.PagingMoveNext();
     }
-    private void btnContentActivity_Clicked(object sender, EventArgs e)
+    private async void btnContentActivity_Clicked(object sender, EventArgs e)
     {
+        // A member shown the school demo opens the demo activity, here and below.
+        if (App.Member.ShowSchoolDemo) { await Navigation.PushAsync(new DemoContentActivity()); return; }
         // Passing true selects content activities. The parameterless call below selects question
         // activities.
         _vm.RelearnActivityFilter(true);
     }
 
-    private void btnQueActivity_Clicked(object sender, EventArgs e)
+    private async void btnQueActivity_Clicked(object sender, EventArgs e)
     {
+        if (App.Member.ShowSchoolDemo) { await Navigation.PushAsync(new DemoQuestionActivity()); return; }
         _vm.RelearnActivityFilter();
     }
 

@@ -82,13 +82,16 @@ namespace TELRANOR.Core.Model
             lstMenu.Add(new SchoolMenu("SchoolRank", "School Rank", Setting.Icon + "ranking.png", ""));
             lstMenu.Add(new SchoolMenu("Doubt", "Doubts", Setting.Icon + "ico_doubt.png", ""));
             lstMenu.Add(new SchoolMenu("TeacherChallenge", "Teacher Challenges", Setting.Icon + "challenge.jpg", ""));
+            // Opens the Galravo hub (GalravoStudentHome), whose own menu starts with this tile.
+            lstMenu.Add(new SchoolMenu("Home", "Study Status", Setting.Icon + "ico_study_status.jpg", ""));
 
             return lstMenu;
         }
 
         /// <summary>
-        /// count is never read; this overload differs from the one above only by starting with Home
-        /// and adding Relearn and Progress.
+        /// count is never read; this overload differs from the one above by starting with Home
+        /// (Study Status), adding Relearn and Progress and having no Report Card, Doubts or Teacher
+        /// Challenges: it is GalravoStudentHome's own menu.
         /// </summary>
         public List<SchoolMenu> GetGalravoMenu(int count)
         {
