@@ -145,7 +145,6 @@ public partial class Home : ContentPage
             Preferences.Set("AppVersionURLInfo", appVersionURLInfo);
             Preferences.Set("AppVersionURLInstall", appVersionURLInstall);
 
-#if INDIA
             FirebaseEvents firebaseEvents = new()
             {
                 AppVersionURLInfo = appVersionURLInfo,
@@ -158,7 +157,6 @@ public partial class Home : ContentPage
             };
 
             firebaseEvents.LTT(true);
-#endif
         }
         catch (Exception ex)
         {

@@ -44,6 +44,8 @@ namespace TELRANOR.App
                 Routing.RegisterRoute(nameof(UserList), typeof(Views.UserProfile.UserList));
                 Routing.RegisterRoute(nameof(EditProfile), typeof(Views.UserProfile.EditProfile));
                 Routing.RegisterRoute(nameof(NotificationList), typeof(Views.NotificationList));
+                Routing.RegisterRoute(nameof(ProfileDetail), typeof(Views.UserProfile.ProfileDetail));
+                Routing.RegisterRoute(nameof(Views.Notification), typeof(Views.Notification));
                 Routing.RegisterRoute(nameof(ReportIssue), typeof(Views.ReportIssue));
                 Routing.RegisterRoute(nameof(SuggestionPage), typeof(Views.SuggestionPage));
                 Routing.RegisterRoute(nameof(ChangePassKey), typeof(Views.ChangePassKey));
@@ -258,7 +260,7 @@ namespace TELRANOR.App
 
 
 
-            // Switch Profile, Update Profile and Notifications are added only for signed-in users.
+            // Switch Profile, Update Profile, My Profile, Notifications and My Messages are added only for signed-in users.
             // They sit after the shared entries and before Report Issue, which keeps the shared
             // entries in the same positions for everyone.
             if (App.Member != null)
@@ -289,6 +291,18 @@ namespace TELRANOR.App
                     })
                 };
                 Items.Add(_updateProfile);
+
+                var _myProfile = new MenuItem
+                {
+                    Text = "My Profile",
+                    IconImageSource = "manage_account.svg",
+                    Command = new Command(async () =>
+                    {
+                        await Shell.Current.GoToAsync(nameof(Views.UserProfile.ProfileDetail));
+                        Current.FlyoutIsPresented = false;
+                    })
+                };
+                Items.Add(_myProfile);
             }
 
             if (App.Member != null)
@@ -304,6 +318,18 @@ namespace TELRANOR.App
                     })
                 };
                 Items.Add(_notifications);
+
+                var _myMessages = new MenuItem
+                {
+                    Text = "My Messages",
+                    IconImageSource = "notifications.svg",
+                    Command = new Command(async () =>
+                    {
+                        await Shell.Current.GoToAsync(nameof(Views.Notification));
+                        Current.FlyoutIsPresented = false;
+                    })
+                };
+                Items.Add(_myMessages);
             }
 
             // Report Issue and Suggestions are always added last, whether or not anyone is signed

@@ -19,7 +19,8 @@ namespace TELRANOR.Core.Models.DataModels
 
     /// <summary>
     /// Reply of Admin/ApkVersion: AppVersionURL holds the school menu as a JSON list of
-    /// ApplicationSchoolMenu; ReferralLinkList the links by category.
+    /// ApplicationSchoolMenu; ReferralLinkList the links by category; RowVersionCode the latest
+    /// version code, which Home hands to FirebaseEvents with the rest.
     /// </summary>
     public class MemberAppVersion
     {
@@ -27,6 +28,11 @@ namespace TELRANOR.Core.Models.DataModels
         public List<ApplicationSchoolMenu> ReferralLinkList { get; set; }
         public string AppVersionURLInfo { get; set; }
         public string AppVersionURLInstall { get; set; }
+        public int RowVersionCode { get; set; }
+        public string RowVersionURL { get; set; }
+        public int UpdateAlertDaysCount { get; set; }
+        public int InActiveDays { get; set; }
+        public string MarketURL { get; set; }
     }
 
     /// <summary>
