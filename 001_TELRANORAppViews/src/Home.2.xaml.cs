@@ -16,7 +16,8 @@ public partial class Home : ContentPage
     /// shows the sections the member's role uses: the Galravo menu for everyone, the school admin
     /// panel for school staff (roles 18 to 22, Principal to SchoolStaff), the telecaller menu for
     /// Telecaller (38) and ScholarImplementation (39), and there the franchise menu for BusinessAssociate (2)
-    /// and BusinessPartner (3). The sign-in button shows until someone signs in.
+    /// and BusinessPartner (3); the GMRT list adds the exhibition dashboard for SE_Admin (31) and SE_Coordinator
+    /// (34). The sign-in button shows until someone signs in.
     /// </summary>
     private void SetupPage()
     {
@@ -24,7 +25,7 @@ public partial class Home : ContentPage
         long roleId = App.Member?.SelectedStudent?.Role?.RoleId ?? 0;
         btnRegistration.IsVisible = App.Member == null;
         cvGalravoMenu.ItemsSource = schoolMenu.GetGalravoMenu();
-        cvGMRT.ItemsSource = schoolMenu.GetGMRTMenu().UnionBy(schoolMenu.GetMenu(), m => m.MenuId).ToList();
+        cvGMRT.ItemsSource = schoolMenu.GetGMRTMenu(roleId).UnionBy(schoolMenu.GetMenu(), m => m.MenuId).ToList();
         if (App.Member != null)
             cvEduServices.ItemsSource = schoolMenu.GetEduServices();
         if (roleId >= 18 && roleId <= 22)
@@ -183,6 +184,9 @@ public partial class Home : ContentPage
                 case "defineTeachingSubject":
                     await Navigation.PushModalAsync(new DefineTeachingSubject(null));
                     break;
+                case "defineSchoolAdmin":
+                    await Navigation.PushModalAsync(new DefineSchoolAdmin());
+                    break;
                 case "TeacherMaster":
                     await Navigation.PushAsync(new StaffMaster(App.Member.SelectedStudent.School));
                     break;
@@ -228,6 +232,9 @@ public partial class Home : ContentPage
                     break;
                 case "TeacherCertificate":
                     await Navigation.PushAsync(new DownloadTeacherCertificate());
+                    break;
+                case "SEDashboard":
+                    await Navigation.PushAsync(new ScienceExhibition.Dashboard());
                     break;
                 default:
                     break;

@@ -68,4 +68,43 @@ public class Issue15AccountExhibitionTests : PhoneTest
         Assert.True(Barrel.Current.IsExpired("GetMember"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Admin/ApkVersion?UserRoleId=23&loginUserId=112&deviceVersionCode=1"));
     }
+
+    /// <summary>Signs in with one profile of the given role (school 7) and opens the Services tab.</summary>
+    void SignInAs(int roleId) =>
+        SignInWithProfile(Student.Replace("\"RoleId\":23", "\"RoleId\":" + roleId));
+
+    [Fact]
+    public void Job4_The_organiser_opens_the_exhibition_dashboard_and_its_schools_read_only()
+    {
+        Reply("api/ScienceExhibition/GetSEDashboard.json", """[{"Title":"Schools","Value":"2","IdentityKey":"Schools"},{"Title":"Projects","Value":"14","IdentityKey":"Projects"}]""");
+        Reply("api/ScienceExhibition/GetAllSchool.json", """[{"SchoolId":7,"SchoolNo":101,"SchoolName":"Sunrise School","SchoolTown":"Pune"},{"SchoolId":8,"SchoolNo":102,"SchoolName":"Lotus School","SchoolTown":"Nashik"}]""");
+        Reply("api/ScienceExhibition/GetSchoolById.json", """[{"SchoolId":8,"SchoolName":"Lotus School","SchoolTown":"Nashik","PrincipalName":"K Rao"}]""");
+        SignInAs(31);
+
+        Assert.Contains("[3] Exhibition Dashboard", Do("show"));
+        Assert.Contains("[1] Projects: | 14", Do("pick cvGMRT 3", "show"));
+        Assert.Contains("No second level.", Do("pick lvDashboard 1"));
+        Assert.Contains("(SchoolList)", Do("Ok", "pick lvDashboard 0"));
+        Assert.Contains("lvSchool ListView: 1 item\n  [0] 102) | Lotus School | (Nashik)", Do("type sbSearch nash", "enter sbSearch", "show"));
+        string school = Do("pick lvSchool 0", "show");
+        Assert.Contains("txtPrincipalName Entry: \"K Rao\"", school);
+        Assert.DoesNotContain("btnSubmit", school);
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/ScienceExhibition/GetSchoolById?") && r.EndsWith("&schoolId=8"));
+    }
+
+    [Fact]
+    public void Job5_The_principal_names_a_teacher_school_admin()
+    {
+        Reply("api/client/GetTeacherBySchoolId.json", """[{"StudentId":3,"FirstName":"Ravi","LastName":"Kale"},{"StudentId":4,"FirstName":"Meera","LastName":"Joshi"}]""");
+        Reply("api/Candidate/UpdateRole", "true");
+        SignInAs(18);
+
+        Assert.Contains("(DefineSchoolAdmin)", Do("pick cvSchoolMenu 8"));
+        Assert.Contains("Please select teacher name from list.", Do("tap btnSubmit"));
+        Assert.Contains("[1] Meera  Joshi", Do("Ok", "show"));
+        Assert.Contains("School admin define successfully.", Do("pick pickerTeacher 1", "tap btnSubmit"));
+        Assert.Contains("(Home)", Do("Ok", "tap btnCancel"));
+        Assert.Contains(Requests, r => r.StartsWith("GET /api/client/GetTeacherBySchoolId?") && r.EndsWith("&schoolId=7"));
+        Assert.Contains("PUT /api/Candidate/UpdateRole", Requests);
+    }
 }

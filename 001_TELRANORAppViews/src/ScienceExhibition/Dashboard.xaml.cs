@@ -28,7 +28,7 @@ namespace TELRANOR.App.Views.ScienceExhibition
             switch ((e.SelectedItem as Core.Model.Dashboard).IdentityKey)
             {
                 case "Schools":
-                    await Navigation.PushAsync(new SchoolProjectListing());
+                    await Navigation.PushAsync(new SchoolList());
                     break;
 
                 case "Projects":

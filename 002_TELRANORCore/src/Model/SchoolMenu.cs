@@ -204,13 +204,18 @@ namespace TELRANOR.Core.Model
         }
 
         //Exhibition
-        public List<SchoolMenu> GetGMRTMenu()
+        /// <summary>
+        /// The exhibition's organisers (SE_Admin, SE_Coordinator) also get its dashboard.
+        /// </summary>
+        public List<SchoolMenu> GetGMRTMenu(long roleId)
         {
             List<SchoolMenu> lstMenu = new List<SchoolMenu>();
 
             lstMenu.Add(new SchoolMenu("aboutgmrt", "About GMRT", Setting.Icon + "ico_gmrt.jpg", ""));
             lstMenu.Add(new SchoolMenu("Rules", "Guidelines", Setting.Icon + "ico_rules.jpg", ""));
             lstMenu.Add(new SchoolMenu("MyProject", "My Project", Setting.Icon + "ico_myproject.jpg", ""));
+            if (roleId == (long)Enum.Lists.Role.SE_Admin || roleId == (long)Enum.Lists.Role.SE_Coordinator)
+                lstMenu.Add(new SchoolMenu("SEDashboard", "Exhibition Dashboard", Setting.Icon + "ico_dashboard.jpg", ""));
 
             return lstMenu;
         }
@@ -268,7 +273,7 @@ namespace TELRANOR.Core.Model
 
         /// <summary>
         /// The same base entries are returned for every role; roleId only decides whether the two
-        /// master lists are added at the end.
+        /// master lists (and, for the principal, School Admin) are added at the end.
         /// </summary>
         public List<SchoolMenu> GetSchoolMenu(long roleId)
         {
@@ -280,12 +285,15 @@ namespace TELRANOR.Core.Model
             getMenu.Add(new SchoolMenu("MarkChapter", "Mark Teached Chapter", Setting.Icon + "ico_report_card.png", ""));
             getMenu.Add(new SchoolMenu("VGEvaluation", "Vidnyanganga Evaluation", Setting.Icon + "ico_vidnyanganga.jpg", ""));
 
-            // For roleId 18 or 20 the result has eight entries; for any other value it has six.
+            // For roleId 18 or 20 the result has eight entries (nine for 18); for any other value it has six.
             if (roleId == 18 || roleId == 20)
             {
                 getMenu.Add(new SchoolMenu("TeacherMaster", "Teacher List", Setting.Icon + "ico_school_master.png", "Principal"));
                 getMenu.Add(new SchoolMenu("ClassMaster", "Classes List", Setting.Icon + "ico_school_master.png", "Principal"));
             }
+            // The principal also names a teacher of the school as its admin.
+            if (roleId == 18)
+                getMenu.Add(new SchoolMenu("defineSchoolAdmin", "School Admin", Setting.Icon + "ico_school_master.png", "Principal"));
 
 
             return getMenu;
