@@ -174,6 +174,9 @@ public partial class Home : ContentPage
                 case "IMPSchoolMaster":
                     await Navigation.PushAsync(new SchoolMaster(App.Member.SelectedStudent.School));
                     break;
+                case "SchoolPanel":
+                    await Navigation.PushAsync(new GalravoTeacherHome());
+                    break;
                 case "Classes":
                     await Navigation.PushAsync(new ClassesAllList(App.Member.SelectedStudent.School));
                     break;
@@ -188,6 +191,9 @@ public partial class Home : ContentPage
                     break;
                 case "VGEvaluation":
                     await Navigation.PushAsync(new Evaluation());
+                    break;
+                case "MyChallenges":
+                    await Navigation.PushAsync(new TeacherChallengeDashboardPage());
                     break;
                 default:
                     break;

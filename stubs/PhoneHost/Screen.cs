@@ -470,6 +470,7 @@ internal sealed class Screen
     {
         Label l => OneLine(LabelText(l)),
         Button b => b.Text,
+        ImageButton ib => SourceText(ib.Source),
         RadioButton rb => ContentText(rb.Content),
         Entry en => en.Placeholder,
         Editor ed => ed.Placeholder,

@@ -14,12 +14,14 @@ public partial class GalravoTeacherHome : ContentPage
 {
     School school => App.Member.SelectedStudent.School;
 
-    protected override void OnAppearing()
+    protected override async void OnAppearing()
     {
         base.OnAppearing();
         // The menus SchoolMaster shows; NavigateToPageOnTap opens their pages.
         cvGalravoMenu.ItemsSource = new SchoolMenu().GetSchoolMasterMenu();
         cvSchoolMasterMenu.ItemsSource = new SchoolMenu().GetSchoolMasterMenu();
+        // The projects ProjectListing lists, so the evaluation panel has something to pick.
+        cvSEVideos.ItemsSource = await new Core.Model.ScienceExhibition.ScienceProject().GetVGProjectsByGroupId();
     }
 
     private void cvSchoolMenu_SelectionChanged(object sender, SelectionChangedEventArgs e) => NavigateToPageOnTap(sender, e);
@@ -56,6 +58,6 @@ public partial class GalravoTeacherHome : ContentPage
     private async void btnSubmit_Clicked(object sender, EventArgs e) => await Navigation.PushModalAsync(new DefineTeachingSubject(null));
     private async void btnComplete_Clicked(object sender, EventArgs e) => await Navigation.PushModalAsync(new DefineTeachingSubject(null));
 
-    // Project evaluation panel (ProjectListing).
+    // Project evaluation panel (ProjectListing): a pick opens ProjectListing, where each project is rated and shared.
     private async void cvSEVideos_SelectionChanged(object sender, SelectionChangedEventArgs e) => await Navigation.PushAsync(new ProjectListing());
 }

@@ -57,18 +57,20 @@ public partial class TeacherChallengeDashboardPage : ContentPage
                 await DisplayAlert(App.AppName, "Teacher challenge published successfully.", "Ok");
 
                 // After the server accepts the publish, only the matching local item's status is
-                // replaced, so the list is not reloaded from the server.
+                // replaced and it is marked published (the card reads IsPublish: Share in place of
+                // Publish), so the list is not reloaded from the server; a new list rebinds the cards.
                 foreach (var item in lstTeacherChallenge)
                 {
                     if (item.TeacherChallengeId == selChallenge.TeacherChallengeId)
                     {
                         item.Status = new Status();
                         item.Status.StatusId = 180L;
+                        item.IsPublish = true;
                         break;
                     }
                 }
 
-                cvChallenge.ItemsSource = lstTeacherChallenge;
+                cvChallenge.ItemsSource = lstTeacherChallenge.ToList();
             }
             else
             {

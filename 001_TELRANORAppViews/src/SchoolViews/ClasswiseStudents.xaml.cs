@@ -206,7 +206,7 @@ public partial class ClasswiseStudents : ContentPage
     {
         var ibtn = sender as ImageButton;
         var selected_student = ibtn.CommandParameter as Student;
-        await Navigation.PushAsync(new ReportCard(selected_student, true));
+        await Navigation.PushAsync(new StudentDetail(selected_student, selectedSection));
     }
 
     private void sbSearch_TextChanged(object sender, TextChangedEventArgs e)

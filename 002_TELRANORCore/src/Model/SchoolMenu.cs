@@ -43,6 +43,7 @@ namespace TELRANOR.Core.Model
         {
             List<SchoolMenu> list = new List<SchoolMenu>();
             // An empty Role means the entry is not tied to any role.
+            list.Add(new SchoolMenu("Dashboard", "Dashboard", Setting.Icon + "ico_dashboard.jpg", ""));
             list.Add(new SchoolMenu("ReportCard", "Report Card", Setting.Icon + "ico_report_card.png", ""));
             list.Add(new SchoolMenu("Profile", "Profile", Setting.Icon + "ico_analysis.png", ""));
             return list;
@@ -279,12 +280,14 @@ namespace TELRANOR.Core.Model
             getMenu.Add(new SchoolMenu("Classes", "Division Report", Setting.Icon + "ico_analysis.png", "Principal"));
             getMenu.Add(new SchoolMenu("MarkChapter", "Mark Teached Chapter", Setting.Icon + "ico_report_card.png", ""));
             getMenu.Add(new SchoolMenu("VGEvaluation", "Vidnyanganga Evaluation", Setting.Icon + "ico_vidnyanganga.jpg", ""));
+            getMenu.Add(new SchoolMenu("MyChallenges", "My Challenges", Setting.Icon + "challenge.jpg", "Teacher"));
 
-            // For roleId 18 or 20 the result has eight entries; for any other value it has six.
+            // For roleId 18 or 20 the result has ten entries; for any other value it has seven.
             if (roleId == 18 || roleId == 20)
             {
                 getMenu.Add(new SchoolMenu("TeacherMaster", "Teacher List", Setting.Icon + "ico_school_master.png", "Principal"));
                 getMenu.Add(new SchoolMenu("ClassMaster", "Classes List", Setting.Icon + "ico_school_master.png", "Principal"));
+                getMenu.Add(new SchoolMenu("SchoolPanel", "School Panel", Setting.Icon + "ico_school_master.png", "Principal"));
             }
 
 
