@@ -268,8 +268,8 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// The same base entries are returned for every role; roleId only decides whether the two
-        /// master lists are added at the end.
+        /// The same base entries are returned for every role; roleId only decides whether the
+        /// master entries (Teacher List, Classes List, School Panel) are added at the end.
         /// </summary>
         public List<SchoolMenu> GetSchoolMenu(long roleId)
         {
