@@ -99,7 +99,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
         Reply("api/Candidate/UpdateRole", "true");
         SignInAs(18);
 
-        Assert.Contains("(DefineSchoolAdmin)", Do("pick cvSchoolMenu 8"));
+        Assert.Contains("(DefineSchoolAdmin)", Do("pick cvSchoolMenu School Admin"));
         Assert.Contains("Please select teacher name from list.", Do("tap btnSubmit"));
         Assert.Contains("[1] Meera  Joshi", Do("Ok", "show"));
         Assert.Contains("School admin define successfully.", Do("pick pickerTeacher 1", "tap btnSubmit"));

@@ -43,6 +43,7 @@ namespace TELRANOR.Core.Model
         {
             List<SchoolMenu> list = new List<SchoolMenu>();
             // An empty Role means the entry is not tied to any role.
+            list.Add(new SchoolMenu("Dashboard", "Dashboard", Setting.Icon + "ico_dashboard.jpg", ""));
             list.Add(new SchoolMenu("ReportCard", "Report Card", Setting.Icon + "ico_report_card.png", ""));
             list.Add(new SchoolMenu("Profile", "Profile", Setting.Icon + "ico_analysis.png", ""));
             return list;
@@ -275,8 +276,9 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// The same base entries are returned for every role; roleId only decides whether the two
-        /// master lists (and, for the principal, School Admin) are added at the end.
+        /// The same base entries are returned for every role; roleId only decides whether the
+        /// master entries (Teacher List, Classes List, School Panel and, for the principal, School Admin)
+        /// are added at the end.
         /// </summary>
         public List<SchoolMenu> GetSchoolMenu(long roleId)
         {
@@ -287,12 +289,14 @@ namespace TELRANOR.Core.Model
             getMenu.Add(new SchoolMenu("Classes", "Division Report", Setting.Icon + "ico_analysis.png", "Principal"));
             getMenu.Add(new SchoolMenu("MarkChapter", "Mark Teached Chapter", Setting.Icon + "ico_report_card.png", ""));
             getMenu.Add(new SchoolMenu("VGEvaluation", "Vidnyanganga Evaluation", Setting.Icon + "ico_vidnyanganga.jpg", ""));
+            getMenu.Add(new SchoolMenu("MyChallenges", "My Challenges", Setting.Icon + "challenge.jpg", "Teacher"));
 
-            // For roleId 18 or 20 the result has eight entries (nine for 18); for any other value it has six.
+            // For roleId 18 or 20 the result has ten entries (eleven for 18); for any other value it has seven.
             if (roleId == 18 || roleId == 20)
             {
                 getMenu.Add(new SchoolMenu("TeacherMaster", "Teacher List", Setting.Icon + "ico_school_master.png", "Principal"));
                 getMenu.Add(new SchoolMenu("ClassMaster", "Classes List", Setting.Icon + "ico_school_master.png", "Principal"));
+                getMenu.Add(new SchoolMenu("SchoolPanel", "School Panel", Setting.Icon + "ico_school_master.png", "Principal"));
             }
             // The principal also names a teacher of the school as its admin.
             if (roleId == 18)
