@@ -275,7 +275,7 @@ public partial class AssessmentHome : ContentPage
             btnBack.IsEnabled = true;
         }
 
-        if (displyItemTo > lstDisplayLevel.Count)
+        if (displyItemTo >= lstDisplayLevel.Count)
         {
             btnNext.IsEnabled = false;
             // On the last partial page cnt becomes the real item count, e.g. 20 items on page

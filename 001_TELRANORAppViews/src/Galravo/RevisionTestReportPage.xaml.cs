@@ -68,7 +68,7 @@ public partial class RevisionTestReportPage : ContentPage
 				btnBack.IsEnabled = true;
 			}
 
-			if(displyItemTo > lstRevisionTest.Count)
+			if(displyItemTo >= lstRevisionTest.Count)
 			{
 				btnNext.IsEnabled = false;
 				// When the last page is partial, n shrinks to the leftover count, e.g. 14 items,

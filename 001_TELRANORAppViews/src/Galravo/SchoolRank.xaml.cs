@@ -75,7 +75,7 @@ public partial class SchoolRank : ContentPage
             {
                 btnBack.IsEnabled = true;
             }
-            if (displyItemTo > lstUserLevel.Count)
+            if (displyItemTo >= lstUserLevel.Count)
             {
                 btnNext.IsEnabled = false;
                 // On the last page displyItemTo has run past Count; shrink the page to what is

@@ -82,7 +82,7 @@ public partial class SchoolProjectListing : ContentPage
         {
             btnBack.IsEnabled = true;
         }
-        if (displyItemTo > lstSchool.Count)
+        if (displyItemTo >= lstSchool.Count)
         {
             btnNext.IsEnabled = false;
             // On the last, partial page this shrinks count to the schools left, and the end index
