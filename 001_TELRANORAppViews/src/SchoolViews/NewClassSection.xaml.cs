@@ -74,7 +74,7 @@ public partial class NewClassSection : ContentPage
 
             // A SelectedIndex of -1 means nothing is picked. Saving goes ahead only when all five
             // fields are set.
-            if (txtSectionName.Text != "" && txtStudentCapacity.Text != "" && pickClass.SelectedIndex != -1 && pickMedium.SelectedIndex != -1 && pickBoard.SelectedIndex != -1)
+            if (!string.IsNullOrEmpty(txtSectionName.Text) && !string.IsNullOrEmpty(txtStudentCapacity.Text) && pickClass.SelectedIndex != -1 && pickMedium.SelectedIndex != -1 && pickBoard.SelectedIndex != -1)
             {
                 if (selectedSection == null)
                 {

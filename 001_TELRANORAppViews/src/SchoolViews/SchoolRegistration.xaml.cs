@@ -66,8 +66,8 @@ public partial class SchoolRegistration : ContentPage
         {
             // All fields are required except coordinator 2. An empty picker has SelectedIndex -1,
             // which this check rejects before any list is indexed.
-            if (txtSchoolName.Text != "" && txtUDISENo.Text != "" && txtAddress.Text != "" && txtPincode.Text != ""
-            && txtEmail.Text != "" && txtTotalStudents.Text != "" && txtPrincipalName.Text != "" && txtPrincipalContactNo.Text != "" && txtCoordinator1Name.Text != "" && txtCoordinator1ContactNo.Text != "" && pickDistrict.SelectedIndex != -1 && pickLanguage.SelectedIndex != -1 && pickBoard.SelectedIndex != -1 && pickSchoolType.SelectedIndex != -1)
+            if (!string.IsNullOrEmpty(txtSchoolName.Text) && !string.IsNullOrEmpty(txtUDISENo.Text) && !string.IsNullOrEmpty(txtAddress.Text) && !string.IsNullOrEmpty(txtPincode.Text)
+            && !string.IsNullOrEmpty(txtEmail.Text) && !string.IsNullOrEmpty(txtTotalStudents.Text) && !string.IsNullOrEmpty(txtPrincipalName.Text) && !string.IsNullOrEmpty(txtPrincipalContactNo.Text) && !string.IsNullOrEmpty(txtCoordinator1Name.Text) && !string.IsNullOrEmpty(txtCoordinator1ContactNo.Text) && pickDistrict.SelectedIndex != -1 && pickLanguage.SelectedIndex != -1 && pickBoard.SelectedIndex != -1 && pickSchoolType.SelectedIndex != -1)
             {
                 School school = new School();
                 school.SecurityKey = App.Member.SecurityKey;
