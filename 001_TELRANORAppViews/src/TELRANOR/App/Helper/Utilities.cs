@@ -144,9 +144,8 @@ namespace TELRANOR.App.Helper
                 participantNames = participantNames + v.FullName + ", ";
                 i++;
             }
-            // lstParticipant must hold at least one participant, because the last two characters
-            // (the trailing ", ") are always cut.
-            participantNames = participantNames.Substring(0, participantNames.Length - 2);
+            // The trailing ", " is cut; a project with no participants shares an empty name.
+            participantNames = participantNames.Substring(0, Math.Max(0, participantNames.Length - 2));
 
             var message = "";
 
