@@ -71,7 +71,7 @@ namespace TELRANOR.App
             // Drops the placeholder item from XAML so the tab bar added below becomes the first
             // item and the one shown on launch.
             Items.Clear();
-            TabBar _tab = new TabBar();
+            TabBar _tab = new TabBar { Route = "main" };
 
             // Signed-in users get two tabs, with tasks first. Everyone else gets a single Services
             // tab that shows the same Home page with a different icon.
