@@ -81,13 +81,13 @@ public partial class CallingList : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Each field is lowercased before matching.
+        // Each field and the typed text are lowercased before matching.
         this.cvContacts.ItemsSource = lstContact
-            .Where(list => list.CustomerName.ToLower().Contains(this.sbSearch.Text) ||
-                           list.MobileNo.ToLower().Contains(this.sbSearch.Text) ||
-                           list.AlternateNo.ToLower().Contains(this.sbSearch.Text) ||
-                           list.Status.StatusName.ToLower().Contains(this.sbSearch.Text) ||
-                           list.LastRemark.ToLower().Contains(this.sbSearch.Text));
+            .Where(list => list.CustomerName.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
+                           list.MobileNo.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
+                           list.AlternateNo.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
+                           list.Status.StatusName.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
+                           list.LastRemark.ToLower().Contains(this.sbSearch.Text.ToLower()));
     }
 
     private async void btnViewLog_Clicked(object sender, EventArgs e)

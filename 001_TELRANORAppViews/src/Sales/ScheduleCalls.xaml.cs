@@ -69,13 +69,13 @@ namespace TELRANOR.App.Views.Sales
 
         private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
         {
-            // The search bar lowercases its text, so each field is lowercased too; matching is a
-            // substring test across name, both numbers, status and last remark.
-            cvContacts.ItemsSource = lstContact.Where(list => list.CustomerName.ToLower().Contains(sbSearch.Text) ||
-               list.MobileNo.ToLower().Contains(sbSearch.Text) ||
-               list.AlternateNo.ToLower().Contains(sbSearch.Text) ||
-               list.Status.StatusName.ToLower().Contains(sbSearch.Text) ||
-               list.LastRemark.ToLower().Contains(sbSearch.Text));
+            // The typed text and each field are lowercased; matching is a substring test across
+            // name, both numbers, status and last remark.
+            cvContacts.ItemsSource = lstContact.Where(list => list.CustomerName.ToLower().Contains(sbSearch.Text.ToLower()) ||
+               list.MobileNo.ToLower().Contains(sbSearch.Text.ToLower()) ||
+               list.AlternateNo.ToLower().Contains(sbSearch.Text.ToLower()) ||
+               list.Status.StatusName.ToLower().Contains(sbSearch.Text.ToLower()) ||
+               list.LastRemark.ToLower().Contains(sbSearch.Text.ToLower()));
         }
 
         private async void btnViewLog_Clicked(object sender, EventArgs e)
