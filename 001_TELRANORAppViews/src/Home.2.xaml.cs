@@ -153,6 +153,9 @@ public partial class Home : ContentPage
             // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
             if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvSchoolMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            // Cleared (as Home's other menus do) so the same item opens again; the clearing comes back here with null.
+            if (menu == null) return;
+            ((CollectionView)sender).SelectedItem = null;
             string MenuID = menu?.MenuId;
             // The division's class is set to a fresh instance and then overwritten with the
             // student's own class, so after these two lines the division always shares the
@@ -303,6 +306,9 @@ public partial class Home : ContentPage
                     break;
                 case "TeamList":
                     await Navigation.PushAsync(new TeamReport());
+                    break;
+                case "Referral":
+                    await Navigation.PushAsync(new UserProfile.ReferralUsers(App.Member.MemberId));
                     break;
                 default:
                     break;
