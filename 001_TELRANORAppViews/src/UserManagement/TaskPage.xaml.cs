@@ -36,12 +36,10 @@ public partial class TaskPage : ContentPage
             // exception here is logged and the previous list and EmptyView stay as they were.
             lstTask = await task.GetStudentTask(App.Member.SecurityKey, App.Member.SelectedStudent.StudentId);
 
-            // ItemsSource is only assigned when there is at least one task. On an empty result the
-            // EmptyView text is replaced instead, so the placeholder changes from "loading..." to
-            // the no-tasks message.
-            if (lstTask.Count > 0)
-                cvTask.ItemsSource = lstTask;
-            else
+            // An empty result also replaces the list (so a task just done goes), and the
+            // placeholder changes from "loading..." to the no-tasks message.
+            cvTask.ItemsSource = lstTask;
+            if (lstTask.Count == 0)
                 cvTask.EmptyView = "No pending tasks. Click on Services tab.";
 
         }
