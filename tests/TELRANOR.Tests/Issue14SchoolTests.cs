@@ -11,7 +11,7 @@ public class Issue14SchoolTests : PhoneTest
     [Fact]
     public void Job2_the_school_panel_lists_projects_for_evaluation_to_share_and_rate()
     {
-        Reply("api/VidnyanGanga/GetProjectsByGroupId.json", """[{"ProjectId":401,"ProjectNo":2101,"ProjectTitle":"Rain Gauge","CoverImage":"","lstParticipant":[{"FirstName":"Mira","LastName":"Deshmukh"}],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}},{"ProjectId":402,"ProjectNo":2102,"ProjectTitle":"Seed Sprouter","CoverImage":"","lstParticipant":[{"FirstName":"Kiran","LastName":"Jadhav"}],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}}]""");
+        Reply("api/VidnyanGanga/GetProjectsByGroupId.json", """[{"ProjectId":401,"ProjectNo":2101,"ProjectTitle":"Rain Gauge","CoverImage":"","lstParticipant":[{"FirstName":"Mira","LastName":"Deshmukh"}],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}},{"ProjectId":402,"ProjectNo":2102,"ProjectTitle":"Seed Sprouter","CoverImage":"","lstParticipant":[],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}}]""");
         Reply("api/ScienceExhibition/GetAllEvaluationQuestion.json", """[{"QuestionId":1,"QuestionText":"Is the idea new?","IsPublicRatingQuestion":true,"Point":5}]""");
         Reply("api/VidnyanGanga/SaveRating", "true");
         SignInAs(18);

@@ -170,8 +170,8 @@ namespace TELRANOR.App.Helper
                 participantNames = participantNames + v.FullName + ", ";
                 i++;
             }
-            // Same trimming as the 2024 exhibition share, so at least one participant is required.
-            participantNames = participantNames.Substring(0, participantNames.Length - 2);
+            // Same trimming as the 2024 exhibition share: a project with no participants shares an empty name.
+            participantNames = participantNames.Substring(0, Math.Max(0, participantNames.Length - 2));
 
             var message = "";
 
