@@ -116,7 +116,7 @@ public class Issue16SlipTests : PhoneTest
         Reply("api/client/SaveSchoolStaff", "true");
         SignIn(18);
 
-        Do("pick cvSchoolMenu 6");
+        Do("pick cvSchoolMenu Teacher List");
         Assert.Contains("(NewStaff)", Do("tap btnNewStaff"));
         Do("type txtFirstName Sunil", "type txtLastName Pawar", "type txtMobileNo 5550100203");
         Assert.Contains("Staff member added successfully.", Do("tap btnSubmit"));
