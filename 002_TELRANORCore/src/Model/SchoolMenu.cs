@@ -276,9 +276,9 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// The same base entries are returned for every role; roleId only decides whether the
-        /// master entries (Teacher List, Classes List, School Panel and, for the principal, School Admin)
-        /// are added at the end.
+        /// The same base entries are returned for every role; roleId only decides whether My Challenges
+        /// (teachers) and the master entries (Teacher List, Classes List, School Panel and, for the
+        /// principal, School Admin) are added at the end.
         /// </summary>
         public List<SchoolMenu> GetSchoolMenu(long roleId)
         {
@@ -289,9 +289,11 @@ namespace TELRANOR.Core.Model
             getMenu.Add(new SchoolMenu("Classes", "Division Report", Setting.Icon + "ico_analysis.png", "Principal"));
             getMenu.Add(new SchoolMenu("MarkChapter", "Mark Teached Chapter", Setting.Icon + "ico_report_card.png", ""));
             getMenu.Add(new SchoolMenu("VGEvaluation", "Vidnyanganga Evaluation", Setting.Icon + "ico_vidnyanganga.jpg", ""));
-            getMenu.Add(new SchoolMenu("MyChallenges", "My Challenges", Setting.Icon + "challenge.jpg", "Teacher"));
+            // Teachers (ClassTeacher 19, Teacher 21) create their own challenges.
+            if (roleId == 19 || roleId == 21)
+                getMenu.Add(new SchoolMenu("MyChallenges", "My Challenges", Setting.Icon + "challenge.jpg", "Teacher"));
 
-            // For roleId 18 or 20 the result has ten entries (eleven for 18); for any other value it has seven.
+            // For roleId 18 or 20 the result has nine entries (ten for 18); for 19 or 21 seven; for any other value six.
             if (roleId == 18 || roleId == 20)
             {
                 getMenu.Add(new SchoolMenu("TeacherMaster", "Teacher List", Setting.Icon + "ico_school_master.png", "Principal"));
