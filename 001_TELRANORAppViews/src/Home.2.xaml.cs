@@ -264,6 +264,8 @@ public partial class Home : ContentPage
     /// </summary>
     private async void cvEduServices_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
+        // Cleared (as Home's other menus do) so the same item opens again; the clearing comes back here with null.
+        ((CollectionView)sender).SelectedItem = null;
         if ((e.CurrentSelection.FirstOrDefault() as SchoolMenu)?.MenuId == "GKTest")
             await Navigation.PushAsync(new PracticeTestList());
     }
@@ -279,6 +281,7 @@ public partial class Home : ContentPage
             // The server's menu items (ApplicationSchoolMenu) go to Home.xaml.cs's handler.
             if (e.CurrentSelection.FirstOrDefault() is not (null or SchoolMenu)) { cvTelecallerMenu_ApplicationMenuSelected(sender, e); return; }
             var menu = e.CurrentSelection.FirstOrDefault() as SchoolMenu;
+            ((CollectionView)sender).SelectedItem = null;
             string MenuID = menu?.MenuId;
             switch (MenuID)
             {
