@@ -52,6 +52,8 @@ namespace TELRANOR.App.ViewModels.Galravo
         List<SchoolRankStudent> lstRanking = new();
         List<SchoolClass> lstClass = new();
         int displyItemFrom;
+        // The levels' filter last picked, so a reload lists what the pickers say.
+        Func<UserLevel, bool> levelFilter = x => true;
 
         Student student => App.Member.SelectedStudent;
         INavigation navigation => Shell.Current.Navigation;
@@ -87,6 +89,8 @@ namespace TELRANOR.App.ViewModels.Galravo
                 lstClass = (await new School().GetStandardMediumBoard(App.Member.SecurityKey))[0].lstClass;
                 Classes = lstClass.Select(x => x.ClassName).ToList();
             });
+            // The shown panel's list again, under its own paging text.
+            ShowPage();
         }
 
         async Task LoadLevels()
@@ -94,7 +98,7 @@ namespace TELRANOR.App.ViewModels.Galravo
             // As AssessmentHome: levels are generated first, then the assignment levels listed.
             lstUserLevel = await new UserLevel().GenerateUserLevel(App.Member.SecurityKey, student.StudentId, student.SchoolDivision.DivisionId);
             lstUserLevel = await new UserLevel().GetUserGalravoAssignmentLevels(App.Member.SecurityKey, student.StudentId);
-            ShowLevels(lstUserLevel);
+            ShowLevels(levelFilter);
         }
 
         async Task LoadReportCard()
@@ -126,9 +130,10 @@ namespace TELRANOR.App.ViewModels.Galravo
             }
         }
 
-        void ShowLevels(IEnumerable<UserLevel> levels)
+        void ShowLevels(Func<UserLevel, bool> filter)
         {
-            lstDisplayLevel = levels.Select(x => new Task_Student_Mapping { TaskName = "L" + x.LevelNo + " " + x.Chapter?.ChapterName, Mode = x.LevelType?.LevelTypeName, Score = x.Score, NotificationMsg = x.LevelStatus?.StatusName, UserLevel = x }).ToList();
+            levelFilter = filter;
+            lstDisplayLevel = lstUserLevel.Where(filter).Select(x => new Task_Student_Mapping { TaskName = "L" + x.LevelNo + " " + x.Chapter?.ChapterName, Mode = x.LevelType?.LevelTypeName, Score = x.Score, NotificationMsg = x.LevelStatus?.StatusName, UserLevel = x }).ToList();
             displyItemFrom = 0;
             Levels = Page(lstDisplayLevel, 9);
         }
@@ -205,13 +210,13 @@ namespace TELRANOR.App.ViewModels.Galravo
             {
                 lstChapter = await new SyllabusChapter().GetSubjectwiseLearnedChapter(App.Member.SecurityKey, lstSubject[index].SubjectId, student.StudentId);
                 Chapters = lstChapter.Select(x => x.ChapterName).ToList();
-                ShowLevels(lstUserLevel.Where(x => x.Chapter.Subject.SubjectName == lstSubject[index].SubjectName));
+                ShowLevels(x => x.Chapter.Subject.SubjectName == lstSubject[index].SubjectName);
             });
         }
 
         public void FilterChapter(int index)
         {
-            ShowLevels(lstUserLevel.Where(x => x.Chapter.ChapterName == lstChapter[index].ChapterName));
+            ShowLevels(x => x.Chapter.ChapterName == lstChapter[index].ChapterName);
         }
 
         /// <summary>
@@ -220,7 +225,7 @@ namespace TELRANOR.App.ViewModels.Galravo
         public void FilterAssessment(int index)
         {
             string[] colours = { null, "#219C90", "#E9B824", "#D83F31", "#FF4500" };
-            ShowLevels(lstUserLevel.Where(x => index == 0 || x.BackgroundColor == colours[index]));
+            ShowLevels(x => index == 0 || x.BackgroundColor == colours[index]);
         }
 
         public void FilterRelearnAssessment(int index)
@@ -234,7 +239,7 @@ namespace TELRANOR.App.ViewModels.Galravo
         /// </summary>
         public void RelearnActivityFilter(bool isContent = false)
         {
-            ShowLevels(lstUserLevel.Where(x => (x.LevelType.LevelTypeId != 1) == isContent));
+            ShowLevels(x => (x.LevelType.LevelTypeId != 1) == isContent);
         }
 
         /// <summary>
@@ -320,7 +325,7 @@ namespace TELRANOR.App.ViewModels.Galravo
             if (string.IsNullOrWhiteSpace(SearchText))
                 SchoolRanking = lstRanking;
             else
-                SchoolRanking = lstRanking.Where(x => x.StudentName.ToLower().Contains(SearchText)).ToList();
+                SchoolRanking = lstRanking.Where(x => x.StudentName.ToLower().Contains(SearchText.ToLower())).ToList();
         }
 
         // The school report and its class filter are the school rank page and its class picker.
