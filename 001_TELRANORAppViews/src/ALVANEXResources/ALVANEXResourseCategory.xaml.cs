@@ -41,10 +41,9 @@ public partial class ALVANEXResourseCategory : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The SearchBar's TextTransform="Lowercase" lowercases the typed text, so matching it
-        // against lowercased CategoryName is case-insensitive; the empty fallback makes Contains
-        // match every subject.
-        var searchText = sbSearch.Text ?? string.Empty;
+        // The typed text is lowercased, so matching it against lowercased CategoryName is
+        // case-insensitive; the empty fallback makes Contains match every subject.
+        var searchText = (sbSearch.Text ?? string.Empty).ToLower();
         cvCategory.ItemsSource=
                 from list in lstCategory
                 where list.CategoryName.ToLower().Contains(searchText)

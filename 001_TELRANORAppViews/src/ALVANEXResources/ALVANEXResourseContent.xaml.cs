@@ -50,9 +50,8 @@ public partial class ALVANEXResourseContent : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The search bar lowercases its text, so lowercasing the names makes the match
-        // case-insensitive.
-        cvContent.ItemsSource = lstContent.Where(list => list.ContentName.ToLower().Contains(sbSearch.Text ?? string.Empty));
+        // The search text and the names are lowercased, so the match is case-insensitive.
+        cvContent.ItemsSource = lstContent.Where(list => list.ContentName.ToLower().Contains((sbSearch.Text ?? string.Empty).ToLower()));
     }
 
     private async void cvContent_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -118,9 +118,8 @@ public partial class ClassChapterGalravoRank : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The search bar lowercases its text, so names are lowercased before Contains compares
-        // them.
-        this.cvStudents.ItemsSource = this.lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains(this.sbSearch.Text));
+        // The search text and the names are lowercased before Contains compares them.
+        this.cvStudents.ItemsSource = this.lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains(this.sbSearch.Text.ToLower()));
     }
 
     private async void cvStudents_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -107,7 +107,7 @@ public partial class ClassGalravoRank : ContentPage
         // Filter based on the StudentName
         cvStudents.ItemsSource = lstUserLevel
             .Where(list => list.Student.FullName.ToLower()
-            .Contains(sbSearch.Text));
+            .Contains(sbSearch.Text.ToLower()));
     }
 
     private async void cvStudents_SelectionChanged(object sender, SelectionChangedEventArgs e)

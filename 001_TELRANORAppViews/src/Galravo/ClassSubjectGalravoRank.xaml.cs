@@ -137,9 +137,9 @@ public partial class ClassSubjectGalravoRank : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The search bar lowercases its text, so the name is lowercased to match. Results bypass
-        // paging and the bar keeps its old state.
-        cvStudents.ItemsSource = lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains(sbSearch.Text ?? string.Empty));
+        // The search text and the name are lowercased to match. Results bypass paging and the bar
+        // keeps its old state.
+        cvStudents.ItemsSource = lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains((sbSearch.Text ?? string.Empty).ToLower()));
     }
 
     private async void cvStudents_SelectionChanged(object sender, Microsoft.Maui.Controls.SelectionChangedEventArgs e)

@@ -115,9 +115,9 @@ public partial class SchoolRank : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The search bar lowercases its text, so names are lowercased to match. Results are not
-        // paged and leave the paging bar as it was.
-        cvStudents.ItemsSource = lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains(sbSearch.Text));
+        // The search text and the names are lowercased to match. Results are not paged and leave
+        // the paging bar as it was.
+        cvStudents.ItemsSource = lstUserLevel.Where(list => list.Student.FullName.ToLower().Contains(sbSearch.Text.ToLower()));
     }
 
     private async void btnHelp_Clicked(object sender, EventArgs e)

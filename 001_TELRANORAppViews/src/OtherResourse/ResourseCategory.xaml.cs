@@ -42,10 +42,9 @@ public partial class ResourseCategory : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Search compares against the lowercased name; the SearchBar's TextTransform is Lowercase,
-        // so typed text should match case-insensitively. An empty search text matches every
-        // category.
-        cvCategory.ItemsSource = lstCategory.Where(list => list.CategoryName.ToLower().Contains(sbSearch.Text)).ToList();
+        // Search compares the lowercased name with the lowercased typed text, so matching ignores
+        // case. An empty search text matches every category.
+        cvCategory.ItemsSource = lstCategory.Where(list => list.CategoryName.ToLower().Contains(sbSearch.Text.ToLower())).ToList();
     }
 
     private async void cvCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)

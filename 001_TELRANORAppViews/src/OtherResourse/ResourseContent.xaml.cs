@@ -44,9 +44,8 @@ public partial class ResourseContent : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Filters only when search is pressed. Item names are lowered before matching; the query
-        // is used as entered.
-        this.cvContent.ItemsSource = lstContent.Where(list => list.ContentName.ToLower().Contains(sbSearch.Text));
+        // Filters only when search is pressed. Item names and the query are lowered before matching.
+        this.cvContent.ItemsSource = lstContent.Where(list => list.ContentName.ToLower().Contains(sbSearch.Text.ToLower()));
 
     }
 

@@ -58,9 +58,9 @@ public partial class ScholarRegSchoolList : ContentPage
     {
         cvSchoolList.ItemsSource = lstSchool.Where((School list) =>
         {
-            // The search bar lowercases its text, so only the lowered school name matches
-            // regardless of case. The other fields are compared as stored.
-            return list.SchoolName.ToLower().Contains(sbSearch.Text) || list.Address1.ToString().Contains(sbSearch.Text) || list.ReferralCode.ToString().Contains(sbSearch.Text) || list.ContactNo.ToString().Contains(sbSearch.Text);
+            // The typed text is lowercased, so only the lowered school name matches regardless
+            // of case. The other fields are compared as stored.
+            return list.SchoolName.ToLower().Contains(sbSearch.Text.ToLower()) || list.Address1.ToString().Contains(sbSearch.Text) || list.ReferralCode.ToString().Contains(sbSearch.Text) || list.ContactNo.ToString().Contains(sbSearch.Text);
         });
     }
 

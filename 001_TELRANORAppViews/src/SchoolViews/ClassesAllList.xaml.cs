@@ -116,9 +116,9 @@ public partial class ClassesAllList : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Matches against the raw search text, which the SearchBar lowercases, so lowercasing the
-        // fields makes the match case-insensitive.
-        cvClass.ItemsSource = lstClassSection.Where(list => list.DivisionName.ToLower().Contains(sbSearch.Text) || list.SchoolClass.ClassName.ToLower().Contains(sbSearch.Text) || list.ClassTeacher.FullName.ToLower().Contains(sbSearch.Text)
+        // Matches against the lowercased search text, and lowercasing the fields makes the match
+        // case-insensitive.
+        cvClass.ItemsSource = lstClassSection.Where(list => list.DivisionName.ToLower().Contains(sbSearch.Text.ToLower()) || list.SchoolClass.ClassName.ToLower().Contains(sbSearch.Text.ToLower()) || list.ClassTeacher.FullName.ToLower().Contains(sbSearch.Text.ToLower())
         || list.StudentCapacity.ToString().Contains(sbSearch.Text) || list.TotalEnrollment.ToString().Contains(sbSearch.Text) || list.AppDownload.ToString().Contains(sbSearch.Text));
     }
 

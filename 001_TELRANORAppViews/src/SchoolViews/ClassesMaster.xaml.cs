@@ -60,14 +60,13 @@ public partial class ClassesMaster : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Matches by substring against the lowercase text. The SearchBar in XAML sets
-        // TextTransform="Lowercase", which is why the field values are lowercased here before
-        // comparing. If any of DivisionName, SchoolClass, ClassTeacher or FullName is null, this
-        // throws.
+        // Matches by substring against the lowercased text; the field values are lowercased here
+        // too before comparing. If any of DivisionName, SchoolClass, ClassTeacher or FullName is
+        // null, this throws.
         cvClass.ItemsSource = lstClassSection.Where(list =>
-                list.DivisionName.ToLower().Contains(sbSearch.Text) ||
-                list.SchoolClass.ClassName.ToLower().Contains(sbSearch.Text) ||
-                list.ClassTeacher.FullName.ToLower().Contains(sbSearch.Text) ||
+                list.DivisionName.ToLower().Contains(sbSearch.Text.ToLower()) ||
+                list.SchoolClass.ClassName.ToLower().Contains(sbSearch.Text.ToLower()) ||
+                list.ClassTeacher.FullName.ToLower().Contains(sbSearch.Text.ToLower()) ||
                 list.StudentCapacity.ToString().Contains(sbSearch.Text) ||
                 list.TotalEnrollment.ToString().Contains(sbSearch.Text) ||
                 list.AppDownload.ToString().Contains(sbSearch.Text)

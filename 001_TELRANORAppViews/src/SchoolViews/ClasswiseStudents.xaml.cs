@@ -219,10 +219,9 @@ public partial class ClasswiseStudents : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Only the search text is not lowered here; the search bar's lowercase transform is what
-        // makes the match case-insensitive. Results are taken from the full list, not the current
-        // page.
-        cvStudents.ItemsSource = lstStudent.Where(list => list.FullName.ToLower().Contains(sbSearch.Text) || list.MobileNo.ToLower().Contains(sbSearch.Text));        
+        // The search text and the fields are lowered, so the match is case-insensitive. Results
+        // are taken from the full list, not the current page.
+        cvStudents.ItemsSource = lstStudent.Where(list => list.FullName.ToLower().Contains(sbSearch.Text.ToLower()) || list.MobileNo.ToLower().Contains(sbSearch.Text.ToLower()));        
     }
 
     private void btnBack_Clicked(object sender, EventArgs e)

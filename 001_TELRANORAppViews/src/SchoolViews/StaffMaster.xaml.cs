@@ -124,13 +124,12 @@ public partial class StaffMaster : ContentPage
     }
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Fields are lowercased but the search text is not, so this matching relies on the
-        // SearchBar's Lowercase text transform. FullName, TeacherType.Type and MobileNo must be
-        // non-null or this throws.
+        // Fields and the search text are lowercased, so matching ignores case. FullName,
+        // TeacherType.Type and MobileNo must be non-null or this throws.
         cvStaff.ItemsSource = lstStaff.Where(list =>
-                                    (list.FullName.ToLower().Contains(sbSearch.Text)) ||
-                                    (list.TeacherType.Type.ToLower().Contains(sbSearch.Text)) ||
-                                    (list.MobileNo.ToLower().Contains(sbSearch.Text))
+                                    (list.FullName.ToLower().Contains(sbSearch.Text.ToLower())) ||
+                                    (list.TeacherType.Type.ToLower().Contains(sbSearch.Text.ToLower())) ||
+                                    (list.MobileNo.ToLower().Contains(sbSearch.Text.ToLower()))
                                     ).ToList();
     }
 

@@ -41,12 +41,11 @@ public partial class ProjectListing : ContentPage
     void sbSearch_SearchButtonPressed(System.Object sender, System.EventArgs e)
     {
         lstDisplayProject.Clear();
-        // The search text is compared as typed against lower-cased fields. The bar's TextTransform
-        // is Lowercase, so typed text usually matches.
+        // The search text is lower-cased and compared against lower-cased fields.
         lstDisplayProject = lstProject.Where(list =>
-                                                list.ProjectTitle.ToLower().Contains(sbSearch.Text) ||
-                                                list.SchoolReg.SchoolName.ToLower().Contains(sbSearch.Text) ||
-                                                list.lstParticipant.Where(c => c.FullName.ToLower().Contains(sbSearch.Text)).ToList().Count > 0 ||
+                                                list.ProjectTitle.ToLower().Contains(sbSearch.Text.ToLower()) ||
+                                                list.SchoolReg.SchoolName.ToLower().Contains(sbSearch.Text.ToLower()) ||
+                                                list.lstParticipant.Where(c => c.FullName.ToLower().Contains(sbSearch.Text.ToLower())).ToList().Count > 0 ||
                                                 list.ProjectNo.ToString().Contains(sbSearch.Text)
                                              ).ToList();
 

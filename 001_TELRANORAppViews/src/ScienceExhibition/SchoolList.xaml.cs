@@ -52,8 +52,7 @@ public partial class SchoolList : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The query is compared as typed because the XAML SearchBar lowercases its text, and each
-        // name and town is lowercased too, so matching ignores case.
-        this.lvSchool.ItemsSource = this.lstSchool.Where(list => list.SchoolName.ToLower().Contains(this.sbSearch.Text)|| list.SchoolTown.ToLower().Contains(this.sbSearch.Text));
+        // The query and each name and town are lowercased, so matching ignores case.
+        this.lvSchool.ItemsSource = this.lstSchool.Where(list => list.SchoolName.ToLower().Contains(this.sbSearch.Text.ToLower())|| list.SchoolTown.ToLower().Contains(this.sbSearch.Text.ToLower()));
     }
 }

@@ -41,11 +41,11 @@ public partial class SchoolProjectListing : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // The search text is lowercased by the SearchBar, matching the ToLower on both fields.
+        // The search text is lowercased, matching the ToLower on both fields.
         // Results are shown whole and sorted by name, not paged.
         cvSchoolList.ItemsSource = lstSchool.Where(s => s.ProjectCount > 0).ToList()
-            .Where(list => list.SchoolName.ToLower().Contains(sbSearch.Text)
-            || list.SchoolTown.ToLower().Contains(sbSearch.Text)).OrderBy(x => x.SchoolName).ToList();
+            .Where(list => list.SchoolName.ToLower().Contains(sbSearch.Text.ToLower())
+            || list.SchoolTown.ToLower().Contains(sbSearch.Text.ToLower())).OrderBy(x => x.SchoolName).ToList();
     }
 
 

@@ -56,9 +56,9 @@ public partial class ExpertAllQuestions : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // sbSearch.Text is not lowercased here; matching relies on the search bar's lowercase text
-        // transform. A null session name or question text throws.
-        cvExpertAllQuestion.ItemsSource = lstExpertQue.Where(list => list.Session.SessionName.ToLower().Contains(sbSearch.Text) || list.QueText.ToLower().Contains(sbSearch.Text));
+        // sbSearch.Text and the fields are lowercased, so matching ignores case. A null session
+        // name or question text throws.
+        cvExpertAllQuestion.ItemsSource = lstExpertQue.Where(list => list.Session.SessionName.ToLower().Contains(sbSearch.Text.ToLower()) || list.QueText.ToLower().Contains(sbSearch.Text.ToLower()));
     }
 
     private async void btnGiveAnswer_Clicked(object sender, EventArgs e)

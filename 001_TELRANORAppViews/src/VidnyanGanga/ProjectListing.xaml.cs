@@ -54,11 +54,11 @@ public partial class ProjectListing : ContentPage
     {
         lstDisplayProject.Clear();
 
-        // Matching is case-insensitive only because the search bar lowercases its text; each field
-        // is lowercased before comparison.
+        // Matching is case-insensitive: each field and the search text are lowercased before
+        // comparison.
         lstDisplayProject = lstProject
-            .Where(list => list.ProjectTitle.ToLower().Contains(sbSearch.Text) || list.SchoolReg.SchoolName.ToLower().Contains(sbSearch.Text)
-                || list.lstParticipant.Where(c => c.FullName.ToLower().Contains(sbSearch.Text)).ToList().Count > 0 || list.ProjectNo.ToString().Contains(sbSearch.Text))
+            .Where(list => list.ProjectTitle.ToLower().Contains(sbSearch.Text.ToLower()) || list.SchoolReg.SchoolName.ToLower().Contains(sbSearch.Text.ToLower())
+                || list.lstParticipant.Where(c => c.FullName.ToLower().Contains(sbSearch.Text.ToLower())).ToList().Count > 0 || list.ProjectNo.ToString().Contains(sbSearch.Text))
                 .ToList();
 
         cvSEVideos.ItemsSource = lstDisplayProject;

@@ -73,14 +73,14 @@ public partial class StudentAllQuestion : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Only the fields are lowercased here. The query matches them because the SearchBar is set
-        // to lowercase its text. The search covers every question, not just the current page.
+        // The fields and the query are lowercased, so matching ignores case. The search covers
+        // every question, not just the current page.
         this.cvStudentAllQuestion.ItemsSource = this.lstStudentQue
 			.Where(list => 
-			list.Session.SessionName.ToLower().Contains(this.sbSearch.Text) ||
-			list.QueText.ToLower().Contains(this.sbSearch.Text) ||
+			list.Session.SessionName.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
+			list.QueText.ToLower().Contains(this.sbSearch.Text.ToLower()) ||
 			list.QueNo.ToString().Contains(this.sbSearch.Text) ||
-            list.Student.FirstName.ToLower().Contains(this.sbSearch.Text));
+            list.Student.FirstName.ToLower().Contains(this.sbSearch.Text.ToLower()));
 	}
 
     private async void cvStudentAllQuestion_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -60,9 +60,8 @@ public partial class StudentMyQuestion : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Rows are matched against sbSearch.Text as typed, while the row fields are lowercased
-        // first; TextTransform="Lowercase" on the SearchBar is what lets uppercase input still
-        // match.
-        cvStudentAllQuestion.ItemsSource = lstStudentQue.Where(list => (list.Session.SessionName.ToLower().Contains(sbSearch.Text) || list.QueText.ToLower().Contains(sbSearch.Text) || list.QueNo.ToString().Contains(sbSearch.Text) || list.Student.FirstName.ToLower().Contains(sbSearch.Text)));
+        // Rows are matched against the lowercased sbSearch.Text, and the row fields are lowercased
+        // first, so uppercase input still matches.
+        cvStudentAllQuestion.ItemsSource = lstStudentQue.Where(list => (list.Session.SessionName.ToLower().Contains(sbSearch.Text.ToLower()) || list.QueText.ToLower().Contains(sbSearch.Text.ToLower()) || list.QueNo.ToString().Contains(sbSearch.Text) || list.Student.FirstName.ToLower().Contains(sbSearch.Text.ToLower())));
     }
 }

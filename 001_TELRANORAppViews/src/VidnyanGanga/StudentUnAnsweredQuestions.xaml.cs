@@ -49,12 +49,11 @@ public partial class StudentUnAnsweredQuestions : ContentPage
 
     private void sbSearch_SearchButtonPressed(object sender, EventArgs e)
     {
-        // Only the item fields are lowercased; the query relies on the SearchBar's TextTransform
-        // for its own case.
-        cvStudentAllQuestion.ItemsSource = lstStudentQue.Where(list => list.Session.SessionName.ToLower().Contains(sbSearch.Text)
-                                                                    || list.QueText.ToLower().Contains(sbSearch.Text)
+        // The item fields and the query are lowercased, so matching ignores case.
+        cvStudentAllQuestion.ItemsSource = lstStudentQue.Where(list => list.Session.SessionName.ToLower().Contains(sbSearch.Text.ToLower())
+                                                                    || list.QueText.ToLower().Contains(sbSearch.Text.ToLower())
                                                                     || list.QueNo.ToString().Contains(sbSearch.Text)
-                                                                    || list.Student.FirstName.ToLower().Contains(sbSearch.Text));
+                                                                    || list.Student.FirstName.ToLower().Contains(sbSearch.Text.ToLower()));
     }
 
     private async void btnGiveAnswer_Clicked(object sender, EventArgs e)
