@@ -52,8 +52,10 @@ public partial class ALVANEXResourseCategory : ContentPage
 
     private async void cvCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        // Null when the selection is cleared; it is still pushed.
+        // Null when the selection is cleared; nothing is pushed then.
         var catList = e.CurrentSelection.FirstOrDefault() as ResourseCategory;
+        if (catList == null)
+            return;
         await Navigation.PushAsync(new ALVANEXResourseContent(catList));
     }
 }
