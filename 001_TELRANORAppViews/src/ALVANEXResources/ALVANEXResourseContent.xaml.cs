@@ -57,6 +57,8 @@ public partial class ALVANEXResourseContent : ContentPage
     private async void cvContent_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         var currentSelection = e.CurrentSelection.FirstOrDefault() as ResourseContent;
+        if (currentSelection == null)
+            return;
         await Browser.OpenAsync(Setting.resourseURI + currentSelection.FileName, BrowserLaunchMode.SystemPreferred);
     }
 }
