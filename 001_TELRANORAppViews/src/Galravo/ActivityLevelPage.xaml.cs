@@ -133,6 +133,10 @@ public partial class ActivityLevelPage : ContentPage
                     await Navigation.PopModalAsync();
 
                 }
+                else
+                {
+                    btnSubmit.IsEnabled = true;
+                }
 
                 
             }
@@ -149,6 +153,10 @@ public partial class ActivityLevelPage : ContentPage
     private async void cvContentList_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         var list = e.CurrentSelection.FirstOrDefault() as UserActivityLevel;
+        if (list == null)
+        {
+            return;
+        }
         if (list.Link.Contains("youtu"))
         {
             await Navigation.PushAsync(new YoutubePlayer(list.Link));
