@@ -52,7 +52,7 @@ public partial class AssessmentPage : ContentPage
         {
             btnNext.IsEnabled = true;
             lstQuestion = await question.GetQuestionByGalravoLevel(App.Member.SecurityKey, App.Member.SelectedStudent.StudentId, selectedLevel.UserLevelId, selectedLevel.Chapter.ChapterId);
-            if (lstQuestion[0].Question.QuestionId > 0)
+            if (lstQuestion.Count > 0 && lstQuestion[0].Question.QuestionId > 0)
             {
                 correctAnswer = lstQuestion[0].Question.AnswerOption;
                 lblLevelNo.Text = "Level No: " + selectedLevel.LevelNo.ToString();
@@ -109,6 +109,10 @@ public partial class AssessmentPage : ContentPage
         {
             btnNext.IsEnabled = false;
             bool result = await SaveAsnwer();
+            if (!result)
+            {
+                btnNext.IsEnabled = true;
+            }
             if (result)
             {
                 if (currentQuestionNo < selectedLevel.TotalQues)
