@@ -165,8 +165,7 @@ public partial class AssessmentResult : ContentPage
                 #endregion
 
                 int userAns = lstQuestion[quesNo].UserAns;
-                // A UserAns outside 1..4 matches no case, so the label keeps the text from the
-                // previous question, or the XAML binding text on the first one.
+                // A UserAns outside 1..4 is shown as not answered.
                 switch (userAns)
                 {
                     case 1:
@@ -180,6 +179,9 @@ public partial class AssessmentResult : ContentPage
                         break;
                     case 4:
                         lblUserAns.Text = "Student Ans: D";
+                        break;
+                    default:
+                        lblUserAns.Text = "Student Ans: Not Answered";
                         break;
                 }
                 // The colour is reset before the branch so that no colour from the previous
