@@ -28,6 +28,13 @@ public partial class ChallengeExam : ContentPage
         LoadQuestion();
     }
 
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        this.timer?.Dispose();
+        this.timer = null;
+    }
+
 
     private async void LoadQuestion()
     {
@@ -62,6 +69,7 @@ public partial class ChallengeExam : ContentPage
 
                         if (TestTimecount > 0)
                         {
+                            this.timer?.Dispose();
                             this.timer = new System.Threading.Timer((x) =>
                             {
                                 this.UpdateTime();
