@@ -31,6 +31,8 @@ public partial class ChapterList : ContentPage
     {
         // Selection mode is Single, so only the first item is read.
         var selected = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
+        if (selected == null)
+            return;
         selected.Subject = new Subject();
         // The chapter list rows carry no subject of their own, so this page's subject is attached
         // to the chosen chapter before it goes to the score report.
