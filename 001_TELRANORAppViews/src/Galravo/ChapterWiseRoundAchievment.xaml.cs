@@ -12,5 +12,6 @@ public partial class ChapterWiseRoundAchievment : ContentPage
     /// </summary>
     public ChapterWiseRoundAchievment()
 	{
+        InitializeComponent();
     }
 }
