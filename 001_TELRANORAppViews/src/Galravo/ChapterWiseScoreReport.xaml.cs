@@ -33,6 +33,8 @@ public partial class ChapterWiseScoreReport : ContentPage
         // Single selection mode; the selection stays set after navigating, so tapping the same
         // chapter again raises no event until the selection changes.
         var stChapter = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
+        if (stChapter == null)
+            return;
 
         stChapter.Subject = new Subject();
 
