@@ -14,7 +14,7 @@ public partial class DemoRevisionTestAnswersheet : ContentPage
 
         string q1Ans = "C) The fixed number added to each term to get the next term";
         string q2Ans = "A) (a + (n-1)d).";
-        string q3Ans = "a15 = 7 + (15 - 1) *3  \r\na15 = 7 + 42  \r\n15 = 49 ";
+        string q3Ans = "a15 = 7 + (15 - 1) *3  \r\na15 = 7 + 42  \r\na15 = 49 ";
         // The trailing space is part of the expected text; option answers are compared untrimmed,
         // so the caller must pass the same spacing.
         string q4Ans = "B) 35 ";
