@@ -116,8 +116,8 @@ public partial class MarkLearnedChapters : ContentPage
             }
             if (lst.Count > 0)
             {
-                // The button is disabled while saving to stop a second submit, and is only
-                // re-enabled on success; after a false result or an exception it stays disabled.
+                // The button is disabled while saving to stop a second submit, and is
+                // re-enabled once the save finishes, fails or throws.
                 btnLearnedChapers.IsEnabled = false;
                 // Only the first item carries the security key and the task, so the save call
                 // relies on reading them from lst[0]; the other chapters go without them.
@@ -130,6 +130,10 @@ public partial class MarkLearnedChapters : ContentPage
                     btnLearnedChapers.IsEnabled = true;
                     await Navigation.PopModalAsync();
                 }
+                else
+                {
+                    btnLearnedChapers.IsEnabled = true;
+                }
             }
             else
             {
@@ -138,6 +142,7 @@ public partial class MarkLearnedChapters : ContentPage
         }
         catch (Exception ex)
         {
+            btnLearnedChapers.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex, App.Member, "MarkLearnedChapters.btnLearnedChapers_Clicked");
         }
     }
