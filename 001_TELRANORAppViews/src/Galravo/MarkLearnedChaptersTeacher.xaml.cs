@@ -85,10 +85,10 @@ public partial class MarkLearnedChaptersTeacher : ContentPage
 
     private async void pickSubject_SelectedIndexChanged(object sender, EventArgs e)
     {
-        if (pickSubject.SelectedIndex != -1)
+        if (pickSubject.SelectedIndex != -1 && pickerDivision.SelectedIndex != -1)
         {
-            // Reads the division index live; if the division picker was reset to -1 meanwhile,
-            // this indexer throws.
+            // Reads the division index live; nothing is fetched while the division picker is
+            // reset to -1.
             lstChapter = await syllabusChapter.GetTeacherSubjectwiseUnlearnedChapter(App.Member.SecurityKey, lstSubject[pickSubject.SelectedIndex].SubjectId, lstDivision[pickerDivision.SelectedIndex].DivisionId);
             pickChapter.ItemsSource = lstChapter;
             pickChapter.ItemDisplayBinding = new Binding("ChapterName");
@@ -117,6 +117,11 @@ public partial class MarkLearnedChaptersTeacher : ContentPage
             await DisplayAlert(App.AppName, "Please select chapters.", "Ok");
             return;
         }
+        if (pickerDivision.SelectedIndex == -1)
+        {
+            await DisplayAlert(App.AppName, "Please select division.", "Ok");
+            return;
+        }
         var userchaptermapping = new UserChapterMapping();
         var lsttchapter = new List<SyllabusChapter>();
         var chapter = new SyllabusChapter();
@@ -131,8 +136,8 @@ public partial class MarkLearnedChaptersTeacher : ContentPage
         lsttchapter.Add(chapter);
         if (lsttchapter.Count > 0)
         {
-            // Disabled while the save runs to stop a second submit; it is re-enabled only on
-            // success, so a false result leaves the button disabled.
+            // Disabled while the save runs to stop a second submit; it is re-enabled once the
+            // save returns.
             btnLearnedChapers.IsEnabled = false;
             lsttchapter[0].SecurityKey = App.Member.SecurityKey;
             lsttchapter[0].Task = new StudentTask();
@@ -140,9 +145,9 @@ public partial class MarkLearnedChaptersTeacher : ContentPage
 
 
             var result = await userchaptermapping.SaveTeacherChapter(lsttchapter);
+            btnLearnedChapers.IsEnabled = true;
             if (result)
             {
-                btnLearnedChapers.IsEnabled = true;
                 await Navigation.PopModalAsync();
             }
         }
