@@ -90,7 +90,9 @@ public partial class NewDoubtPage : ContentPage
                 btnSubmitDoubt.IsEnabled = true;
             }
         }catch (Exception)
-        { 
+        {
+            await DisplayAlert(TELRANOR.Core.Model.Setting.ProductName, "Doubt not saved successfully. Try again.", "Ok");
+            btnSubmitDoubt.IsEnabled = true;
         
         }
     }
