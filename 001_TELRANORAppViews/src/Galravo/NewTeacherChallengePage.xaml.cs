@@ -99,6 +99,11 @@ public partial class NewTeacherChallengePage : ContentPage
         }
         if (t.lstChapter.Count > 0)
         {
+            if (pickBoard.SelectedIndex == -1 || pickMedium.SelectedIndex == -1 || pickStandard.SelectedIndex == -1 || pickSubject.SelectedIndex == -1)
+            {
+                await DisplayAlert(Setting.ProductName, "Please select board, medium, standard and subject.", "OK");
+                return;
+            }
             t.Student = new Student();
             t.Student.StudentId = App.Member.SelectedStudent.StudentId;
             t.Standard = new SchoolClass();
