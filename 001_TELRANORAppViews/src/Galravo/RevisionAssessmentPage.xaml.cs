@@ -211,7 +211,8 @@ public partial class RevisionAssessmentPage : ContentPage
                 {
                     
 
-                    await Navigation.PushAsync(new RevisionTestReportPage());
+                    await DisplayAlert(App.AppName, "Unable to save your answer. Please try again.", "Ok");
+                    btnNext.IsEnabled = true;
 
                 }
 
