@@ -71,6 +71,8 @@ public partial class StrengthReport
         // Reselecting the same item raises no event, so a chapter cannot be reopened until the
         // selection changes.
         var chapter = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
+        if (chapter == null)
+            return;
         await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent, chapter));
     }
 
