@@ -5,6 +5,7 @@ namespace TELRANOR.App.Views.Galravo {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StrengthandWeeknessReport : ContentPage {
         public StrengthandWeeknessReport() {
+            InitializeComponent();
         }
     }
 }
