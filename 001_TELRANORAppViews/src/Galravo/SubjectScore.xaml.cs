@@ -138,6 +138,8 @@ public partial class SubjectScore : ContentPage
     private async void cvSubjectList_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         var aSubject = e.CurrentSelection.FirstOrDefault() as Subject;
+        if (aSubject == null)
+            return;
         await Navigation.PushAsync(new ChapterWiseScoreReport(selectedtstudent, aSubject));
     }
 }
