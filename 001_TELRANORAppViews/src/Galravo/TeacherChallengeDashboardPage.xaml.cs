@@ -98,6 +98,8 @@ public partial class TeacherChallengeDashboardPage : ContentPage
         var teacherChallent = new TeacherChallenge();
         // SelectionMode is Single, so only the first selected item is used.
         teacherChallent = e.CurrentSelection.FirstOrDefault() as TeacherChallenge;
+        if (teacherChallent == null)
+            return;
 
         await Navigation.PushAsync(new ChallengeParticipant(teacherChallent));
     }
