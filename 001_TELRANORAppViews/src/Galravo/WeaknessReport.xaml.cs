@@ -74,6 +74,7 @@ public partial class WeaknessReport : ContentPage
     {
         var chapter = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
         // A deselect gives an empty CurrentSelection, and then chapter is null here.
+        if (chapter == null) return;
         await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent, chapter));
     }
 
