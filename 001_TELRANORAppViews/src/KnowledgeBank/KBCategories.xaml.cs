@@ -211,9 +211,10 @@ public partial class KBCategories : ContentPage
 
     async private void cvSubCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        // FirstOrDefault returns null when the selection is cleared, and ct is used without a
-        // check.
+        // FirstOrDefault returns null when the selection is cleared, and then nothing is opened.
         ContentTitle ct = e.CurrentSelection.FirstOrDefault() as ContentTitle;
+        if (ct == null)
+            return;
 
         if(ct.IsCategory)
         {
