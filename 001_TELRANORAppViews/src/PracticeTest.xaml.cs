@@ -58,6 +58,12 @@ public partial class PracticeTest : ContentPage
         }
     }
 
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        timer?.Dispose();
+    }
+
     void ShowQuestion(int quesNo)
     {
         try
