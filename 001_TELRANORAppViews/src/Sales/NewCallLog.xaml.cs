@@ -93,6 +93,8 @@ public partial class NewCallLog : ContentPage
         }catch (Exception ex)
         {
             Core.Helper.ExceptionLog.SaveErrorLog(ex,App.Member, "NewCallLog.btnSubmit_Clicked");
+            btnSubmit.IsEnabled = true;
+            await DisplayAlert(App.AppName, "Log not saved successfully.", "Ok");
         }
     }
 
