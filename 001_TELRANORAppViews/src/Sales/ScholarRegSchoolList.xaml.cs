@@ -10,6 +10,7 @@ public partial class ScholarRegSchoolList : ContentPage
 	List<School> lstSchool = new List<School>();
 	School school = new School();
 	string loginType = "";
+	int loadVersion = 0;
 	public ScholarRegSchoolList(string loginType)
 	{
 		InitializeComponent();
@@ -27,10 +28,13 @@ public partial class ScholarRegSchoolList : ContentPage
             pickSchoolType.Items.Add("Galravo School");
             pickSchoolType.Items.Add("Scholar School");
             // Setting the index raises SelectedIndexChanged, which starts loading the type 5 list.
-            // A sales executive's list loaded below can be replaced when that load finishes later.
+            // A sales executive's list loaded below supersedes that load, even if it finishes later.
             pickSchoolType.SelectedIndex = 0;
             if(loginType == "SalesExecutive")
+            {
+                ++loadVersion;
                 lstSchool = await school.GetSchoolBySalesExecutive(App.Member.SecurityKey);
+            }
             cvSchoolList.ItemsSource = lstSchool;
         }
         catch (Exception ex)
@@ -70,14 +74,19 @@ public partial class ScholarRegSchoolList : ContentPage
         {
             // Index 0, "Galravo School", loads type 5 and index 1, "Scholar School", loads type 4.
             // Keep this mapping in step with the items added in OnAppearing.
+            int version = ++loadVersion;
+            List<School> result;
             if (pickSchoolType.SelectedIndex == 0)
             {
-                lstSchool = await school.GetScholarSchool(App.Member.SecurityKey, 5);
+                result = await school.GetScholarSchool(App.Member.SecurityKey, 5);
             }
             else
             {
-                lstSchool = await school.GetScholarSchool(App.Member.SecurityKey, 4);
+                result = await school.GetScholarSchool(App.Member.SecurityKey, 4);
             }
+            if (version != loadVersion)
+                return;
+            lstSchool = result;
             cvSchoolList.ItemsSource = null;
             cvSchoolList.ItemsSource = lstSchool;
         }
