@@ -102,6 +102,11 @@ public partial class ClassesAllList : ContentPage
     {
         SchoolDivision selectedClass = e.CurrentSelection.FirstOrDefault() as SchoolDivision;
 
+        if (selectedClass == null)
+        {
+            return;
+        }
+
         await Navigation.PushAsync(new ClassDetail(0, selectedClass));
     }
 
