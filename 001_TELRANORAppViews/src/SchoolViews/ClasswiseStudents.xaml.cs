@@ -127,6 +127,7 @@ public partial class ClasswiseStudents : ContentPage
             // Accept approves; cancel removes the student from this section's list.
             if (await DisplayAlert(App.AppName, "Please approve " + seletedStudent.FullName + " as student of your class.", "Approval", "Reject"))
             {
+                stu = seletedStudent;
                 stu.SecurityKey = App.Member.SecurityKey;
                 stu.IsApproved = true;
                 stu.School = new School();
