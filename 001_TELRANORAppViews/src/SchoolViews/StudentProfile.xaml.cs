@@ -163,9 +163,10 @@ public partial class StudentProfile : ContentPage
                 else
                 {
                     isComplete = studentDataService.SaveStudent(postObj);
-                    // For a new student the page is closed right after saving, before the result
-                    // alert is shown.
-                    await Navigation.PopAsync();
+                    // For a new student the page is closed right after a successful save, before
+                    // the result alert is shown.
+                    if (isComplete)
+                        await Navigation.PopAsync();
                 }
 
                 if (isComplete)
@@ -187,6 +188,8 @@ public partial class StudentProfile : ContentPage
         catch (Exception ex)
         {
             ExceptionLog.SaveErrorLog(ex, App.Member, "StudentProfile.btnSubmit_Clicked");
+            btnSubmit.IsEnabled = true;
+            await DisplayAlert(App.AppName, "Student information not saved.", "Ok");
         }
     }
     private async Task LoadPhotoAsync(FileResult photo)
