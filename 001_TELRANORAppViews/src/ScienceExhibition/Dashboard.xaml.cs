@@ -24,8 +24,10 @@ namespace TELRANOR.App.Views.ScienceExhibition
         private async void lvDashboard_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             // Only the Schools entry navigates; any other key, including unlisted ones, does
-            // nothing. A null selection, which happens when the selection is cleared, throws here.
-            switch ((e.SelectedItem as Core.Model.Dashboard).IdentityKey)
+            // nothing. A null selection, which happens when the selection is cleared, is ignored.
+            if (!(e.SelectedItem is Core.Model.Dashboard selected))
+                return;
+            switch (selected.IdentityKey)
             {
                 case "Schools":
                     await Navigation.PushAsync(new SchoolList());
