@@ -29,14 +29,21 @@ namespace TELRANOR.App.Views.ScienceExhibition
 
             string PdfFile = "";
 
-            await new Core.Model.Competition.CompetitionReport().GetGMRTParticipantCertificate(App.Member.SecurityKey, selProject.ParticipantId);
+            try
+            {
+                await new Core.Model.Competition.CompetitionReport().GetGMRTParticipantCertificate(App.Member.SecurityKey, selProject.ParticipantId);
 
-            PdfFile = "GMRTSEP2024" + selProject.ParticipantId.ToString();
+                PdfFile = "GMRTSEP2024" + selProject.ParticipantId.ToString();
 
-            // Opens the file by a name built here rather than one returned by the fetch, so this
-            // prefix and the participant id must match the name the certificate is saved under in
-            // reportPath.
-            await Launcher.OpenAsync(Core.Model.Setting.reportPath + PdfFile + ".pdf");
+                // Opens the file by a name built here rather than one returned by the fetch, so this
+                // prefix and the participant id must match the name the certificate is saved under in
+                // reportPath.
+                await Launcher.OpenAsync(Core.Model.Setting.reportPath + PdfFile + ".pdf");
+            }
+            catch (Exception)
+            {
+                await DisplayAlert(App.AppName, "Unable to generate the certificate. Please try again.", "Ok");
+            }
 
         }
 
