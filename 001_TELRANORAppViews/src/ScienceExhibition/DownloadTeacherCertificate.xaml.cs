@@ -1,3 +1,4 @@
+using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model.ScienceExhibition;
 
 namespace TELRANOR.App.Views.ScienceExhibition;
@@ -12,6 +13,8 @@ public partial class DownloadTeacherCertificate : ContentPage
     }
     private async void btnGenerateCertificate_Clicked(object sender, EventArgs e)
     {
+        try
+        {
         Button btn = sender as Button;
         // The CommandParameter is bound to the item itself, so this cast yields the Participant
         // shown in that frame.
@@ -27,6 +30,12 @@ public partial class DownloadTeacherCertificate : ContentPage
             selProject.ScienceProject.ProjectNo.ToString()+ 
               selProject.ParticipantId.ToString();
         await Launcher.OpenAsync(TELRANOR.Core.Model.Setting.reportPath + filename + ".pdf");
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "DownloadTeacherCertificate.btnGenerateCertificate_Clicked");
+            await this.DisplayAlert(App.AppName, "Unable to generate the certificate. Please try again.", "Ok");
+        }
      
     }
     private async void btnSearchParticipant_Clicked(object sender, EventArgs e)
