@@ -42,9 +42,12 @@ public partial class SchoolProject : ContentPage
     }
     private async void cvSEVideos_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        // When the selection is cleared, CurrentSelection is empty and item is null. ProjectInfo
-        // then gets null, the same argument used for registering a new project.
+        // When the selection is cleared, CurrentSelection is empty and item is null, and nothing
+        // is opened.
         var item = e.CurrentSelection.FirstOrDefault() as TELRANOR.Core.Model.ScienceExhibition.ScienceProject;
+        if (item == null)
+            return;
+        cvSEVideos.SelectedItem = null;
         await Navigation.PushAsync(new ProjectInfo(item));
 
     }
