@@ -120,7 +120,10 @@ public partial class SchoolRegistration : ContentPage
                         this.btnSubmit.IsEnabled = true;
                     }
                     else
+                    {
+                        this.btnSubmit.IsEnabled = true;
                         await DisplayAlert(App.AppName, "School information not saved successfully. Please contact on 5550123456", "Ok");
+                    }
                 }
                 else
                 {
@@ -137,7 +140,10 @@ public partial class SchoolRegistration : ContentPage
                         this.btnSubmit.IsEnabled = true;
                     }
                     else
+                    {
+                        this.btnSubmit.IsEnabled = true;
                         await DisplayAlert(App.AppName, "School information not updated successfully. Please contact on 5550123456", "Ok");
+                    }
 
                 }
             }
@@ -149,6 +155,8 @@ public partial class SchoolRegistration : ContentPage
         catch (Exception ex)
         {
             ExceptionLog.SaveErrorLog(ex, App.Member, "SchoolRegistration.btnSubmit_Clicked");
+            this.btnSubmit.IsEnabled = true;
+            await DisplayAlert(App.AppName, "School information could not be submitted. Please try again.", "Ok");
         }
     }
 
