@@ -104,6 +104,7 @@ public partial class ShareContentPage : ContentPage
 
     private async void btnShareText_Clicked(object sender, EventArgs e)
     {
+        if (lstShareContent.Count == 0) return;
         var share = Share.Default;
         var request = new ShareTextRequest();
         request.Title = "RalneBex";
@@ -116,6 +117,7 @@ public partial class ShareContentPage : ContentPage
     {
         // request.File is the image that will be shared
         // retrieves the image from local storage
+        if (string.IsNullOrEmpty(filePath)) return;
         var share = Share.Default;
         var request = new ShareFileRequest();
         request.Title = "RalneBex";
