@@ -23,12 +23,21 @@ public partial class SyllabusContentPage : ContentPage
         base.OnAppearing();
 
         // This runs every time the page appears, including returning from the video player, and
-        // replaces the picker sources, which resets their selections.
-        lstSchool = await school.GetStandardMediumBoard(App.Member.SecurityKey);
-        // Only the first School in the result is used; an empty list throws here.
-        pickBoard.ItemsSource = lstSchool[0].lstBoard.Select(x => x.BoardName).ToArray();
-        pickStandard.ItemsSource=lstSchool[0].lstClass.Select(x=>x.ClassName).ToArray();
-        pickMedium.ItemsSource=lstSchool[0].lstLearningMedium.Select(x => x.LearningMediumName).ToArray();
+        // replaces the picker sources, which keep their selected positions.
+        try
+        {
+            lstSchool = await school.GetStandardMediumBoard(App.Member.SecurityKey);
+            // Only the first School in the result is used; an empty list leaves the pickers empty.
+            if (lstSchool == null || lstSchool.Count == 0)
+                return;
+            pickBoard.ItemsSource = lstSchool[0].lstBoard.Select(x => x.BoardName).ToArray();
+            pickStandard.ItemsSource=lstSchool[0].lstClass.Select(x=>x.ClassName).ToArray();
+            pickMedium.ItemsSource=lstSchool[0].lstLearningMedium.Select(x => x.LearningMediumName).ToArray();
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "SyllabusContentPage.OnAppearing");
+        }
     }
 
     private void pickBoard_SelectedIndexChanged(object sender, EventArgs e)
@@ -118,6 +127,8 @@ public partial class SyllabusContentPage : ContentPage
         ChapterContent selectedContent = e.CurrentSelection.FirstOrDefault() as ChapterContent;
         // SelectionChanged also fires when the selection is cleared or ItemsSource is replaced;
         // then CurrentSelection is empty and selectedContent is null.
+        if (selectedContent == null)
+            return;
         if (selectedContent.ContentLink.Contains("youtu"))
         {
             await Navigation.PushAsync(new YoutubePlayer(selectedContent.ContentLink));
