@@ -44,7 +44,7 @@ namespace TELRANOR.App.Helper
 
 
             //Hyeprlink
-            int iOccurrences = Regex.Matches(strNotice, @"\*SL\*", RegexOptions.IgnoreCase).Count;
+            int iOccurrences = Regex.Matches(strNotice, @"\*SL\*").Count;
             // Each pass turns the first remaining *SL* into an anchor opening. The URL stays in
             // place as the visible text, so "*SL*abc*EL*" becomes "<a href='abc'
             // target='_blank'>abc</a>".
@@ -53,6 +53,8 @@ namespace TELRANOR.App.Helper
                 //Get Link
                 int start = strNotice.IndexOf("*SL*") + "*SL*".Length;
                 int end = strNotice.IndexOf("*EL*", start);
+                if (end < 0)
+                    break;
                 // The text is already HTML-encoded, so a quote inside the link appears as &#39;
                 // and cannot end the href attribute.
                 String result = strNotice.Substring(start, end - start);
