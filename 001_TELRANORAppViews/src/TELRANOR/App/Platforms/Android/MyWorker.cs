@@ -18,15 +18,17 @@ namespace TELRANOR.App.Platforms.Android
     public class MyWorker : Worker
     {
         List<Core.Model.NotificationMsg> lstNotification = new List<Core.Model.NotificationMsg>();
+        private readonly System.Threading.ManualResetEventSlim fetchDone = new System.Threading.ManualResetEventSlim(false);
         public MyWorker(Context context, WorkerParameters workerParams) : base(context, workerParams)
         {
         }
 
         public override Result DoWork()
         {
-            // GetNotifications is async void, so DoWork returns success without waiting for the
-            // fetch. Nothing that happens there changes the result.
+            // DoWork waits until GetNotifications has finished before returning success.
+            // Nothing that happens there changes the result.
             GetNotifications();
+            fetchDone.Wait();
             return Result.InvokeSuccess();
         }
 
@@ -53,6 +55,10 @@ namespace TELRANOR.App.Platforms.Android
             }
             catch (Exception ex)
             {
+            }
+            finally
+            {
+                fetchDone.Set();
             }
         }
         private void ShowNotification(string title, string message)
