@@ -15,6 +15,7 @@ namespace TELRANOR.App.ViewModel
 
         public MainViewModel()
         {
+            GalravoMenus = new ObservableCollection<SchoolMenu>();
             // The command parameter is passed straight through, and a null menu is ignored below.
             SelectGalravoMenuCommand = new AsyncRelayCommand<SchoolMenu>(SelectGalravoMenu);
         }
