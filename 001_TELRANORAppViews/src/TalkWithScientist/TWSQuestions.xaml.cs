@@ -118,7 +118,7 @@ public partial class TWSQuestions : ContentPage
         {
             btnBack.IsEnabled = true;
         }
-        if (displyItemTo > lstQuestion.Count)
+        if (displyItemTo >= lstQuestion.Count)
         {
             btnNext.IsEnabled = false;
             // The last page shrinks to what remains. With 12 questions on page three, From = 10
