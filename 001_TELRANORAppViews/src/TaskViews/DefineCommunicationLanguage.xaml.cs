@@ -76,6 +76,8 @@ public partial class DefineCommunicationLanguage : ContentPage
 		catch (Exception ex)
 		{
             ExceptionLog.SaveErrorLog(ex, App.Member, "DefineCommunicationLanguage.OnSubmitClicked");
+            btnSubmit.IsEnabled = true;
+            btnCancel.IsEnabled = true;
         }
     }
 
