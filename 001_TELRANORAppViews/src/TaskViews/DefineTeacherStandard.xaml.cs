@@ -242,7 +242,7 @@ public partial class DefineTeacherStandard : ContentPage
                 string securityKey;
 
                 // Disabled while saving to stop a second tap sending the same batch twice. If Save
-                // returns false or throws, it is not enabled again here.
+                // returns false or throws, it is enabled again so the user can retry.
                 this.btnSubmit.IsEnabled = false;
                 lstMappingToSave[0].Task = new StudentTask();
                 // The task rides only on the first entry of the batch; the rest carry none.
@@ -272,6 +272,11 @@ public partial class DefineTeacherStandard : ContentPage
 
                     await Navigation.PopModalAsync();
                 }
+                else
+                {
+                    this.btnSubmit.IsEnabled = true;
+                    await DisplayAlert(App.AppName, "Unable to save. Please try again.", "Ok");
+                }
             }
             else
             {
@@ -281,6 +286,8 @@ public partial class DefineTeacherStandard : ContentPage
         catch (Exception ex)
         {
             TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "DefineTeacherStandard.btnSubmit_Clicked");
+            this.btnSubmit.IsEnabled = true;
+            await DisplayAlert(App.AppName, "Unable to save. Please try again.", "Ok");
         }
     }
 }
