@@ -289,11 +289,11 @@ public partial class DefineTeachingSubject : ContentPage
                 lstSave[0].Task = selectedTask;
                 // tss is whichever entry was built last, and it is used here only to call Save on
                 // the whole list.
-                if(await tss.Save(lstSave))
+                bool saved = await tss.Save(lstSave);
+                // The button is enabled again once Save finishes, whatever the result.
+                btnSubmit.IsEnabled = true;
+                if(saved)
                 {
-                    // The button is enabled again only when Save returns true; on a false result
-                    // or an exception it stays disabled.
-                    btnSubmit.IsEnabled = true;
                     await DisplayAlert(App.AppName, "Saved successfully. Select another Subject or click on complete button.", "Ok");
                     // Clearing the division and subject list after a save makes the teacher choose
                     // a division again before the next submit, so checks from this division are
@@ -301,6 +301,10 @@ public partial class DefineTeachingSubject : ContentPage
                     pickerDivision.SelectedIndex = -1;
                     cvSubject.ItemsSource = null;
                     lstSubject.Clear();
+                }
+                else
+                {
+                    await DisplayAlert(App.AppName, "Unable to save. Please try again.", "Ok");
                 }
             }
             else
@@ -312,6 +316,7 @@ public partial class DefineTeachingSubject : ContentPage
         }
         catch(Exception ex)
         {
+            btnSubmit.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex, App.Member, "DefineTeachingSubject.btnSubmit_Clicked");
         }
     }   
