@@ -186,7 +186,9 @@ public partial class Registration : ContentPage
         }
         catch (Exception ex)
         {
+            GetOtpButton.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex, App.Member, "Registration.GetOtpButton_Clicked");
+            await DisplayAlert(App.AppName, "Unable to send OTP. Please try again.", "Ok");
         }
     }
 
@@ -300,6 +302,7 @@ public partial class Registration : ContentPage
                 }
                 else
                 {
+                    btnLogin.IsEnabled = true;
                     await DisplayAlert(App.AppName, "Please enter correct OTP.", "Ok");
                 }
             }
@@ -310,6 +313,7 @@ public partial class Registration : ContentPage
         }
         catch (Exception ex)
         {
+            btnLogin.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex, App.Member, "Registration.btnLogin_Clicked");
         }
     }
@@ -378,7 +382,9 @@ public partial class Registration : ContentPage
         }
         catch (Exception ex)
         {
+            btmLoginGetOtpButton.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex, App.Member, "Registration.btmLoginGetOtpButton_Clicked");
+            await DisplayAlert(App.AppName, "Unable to send OTP. Please try again.", "Ok");
         }
     }
 }
