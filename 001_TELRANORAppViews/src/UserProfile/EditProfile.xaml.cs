@@ -271,7 +271,7 @@ public partial class EditProfile : ContentPage
             }
             else
             {
-                student.PhotoFileName = "";
+                student.PhotoFileName = Path.GetFileName(selectedStudent.PhotoFileName);
             }
 
             bool update = false;
@@ -330,7 +330,7 @@ public partial class EditProfile : ContentPage
             // save the file into local storage
             var newFile = Path.Combine(FileSystem.CacheDirectory, photo.FileName);
             using (var stream = await photo.OpenReadAsync())
-            using (var newStream = File.OpenWrite(newFile))
+            using (var newStream = File.Create(newFile))
                 await stream.CopyToAsync(newStream);
 
             // The preview is set before photoImagePath. If the copy throws, neither is updated,
