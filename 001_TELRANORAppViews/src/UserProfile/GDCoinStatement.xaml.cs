@@ -1,3 +1,4 @@
+using TELRANOR.Core.Helper;
 using TELRANOR.Core.Model;
 using System.Collections.Generic;
 
@@ -12,7 +13,7 @@ public partial class GDCoinStatement : ContentPage
 
     /// <summary>
     /// async void is the only form an override of OnAppearing allows; an exception thrown after an
-    /// await here is not caught by any caller.
+    /// await here is not caught by any caller, so it is caught and logged here.
     /// </summary>
     protected async override void OnAppearing()
     {
@@ -23,10 +24,17 @@ public partial class GDCoinStatement : ContentPage
 
         // The balance is fetched before the transaction list, so the label text is set before the
         // list is requested.
-        GdCoin = await GdCoin.GetGDCoinBalance(App.Member.SecurityKey);
-        lblGDCoin.Text = "GD Coins Balance: " + GdCoin.GDCoinQty.ToString();
+        try
+        {
+            GdCoin = await GdCoin.GetGDCoinBalance(App.Member.SecurityKey);
+            lblGDCoin.Text = "GD Coins Balance: " + GdCoin.GDCoinQty.ToString();
 
-        LGdCoin = await GdCoin.GetGDCoinTranByMemberId(App.Member.SecurityKey);
-        cvGDCoinStatement.ItemsSource = LGdCoin;
+            LGdCoin = await GdCoin.GetGDCoinTranByMemberId(App.Member.SecurityKey);
+            cvGDCoinStatement.ItemsSource = LGdCoin;
+        }
+        catch (Exception ex)
+        {
+            ExceptionLog.SaveErrorLog(ex, App.Member, "GDCoinStatement.OnAppearing");
+        }
     }
 }
