@@ -25,8 +25,8 @@ public partial class MemberProfile : ContentPage
         base.OnAppearing();
         pickLanguage.ItemsSource = Enum.GetNames(typeof(TELRANOR.Core.Enum.Lists.Language)).ToArray();
 
-        // Only plan 4 loads the school master and shows the class and division pickers.
-        if (App.Member.SelectedStudent.School.MembershipType == 4)
+        // Plans 4, 5 and 6 load the school master and show the class and division pickers.
+        if ((App.Member.SelectedStudent.School.MembershipType == 4) || (App.Member.SelectedStudent.School.MembershipType == 5) || (App.Member.SelectedStudent.School.MembershipType == 6))
         {
             pickClass.IsVisible = true;
             pickSection.IsVisible = true;
