@@ -50,6 +50,8 @@ public partial class AllActivityVideo : ContentPage
 		{
 			
 			lstVideo = await new VGHCActivityVideo().GetActivityVideoBySessionId(lstSession[pickSelectSession.SelectedIndex].SessionId);
+            this.displyItemFrom = 0;
+            this.displyItemTo = onePageItems;
             DisplayItems();
 
         }
@@ -98,7 +100,7 @@ public partial class AllActivityVideo : ContentPage
             {
                 this.btnBack.IsEnabled = true;
             }
-            if (this.displyItemTo > lstVideo.Count)
+            if (this.displyItemTo >= lstVideo.Count)
             {
                 this.btnNext.IsEnabled = false;
                 // On the last partial page displyItemTo overshoots the count; shrink step to the
