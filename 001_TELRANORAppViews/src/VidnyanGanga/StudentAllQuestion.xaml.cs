@@ -112,7 +112,7 @@ public partial class StudentAllQuestion : ContentPage
             this.btnBack.IsEnabled = true;
         }
 
-        if (displyItemTo > lstStudentQue.Count)
+        if (displyItemTo >= lstStudentQue.Count)
         {
             this.btnNext.IsEnabled = false;
             // The last page can hold fewer than nine items. With 20 items on page three, From is
