@@ -74,5 +74,9 @@ public partial class StudentNewQuestion : ContentPage
         {
             TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "StudentNewQuestion.btnSubmit_Clicked");
         }
+        finally
+        {
+            btnSubmit.IsEnabled = true;
+        }
     }
 }
