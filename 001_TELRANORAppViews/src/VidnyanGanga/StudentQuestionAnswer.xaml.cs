@@ -81,6 +81,7 @@ public partial class StudentQuestionAnswer : ContentPage
                 else
                 {
                     await DisplayAlert(App.AppName, "Answer not saved successfully. Please contact on 5550100199", "Ok");
+                    btnSubmit.IsEnabled = true;
                 }
             }
             else
@@ -90,6 +91,7 @@ public partial class StudentQuestionAnswer : ContentPage
         }
         catch (Exception ex)
         {
+            btnSubmit.IsEnabled = true;
             TELRANOR.Core.Helper.ExceptionLog.SaveErrorLog(ex, App.Member, "StudentQuestionAnswer.btnSubmit_Clicked");
         }
     }
