@@ -94,7 +94,7 @@ public partial class StudentUnAnsweredQuestions : ContentPage
                 btnBack.IsEnabled = true;
             }
 
-            if (displyItemTo > lstStudentQue.Count)
+            if (displyItemTo >= lstStudentQue.Count)
             {
                 btnNext.IsEnabled = false;
                 // On the last, short page displyItemTo has run past Count; the page size shrinks
