@@ -46,7 +46,7 @@ public partial class SubmitActivityVideo : ContentPage
 			if(!string.IsNullOrWhiteSpace(txtTitle.Text) && (!string.IsNullOrWhiteSpace(txtLink.Text) && pickSessionName.SelectedIndex!=-1))
 			{
 				// Disabled while saving to stop repeat submissions; it is re-enabled only on the
-				// success and failure paths, so an exception leaves it disabled.
+				// success, failure and exception paths.
 				btnSubmit.IsEnabled  =false;
 
 				vgActivityVideo.Title = txtTitle.Text;
@@ -82,6 +82,7 @@ public partial class SubmitActivityVideo : ContentPage
 		}
         catch (Exception ex)
         {
+            btnSubmit.IsEnabled = true;
             ExceptionLog.SaveErrorLog(ex,App.Member, $"SubmitActivityVideo.btnSubmit_Clicked");
         }
     }
