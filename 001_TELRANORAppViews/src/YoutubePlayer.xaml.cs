@@ -20,12 +20,14 @@ public partial class YoutubePlayer : ContentPage
     }
 
     /// <summary>
-    /// Async void runs unawaited from the constructor, so any network or parse exception here is
-    /// unhandled. The indicator stays visible until MediaOpened; if no muxed stream exists, Source
+    /// Async void runs unawaited from the constructor, so any network or parse exception is caught
+    /// here. The indicator stays visible until MediaOpened; if no muxed stream exists, Source
     /// is never set and it keeps spinning.
     /// </summary>
     private async void GetVideoContent()
     {
+        try
+        {
         vpActivityIndicator.IsVisible = true;
 
         //Instance of YouTube Client
@@ -51,6 +53,11 @@ public partial class YoutubePlayer : ContentPage
             // Only muxed streams carry audio and video together, which a single MediaElement
             // source needs.
             vpYoutube.Source = stramInfo.Url;   //Assign Url to Source
+        }
+        }
+        catch (Exception)
+        {
+            vpActivityIndicator.IsVisible = false;  //Hide ActivityIndicator
         }
     }
 
