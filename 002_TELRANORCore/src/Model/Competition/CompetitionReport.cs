@@ -71,7 +71,7 @@ namespace TELRANOR.Core.Model.Competition
 
 
         /// <summary>
-        /// Returns true whenever the GET completes, whatever the status code or body. Only an
+        /// Returns true when the GET completes with a success status code. An error status or an
         /// exception yields false.
         /// </summary>
         private async Task<bool> GetDataAsync(string uri)
@@ -84,9 +84,8 @@ namespace TELRANOR.Core.Model.Competition
                 {
                     var httpResponse = await httpClient.GetAsync(uri);
                     var content = await httpResponse.Content.ReadAsStringAsync();
-                    // The response content is read but never inspected, so the result is always 1,
-                    // which becomes true.
-                    int returnValue = 1;
+                    // The result is 1 (true) only for a success status code, else 0 (false).
+                    int returnValue = httpResponse.IsSuccessStatusCode ? 1 : 0;
                     return Convert.ToBoolean(returnValue);
                 }
                 catch (Exception ex)
