@@ -35,9 +35,12 @@ namespace TELRANOR.Core.Model
                 {
                     HttpResponseMessage response = await client.GetAsync(uri);
                     string content = await response.Content.ReadAsStringAsync();
-                    // Strips the surrounding quotes of a JSON string response. Escape sequences
-                    // inside it are left as they are, so text such as \" or \n stays escaped.
-                    content = content.Trim('"');
+                    // Reads a JSON string response as its text, removing the surrounding quotes
+                    // and turning escape sequences such as \" or \n into their characters.
+                    if (content.Length >= 2 && content[0] == '"' && content[content.Length - 1] == '"')
+                    {
+                        content = JsonSerializer.Deserialize<string>(content);
+                    }
                     return content;
                 }
                 catch (Exception)
