@@ -31,19 +31,19 @@ namespace TELRANOR.Core.Repository
         public ATLQuestion GetQuestionsById(string securityKey,long questionId)
         {
             Task.Run(() => GetDataAsync(Setting.apiURI + "ATL/GetQuestionsById?securityKey=" + securityKey + "&questionId=" + questionId)).Wait();
-            // An empty result or a failed request leaves lstQuestion empty, so indexing 0 throws
-            // ArgumentOutOfRangeException.
-            return lstQuestion[0];
+            // An empty result or a failed request leaves lstQuestion empty, so null is returned.
+            return lstQuestion.Count > 0 ? lstQuestion[0] : null;
         }
         public bool SaveATLQuestionAnswer(ATLQuestion question)
         {
+            success = false;
             Task.Run(() => PutATLQuestionDataAsync(Setting.apiURI + "ATL/SaveATLQuestionAnswer", question)).Wait();
-            // success is never reset before the call. If the request throws, the value from the
-            // previous save is returned.
+            // success is reset before the call. If the request throws, false is returned.
             return success;
         }
         public bool SaveATLQuestion(ATLQuestion question)
         {
+            success = false;
             Task.Run(() => PostATLQuestionDataAsync(Setting.apiURI + "ATL/SaveATLQuestion", question)).Wait();
             return success;
         }
@@ -83,7 +83,7 @@ namespace TELRANOR.Core.Repository
                 var Content = new StringContent(JsonSerializer.Serialize(question), Encoding.UTF8, "application/json");
                 // The service is expected to answer with the text "true" or "false". Any other
                 // body makes Convert.ToBoolean throw, and that is logged with success left
-                // unchanged.
+                // false, as SaveATLQuestion set it.
                 if (Convert.ToBoolean(await (await cnt.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
                 {
                     success = true;
