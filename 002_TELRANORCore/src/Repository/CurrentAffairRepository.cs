@@ -29,7 +29,7 @@ namespace TELRANOR.Core.Repository
         public bool SaveCurrentAffair(CurrentAffair affair)
         {
             Task.Run(() => PostCurrentAffairDataAsync(Setting.apiURI + "CurrentAffair/SaveCurrentAffair",affair)).Wait();
-            // If posting throws, success keeps its earlier value, which starts as true.
+            // If posting throws, success is set to false.
             return success;
         }
         private async Task GetDataAsync(string uri)
@@ -61,7 +61,7 @@ namespace TELRANOR.Core.Repository
                 string jsontest = JsonSerializer.Serialize(affair);
                 var Content = new StringContent(JsonSerializer.Serialize(affair), Encoding.UTF8, "application/json");
                 // The reply body must be exactly parseable as a boolean; anything else is logged
-                // and does not change success.
+                // and sets success to false.
                 if (Convert.ToBoolean(await(await cnt.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
                 {
                     success = true;
@@ -71,6 +71,7 @@ namespace TELRANOR.Core.Repository
             }
             catch (Exception ex)
             {
+                success = false;
                 ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
             }
         }
