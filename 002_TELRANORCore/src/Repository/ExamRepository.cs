@@ -87,15 +87,14 @@ namespace TELRANOR.Core.Repository
         public long SaveCandidate(Student candidate)
         {
             Task.Run(() => PostCandidateDataAsync(Setting.apiURI + "exam/SaveCandidate", candidate)).Wait();
-            // memberId changes only when the reply parses as a number. Otherwise it keeps its
-            // previous value, which is 0 on a new instance.
+            // memberId holds the reply when it parses as a number. Otherwise it is 0.
             return memberId;
         }
         public bool SaveCandidateAnswer(List<Question> lstQuestion)
         {
             Task.Run(() => PutExamDataAsync(Setting.apiURI + "exam/SaveCandidateAnswer", lstQuestion)).Wait();
-            // success starts true and changes only when a reply parses as a boolean. If the
-            // request throws, the value from the previous call is returned.
+            // success holds the reply when it parses as a boolean. If the request throws or
+            // the reply does not parse, false is returned.
             return success;
         }
         public bool SaveDailyChallengeAnswer(List<Question> lstQuestion)
@@ -220,6 +219,7 @@ namespace TELRANOR.Core.Repository
         private async Task PostCandidateDataAsync(string uri, Student candidate)
         {
             string result = null;
+            memberId = 0;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
@@ -249,7 +249,7 @@ namespace TELRANOR.Core.Repository
                     var response = await httpClient.PutAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();
                     // Convert.ToBoolean accepts "true" or "false" in any letter case. Any other
-                    // body throws a FormatException, which is logged and leaves success unchanged.
+                    // body throws a FormatException, which is logged and sets success to false.
                     if (Convert.ToBoolean(result))
                         success = true;
                     else success = false;
@@ -257,6 +257,7 @@ namespace TELRANOR.Core.Repository
                 catch (Exception ex)
                 {
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
+                    success = false;
                 }
             }
         }
