@@ -68,13 +68,14 @@ namespace TELRANOR.Core.Repository
                     var response = await httpClient.PostAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();
                     // The reply must be "true" or "false" in any letter case. Other text throws,
-                    // gets logged, and leaves success at its last value.
+                    // gets logged, and sets success to false.
                     if (Convert.ToBoolean(result))
                         success = true;
                     else success = false;
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
