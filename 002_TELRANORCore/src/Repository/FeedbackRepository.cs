@@ -27,11 +27,8 @@ namespace TELRANOR.Core.Repository
         public Feedback GetFeedbackById(string securityKey, long feedbackId)
         {
             Task.Run(() => GetDataAsync(Setting.apiURI + "feedback/GetFeedbackById?securityKey=" + securityKey+ "&feedbackId=" + feedbackId)).Wait();
-            // If the list is empty, indexing throws ArgumentOutOfRangeException to the caller.
-            // This happens on a new instance when the reply is "[]" or the request failed.
-            // Otherwise a "[]" reply or failure returns the list from this instance's earlier
-            // fetch.
-            return lstFeedback[0];
+            // Returns null when the reply is "[]" or the request failed.
+            return lstFeedback.Count > 0 ? lstFeedback[0] : null;
         }
         public List<Feedback> GetAllFeedback(string securityKey)
         {
@@ -51,11 +48,12 @@ namespace TELRANOR.Core.Repository
         }
         /// <summary>
         /// All three feedback getters share this helper and the one lstFeedback field. The field is
-        /// not cleared first, so a "[]" reply or a failure leaves the earlier contents in place.
+        /// cleared first, so a "[]" reply or a failure leaves it empty.
         /// </summary>
         private async Task GetDataAsync(string uri)
         {
             string result = null;
+            lstFeedback = new List<Feedback>();
 
             using (HttpClient client = new HttpClient())
             {
@@ -89,15 +87,15 @@ namespace TELRANOR.Core.Repository
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(feedback), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();
-                    // success becomes true or false only when the body parses as a boolean. A
-                    // parse failure or a thrown request keeps the earlier value, which is true on
-                    // a new instance.
+                    // success becomes true only when the body parses as true. A parse
+                    // failure or a thrown request sets it to false.
                     if (Convert.ToBoolean(result))
                         success = true;
                     else success = false;
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -118,6 +116,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
