@@ -181,14 +181,14 @@ namespace TELRANOR.Core.Repository
                     var response = await httpClient.PutAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();
                     // The body must read "true" or "false" in any letter case. Other text throws a
-                    // FormatException, which is logged and leaves success at its last value,
-                    // starting from true.
+                    // FormatException, which is logged and sets success to false.
                     if (Convert.ToBoolean(result))
                         success = true;
                     else success = false;
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
