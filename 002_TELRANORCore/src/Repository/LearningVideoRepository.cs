@@ -54,6 +54,7 @@ namespace TELRANOR.Core.Repository
 
         private async Task PostLearningVideoDataAsync(string uri, LearningVideo learningVideo)
         {
+            success = false;
             using (var client = new HttpClient())
             {
                 try
