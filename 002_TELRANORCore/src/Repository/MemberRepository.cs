@@ -275,7 +275,7 @@ namespace TELRANOR.Core.Repository
         public Model.Member ValidateUser(Member member)
         {
             Task.Run(() => PostMemberDataAsync($"{Setting.apiURI}user/ValidateUser", member)).Wait();
-            if (NoRecordFound)
+            if (NoRecordFound || lstMember.Count == 0)
                 return null;
             else
                 return lstMember[0];
@@ -284,7 +284,7 @@ namespace TELRANOR.Core.Repository
         public Model.Member SendLoginOTP(Member member)
         {
             Task.Run(() => PostMemberDataAsync($"{Setting.apiURI}user/SendLoginOTP", member)).Wait();
-            if (NoRecordFound)
+            if (NoRecordFound || lstMember.Count == 0)
                 return null;
             else
                 return lstMember[0];
@@ -330,6 +330,7 @@ namespace TELRANOR.Core.Repository
         {
             string stringData = string.Empty;
             lstMember = new List<Member>();
+            NoRecordFound = false;
             using (var client = new HttpClient())
             {
                 try
@@ -352,6 +353,7 @@ namespace TELRANOR.Core.Repository
 
         private async Task PutLocalSettingDataAsync(string uri, LDBSetting ldbsetting)
         {
+            success = false;
             using (var client = new HttpClient())
             {
                 try
@@ -377,6 +379,7 @@ namespace TELRANOR.Core.Repository
 
         private async Task PutMemberDataAsync(string uri, Member member)
         {
+            success = false;
             using (var client = new HttpClient())
             {
                 try
@@ -427,6 +430,8 @@ namespace TELRANOR.Core.Repository
         private async Task PostMemberDataAsync(string uri, Member member)
         {
             string stringData = null;
+            lstMember = new List<Member>();
+            NoRecordFound = false;
             using (var client = new HttpClient())
             {
                 try
