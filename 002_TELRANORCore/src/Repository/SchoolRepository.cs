@@ -39,9 +39,8 @@ namespace TELRANOR.Core.Repository
         /// </summary>
         bool NoRecordFound;
         /// <summary>
-        /// Shared by every save method and starts as true. A save that throws before it sets this
-        /// flag returns whatever the last save left, and true on a new instance, so a failed save
-        /// can still report success.
+        /// Shared by every save method and starts as true. Each save sets it from the reply, or to
+        /// false when the request or the parse fails.
         /// </summary>
         bool success = true;
         Setting setting = new Setting();
@@ -406,8 +405,8 @@ namespace TELRANOR.Core.Repository
         #region Put (Update)
         /// <summary>
         /// PUT helper. The reply body must read "true" or "false", ignoring case and surrounding
-        /// whitespace, for Convert.ToBoolean. Any other body, including an error page, throws and
-        /// is only logged.
+        /// whitespace, for Convert.ToBoolean. Any other body, including an error page, throws, is
+        /// logged and sets success to false.
         /// </summary>
         async Task PutAttendanceDataAsync(string uri, Attendance attendance)
         {
@@ -434,8 +433,9 @@ namespace TELRANOR.Core.Repository
             catch (Exception ex)
             {
                 // Logs the inner exception when there is one, otherwise the exception itself, and
-                // leaves success unchanged.
+                // sets success to false.
                 ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
+                success = false;
             }
         }
 
@@ -462,6 +462,7 @@ namespace TELRANOR.Core.Repository
             }
             catch (Exception ex)
             {
+                success = false;
                 ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
             }
         }
@@ -492,6 +493,7 @@ namespace TELRANOR.Core.Repository
             }
             catch (Exception ex)
             {
+                success = false;
                 ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
             }
         }
@@ -787,6 +789,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -814,6 +817,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -841,6 +845,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -868,6 +873,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -898,6 +904,7 @@ namespace TELRANOR.Core.Repository
                 catch (Exception ex)
                 {
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
+                    success = false;
                 }
             }
         }
@@ -927,6 +934,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -959,6 +967,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -994,6 +1003,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
