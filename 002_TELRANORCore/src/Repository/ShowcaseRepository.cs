@@ -19,8 +19,8 @@ namespace TELRANOR.Core.Repository
         List<Post> lstPost = new List<Post>();
         List<PostComment> lstComment = new List<PostComment>();
         /// <summary>
-        /// Starts true, and each save overwrites it with the service's answer before the public
-        /// save method returns it.
+        /// Starts true; each save first sets it to false and then overwrites it with the service's
+        /// answer, if one arrives, before the public save method returns it.
         /// </summary>
         bool success = true;
         bool NoRecordFound;
@@ -118,6 +118,7 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
+                    success = false;
                     var JSONObj = JsonSerializer.Serialize(post);
                     // The body is sent as UTF-8 JSON with the application/json content type.
                     var httpContent = new StringContent(JsonSerializer.Serialize(post), Encoding.UTF8, "application/json");
@@ -147,6 +148,7 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
+                    success = false;
                     var JSONObj = JsonSerializer.Serialize(postLike);
                     var httpContent = new StringContent(JsonSerializer.Serialize(postLike), Encoding.UTF8, "application/json");
                     var result = await httpClient.PostAsync(uri, httpContent);
@@ -172,6 +174,7 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
+                    success = false;
                     var JSONObj = JsonSerializer.Serialize(postComment);
                     var httpContent = new StringContent(JsonSerializer.Serialize(postComment), Encoding.UTF8, "application/json");
                     var result = await httpClient.PostAsync(uri, httpContent);
