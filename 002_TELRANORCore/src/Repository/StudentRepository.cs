@@ -40,9 +40,8 @@ namespace TELRANOR.Core.Repository
         private List<HomeworkCompletionLog> lstHomeworkCompletionLog = new List<HomeworkCompletionLog>();
 
         /// <summary>
-        /// Starts as true and is changed only by a Put or Post helper that gets a body it can
-        /// parse. If a save or update throws before that point, the method returns whatever an
-        /// earlier call left here. On a fresh instance that is true.
+        /// Starts as true and is set by each Put or Post helper from the body it gets, or to
+        /// false when the call fails.
         /// </summary>
         private bool success = true;
 
@@ -452,7 +451,7 @@ namespace TELRANOR.Core.Repository
         public bool UpdateStudentMaster(Student student)
         {
             // The result is true only if the server body parses as "true". A request that throws
-            // leaves success as it was before this call.
+            // sets success to false.
             Task.Run(() =>
                 PutCandidateDataAsync(Setting.apiURI + "Candidate/UpdateStudentMaster", student)).Wait();
             return success;
@@ -489,8 +488,8 @@ namespace TELRANOR.Core.Repository
         /// <param name="student"></param>
         public bool UpdateStudentInfo(Student student)
         {
-            // The result reflects this call only when the server returned a body that
-            // Convert.ToBoolean could parse.
+            // The result is true only when the server returned a body that Convert.ToBoolean
+            // parsed as true.
             Task.Run(() =>
                 PutCandidateDataAsync(Setting.apiURI + "Candidate/UpdateStudentInfo", student)).Wait();
             return success;
@@ -595,7 +594,7 @@ namespace TELRANOR.Core.Repository
         public bool SaveStudentMaster(Student student)
         {
             // The result follows the same rule as the updates: true only when the body parses as
-            // "true", and unchanged if the call throws.
+            // "true", and false if the call throws.
             Task.Run(() =>
                 PostStudentDataAsync(Setting.apiURI + "Candidate/SaveStudentMaster", student)).Wait();
             return success;
@@ -732,13 +731,11 @@ namespace TELRANOR.Core.Repository
         public string UploadSchoolData(Assignment assignment)
         {
             // Posts an Assignment body to the Client route, not the Candidate route.
-            Task.Run(() =>
-                PostUploadSchoolInfoDataAsync(Setting.apiURI + "Client/SaveSchoolInfo", assignment)).Wait();
-            // Returns the strResult field, not the task's return value. After a successful request
-            // it holds the raw response body. If the request throws, the field keeps whatever the
-            // last successful upload on this instance left there, which is null on a fresh
-            // instance. The "error" string the helper returns in that case is not passed on.
-            return strResult;
+            string result = Task.Run(() =>
+                PostUploadSchoolInfoDataAsync(Setting.apiURI + "Client/SaveSchoolInfo", assignment)).Result;
+            // Returns the task's result. After a successful request it holds the raw response
+            // body. If the request throws, it is the "error" string the helper returns.
+            return result;
         }
 
         #endregion
@@ -1067,7 +1064,7 @@ namespace TELRANOR.Core.Repository
                     // Convert.ToBoolean accepts "true" or "false" in any letter case and with
                     // surrounding white space. Any other body, such as a JSON-quoted "\"true\"" or
                     // an error page, throws a FormatException. That exception is caught below and
-                    // success is left unchanged.
+                    // success is set to false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1079,8 +1076,8 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
-                    // Exceptions are logged and not rethrown. The caller's result is then the
-                    // success value from an earlier call.
+                    success = false;
+                    // Exceptions are logged and not rethrown. The caller's result is then false.
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1102,8 +1099,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(homeworkCompletionLog), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // Same parse rule as the other helpers: only a plain true or false body
-                    // changes success.
+                    // Same parse rule as the other helpers: any other body throws and sets
+                    // success to false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1115,6 +1112,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1136,8 +1134,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1149,6 +1147,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1171,7 +1170,7 @@ namespace TELRANOR.Core.Repository
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
                     // Every Student update and the delete share this one success flag. Each call
-                    // overwrites it only when the body parses.
+                    // overwrites it, and a failure sets it to false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1183,6 +1182,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1203,7 +1203,7 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(homeworkCompletionLog), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // Same parse rule: only a plain true or false body changes success.
+                    // Same parse rule: any other body throws and sets success to false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1215,6 +1215,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1236,7 +1237,7 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(student), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // Shared by all Student saves. The flag is written only when the body parses.
+                    // Shared by all Student saves. A failed call sets the flag to false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1248,6 +1249,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1269,8 +1271,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1282,6 +1284,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1303,8 +1306,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1316,6 +1319,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1348,6 +1352,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1382,6 +1387,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1403,8 +1409,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(mark), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1416,6 +1422,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1437,8 +1444,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(notice), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1450,6 +1457,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1470,8 +1478,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(notice), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1483,6 +1491,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1504,8 +1513,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1517,6 +1526,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
@@ -1538,8 +1548,8 @@ namespace TELRANOR.Core.Repository
                     StringContent content = new StringContent(JsonSerializer.Serialize(assignment), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
-                    // A body that is not a plain true or false throws, and success keeps its
-                    // previous value.
+                    // A body that is not a plain true or false throws, and success is set to
+                    // false.
                     if (Convert.ToBoolean(repository))
                     {
                         success = true;
@@ -1551,13 +1561,14 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception e)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((e.InnerException ?? e).ToString());
                 }
             }
         }
 
         /// <summary>
-        /// Holds the last upload response body, which UploadSchoolData reads after waiting. It is
+        /// Holds the last upload response body. It is
         /// written only when the body has been read.
         /// </summary>
         private string strResult;
