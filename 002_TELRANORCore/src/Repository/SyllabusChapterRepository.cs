@@ -21,8 +21,8 @@ namespace TELRANOR.Core.Repository
         List<ChapterContent> lstChapterContent = new List<ChapterContent>();
         Feedback feedback = new Feedback();
         /// <summary>
-        /// Starts true and is only assigned once the body has been read and parsed. After an
-        /// exception it keeps the previous call's value, so a failed save can still report true.
+        /// Starts true and is assigned once the body has been read and parsed. After an
+        /// exception it is set to false.
         /// </summary>
         bool success = true;
         /// <summary>
@@ -157,7 +157,7 @@ namespace TELRANOR.Core.Repository
 
         /// <summary>
         /// The reply body must be text that Convert.ToBoolean accepts, such as "true" or "False".
-        /// Anything else throws, is logged, and leaves success unchanged.
+        /// Anything else throws, is logged, and sets success to false.
         /// </summary>
         private async Task PutChapterQuestionDataAsync(string uri, ChapterQuestion chapterQuestion)
         {
@@ -184,6 +184,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -214,6 +215,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -243,6 +245,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -333,6 +336,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
