@@ -19,7 +19,7 @@ namespace TELRANOR.Core.Repository
         List<TownMember> lstTownMember = new List<TownMember>();
         List<TownMessage> lstTownMessage = new List<TownMessage>();
         /// <summary>
-        /// Keeps its last value when a call throws, so a failed request can return an earlier true.
+        /// Set from the last reply, or to false when a call throws.
         /// </summary>
         bool success = true;
         /// <summary>
@@ -83,7 +83,7 @@ namespace TELRANOR.Core.Repository
                     HttpResponseMessage response = await httpClient.PostAsync(uri, requestContent);
                     string strResponse = await response.Content.ReadAsStringAsync();
                     // Convert.ToBoolean throws on any body other than "true" or "false" in any
-                    // case. The catch then leaves success unchanged.
+                    // case. The catch then sets success to false.
                     if (Convert.ToBoolean(strResponse))
                     {
                         success = true;
@@ -95,6 +95,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -120,6 +121,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
@@ -145,6 +147,7 @@ namespace TELRANOR.Core.Repository
                 }
                 catch (Exception ex)
                 {
+                    success = false;
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
                 }
             }
