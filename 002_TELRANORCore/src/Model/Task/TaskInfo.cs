@@ -79,8 +79,8 @@ namespace TELRANOR.Core.Model.Task
         }
 
         /// <summary>
-        /// Strips surrounding quotes that a JSON string response carries, e.g. "\"abc\"" becomes
-        /// "abc"; escape sequences inside stay as they are. Returns "" on failure.
+        /// Reads a JSON string response as its text, e.g. "\"abc\"" becomes "abc", with escape
+        /// sequences inside turned into their characters. Returns "" on failure.
         /// </summary>
         private async Task<string> GetReportDataAsync(string uri)
         {
@@ -88,7 +88,12 @@ namespace TELRANOR.Core.Model.Task
             {
                 try
                 {
-                    return (await (await client.GetAsync(uri)).Content.ReadAsStringAsync()).Trim('"');
+                    string content = await (await client.GetAsync(uri)).Content.ReadAsStringAsync();
+                    if (content.Length >= 2 && content[0] == '"' && content[content.Length - 1] == '"')
+                    {
+                        content = JsonSerializer.Deserialize<string>(content);
+                    }
+                    return content;
                 }
                 catch (Exception e)
                 {
