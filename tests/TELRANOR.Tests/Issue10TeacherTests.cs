@@ -21,7 +21,9 @@ public class Issue10TeacherTests : PhoneTest
         Assert.Contains("[alert] Growing Dots | Please select chapters.", Do("tap btnLearnedChapers"));
         Do("Ok", "pick pickerStandard 0", "pick pickerDivision 1", "pick pickSubject 0");
         Assert.Contains("[1] Light", Do("show"));
-        Do("pick pickChapter 1");
+        Do("pick pickChapter 1", "pick pickerStandard 1", "Ok");
+        Assert.Contains("Please select division.", Do("tap btnLearnedChapers"));
+        Do("Ok", "pick pickerStandard 0", "Ok", "pick pickerDivision 1", "pick pickSubject 0", "pick pickChapter 1");
         Assert.Contains("(Home)", Do("tap btnLearnedChapers"));
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetTeacherSubjectwiseUnlearnedChapter?") && r.EndsWith("&subjectId=3&divisionId=32"));
         Assert.Contains("POST /api/galravo/SaveTeacherChapter", Requests);

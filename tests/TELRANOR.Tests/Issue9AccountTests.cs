@@ -60,7 +60,10 @@ public class Issue9AccountTests : PhoneTest
         Assert.Contains("pickDivision Picker: (Select Division) B", page);
         Assert.Contains("Please enter pincode in 6 digit only.", Do("tap btnSubmit"));
         Do("Ok", "type txtPincode 411001");
-        Assert.Contains("Profile information updated successfully.", Do("tap btnSubmit"));
+        Reply("api/Candidate/UpdateStudentMaster", "Server error");
+        Assert.Contains("Profile information not updated.", Do("tap btnSubmit"));
+        Reply("api/Candidate/UpdateStudentMaster", "true");
+        Assert.Contains("Profile information updated successfully.", Do("Ok", "tap btnSubmit"));
         Assert.Contains("PUT /api/Candidate/UpdateStudentMaster", Requests);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Client/GetDivisionByStandardId") && r.EndsWith("&standardId=6&schoolId=7"));
     }

@@ -188,6 +188,9 @@ public class Issue9SalesTests : PhoneTest
         // Back to the unanswered first question: none of its options is ticked.
         Assert.Contains("rbOption1 RadioButton (tap): [ ] Mumbai", Do("tap btnBack", "show"));
         Do("tap rbOption2", "tap btnNext");
+        Reply("api/exam/SaveCandidateAnswer", "Server error");
+        Assert.DoesNotContain("(PracticeTestResult)", Do("tap btnNext"));
+        Reply("api/exam/SaveCandidateAnswer", "true");
         Assert.Contains("(PracticeTestResult)", Do("tap btnNext"));
         string result = Do("show");
         Assert.Contains("सराव प्रश्नपत्रिका", result);

@@ -29,7 +29,11 @@ public class StartTests : PhoneTest
         Start();
 
         Assert.Contains("(Registration)", Do("tap Login OR Register"));
-        Do("type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 111111");
+        string otpReply = File.ReadAllText(Path.Combine(Replies, "api/user/SendLoginOTP.json"));
+        Reply("api/user/SendLoginOTP.json", "[]");
+        Assert.Contains("Unable to send OTP. Please try again.", Do("type txtLoginMobileEntry 5550100009", "tap btmLoginGetOtpButton"));
+        Reply("api/user/SendLoginOTP.json", otpReply);
+        Do("Ok", "type txtLoginMobileEntry 5550100001", "tap btmLoginGetOtpButton", "type txtLoginOtpEntry 111111");
         Assert.Contains("[alert] Growing Dots | Please enter correct OTP.", Do("tap btnLogin"));
         Do("Ok", "type txtLoginOtpEntry 123456");
         Assert.Contains("(UserList)", Do("tap btnLogin"));
