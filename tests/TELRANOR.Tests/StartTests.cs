@@ -1,6 +1,6 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 8: the start, and signing in by mobile OTP.</summary>
+/// <summary>The start, and signing in by mobile OTP.</summary>
 public class StartTests : PhoneTest
 {
     [Fact]

@@ -1,14 +1,14 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 10, teacher jobs: a teacher (role 19) signed in by OTP, working from Home's school menu.</summary>
-public class Issue10TeacherTests : PhoneTest
+/// <summary>The Galravo teacher jobs: a teacher (role 19) signed in by OTP, working from Home's school menu.</summary>
+public class GalravoTeacherTests : PhoneTest
 {
     /// <summary>Signs in Ravi Kulkarni (teacher 601, school 7) and opens Home's Services tab.</summary>
     void SignInAsTeacher() =>
         SignInWithProfile("""{"StudentId":601,"FirstName":"Ravi","LastName":"Kulkarni","PhotoFileName":"","Role":{"RoleId":19},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolDivision":{"DivisionId":31,"DivisionName":"A"}}""", "\"FirstName\":\"Ravi\",\"LastName\":\"Kulkarni\"");
 
     [Fact]
-    public void Job11_a_teacher_marks_a_chapter_taught_for_a_division()
+    public void A_teacher_marks_a_chapter_taught_for_a_division()
     {
         Reply("api/user/GetStandardByTeacherId.json", """[{"Stanadard":{"ClassId":8,"ClassName":"8th"},"School":{"SchoolId":7}},{"Stanadard":{"ClassId":9,"ClassName":"9th"},"School":{"SchoolId":7}}]""");
         Reply("api/Client/GetDivisionByStandardId.json", """[{"DivisionId":31,"DivisionName":"A"},{"DivisionId":32,"DivisionName":"B"}]""");
@@ -29,7 +29,7 @@ public class Issue10TeacherTests : PhoneTest
         Assert.Contains("POST /api/galravo/SaveTeacherChapter", Requests);
     }
     [Fact]
-    public void Job12_a_teacher_ranks_a_class_overall_by_subject_and_chapter_and_opens_a_report_card()
+    public void A_teacher_ranks_a_class_overall_by_subject_and_chapter_and_opens_a_report_card()
     {
         string names = string.Join(",", Enumerable.Range(0, 12).Select(i => "{\"Score\":" + (90 - i) + ",\"Student\":{\"StudentId\":" + (501 + i) + ",\"FirstName\":\"Pupil" + i + "\",\"LastName\":\"Rao\"}}"));
         Reply("api/Client/GetClassSectionBySchoolId.json", """[{"DivisionId":31,"DivisionName":"A","SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":1}},{"DivisionId":32,"DivisionName":"B","SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":1}}]""");

@@ -1,7 +1,7 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 16: slips that gave a wrong result on good input or let a checked mistake through, from the start.</summary>
-public class Issue16SlipTests : PhoneTest
+/// <summary>Slips that gave a wrong result on good input or let a checked mistake through, from the start.</summary>
+public class InputSlipTests : PhoneTest
 {
     /// <summary>Signs in by OTP as a member whose one profile has the given role, and opens the Services tab.</summary>
     string SignIn(int roleId)
@@ -13,7 +13,7 @@ public class Issue16SlipTests : PhoneTest
     static string Rows(int count, Func<int, string> row) => "[" + string.Join(",", Enumerable.Range(1, count).Select(row)) + "]";
 
     [Fact]
-    public void Item1_Paging_at_an_exact_page_multiple_ends_on_the_last_item_with_Next_off()
+    public void Paging_at_an_exact_page_multiple_ends_on_the_last_item_with_Next_off()
     {
         Reply("api/galravo/GetUserGalravoAssignmentLevels.json", Rows(27, i => "{\"UserLevelId\":" + (700 + i) + ",\"LevelNo\":" + i + ",\"LevelType\":{\"LevelTypeId\":1,\"LevelTypeName\":\"Assessment\"},\"Chapter\":{\"ChapterName\":\"Light\"}}"));
         Reply("api/galravo/GetRevisionTestByStudentId.json", Rows(12, i => "{\"RevisionTestId\":" + (900 + i) + ",\"RevisionTestNo\":" + i + ",\"TotalQues\":1,\"SolvedQues\":1}"));
@@ -34,7 +34,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item2_Required_fields_never_typed_in_are_refused_by_school_registration_and_a_new_division()
+    public void Required_fields_never_typed_in_are_refused_by_school_registration_and_a_new_division()
     {
         Reply("api/client/GetSchoolMaster.json", """[{"SchoolId":7,"lstLanguage":[{"LanguageId":1,"LanguageName":"English"},{"LanguageId":2,"LanguageName":"Marathi"}],"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}],"lstAllClasses":[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}],"lstLearningMedium":[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]}]""");
         Reply("api/Common/GetDistrict.json", """[{"DistrictId":21,"DistrictName":"Pune"},{"DistrictId":22,"DistrictName":"Satara"}]""");
@@ -55,7 +55,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item3_A_project_with_no_participants_is_shared_from_both_project_lists()
+    public void A_project_with_no_participants_is_shared_from_both_project_lists()
     {
         const string projects = """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","CoverImage":"","SchoolReg":{"SchoolId":7,"SchoolName":"Sunrise School","SchoolTown":"Pune"},"lstParticipant":[{"ParticipantId":41,"FirstName":"Om","LastName":"Pawar"}]},{"ProjectId":303,"ProjectNo":1203,"ProjectTitle":"Wind Mill","CoverImage":"","SchoolReg":{"SchoolId":8,"SchoolName":"Lotus School","SchoolTown":"Nashik"},"lstParticipant":[]}]""";
         Reply("api/ScienceExhibition/GetAllProjectGroup.json", """[{"GroupId":1,"GroupName":"Energy"},{"GroupId":2,"GroupName":"Water"}]""");
@@ -73,7 +73,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item4_Back_from_the_GK_test_list_returns_to_the_main_tabs()
+    public void Back_from_the_GK_test_list_returns_to_the_main_tabs()
     {
         Reply("api/exam/GetSubjectTestListByAdmissionId.json", """[{"ExamNo":3},{"ExamNo":5}]""");
         SignIn(23);
@@ -83,7 +83,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item5_A_contact_is_found_by_a_name_typed_with_capitals_in_both_call_lists()
+    public void A_contact_is_found_by_a_name_typed_with_capitals_in_both_call_lists()
     {
         const string contacts = """[{"AllocationId":801,"CustomerName":"Ravi Gaikwad","MobileNo":"5550200001","AlternateNo":"","LastRemark":"","Status":{"StatusName":"New"}},{"AllocationId":802,"CustomerName":"Meena Joshi","MobileNo":"5550200002","AlternateNo":"","LastRemark":"","Status":{"StatusName":"New"}}]""";
         Reply("api/Marketing/GetStatuswiseContactsByCaller.json", """[{"StatusId":1,"StatusName":"New","Count":2},{"StatusId":2,"StatusName":"Interested","Count":5}]""");
@@ -98,7 +98,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item6_The_franchise_Referral_tile_lists_the_members_own_referrals()
+    public void The_franchise_Referral_tile_lists_the_members_own_referrals()
     {
         Reply("api/user/GetReferredMember.json", """[{"MemberId":120,"FirstName":"Nina","LastName":"Rao","PrimaryMobileNo":"5550300001"},{"MemberId":121,"FirstName":"Om","LastName":"Pawar","PrimaryMobileNo":"5550300002"}]""");
         SignIn(3);
@@ -109,7 +109,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item7_Staff_Master_adds_a_staff_member()
+    public void Staff_Master_adds_a_staff_member()
     {
         Reply("api/client/GetTeacherBySchoolId.json", """[{"StaffId":3,"FirstName":"Ravi","LastName":"Kale","MobileNo":"5550100201","PhotoFileName":"","IsActive":true},{"StaffId":4,"FirstName":"Meera","LastName":"Joshi","MobileNo":"5550100202","PhotoFileName":"","IsActive":true}]""");
         Reply("api/client/GetSchoolMaster.json", """[{"SchoolId":7}]""");
@@ -124,7 +124,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item8_A_school_menu_tile_opens_twice_in_a_row()
+    public void A_school_menu_tile_opens_twice_in_a_row()
     {
         Reply("api/user/GetStandardByTeacherId.json", """[{"Stanadard":{"ClassId":8,"ClassName":"8th"},"School":{"SchoolId":7}},{"Stanadard":{"ClassId":9,"ClassName":"9th"},"School":{"SchoolId":7}}]""");
         SignIn(19);
@@ -135,7 +135,7 @@ public class Issue16SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item9_The_task_list_empties_when_the_last_task_is_done()
+    public void The_task_list_empties_when_the_last_task_is_done()
     {
         Reply("api/user/GetStudentTask.json", """[{"StudentTaskId":9001,"TaskTitle":"Mark your chapters","TaskDescription":"To do","Parameter":"","TaskMaster":{"TaskTypeId":3,"TaskType":"student_mark_chapter"}},{"StudentTaskId":9002,"TaskTitle":"Your gender","TaskDescription":"Tell us","Parameter":"","TaskMaster":{"TaskTypeId":10,"TaskType":"defineGender"}}]""");
         Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");

@@ -1,15 +1,15 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 14, school pages joined to Home's school menu: the School Panel, teacher challenges
+/// <summary>The school pages joined to Home's school menu: the School Panel, teacher challenges
 /// and a student's detail from the class list.</summary>
-public class Issue14SchoolTests : PhoneTest
+public class SchoolMenuTests : PhoneTest
 {
     /// <summary>Signs in Ravi Kulkarni (school 7) with the role given and opens Home's Services tab.</summary>
     void SignInAs(int roleId) =>
         SignInWithProfile("""{"StudentId":601,"FirstName":"Ravi","LastName":"Kulkarni","PhotoFileName":"","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31,"DivisionName":"A"}}""", "\"FirstName\":\"Ravi\",\"LastName\":\"Kulkarni\"");
 
     [Fact]
-    public void Job2_the_school_panel_lists_projects_for_evaluation_to_share_and_rate()
+    public void The_school_panel_lists_projects_for_evaluation_to_share_and_rate()
     {
         Reply("api/VidnyanGanga/GetProjectsByGroupId.json", """[{"ProjectId":401,"ProjectNo":2101,"ProjectTitle":"Rain Gauge","CoverImage":"","lstParticipant":[{"FirstName":"Mira","LastName":"Deshmukh"}],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}},{"ProjectId":402,"ProjectNo":2102,"ProjectTitle":"Seed Sprouter","CoverImage":"","lstParticipant":[],"SchoolReg":{"SchoolName":"Nutan Vidyalaya","SchoolTown":"Satara"}}]""");
         Reply("api/ScienceExhibition/GetAllEvaluationQuestion.json", """[{"QuestionId":1,"QuestionText":"Is the idea new?","IsPublicRatingQuestion":true,"Point":5}]""");
@@ -29,7 +29,7 @@ public class Issue14SchoolTests : PhoneTest
     }
 
     [Fact]
-    public void Job3_a_teacher_creates_a_challenge_adds_and_edits_questions_publishes_and_shares_it()
+    public void A_teacher_creates_a_challenge_adds_and_edits_questions_publishes_and_shares_it()
     {
         Reply("api/galravo/GetStandardMediumBoard.json", """[{"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}],"lstClass":[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}],"lstLearningMedium":[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]}]""");
         Reply("api/galravo/GetSubject.json", """[{"SubjectId":3,"SubjectName":"Science"},{"SubjectId":4,"SubjectName":"Maths"}]""");
@@ -63,7 +63,7 @@ public class Issue14SchoolTests : PhoneTest
     }
 
     [Fact]
-    public void Job4_a_class_list_chevron_opens_the_student_s_detail_with_dashboard_and_report_card()
+    public void A_class_list_chevron_opens_the_student_s_detail_with_dashboard_and_report_card()
     {
         Reply("api/Client/GetClassSectionBySchoolId.json", """[{"DivisionId":31,"DivisionName":"A","SchoolClass":{"ClassId":8,"ClassName":"8th"}},{"DivisionId":32,"DivisionName":"B","SchoolClass":{"ClassId":9,"ClassName":"9th"}}]""");
         Reply("api/client/GetClassSectionStudent.json", """[{"StudentId":701,"FirstName":"Om","LastName":"Pawar","MobileNo":"5550100301","PhotoFileName":"","KBViews":14},{"StudentId":702,"FirstName":"Sia","LastName":"More","MobileNo":"123","PhotoFileName":"","KBViews":3}]""");

@@ -1,12 +1,12 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 14, jobs 1 and 6: the Galravo hub and the school demo, from Home's Galravo menu.</summary>
-public class Issue14GalravoTests : PhoneTest
+/// <summary>The Galravo hub and the school demo, from Home's Galravo menu.</summary>
+public class GalravoHubTests : PhoneTest
 {
     const string Student = """{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}""";
 
     [Fact]
-    public void Job1_the_hubs_panels_show_the_members_data_and_open_their_pages()
+    public void The_hubs_panels_show_the_members_data_and_open_their_pages()
     {
         Reply("api/galravo/GetSubjectScore.json", """[{"SubjectId":1,"SubjectName":"Science","Questions":40,"CorrectAns":30},{"SubjectId":2,"SubjectName":"Maths","Questions":20,"CorrectAns":10}]""");
         Reply("api/galravo/GetChapterScoreBySubjectId.json", """[{"ChapterId":41,"ChapterName":"Light","Score":85},{"ChapterId":42,"ChapterName":"Plants","Score":60}]""");
@@ -42,7 +42,7 @@ public class Issue14GalravoTests : PhoneTest
     }
 
     [Fact]
-    public void Job6_a_demo_member_takes_each_demo_and_sees_its_answer_sheet()
+    public void A_demo_member_takes_each_demo_and_sees_its_answer_sheet()
     {
         SignInWithProfile(Student, "\"FirstName\":\"Asha\",\"LastName\":\"Patil\",\"ShowSchoolDemo\":true");
 

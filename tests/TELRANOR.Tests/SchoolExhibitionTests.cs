@@ -1,7 +1,7 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 11, jobs 1 to 7: the school admin pages and the science exhibition (GMRT).</summary>
-public class Issue11SchoolExhibitionTests : PhoneTest
+/// <summary>The school admin pages and the science exhibition (GMRT).</summary>
+public class SchoolExhibitionTests : PhoneTest
 {
     /// <summary>Signs in by OTP as a member whose one profile has the given role, and opens the Services tab.</summary>
     string SignIn(int roleId)
@@ -11,7 +11,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job1_School_master_shows_figures_info_staff_and_a_class_s_students()
+    public void School_master_shows_figures_info_staff_and_a_class_s_students()
     {
         Reply("api/Institute/GetScholarSchool.json", """[{"SchoolId":7,"SchoolName":"Sunrise School","ReferralCode":"SUN7"},{"SchoolId":8,"SchoolName":"Lotus School","ReferralCode":"LOT8"}]""");
         Reply("api/Report/GetSchoolScholarFacts.json", """[{"TotalSchoolStudent":420,"Logins":33}]""");
@@ -44,7 +44,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job2_Teaching_standards_and_subjects_are_defined_from_the_school_menu()
+    public void Teaching_standards_and_subjects_are_defined_from_the_school_menu()
     {
         Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
         Reply("api/Institute/GetAllStandard.json", """[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}]""");
@@ -77,7 +77,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job3_A_school_registers_for_the_exhibition_and_edits_its_registration()
+    public void A_school_registers_for_the_exhibition_and_edits_its_registration()
     {
         Reply("api/ScienceExhibition/GetProjectByStudentId.json", "[]");
         Reply("api/ScienceExhibition/GetSchoolById.json", "[]");
@@ -109,7 +109,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     const string Project301 = """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","ProjectConcept":"Sun heat","MaterialUsed":"Foil","SocietyBenefit":"Fuel saved","GuideTeacherName1":"M Joshi","GuideTeacherMobile1":"5550100202","CoverImage":"","VideoFileName":"","SchoolReg":{"SchoolId":7,"SchoolName":"Sunrise School"},"Group":{"GroupId":1},"Status":{"StatusId":13},"lstParticipant":[{"ParticipantId":41,"FirstName":"Om","MiddleName":"R","LastName":"Pawar","Standard":"8th","MobileNo":"5550100301"},{"ParticipantId":42,"FirstName":"Sia","MiddleName":"K","LastName":"More","Standard":"9th","MobileNo":"5550100302"}]}]""";
 
     [Fact]
-    public void Job4_A_school_registers_a_project_adds_a_student_and_uploads_a_cover_photo()
+    public void A_school_registers_a_project_adds_a_student_and_uploads_a_cover_photo()
     {
         Reply("api/ScienceExhibition/GetProjectByStudentId.json", """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","CoverImage":""},{"ProjectId":302,"ProjectNo":1202,"ProjectTitle":"Rain Alarm","CoverImage":"p302.jpg"}]""");
         Reply("api/ScienceExhibition/GetSchoolById.json", "[]");
@@ -170,7 +170,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public async Task Job4_Video_UploadFile_posts_the_exhibition_s_files_and_sends_nothing_for_a_name_it_does_not_know()
+    public async Task Video_UploadFile_posts_the_exhibition_s_files_and_sends_nothing_for_a_name_it_does_not_know()
     {
         Reply("api/Competition/UploadVideo", "OK");
         Start();
@@ -182,7 +182,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Projects_are_browsed_by_group_and_by_school_rated_and_shared()
+    public void Projects_are_browsed_by_group_and_by_school_rated_and_shared()
     {
         const string projects = """[{"ProjectId":301,"ProjectNo":1201,"ProjectTitle":"Solar Cooker","Participants":"Om Pawar","CoverImage":"x","VideoFileName":"1201.mp4","Views":12,"SchoolReg":{"SchoolId":7,"SchoolName":"Sunrise School","SchoolTown":"Pune"},"lstParticipant":[{"ParticipantId":41,"FirstName":"Om","LastName":"Pawar"}]},{"ProjectId":303,"ProjectNo":1203,"ProjectTitle":"Wind Mill","CoverImage":"","SchoolReg":{"SchoolId":8,"SchoolName":"Lotus School"},"lstParticipant":[]}]""";
         Reply("api/ScienceExhibition/GetAllProjectGroup.json", """[{"GroupId":1,"GroupName":"Energy"},{"GroupId":2,"GroupName":"Water"}]""");
@@ -217,7 +217,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job6_Participant_and_guide_teacher_certificates_open_as_PDFs()
+    public void Participant_and_guide_teacher_certificates_open_as_PDFs()
     {
         Reply("api/ScienceExhibition/GetPendingCertificates.json", """[{"ParticipantId":41,"FirstName":"Om","LastName":"Pawar","Standard":"8th","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}},{"ParticipantId":42,"FirstName":"Sia","LastName":"More","Standard":"9th","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}}]""");
         Reply("api/ScienceExhibition/GetGuideTeacherByProjectNo.json", """[{"ParticipantId":1,"FirstName":"M Joshi","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}},{"ParticipantId":2,"FirstName":"R Kale","ScienceProject":{"ProjectNo":1201,"ProjectTitle":"Solar Cooker"}}]""");
@@ -242,7 +242,7 @@ public class Issue11SchoolExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job7_An_evaluator_marks_an_allocated_project_question_by_question()
+    public void An_evaluator_marks_an_allocated_project_question_by_question()
     {
         Reply("api/VidnyanGanga/GetProjectsForEvaluation.json", """[{"ProjectId":501,"ProjectNo":2201,"ProjectTitle":"Water Filter","AllocationId":900},{"ProjectId":502,"ProjectNo":2202,"ProjectTitle":"Seed Drone","AllocationId":901}]""");
         Reply("api/VidnyanGanga/GetEvaluationQueByProjectId.json", """[{"ProjectId":501,"lstEvaQuestion":[{"QuestionId":1,"QuestionText":"Originality","Point":5,"Rating":-1},{"QuestionId":2,"QuestionText":"Presentation","Point":5,"Rating":2}]}]""");

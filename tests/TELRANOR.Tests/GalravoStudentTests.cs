@@ -1,14 +1,14 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 10, jobs 1 to 9: the Galravo student jobs, from the start.</summary>
-public class Issue10StudentTests : PhoneTest
+/// <summary>The Galravo student jobs, from the start.</summary>
+public class GalravoStudentTests : PhoneTest
 {
     /// <summary>Signs in as the student Asha (as StartTests does) and opens the Services tab (Home).</summary>
     string SignInAsStudent(string school = """{"SchoolId":7}""") =>
         SignInWithProfile("""{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":2},"LearningMedium":{"LearningMediumId":1},"School":""" + school + ""","SchoolClass":{"ClassId":8},"SchoolBoard":{"BoardId":1},"SchoolDivision":{"DivisionId":31}}""");
 
     [Fact]
-    public void Job1_levels_page_and_filter_and_learned_chapters_are_marked()
+    public void Levels_page_and_filter_and_learned_chapters_are_marked()
     {
         // 26 levels (filters show from 25), Science and Maths in turn, every other one completed.
         Reply("api/galravo/GetUserGalravoAssignmentLevels.json", "[" + string.Join(",", Enumerable.Range(1, 26).Select(i =>
@@ -43,7 +43,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job2_an_assessment_level_is_answered_to_its_report_card_and_a_finished_ones_answer_sheet_read()
+    public void An_assessment_level_is_answered_to_its_report_card_and_a_finished_ones_answer_sheet_read()
     {
         Reply("api/galravo/GetUserGalravoAssignmentLevels.json", """[{"UserLevelId":701,"LevelNo":1,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Light"},"TotalQues":2,"SolvedQues":2,"Score":50},{"UserLevelId":702,"LevelNo":2,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Plants"},"TotalQues":1,"SolvedQues":0}]""");
         Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":702,"LevelNo":2,"Chapter":{"ChapterId":42,"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"TotalQues":1,"SolvedQues":0,"Score":50}]""");
@@ -78,7 +78,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job3_a_relearn_activity_shows_its_videos_and_is_marked_complete()
+    public void A_relearn_activity_shows_its_videos_and_is_marked_complete()
     {
         Reply("api/galravo/GetUserGalravoAssignmentLevels.json", """[{"UserLevelId":701,"LevelNo":1,"LevelType":{"LevelTypeId":1,"LevelTypeName":"Assessment"},"Chapter":{"ChapterName":"Light"}},{"UserLevelId":703,"LevelNo":2,"LevelType":{"LevelTypeId":2,"LevelTypeName":"Activity"},"Chapter":{"ChapterName":"Plants"}}]""");
         Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":703,"LevelNo":2,"Chapter":{"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"LevelStatus":{"StatusId":173}}]""");
@@ -104,7 +104,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job4_a_doubt_is_raised_from_Homes_Doubts_and_listed()
+    public void A_doubt_is_raised_from_Homes_Doubts_and_listed()
     {
         Reply("api/galravo/GetDoubtByStudentId.json", """[{"DoubtNo":1,"Chapter":{"ChapterName":"Light","Subject":{"SubjectName":"Science"}},"DoubtText":"Why is a shadow dark?"},{"DoubtNo":2,"Chapter":{"ChapterName":"Angles","Subject":{"SubjectName":"Maths"}},"DoubtText":"What is a right angle?"}]""");
         Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
@@ -130,7 +130,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_a_revision_test_is_created_from_learned_chapters_taken_and_its_answer_sheet_read()
+    public void A_revision_test_is_created_from_learned_chapters_taken_and_its_answer_sheet_read()
     {
         Reply("api/galravo/GetRevisionTestByStudentId.json", "[" + string.Join(",", Enumerable.Range(1, 7).Select(i =>
             "{\"RevisionTestId\":" + (900 + i) + ",\"RevisionTestNo\":" + i + ",\"ChapterNames\":\"Light\",\"TotalQues\":1,\"SolvedQues\":" + (i % 2) + "}")) + "]");
@@ -175,7 +175,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job6_the_report_card_drills_down_to_subjects_chapters_levels_strengths_and_weaknesses()
+    public void The_report_card_drills_down_to_subjects_chapters_levels_strengths_and_weaknesses()
     {
         Reply("api/galravo/GetReportCard.json", """[{"OrderDate":"","StandandName":"8th","Medium":"English","Levels":26,"CorrectAns":40,"Score":72.5,"TotalRevisionTests":8,"RelationshipManager":"Ravi"}]""");
         Reply("api/galravo/GetSubjectScore.json", """[{"SubjectId":1,"SubjectName":"Science","Questions":40,"CorrectAns":30},{"SubjectId":2,"SubjectName":"Maths","Questions":20,"CorrectAns":10}]""");
@@ -220,7 +220,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job7_school_rank_by_standard_pages_and_searches()
+    public void School_rank_by_standard_pages_and_searches()
     {
         Reply("api/galravo/GetStandardMediumBoard.json", """[{"lstClass":[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}]}]""");
         string[] names = { "Asha Patil", "Ravi Kulkarni", "Meena Joshi", "Omkar Pawar", "Sneha More", "Kiran Shinde", "Asha Rao" };
@@ -245,7 +245,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job8_teacher_challenges_are_solved_their_result_seen_ranked_and_shared()
+    public void Teacher_challenges_are_solved_their_result_seen_ranked_and_shared()
     {
         Reply("api/galravo/GetSolvedChallenges.json", """[{"TeacherChallengeId":21,"ChallengeNo":21,"Student":{"FirstName":"Neha","LastName":"Sir"},"QuestionsSolved":10,"TotalPoints":80},{"TeacherChallengeId":22,"ChallengeNo":22,"Student":{"FirstName":"Neha","LastName":"Sir"},"QuestionsSolved":9,"TotalPoints":30}]""");
         Reply("api/galravo/GetTeacherChallangesRandom.json", """[{"TeacherChallengeId":31,"ChallengeNo":31,"TotalParticipant":3},{"TeacherChallengeId":32,"ChallengeNo":32,"TotalParticipant":5}]""");
@@ -273,7 +273,7 @@ public class Issue10StudentTests : PhoneTest
     }
 
     [Fact]
-    public void Job8_new_teacher_challenges_are_listed_shared_and_taken_and_the_state_ranking_shown()
+    public void New_teacher_challenges_are_listed_shared_and_taken_and_the_state_ranking_shown()
     {
         Reply("api/galravo/GetTeacherChallangesRandom.json", """[{"TeacherChallengeId":31,"ChallengeNo":31,"Student":{"FirstName":"Neha","LastName":"Sir"},"TotalParticipant":3},{"TeacherChallengeId":32,"ChallengeNo":32,"TotalParticipant":5}]""");
         Reply("api/galravo/GetChallengeRanking.json", """[{"StudentId":502,"FirstName":"Ravi","LastName":"K","Rank":1,"TotalPoint":300},{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Rank":2,"TotalPoint":250}]""");

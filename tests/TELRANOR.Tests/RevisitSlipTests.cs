@@ -1,7 +1,7 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 19: menu tiles that open only once, searches typed with a capital, and the Galravo hub after coming back.</summary>
-public class Issue19SlipTests : PhoneTest
+/// <summary>Menu tiles that open only once, searches typed with a capital, and the Galravo hub after coming back.</summary>
+public class RevisitSlipTests : PhoneTest
 {
     string SignIn(int roleId)
     {
@@ -10,7 +10,7 @@ public class Issue19SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item1_Telecaller_and_Edu_Services_tiles_open_again_after_Back()
+    public void Telecaller_and_Edu_Services_tiles_open_again_after_Back()
     {
         Reply("api/user/GetReferredMember.json", """[{"MemberId":120,"FirstName":"Nina","LastName":"Rao","PrimaryMobileNo":"5550300001"}]""");
         Reply("api/exam/GetSubjectTestListByAdmissionId.json", """[{"ExamNo":3}]""");
@@ -24,7 +24,7 @@ public class Issue19SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item2_A_search_typed_with_a_capital_finds_the_lower_cased_schools()
+    public void A_search_typed_with_a_capital_finds_the_lower_cased_schools()
     {
         Reply("api/ScienceExhibition/GetSEDashboard.json", """[{"Title":"Schools","Value":"3","IdentityKey":"Schools"}]""");
         Reply("api/ScienceExhibition/GetAllSchool.json", """[{"SchoolId":7,"SchoolNo":101,"SchoolName":"Sunrise School","SchoolTown":"Kolhapur"},{"SchoolId":8,"SchoolNo":102,"SchoolName":"Lotus School","SchoolTown":"Nashik"},{"SchoolId":9,"SchoolNo":103,"SchoolName":"Kolhapur Public School","SchoolTown":"Ichalkaranji"}]""");
@@ -35,7 +35,7 @@ public class Issue19SlipTests : PhoneTest
     }
 
     [Fact]
-    public void Item3_The_hubs_Assess_panel_keeps_its_subject_and_paging_text_after_Back()
+    public void The_hubs_Assess_panel_keeps_its_subject_and_paging_text_after_Back()
     {
         string Level(int no, string subject) => "{\"UserLevelId\":" + (700 + no) + ",\"LevelNo\":" + no + ",\"TotalQues\":2,\"SolvedQues\":2,\"LevelType\":{\"LevelTypeId\":1,\"LevelTypeName\":\"Assessment\"},\"Chapter\":{\"ChapterName\":\"" + subject + no + "\",\"Subject\":{\"SubjectName\":\"" + subject + "\"}}}";
         Reply("api/galravo/GetUserGalravoAssignmentLevels.json", "[" + string.Join(",", Enumerable.Range(1, 11).Select(i => Level(i, i <= 6 ? "Geography" : "Science"))) + "]");

@@ -1,10 +1,10 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 9 jobs 1-8: the account, the task list and the flyout's own pages, each run from the start.</summary>
-public class Issue9AccountTests : PhoneTest
+/// <summary>The account, the task list and the flyout's own pages, each run from the start.</summary>
+public class AccountTests : PhoneTest
 {
     [Fact]
-    public void Job1_Register_by_OTP_checks_the_pincode_and_the_OTP_and_opens_the_app()
+    public void Register_by_OTP_checks_the_pincode_and_the_OTP_and_opens_the_app()
     {
         Reply("api/user/ValidateUser.json", """[{"MemberId":113,"FirstName":"Ravi","LastName":"Rao","MiddleName":"OTP sent to 5550100002","PrimaryMobileNo":"5550100002","lstStudent":[{"StudentId":502,"FirstName":"Ravi","LastName":"Rao","Role":{"RoleId":21}}]}]""");
         Reply("api/user/GetOTP.json", """{"OTP":"123456"}""");
@@ -26,7 +26,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job2_Add_a_profile_pick_one_and_switch_profile_from_the_flyout()
+    public void Add_a_profile_pick_one_and_switch_profile_from_the_flyout()
     {
         Reply("api/Candidate/SaveStudent", "true");
         SignIn("""{"MemberId":112,"FirstName":"Asha","LastName":"Patil","lstStudent":[{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23}},{"StudentId":503,"FirstName":"Mira","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23}}]}""");
@@ -45,7 +45,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job3_Update_Profile_checks_the_pincode_and_saves_the_student()
+    public void Update_Profile_checks_the_pincode_and_saves_the_student()
     {
         Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"Marathi"},{"LearningMediumId":2,"LearningMediumName":"English"}]""");
         Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
@@ -81,7 +81,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_The_task_list_shows_each_task_and_an_info_task_is_read_and_completed()
+    public void The_task_list_shows_each_task_and_an_info_task_is_read_and_completed()
     {
         Reply("api/user/GetTaskInfoByTaskTypeId.json", """[{"Title":"Galravo","Description":"<p>Short tests</p>"},{"Title":"Levels","Description":"<p>Ten questions</p>"}]""");
         Reply("api/user/GetStudentTask.json", """[{"StudentTaskId":9001,"TaskTitle":"Welcome","TaskDescription":"Read how it works","Parameter":"","TaskMaster":{"TaskTypeId":3,"TaskType":"todo_info_student"}},{"StudentTaskId":9002,"TaskTitle":"Your gender","TaskDescription":"Tell us","Parameter":"","TaskMaster":{"TaskTypeId":10,"TaskType":"defineGender"}}]""");
@@ -101,7 +101,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineGender_asks_for_a_gender_and_saves_it()
+    public void Task_defineGender_asks_for_a_gender_and_saves_it()
     {
         Reply("api/Candidate/UpdateGender", "true");
         Assert.Contains("(DefineGender)", OpenTask("defineGender"));
@@ -112,7 +112,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineLanguage_asks_for_a_language_and_saves_it()
+    public void Task_defineLanguage_asks_for_a_language_and_saves_it()
     {
         Reply("api/Candidate/UpdateAppLanguage", "true");
         Assert.Contains("(DefineCommunicationLanguage)", OpenTask("defineLanguage"));
@@ -124,7 +124,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineLearningMedium_lists_the_boards_mediums_and_saves_one()
+    public void Task_defineLearningMedium_lists_the_boards_mediums_and_saves_one()
     {
         Reply("api/Institute/GetLearningMedium.json", """[{"LearningMediumId":1,"LearningMediumName":"Marathi"},{"LearningMediumId":2,"LearningMediumName":"English"}]""");
         Reply("api/Candidate/UpdateLearningMedium", "true");
@@ -138,7 +138,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineStandand_asks_for_board_and_standard_and_saves_them()
+    public void Task_defineStandand_asks_for_board_and_standard_and_saves_them()
     {
         Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
         Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
@@ -153,7 +153,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineDOB_saves_the_birth_date()
+    public void Task_defineDOB_saves_the_birth_date()
     {
         Reply("api/Candidate/UpdateDateofBirth", "true");
         Assert.Contains("(DefineDateOfBirth)", OpenTask("defineDOB"));
@@ -163,7 +163,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_share_shares_the_text_and_completes()
+    public void Task_share_shares_the_text_and_completes()
     {
         Reply("api/user/GetShareContent.json", """[{"ContentId":21,"Content":"Join Galravo today","ImagePath":""}]""");
         Assert.Contains("(ShareContentPage)", OpenTask("share", "21"));
@@ -175,7 +175,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_dbt_question_wants_an_option_and_tells_the_right_answer()
+    public void Task_dbt_question_wants_an_option_and_tells_the_right_answer()
     {
         Reply("api/Content/GetQuestionById.json", """[{"QuestionText":"Capital of Maharashtra?","Options":[{"OptionText":"Nagpur"},{"OptionText":"Mumbai","isAnswer":true},{"OptionText":"Pune"},{"OptionText":"Nashik"}]}]""");
         Assert.Contains("(DBTQuestion)", OpenTask("dbt_state", "31"));
@@ -189,7 +189,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_curiosity_question_is_shown_and_completed()
+    public void Task_curiosity_question_is_shown_and_completed()
     {
         Reply("api/Content/GetCuriosityQuestionById", "<p>Why is the sky blue?</p>");
         Assert.Contains("(DisplayReportTask)", OpenTask("dbt_curiosity_que", "41"));
@@ -199,7 +199,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_defineSchool_searches_the_tehsils_schools_and_saves_the_one_confirmed()
+    public void Task_defineSchool_searches_the_tehsils_schools_and_saves_the_one_confirmed()
     {
         Reply("api/Common/GetState.json", """[{"StateId":1,"StateName":"Maharashtra"},{"StateId":2,"StateName":"Goa"}]""");
         Reply("api/Common/GetDistrict.json", """[{"DistrictId":3,"DistrictName":"Pune"},{"DistrictId":4,"DistrictName":"Satara"}]""");
@@ -221,7 +221,7 @@ public class Issue9AccountTests : PhoneTest
     const string Divisions = """[{"DivisionId":1,"DivisionName":"A"},{"DivisionId":2,"DivisionName":"B"}]""";
 
     [Fact]
-    public void Job5_Task_defineStandand_of_a_membership_5_school_saves_board_standard_and_division()
+    public void Task_defineStandand_of_a_membership_5_school_saves_board_standard_and_division()
     {
         Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
         Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
@@ -237,7 +237,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_define_teaching_standard_ticks_the_saved_standards_and_saves_the_change()
+    public void Task_define_teaching_standard_ticks_the_saved_standards_and_saves_the_change()
     {
         Reply("api/Institute/GetBoard.json", """[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]""");
         Reply("api/Institute/GetAllStandard.json", """[{"ClassId":5,"ClassName":"5th"},{"ClassId":6,"ClassName":"6th"}]""");
@@ -256,7 +256,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_define_teaching_subject_saves_the_divisions_subjects_and_completes()
+    public void Task_define_teaching_subject_saves_the_divisions_subjects_and_completes()
     {
         Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
         Reply("api/Client/GetDivisionByStandardId.json", Divisions);
@@ -278,7 +278,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_define_class_teacher_saves_the_division_picked()
+    public void Task_define_class_teacher_saves_the_division_picked()
     {
         Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
         Reply("api/Client/GetDivisionByStandardId.json", Divisions);
@@ -292,7 +292,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job6_Notifications_from_the_flyout_list_the_profiles_messages()
+    public void Notifications_from_the_flyout_list_the_profiles_messages()
     {
         Reply("api/user/GetStudentTask.json", "[]");
         Reply("api/Notification/GetNotificationByStudentId.json", """[{"Title":"Exam on Monday","Description":"Maths level test","ImageName":"","CreateTime":"2026-12-10T09:00:00"},{"Title":"Holiday","Description":"School closed on Friday","ImageName":"","CreateTime":"2026-12-11T09:00:00"}]""");
@@ -307,7 +307,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job7_Report_an_issue_with_a_photo_and_give_a_suggestion_before_signing_in()
+    public void Report_an_issue_with_a_photo_and_give_a_suggestion_before_signing_in()
     {
         Reply("api/feedback/SaveFeedback", "true");
         Reply("photo.jpg", "JPEG");
@@ -331,7 +331,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job8_The_flyouts_information_pages_links_and_a_parents_login_key()
+    public void The_flyouts_information_pages_links_and_a_parents_login_key()
     {
         foreach (var key in new[] { "about_zenrania", "gd_services", "reach_with_zenrania", "become_counsellor", "contact" })
             Reply("DnyContent/" + key + ".htm", "<p>Text of " + key + "</p>");
@@ -362,7 +362,7 @@ public class Issue9AccountTests : PhoneTest
     const string Level = """[{"UserLevelId":702,"LevelNo":2,"Chapter":{"ChapterId":42,"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"TotalQues":1,"SolvedQues":0,"Score":50}]""";
 
     [Fact]
-    public void Job5_Task_complete_assessment_is_answered_to_its_report_card_and_completes()
+    public void Task_complete_assessment_is_answered_to_its_report_card_and_completes()
     {
         Reply("api/galravo/GetGalravoUserLevelById.json", Level);
         Reply("api/galravo/GetQuestionByGalravoLevel.json", """[{"Question":{"QuestionId":5,"QuestionText":"Which part makes food?","Option1Text":"Root","Option2Text":"Leaf","AnswerOption":2}}]""");
@@ -378,7 +378,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_view_assessment_result_pages_the_answer_sheet_and_completes()
+    public void Task_view_assessment_result_pages_the_answer_sheet_and_completes()
     {
         Reply("api/galravo/GetGalravoUserLevelById.json", Level);
         Reply("api/galravo/GetGalravoLevelResult.json", """[{"QuestionText":"Which part makes food?","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":2,"IsCorrect":true},{"QuestionText":"Plants need","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3}]""");
@@ -392,7 +392,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_galravo_activity_is_marked_complete()
+    public void Task_galravo_activity_is_marked_complete()
     {
         Reply("api/galravo/GetGalravoUserLevelById.json", """[{"UserLevelId":703,"LevelNo":2,"Chapter":{"ChapterName":"Plants","Subject":{"SubjectName":"Science"}},"LevelStatus":{"StatusId":173}}]""");
         Reply("api/galravo/GetGalravoActivityLevelDetails.json", """[{"Link":""},{"Link":"https://diksha.example/v/1"}]""");
@@ -405,7 +405,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_galravo_revision_test_is_answered_and_completes()
+    public void Task_galravo_revision_test_is_answered_and_completes()
     {
         Reply("api/galravo/GetRevisionTestById.json", """[{"RevisionTestId":909,"RevisionTestNo":9,"ChapterNames":"Light","TotalQues":1,"SolvedQues":0}]""");
         Reply("api/galravo/GetQuestionByRevisionTest.json", """[{"QuestionId":7,"QuestionText":"A shadow forms when light is ...","AnswerOption":1,"Chapter":{"ChapterName":"Light","Subject":{"SubjectName":"Science"}}}]""");
@@ -419,7 +419,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_view_revision_test_result_pages_the_answer_sheet_and_completes()
+    public void Task_view_revision_test_result_pages_the_answer_sheet_and_completes()
     {
         Reply("api/galravo/GetRevisionTestById.json", """[{"RevisionTestId":909,"RevisionTestNo":9,"ChapterNames":"Light","TotalQues":2,"SolvedQues":2}]""");
         Reply("api/galravo/GetRevisionTestResult.json", """[{"QuestionText":"A shadow forms when light is ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":1,"AnswerOption":1,"IsCorrect":true},{"QuestionText":"Light travels in ...","QuestionImage":"","Option1Image":"","Option2Image":"","Option3Image":"","Option4Image":"","UserAns":3,"AnswerOption":2}]""");
@@ -433,7 +433,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_student_mark_chapter_wants_a_chapter_and_saves_it()
+    public void Task_student_mark_chapter_wants_a_chapter_and_saves_it()
     {
         Reply("api/galravo/GetSubject.json", """[{"SubjectId":1,"SubjectName":"Science"},{"SubjectId":2,"SubjectName":"Maths"}]""");
         Reply("api/galravo/GetSubjectwiseUnlearnedChapter.json", """[{"ChapterId":43,"ChapterName":"Water"},{"ChapterId":44,"ChapterName":"Air"}]""");
@@ -448,7 +448,7 @@ public class Issue9AccountTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_Task_teacher_mark_chapter_wants_a_chapter_and_saves_it()
+    public void Task_teacher_mark_chapter_wants_a_chapter_and_saves_it()
     {
         Reply("api/user/GetStandardByTeacherId.json", TeacherStandards);
         Reply("api/Client/GetDivisionByStandardId.json", Divisions);

@@ -1,14 +1,14 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 9 jobs 9 to 16: services and orders, the telecaller's and franchise partner's pages, GK tests.</summary>
-public class Issue9SalesTests : PhoneTest
+/// <summary>Services and orders, the telecaller's and franchise partner's pages, GK tests.</summary>
+public class SalesTests : PhoneTest
 {
     /// <summary>Signs in by mobile OTP as StartTests does and picks the one profile, whose role is roleId.</summary>
     void SignIn(int roleId) =>
         SignInWithProfile("""{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Role":{"RoleId":""" + roleId + """},"Language":{"LanguageId":1},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}""");
 
     [Fact]
-    public void Job9_Subscribe_places_the_order_and_leaves_it_unpaid_at_the_gateway()
+    public void Subscribe_places_the_order_and_leaves_it_unpaid_at_the_gateway()
     {
         Reply("api/Product/GetServicesByStudentId.json", """[{"ServiceId":5,"ServiceName":"Galravo 8th English","SubcriptionRate":1999,"OfferRate":1499},{"ServiceId":6,"ServiceName":"Galravo 8th Marathi","SubcriptionRate":1999,"OfferRate":1599},{"ServiceId":2,"ServiceName":"Daily Brain Tonic","IsSubcribed":true}]""");
         Reply("api/Product/SaveOrder", "57");
@@ -27,7 +27,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.DoesNotContain(Requests, r => r.Contains("UpdateOrder"));
     }
     [Fact]
-    public void Job10_Telecaller_calls_a_contact_from_the_calling_list_and_saves_the_call_log()
+    public void Telecaller_calls_a_contact_from_the_calling_list_and_saves_the_call_log()
     {
         Reply("api/Marketing/GetStatuswiseContactsByCaller.json", """[{"StatusId":1,"StatusName":"New","Count":3},{"StatusId":2,"StatusName":"Interested","Count":5}]""");
         Reply("api/Marketing/GetCallingList.json", """[{"AllocationId":801,"CustomerName":"Ravi Kale","MobileNo":"5550200001","CallingCustomer":{"MemberId":301}},{"AllocationId":802,"CustomerName":"Meena Joshi","MobileNo":"555","CallingCustomer":{"MemberId":302}}]""");
@@ -49,7 +49,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains("POST /api/Marketing/SaveCallLog", Requests);
     }
     [Fact]
-    public void Job11_Telecaller_sees_the_day_report_for_a_picked_date_and_the_sales_report_totals()
+    public void Telecaller_sees_the_day_report_for_a_picked_date_and_the_sales_report_totals()
     {
         Reply("api/Marketing/GetCallerDayReport.json", """[{"LogId":11,"Contact":{"CustomerName":"Ravi Kale"},"Status":{"StatusName":"Call back"}},{"LogId":12,"Contact":{"CustomerName":"Meena Joshi"},"Status":{"StatusName":"Not interested"}}]""");
         Reply("api/Marketing/GetCallerDayReportStatuswise.json", """[{"Status":{"StatusName":"Call back"},"CallNo":4},{"Status":{"StatusName":"Not interested"},"CallNo":2}]""");
@@ -68,7 +68,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetOrderByTelecaller?") && r.Contains("&startDate=") && r.Contains("-01&endDate="));
     }
     [Fact]
-    public void Job12_Telecaller_claims_an_order_and_sends_its_receipt_photo_for_activation()
+    public void Telecaller_claims_an_order_and_sends_its_receipt_photo_for_activation()
     {
         Reply("api/Product/GetOrderByMobileNo.json", """[{"OrderId":57,"OrderNo":"GD0057","MemberName":"Ravi Kale","OrderAmt":1999,"IsOrderGenerated":true,"TeleCaller":{"IsActive":true}},{"OrderId":58,"OrderNo":"GD0058","MemberName":"Ravi Kale","OrderAmt":0,"IsOrderGenerated":true,"IsActive":true}]""");
         Reply("api/Product/ClaimOrder", "true");
@@ -92,7 +92,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains("PUT /api/product/ActicateOrder", Requests);
     }
     [Fact]
-    public void Job13_Telecaller_registers_a_school_and_opens_a_school_of_the_list()
+    public void Telecaller_registers_a_school_and_opens_a_school_of_the_list()
     {
         Reply("api/client/GetSchoolMaster.json", """[{"SchoolId":7,"lstLanguage":[{"LanguageId":1,"LanguageName":"English"},{"LanguageId":2,"LanguageName":"Marathi"}],"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}]}]""");
         Reply("api/Common/GetDistrict.json", """[{"DistrictId":21,"DistrictName":"Pune"},{"DistrictId":22,"DistrictName":"Satara"}]""");
@@ -119,7 +119,7 @@ public class Issue9SalesTests : PhoneTest
     }
 
     [Fact]
-    public void Job13_Telecaller_reads_a_members_recent_OTP_and_logs_in_as_that_member()
+    public void Telecaller_reads_a_members_recent_OTP_and_logs_in_as_that_member()
     {
         SignIn(38);
         // The same path answers the sign-in's OTP (above) and the telecaller's OTP list (here).
@@ -140,7 +140,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/user/GetStudentTask?securityKey=305!5550600001!K7QW2!Mobile!906"));
     }
     [Fact]
-    public void Job14_Franchise_partner_sees_the_dashboard_free_and_paid_members_and_orders()
+    public void Franchise_partner_sees_the_dashboard_free_and_paid_members_and_orders()
     {
         Reply("api/Marketing/GetFranchiseDashboard.json", """[{"Title":"Registrations","Value":"42"},{"Title":"Paid members","Value":"9"}]""");
         Reply("api/Marketing/GetFranchiseFreeMember.json", """[{"FirstName":"Nina","LastName":"Rao"},{"FirstName":"Om","LastName":"Pawar"}]""");
@@ -158,7 +158,7 @@ public class Issue9SalesTests : PhoneTest
     }
 
     [Fact]
-    public void Job11_Business_associate_sees_the_BA_dashboard_and_the_team_report()
+    public void Business_associate_sees_the_BA_dashboard_and_the_team_report()
     {
         Reply("api/Marketing/GetBADashboard.json", """[{"Title":"Team members","Value":"6"},{"Title":"Team revenue","Value":"35000"}]""");
         Reply("api/Product/GetTeamReport.json", """[{"MemberName":"Raj Gore","OrderId":4,"BAShare":2000},{"MemberName":"Sia Kale","OrderId":2,"BAShare":900}]""");
@@ -169,7 +169,7 @@ public class Issue9SalesTests : PhoneTest
         Assert.Contains(Requests, r => r.StartsWith("GET /api/Product/GetTeamReport?"));
     }
     [Fact]
-    public void Job15_Student_takes_a_GK_practice_test_from_Edu_Services_and_sees_the_result()
+    public void Student_takes_a_GK_practice_test_from_Edu_Services_and_sees_the_result()
     {
         string paper = """[{"QuestionText":"Capital of India?","Options":[{"OptionId":11,"OptionText":"Mumbai"},{"OptionId":12,"OptionText":"Delhi","isAnswer":true},{"OptionId":13,"OptionText":"Pune"},{"OptionId":14,"OptionText":"Nagpur"}]},{"QuestionText":"Largest planet?","Options":[{"OptionId":21,"OptionText":"Mars"},{"OptionId":22,"OptionText":"Earth"},{"OptionId":23,"OptionText":"Jupiter","isAnswer":true},{"OptionId":24,"OptionText":"Venus"}]}]""";
         Reply("api/exam/GetSubjectTestListByAdmissionId.json", """[{"ExamNo":3},{"ExamNo":5}]""");

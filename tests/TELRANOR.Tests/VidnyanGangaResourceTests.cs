@@ -1,7 +1,7 @@
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 11 jobs 8 to 15: Vidnyan Ganga, Talk with Scientist and the learning resources from Home.</summary>
-public class Issue11VidnyanGangaResourceTests : PhoneTest
+/// <summary>Vidnyan Ganga, Talk with Scientist and the learning resources from Home.</summary>
+public class VidnyanGangaResourceTests : PhoneTest
 {
     /// <summary>Signs in as the student Asha Patil (as StartTests does) and opens Home's Services tab.</summary>
     void SignIn()
@@ -11,7 +11,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job8_hobby_class_sessions_activity_videos_and_submitting_a_link()
+    public void Hobby_class_sessions_activity_videos_and_submitting_a_link()
     {
         Reply("api/VGHC/GetHCSession.json", """[{"SessionId":1,"SessionName":"Paper Rockets","ExpertName":"Dr. Rao","Link":"https://video.example/s1"},{"SessionId":2,"SessionName":"Water Filters","ExpertName":"Ms. Joshi","Link":"https://video.example/s2"}]""");
         Reply("api/VGHC/GetActivityVideoBySessionId.json", """[{"VideoId":11,"Title":"My rocket","Student":{"FirstName":"Asha"}},{"VideoId":12,"Title":"Rocket two","Student":{"FirstName":"Ravi"}}]""");
@@ -35,7 +35,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job9_ask_an_expert_read_answers_and_an_expert_answers_students()
+    public void Ask_an_expert_read_answers_and_an_expert_answers_students()
     {
         Reply("api/VGHC/GetHCSession.json", """[{"SessionId":1,"SessionName":"Paper Rockets"},{"SessionId":2,"SessionName":"Water Filters"}]""");
         Reply("api/VGHC/GetAllStudentQue.json", """[{"QueId":71,"QueNo":1,"QueText":"Why is the sky blue?","Student":{"FirstName":"Asha"},"Session":{"SessionName":"Paper Rockets"},"AnswerText":"Scattering of light","AnsGivenByTeacher":{"FirstName":"Dr. Rao"},"AnswerImage":"","IsAnswerAvailable":true},{"QueId":72,"QueNo":2,"QueText":"How do rockets fly?","Student":{"FirstName":"Ravi"},"Session":{"SessionName":"Paper Rockets"}}]""");
@@ -64,7 +64,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job10_expert_questions_answer_one_browse_answers_and_my_answers()
+    public void Expert_questions_answer_one_browse_answers_and_my_answers()
     {
         Reply("api/VGHC/GetAllExpertQue.json", """[{"QueId":81,"QueText":"What makes a paper rocket go farther?","Session":{"SessionName":"Paper Rockets"},"TotalAnswer":2},{"QueId":82,"QueText":"Which layer of a filter stops mud?","Session":{"SessionName":"Water Filters"}}]""");
         Reply("api/VGHC/GetExpertQueAnsByQuestionId.json", """[{"AnswerId":91,"ExpertQue":{"QueText":"What makes a paper rocket go farther?"},"Student":{"FirstName":"Ravi"},"AnswerText":"More air pressure","AnswerImage":"http://media.example/vgmedia/"},{"AnswerId":92,"ExpertQue":{"QueText":"What makes a paper rocket go farther?"},"Student":{"FirstName":"Meera"},"AnswerText":"Lighter rocket","AnswerImage":"http://media.example/vgmedia/"}]""");
@@ -90,7 +90,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job11_talk_with_scientist_ask_a_question_and_watch_episodes()
+    public void Talk_with_scientist_ask_a_question_and_watch_episodes()
     {
         Reply("api/Competition/GetCompetitionActivity.json", """[{"CompetitionId":5,"CompetitionName":"Talk with Scientist","BannerFile":"tws5.jpg"},{"CompetitionId":6,"CompetitionName":"Science Quiz"}]""");
         Reply("api/Competition/GetTWSQuestions.json", """[{"QuestionText":"How big is a radio dish?","Student":{"FirstName":"Asha","LastName":"Patil","School":{"SchoolName":"Model School"}}},{"QuestionText":"Can it see black holes?","Student":{"FirstName":"Ravi","LastName":"K","School":{"SchoolName":"City School"}}}]""");
@@ -112,7 +112,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job12_ALVANEX_and_other_resource_categories_and_their_contents()
+    public void ALVANEX_and_other_resource_categories_and_their_contents()
     {
         Reply("api/Resourse/GetALVANEXResourseCategory.json", """[{"CategoryId":1,"CategoryName":"Physics"},{"CategoryId":2,"CategoryName":"Biology"}]""");
         Reply("api/Resourse/GetALVANEXResourseByCategoryId.json", """[{"ContentName":"Newton laws","FileName":"newton.pdf"},{"ContentName":"Optics","FileName":"optics.pdf"}]""");
@@ -135,7 +135,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job13_knowledge_bank_categories_breadcrumb_and_an_article()
+    public void Knowledge_bank_categories_breadcrumb_and_an_article()
     {
         Reply("api/content/GetChildTitles.json", """[{"ContentTitleId":301,"TitleName":"Rivers","IsCategory":true,"CoverImage":""},{"ContentTitleId":302,"TitleName":"Forts of the State","IsCategory":false,"CoverImage":"forts.jpg"}]""");
         Reply("DnyContent/302.htm", "<p>Stone forts on hills.</p>");
@@ -152,7 +152,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job14_day_in_history_shows_todays_article_and_keeps_it_for_the_day()
+    public void Day_in_history_shows_todays_article_and_keeps_it_for_the_day()
     {
         Reply("api/content/GetDBT.json", """[{"DayInHistory":{"ContentTitle":"13 December","HTMLContent":"<p>A famous bridge opened.</p>"}}]""");
         SignIn();
@@ -165,7 +165,7 @@ public class Issue11VidnyanGangaResourceTests : PhoneTest
     }
 
     [Fact]
-    public void Job15_syllabus_content_from_board_to_chapter_and_its_links()
+    public void Syllabus_content_from_board_to_chapter_and_its_links()
     {
         Reply("api/Galravo/GetStandardMediumBoard.json", """[{"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}],"lstClass":[{"ClassId":7,"ClassName":"7th"},{"ClassId":8,"ClassName":"8th"}],"lstLearningMedium":[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]}]""");
         Reply("api/Galravo/GetSubject.json", """[{"SubjectId":41,"SubjectName":"Science"},{"SubjectId":42,"SubjectName":"Geography"}]""");

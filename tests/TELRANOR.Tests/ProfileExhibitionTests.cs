@@ -2,9 +2,9 @@ using MonkeyCache.FileStore;
 
 namespace TELRANOR.Tests;
 
-/// <summary>Issue 15: the profile, the member's messages, the update prompt, the exhibition organiser's dashboard
+/// <summary>The profile, the member's messages, the update prompt, the exhibition organiser's dashboard
 /// and the principal's school admin, each opened from the start.</summary>
-public class Issue15AccountExhibitionTests : PhoneTest
+public class ProfileExhibitionTests : PhoneTest
 {
     const string Student = """{"StudentId":501,"FirstName":"Asha","LastName":"Patil","PhotoFileName":"","Role":{"RoleId":23},"Language":{"LanguageId":1,"LanguageName":"English"},"LearningMedium":{"LearningMediumId":1},"School":{"SchoolId":7},"SchoolClass":{"ClassId":8},"SchoolDivision":{"DivisionId":31}}""";
 
@@ -16,7 +16,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job1_My_Profile_shows_the_member_s_coins_orders_referrals_and_statement_and_edits_the_profile()
+    public void My_Profile_shows_the_member_s_coins_orders_referrals_and_statement_and_edits_the_profile()
     {
         Reply("api/user/GetGDCoinBalance.json", """[{"GDCoinQty":120}]""");
         Reply("api/user/GetGDCoinTranByMemberId.json", """[{"GDCoinQty":100,"CreateTime":"2026-11-02T10:00:00","StatusName":"Credit","Description":"Referral bonus"},{"GDCoinQty":20,"CreateTime":"2026-11-05T10:00:00","StatusName":"Credit","Description":"Task reward"}]""");
@@ -44,7 +44,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job2_My_Messages_lists_the_member_s_own_messages()
+    public void My_Messages_lists_the_member_s_own_messages()
     {
         Reply("api/user/GetMemberNotification.json", """[{"MsgId":1,"MsgTitle":"Fee reminder","MsgText":"Pay the term fee by Friday."},{"MsgId":2,"MsgTitle":"Exhibition","MsgText":"Projects are due on Monday."}]""");
         SignInAsStudent();
@@ -55,7 +55,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job3_A_higher_version_code_opens_the_update_prompt_an_equal_one_does_not()
+    public void A_higher_version_code_opens_the_update_prompt_an_equal_one_does_not()
     {
         string version(int code) => """{"AppVersionURL":"[]","ReferralLinkList":[],"RowVersionCode":""" + code + "}";
         Reply("api/Admin/ApkVersion.json", version(1));
@@ -74,7 +74,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
         SignInWithProfile(Student.Replace("\"RoleId\":23", "\"RoleId\":" + roleId));
 
     [Fact]
-    public void Job4_The_organiser_opens_the_exhibition_dashboard_and_its_schools_read_only()
+    public void The_organiser_opens_the_exhibition_dashboard_and_its_schools_read_only()
     {
         Reply("api/ScienceExhibition/GetSEDashboard.json", """[{"Title":"Schools","Value":"2","IdentityKey":"Schools"},{"Title":"Projects","Value":"14","IdentityKey":"Projects"}]""");
         Reply("api/ScienceExhibition/GetAllSchool.json", """[{"SchoolId":7,"SchoolNo":101,"SchoolName":"Sunrise School","SchoolTown":"Pune"},{"SchoolId":8,"SchoolNo":102,"SchoolName":"Lotus School","SchoolTown":"Nashik"}]""");
@@ -93,7 +93,7 @@ public class Issue15AccountExhibitionTests : PhoneTest
     }
 
     [Fact]
-    public void Job5_The_principal_names_a_teacher_school_admin()
+    public void The_principal_names_a_teacher_school_admin()
     {
         Reply("api/client/GetTeacherBySchoolId.json", """[{"StudentId":3,"FirstName":"Ravi","LastName":"Kale"},{"StudentId":4,"FirstName":"Meera","LastName":"Joshi"}]""");
         Reply("api/Candidate/UpdateRole", "true");
