@@ -488,7 +488,7 @@ public partial class Home : ContentPage
         if (sender == null)
             return;
 
-        // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+        // Core's SchoolMenu tiles (SetupPage) go to Home.Menus' OpenMenuPage.
         if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
         if (!(e.CurrentSelection.FirstOrDefault() is ApplicationSchoolMenu schoolMenu))
             return;
@@ -541,7 +541,7 @@ public partial class Home : ContentPage
             return;
         try
         {
-            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            // Core's SchoolMenu tiles (SetupPage) go to Home.Menus' OpenMenuPage.
             if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
@@ -594,7 +594,7 @@ public partial class Home : ContentPage
             return;
         try
         {
-            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            // Core's SchoolMenu tiles (SetupPage) go to Home.Menus' OpenMenuPage.
             if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
@@ -647,7 +647,7 @@ public partial class Home : ContentPage
             return;
         try
         {
-            // Core's SchoolMenu tiles (SetupPage) go to Home.2's OpenMenuPage.
+            // Core's SchoolMenu tiles (SetupPage) go to Home.Menus' OpenMenuPage.
             if (e.CurrentSelection.FirstOrDefault() is SchoolMenu menu) { ((CollectionView)sender).SelectedItem = null; await OpenMenuPage(menu); return; }
             if (e.CurrentSelection.FirstOrDefault() is not ApplicationSchoolMenu schoolMenu)
                 return;
@@ -894,7 +894,7 @@ public partial class Home
             Children = { CreateHeading("परख (Galravo)"), slGalravo }
         });
 
-        // Core's GetEduServices menu (its ids: DBT, AAQ, GKTest, Video), switched on in Home.2.
+        // Core's GetEduServices menu (its ids: DBT, AAQ, GKTest, Video), switched on in Home.Menus.
         cvEduServices = CreateMenuList(ItemsLayoutOrientation.Horizontal, 1, CreateMenuTile, cvEduServices_SelectionChanged);
         Frame eduServicesFrame = CreateMenuFrame(10, new StackLayout { HeightRequest = 105, Children = { CreateHeading("Edu Services"), cvEduServices } });
 

@@ -27,7 +27,7 @@ public partial class GalravoStudentHome : ContentPage
     {
         // Clearing SelectedItem below raises this event again with an empty selection. This check
         // returns early on that second call.
-        // A SchoolMenu item (Core's SchoolMenu.GetGalravoMenu(int)) goes to piece 2's menu handler.
+        // A SchoolMenu item (Core's SchoolMenu.GetGalravoMenu(int)) goes to GalravoStudentHome.Menu's handler.
         if (e.CurrentSelection.FirstOrDefault() is SchoolMenu) { cvGalravoSchoolMenu_SelectionChanged(sender, e); return; }
         if (e.CurrentSelection.FirstOrDefault() is not GalravoSubjectMenu model) return;
 
