@@ -34,10 +34,6 @@ public partial class YoutubePlayer : ContentPage
         var youtube = new YoutubeClient();
         //GetAsync Video
         var conVideo = await youtube.Videos.GetAsync(contentLink);
-        // Title, author and duration are read but unused.
-        var title = conVideo.Title;     //Video Title
-        var author = conVideo.Author;   //Video Author
-        var duration = conVideo.Duration;   //Video Duration
 
         //GetAsync with Manifest
         var streamManifest = await youtube.Videos.Streams.GetManifestAsync(contentLink);

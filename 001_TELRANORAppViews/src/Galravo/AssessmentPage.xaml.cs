@@ -190,7 +190,7 @@ public partial class AssessmentPage : ContentPage
                     if (lstQuestion.Count > 0)
                     {
                         var value = rb.Value;
-                        lstQuestion[0].UserAns = (int)Convert.ToInt16(value);
+                        lstQuestion[0].UserAns = Convert.ToInt16(value);
                         showRemainingQuestions();
                     }
                     else

@@ -57,14 +57,14 @@ public partial class ChallengeExam : ContentPage
                     break;
                 default:
                     correctAnswer = lstQuestion[0].CorrectAnsOption;
-                    currentQuestionNo = Convert.ToInt32(lstQuestion[0].QuestionNo);
+                    currentQuestionNo = lstQuestion[0].QuestionNo;
                     lblTestName.Text = "Challenge No: " + selectedAssignment.ChallengeNo;
                     TestTimecount = 30;
                     slExamTime.BindingContext = ExamTime;
                     if (lstQuestion.Count > 0)
                     {
 
-                        lblQuestionRemaining.Text = "Remaining Question: " + (Convert.ToInt32(10) - Convert.ToInt32(currentQuestionNo)) + " / 10";
+                        lblQuestionRemaining.Text = "Remaining Question: " + (10 - currentQuestionNo) + " / 10";
                         ShowQuestion(currentQuestionNo);
 
                         if (TestTimecount > 0)
@@ -227,7 +227,7 @@ public partial class ChallengeExam : ContentPage
     {
         try
         {
-            lblQuestionRemaining.Text = "Remaining Questions: " + (Convert.ToInt32(10) - Convert.ToInt32(currentQuestionNo)) + " / 10";
+            lblQuestionRemaining.Text = "Remaining Questions: " + (10 - currentQuestionNo) + " / 10";
         }
         catch (Exception ex)
         {

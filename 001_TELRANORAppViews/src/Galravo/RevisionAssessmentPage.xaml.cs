@@ -261,8 +261,6 @@ public partial class RevisionAssessmentPage : ContentPage
     {
         RevisionTestQuestion revisionTestQuestion =new RevisionTestQuestion();
 
-        bool isCorrectAns = false;
-
         try
         {
            
@@ -270,7 +268,6 @@ public partial class RevisionAssessmentPage : ContentPage
             if (correctAnswer == this.lstQuestion[0].UserAns)
             {
                 revisionTestQuestion.IsCorrect = true;
-                isCorrectAns= true;
             }
             else
             {

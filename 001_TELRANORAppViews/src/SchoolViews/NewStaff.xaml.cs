@@ -48,7 +48,6 @@ public partial class NewStaff : ContentPage
 
     private void pickerRole_SelectedIndexChanged(object sender, EventArgs e)
     {
-        var id = ((Picker)sender).SelectedIndex;
     }
 
     protected override void OnDisappearing()
@@ -61,7 +60,6 @@ public partial class NewStaff : ContentPage
 
     private void pickGender_SelectedIndexChanged(object sender, EventArgs e)
     {
-        var id = ((Picker)sender).SelectedIndex;
     }
 
     private async void btnSubmit_Clicked(object sender, EventArgs e)

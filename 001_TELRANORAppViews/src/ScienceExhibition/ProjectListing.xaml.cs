@@ -148,7 +148,7 @@ public partial class ProjectListing : ContentPage
         if (displyItemFrom >= 0 && displyItemFrom < lstProject.Count && i >= 0 && displyItemFrom + i <= lstProject.Count)
         {
             List<ScienceProject> scData = new List<ScienceProject>();
-            scData = lstProject.GetRange((int)displyItemFrom, (int)i);
+            scData = lstProject.GetRange(displyItemFrom, i);
 
             cvSEVideos.ItemsSource = scData;
         }

@@ -58,7 +58,6 @@ public partial class SchoolProject : ContentPage
     }
     private async void btnShareMsg_Clicked(object sender, EventArgs e)
     {
-        TELRANOR.App.Helper.Utilities m_utilities = new Helper.Utilities();
         var template = await new MsgTemplate().GetMsgByKey(App.Member.SecurityKey, "GMStudentMSg");
         // This expects the lookup to return at least one template. An empty result throws here.
         await Helper.Utilities.ShareUri(template[0].URI, template[0].Title, template[0].Message);

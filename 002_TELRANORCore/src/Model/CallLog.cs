@@ -42,7 +42,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<CallLog>(this);
                     var content = new StringContent(JsonSerializer.Serialize<CallLog>(this), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "Competition/SaveSchoolCallLog", content);
                     string responseString = await response.Content.ReadAsStringAsync();

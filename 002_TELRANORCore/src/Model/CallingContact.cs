@@ -88,7 +88,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<CallingContact>(this);
                     var content = new StringContent(JsonSerializer.Serialize<CallingContact>(this), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "Marketing/UpdateCallingContact", content);
                     string createdRequestString = await response.Content.ReadAsStringAsync();

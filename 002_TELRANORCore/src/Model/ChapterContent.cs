@@ -90,7 +90,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<ChapterContent>(this);
                     var content = new StringContent(JsonSerializer.Serialize<ChapterContent>(this), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "SyllabusChapter/SaveChapterContent", content);
                     string createdRequestString = await response.Content.ReadAsStringAsync();
@@ -133,7 +132,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<ChapterContent>(this);
                     var content = new StringContent(JsonSerializer.Serialize<ChapterContent>(this), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "SyllabusChapter/UpdateChapterContent", content);
                     string createdRequestString = await response.Content.ReadAsStringAsync();

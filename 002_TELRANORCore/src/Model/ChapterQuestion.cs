@@ -107,7 +107,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<ChapterQuestion>(question);
                     var content = new StringContent(JsonSerializer.Serialize<ChapterQuestion>(question), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "Galravo/SaveQuestion", content);
                     string createdRequestString = await response.Content.ReadAsStringAsync();
@@ -135,7 +134,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize<ChapterQuestion>(question);
                     var content = new StringContent(JsonSerializer.Serialize<ChapterQuestion>(question), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "Galravo/UpdateQuestion", content);
                     string createdRequestString = await response.Content.ReadAsStringAsync();

@@ -233,7 +233,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(member);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(member), Encoding.UTF8, "application/json");
                     var content = await httpClient.PutAsync(Setting.apiURI + "user/" + functionName, newMem);
                     string contentS = await content.Content.ReadAsStringAsync();

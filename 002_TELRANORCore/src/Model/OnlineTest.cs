@@ -66,7 +66,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(this);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
                     var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTest", newMem);
                     string contentS = await content.Content.ReadAsStringAsync();
@@ -100,7 +99,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(this);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
                     var content = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTest", newMem);
                     string contentS = await content.Content.ReadAsStringAsync();

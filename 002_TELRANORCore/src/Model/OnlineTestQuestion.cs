@@ -77,7 +77,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(this);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
                     var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTestQuestion", newMem);
                     string contentS = await content.Content.ReadAsStringAsync();
@@ -116,7 +115,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(this);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
                     var content = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTestQuestion", newMem);
                     string contentS = await content.Content.ReadAsStringAsync();
@@ -149,7 +147,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    var x = JsonSerializer.Serialize(this);
                     StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
                     var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/AddQuestionToTest", newMem);
                     string contentS = await content.Content.ReadAsStringAsync();

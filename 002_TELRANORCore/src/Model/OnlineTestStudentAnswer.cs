@@ -35,9 +35,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    // This string is not used; the request body is serialized again on the next
-                    // line.
-                    string jsonString = JsonSerializer.Serialize<List<OnlineTestStudentAnswer>>(lstStudentAnswer);
                     StringContent content = new StringContent(JsonSerializer.Serialize<List<OnlineTestStudentAnswer>>(lstStudentAnswer), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveStudentAnswer", content);
                     string result = await response.Content.ReadAsStringAsync();

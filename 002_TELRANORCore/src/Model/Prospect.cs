@@ -87,8 +87,6 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    // This string is not used; the body is serialized again below.
-                    string jsonString = JsonSerializer.Serialize<List<Prospect>>(lstProspect);
                     StringContent content = new StringContent(JsonSerializer.Serialize<List<Prospect>>(lstProspect), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PutAsync(Setting.apiURI + "WAMsg/UpdateProspectStatus", content);
                     string result = await response.Content.ReadAsStringAsync();

@@ -236,7 +236,6 @@ namespace TELRANOR.Core.Model
         public string GetGMStandardName(long standardId)
         {
             List<SchoolClass> lstSchoolClass = new List<SchoolClass>();
-            SchoolClass schoolClass = new SchoolClass();
             lstSchoolClass = GetGMStandard();
             return lstSchoolClass.Where(x => x.ClassId == standardId).First().ClassName;
         }

@@ -75,9 +75,6 @@ namespace TELRANOR.Core.Model
         /// </summary>
         private async Task<bool> GetDataAsync(string uri)
         {
-            // responseData is created but never used.
-            Notice responseData = new Notice();
-
             using (HttpClient client = new HttpClient())
             {
                 try

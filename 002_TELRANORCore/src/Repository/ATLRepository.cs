@@ -79,7 +79,6 @@ namespace TELRANOR.Core.Repository
             using var cnt = new HttpClient();
             try
             {
-                string jsontest = JsonSerializer.Serialize(question);
                 var Content = new StringContent(JsonSerializer.Serialize(question), Encoding.UTF8, "application/json");
                 // The service is expected to answer with the text "true" or "false". Any other
                 // body makes Convert.ToBoolean throw, and that is logged with success left
@@ -102,7 +101,6 @@ namespace TELRANOR.Core.Repository
             using var cnt = new HttpClient();
             try
             {
-                string jsontest = JsonSerializer.Serialize(question);
                 var Content = new StringContent(JsonSerializer.Serialize(question), Encoding.UTF8, "application/json");
                 // This is sent with POST despite the method name, so the service must accept POST
                 // at this route.

@@ -58,7 +58,6 @@ namespace TELRANOR.Core.Repository
             using var cnt = new HttpClient();
             try
             {
-                string jsontest = JsonSerializer.Serialize(affair);
                 var Content = new StringContent(JsonSerializer.Serialize(affair), Encoding.UTF8, "application/json");
                 // The reply body must be exactly parseable as a boolean; anything else is logged
                 // and sets success to false.

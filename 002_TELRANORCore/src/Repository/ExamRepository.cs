@@ -224,7 +224,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(candidate);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(candidate), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     result = await response.Content.ReadAsStringAsync();
@@ -244,7 +243,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(lstQuestion);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(lstQuestion), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();

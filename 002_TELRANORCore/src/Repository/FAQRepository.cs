@@ -63,7 +63,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(faq);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(faq), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();

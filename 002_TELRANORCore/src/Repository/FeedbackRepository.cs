@@ -83,7 +83,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(feedback);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(feedback), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();
@@ -106,7 +105,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(feedback);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(feedback), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();

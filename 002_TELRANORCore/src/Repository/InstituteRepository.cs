@@ -158,7 +158,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(institute);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(institute), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, httpContent);
                     result = await response.Content.ReadAsStringAsync();
@@ -176,7 +175,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string jsondata = System.Text.Json.JsonSerializer.Serialize(institute);
                     var httpContent = new StringContent(System.Text.Json.JsonSerializer.Serialize(institute), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, httpContent);
                     var result = await response.Content.ReadAsStringAsync();

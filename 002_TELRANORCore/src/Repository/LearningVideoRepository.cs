@@ -59,7 +59,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    var body = JsonSerializer.Serialize(learningVideo);
                     var content = new StringContent(JsonSerializer.Serialize(learningVideo), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await client.PostAsync(uri, content);
                     var result = await response.Content.ReadAsStringAsync();
@@ -85,7 +84,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    var body = JsonSerializer.Serialize(learningVideo);
                     var content = new StringContent(JsonSerializer.Serialize(learningVideo), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await client.PostAsync(uri, content);
                     var result = await response.Content.ReadAsStringAsync();

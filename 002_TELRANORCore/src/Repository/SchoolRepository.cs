@@ -915,9 +915,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    // This json value is never used; the body serialises the list again.
-                    string json = JsonSerializer.Serialize(lstTeacherSubjects);
-
                     StringContent content = new StringContent(
                         JsonSerializer.Serialize(lstTeacherSubjects), Encoding.UTF8, "application/json");
 
@@ -949,8 +946,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(client);
-
                     StringContent content = new StringContent(
                         JsonSerializer.Serialize(client), Encoding.UTF8, "application/json");
 
@@ -984,8 +979,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(client);
-
                     StringContent content = new StringContent(
                         JsonSerializer.Serialize(client), Encoding.UTF8, "application/json");
 

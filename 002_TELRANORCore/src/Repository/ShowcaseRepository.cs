@@ -119,7 +119,6 @@ namespace TELRANOR.Core.Repository
                 try
                 {
                     success = false;
-                    var JSONObj = JsonSerializer.Serialize(post);
                     // The body is sent as UTF-8 JSON with the application/json content type.
                     var httpContent = new StringContent(JsonSerializer.Serialize(post), Encoding.UTF8, "application/json");
                     var result = await httpClient.PostAsync(uri, httpContent);
@@ -149,7 +148,6 @@ namespace TELRANOR.Core.Repository
                 try
                 {
                     success = false;
-                    var JSONObj = JsonSerializer.Serialize(postLike);
                     var httpContent = new StringContent(JsonSerializer.Serialize(postLike), Encoding.UTF8, "application/json");
                     var result = await httpClient.PostAsync(uri, httpContent);
                     // The response body is read as a bare boolean, as in the post save.
@@ -175,7 +173,6 @@ namespace TELRANOR.Core.Repository
                 try
                 {
                     success = false;
-                    var JSONObj = JsonSerializer.Serialize(postComment);
                     var httpContent = new StringContent(JsonSerializer.Serialize(postComment), Encoding.UTF8, "application/json");
                     var result = await httpClient.PostAsync(uri, httpContent);
                     // The response body is read as a bare boolean, as in the post save.

@@ -731,11 +731,10 @@ namespace TELRANOR.Core.Repository
         public string UploadSchoolData(Assignment assignment)
         {
             // Posts an Assignment body to the Client route, not the Candidate route.
-            string result = Task.Run(() =>
-                PostUploadSchoolInfoDataAsync(Setting.apiURI + "Client/SaveSchoolInfo", assignment)).Result;
             // Returns the task's result. After a successful request it holds the raw response
             // body. If the request throws, it is the "error" string the helper returns.
-            return result;
+            return Task.Run(() =>
+                PostUploadSchoolInfoDataAsync(Setting.apiURI + "Client/SaveSchoolInfo", assignment)).Result;
         }
 
         #endregion
@@ -1056,7 +1055,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(vehicleLocation); // serializing our member object
                     // The body is JSON encoded as UTF-8, with the content type application/json.
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleLocation), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
@@ -1130,7 +1128,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(vehicleInfo); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1165,7 +1162,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(candidate); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(candidate), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1233,7 +1229,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(student); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(student), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1267,7 +1262,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(homework); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1302,7 +1296,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(homework); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1337,7 +1330,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(lstStudent); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(lstStudent), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1370,7 +1362,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(lstAttendance); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(lstAttendance), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1405,7 +1396,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(mark); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(mark), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1440,7 +1430,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(notice); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(notice), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1509,7 +1498,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(vehicleInfo); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1544,7 +1532,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(assignment); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(assignment), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var repository = await response.Content.ReadAsStringAsync();
@@ -1584,7 +1571,6 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string json = JsonSerializer.Serialize(assignment); // serializing our member object
                     StringContent content = new StringContent(JsonSerializer.Serialize(assignment), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                      // The body is stored as it arrives, whatever the status code. No true or

@@ -199,7 +199,6 @@ namespace TELRANOR.Core.Repository
                     var serializerOptions = new JsonSerializerOptions
                     {
                     };
-                    var serailString = JsonSerializer.Serialize(chapterQuestion, serializerOptions);
                     var requestContent = new StringContent(JsonSerializer.Serialize(chapterQuestion, serializerOptions), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(uri, requestContent);
                     string strResponse = await response.Content.ReadAsStringAsync();
@@ -321,7 +320,6 @@ namespace TELRANOR.Core.Repository
                     var serializerOptions = new JsonSerializerOptions
                     {
                     };
-                    var serailString = JsonSerializer.Serialize(syllabusChapter, serializerOptions);
                     var requestContent = new StringContent(JsonSerializer.Serialize(syllabusChapter, serializerOptions), Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(uri, requestContent);
                     string strResponse = await response.Content.ReadAsStringAsync();

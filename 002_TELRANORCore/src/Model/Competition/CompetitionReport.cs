@@ -76,17 +76,14 @@ namespace TELRANOR.Core.Model.Competition
         /// </summary>
         private async Task<bool> GetDataAsync(string uri)
         {
-            Notice objNotice = new Notice();
-
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
                     var httpResponse = await httpClient.GetAsync(uri);
                     var content = await httpResponse.Content.ReadAsStringAsync();
-                    // The result is 1 (true) only for a success status code, else 0 (false).
-                    int returnValue = httpResponse.IsSuccessStatusCode ? 1 : 0;
-                    return Convert.ToBoolean(returnValue);
+                    // The result is true only for a success status code.
+                    return httpResponse.IsSuccessStatusCode;
                 }
                 catch (Exception ex)
                 {

@@ -258,8 +258,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         public async Task<List<SchoolReg>> GetSchoolById(string securityKey, long schoolId)
         {
             // The key and id are appended to the query string without escaping.
-            var item = await this.GetDataAsync(Setting.apiURI + "ScienceExhibition/GetSchoolById?securityKey=" + securityKey + "&schoolId=" + schoolId);
-            return item;
+            return await this.GetDataAsync(Setting.apiURI + "ScienceExhibition/GetSchoolById?securityKey=" + securityKey + "&schoolId=" + schoolId);
         }
 
         /// <summary>
@@ -267,8 +266,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         /// </summary>
         public async Task<List<SchoolReg>> GetVGSchoolById(string securityKey, long schoolId)
         {
-            var item = await this.GetDataAsync(Setting.apiURI + "VidnyanGanga/GetSchoolById?securityKey=" + securityKey + "&schoolId=" + schoolId);
-            return item;
+            return await this.GetDataAsync(Setting.apiURI + "VidnyanGanga/GetSchoolById?securityKey=" + securityKey + "&schoolId=" + schoolId);
         }
 
 
@@ -278,8 +276,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         public async Task<List<SchoolReg>> GetAllSchool()
         {
             // This request sends no security key, unlike the other fetches.
-            var lstSchool = await this.GetDataAsync(Setting.apiURI + "ScienceExhibition/GetAllSchool");
-            return lstSchool;
+            return await this.GetDataAsync(Setting.apiURI + "ScienceExhibition/GetAllSchool");
         }
 
         /// <summary>
@@ -287,8 +284,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         /// </summary>
         public async Task<List<SchoolReg>> GetVGAllSchool(string securityKey)
         {
-            var lstSchool = await this.GetDataAsync(Setting.apiURI + "VidnyanGanga/GetAllSchool?securityKey=" + securityKey);
-            return lstSchool;
+            return await this.GetDataAsync(Setting.apiURI + "VidnyanGanga/GetAllSchool?securityKey=" + securityKey);
         }
 
 

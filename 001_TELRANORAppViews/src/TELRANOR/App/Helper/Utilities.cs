@@ -275,10 +275,7 @@ namespace TELRANOR.App.Helper
             {
                 try
                 {
-                    // Step 1: Download HTML content
-                    string htmlContent = await client.GetStringAsync(url);
-
-                    return htmlContent;
+                    return await client.GetStringAsync(url);
                 }
                 catch (HttpRequestException e)
                 {

@@ -30,8 +30,6 @@ public partial class DefineDateOfBirth : ContentPage
     {
         try
         {
-            DateTime? dobDate = pickDob.Date;
-
             TELRANOR.Core.Model.Student s = new TELRANOR.Core.Model.Student
             {
                 SecurityKey = App.Member.SecurityKey,
