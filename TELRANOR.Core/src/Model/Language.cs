@@ -42,7 +42,7 @@ namespace TELRANOR.Core.Model
                 try
                 {
                     string json = JsonSerializer.Serialize(language);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PutAsync(Setting.apiURI + "Candidate/UpdateAppLanguage", stringContent);
                     if (Convert.ToBoolean(await response.Content.ReadAsStringAsync()))
                     {

@@ -210,7 +210,7 @@ namespace TELRANOR.Core.Model
                 {
                     string json = "";
                     json = JsonSerializer.Serialize(student);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PutAsync(Setting.apiURI + functionName, stringContent);
                     // The response body must be exactly a boolean literal such as "true"; any
                     // other text makes Convert throw and the method returns false after logging.
@@ -243,7 +243,7 @@ namespace TELRANOR.Core.Model
                 {
                     string json = "";
                     json = JsonSerializer.Serialize(student);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(Setting.apiURI + "Candidate/SaveStudent", stringContent);
                     string result = await response.Content.ReadAsStringAsync();
                     return Convert.ToBoolean(result);

@@ -87,7 +87,7 @@ namespace TELRANOR.Core.Model
                     // IsRemove on each item travels with it, so removals and additions share the
                     // one request.
                     json = JsonSerializer.Serialize(teacherStandardMapping);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(Setting.apiURI + "User/SaveTeacherStandard", stringContent);
                     string result = await response.Content.ReadAsStringAsync();
                     return Convert.ToBoolean(result);

@@ -34,7 +34,7 @@ namespace TELRANOR.Core.Model
                 {
                     string json = "";
                     json = JsonSerializer.Serialize(lstTeacherSubjectSection);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PostAsync(Setting.apiURI + "user/SaveTeacherSubject", stringContent);
                     if (Convert.ToBoolean(await response.Content.ReadAsStringAsync()))
                     {
@@ -73,7 +73,7 @@ namespace TELRANOR.Core.Model
                     // The whole current object is sent, including any TeacherStandardMapping,
                     // Subject or Task already set on it.
                     json = JsonSerializer.Serialize(this);
-                    var stringContent = new StringContent(json, UnicodeEncoding.UTF8, "application/json");
+                    var stringContent = new StringContent(json, Encoding.UTF8, "application/json");
                     HttpResponseMessage response = await httpClient.PutAsync(Setting.apiURI + "Client/UpdateTeacherSectionSubject", stringContent);
                     // The reply must parse as a boolean; other text throws inside the try and ends
                     // as a logged false.
