@@ -33,9 +33,9 @@ public partial class Home : ContentPage
             cvSchoolMenu.ItemsSource = schoolMenu.GetSchoolMenu(roleId);
             slSchoolMenu.IsVisible = true;
         }
-        if (roleId == 38 || roleId == 39)
+        if (roleId == (long)TELRANOR.Core.Enum.Lists.Role.Telecaller || roleId == (long)TELRANOR.Core.Enum.Lists.Role.ScholarImplementation)
         {
-            cvTelecallerMenu.ItemsSource = roleId == 38 ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
+            cvTelecallerMenu.ItemsSource = roleId == (long)TELRANOR.Core.Enum.Lists.Role.Telecaller ? schoolMenu.GetTelecallerMenu() : schoolMenu.GetScholarImplementationMenu();
             slTelecallerMenu.IsVisible = true;
         }
         // Vidnyan Ganga, Talk with Scientist, knowledge bank and academic resources: OpenMenuPage opens their pages.
@@ -43,7 +43,7 @@ public partial class Home : ContentPage
         cvTws.ItemsSource = schoolMenu.GetTWSMenu();
         cvKB.ItemsSource = schoolMenu.GetDBTMenu();
         cvLearnAcademics.ItemsSource = schoolMenu.GetLearnAcademicMenu().Concat(schoolMenu.GetMenuByRole()).ToList();
-        if (roleId == 2 || roleId == 3)
+        if (roleId == (long)TELRANOR.Core.Enum.Lists.Role.BusinessAssociate || roleId == (long)TELRANOR.Core.Enum.Lists.Role.BusinessPartner)
         {
             cvTelecallerMenu.ItemsSource = schoolMenu.GetFranchiseMenu(new Role().GetRole(roleId));
             slTelecallerMenu.IsVisible = true;

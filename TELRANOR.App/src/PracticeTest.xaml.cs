@@ -29,10 +29,10 @@ public partial class PracticeTest : ContentPage
             // Language ids other than 1 and 2 keep the title set in the XAML.
             switch (App.Member.SelectedStudent.Language.LanguageId)
             {
-                case 1:
+                case (long)TELRANOR.Core.Enum.Lists.Language.Marathi:
                     this.Title = "सराव प्रश्न पत्रिका";
                     break;
-                case 2:
+                case (long)TELRANOR.Core.Enum.Lists.Language.English:
                     this.Title = "Practise Questions";
                     break;
             }

@@ -30,10 +30,10 @@ public partial class PracticeTestList : ContentPage
                 // ExamTitle as the service returned it.
                 switch (App.Member.SelectedStudent.Language.LanguageId)
                 {
-                    case 1:
+                    case (long)TELRANOR.Core.Enum.Lists.Language.Marathi:
                         exam.ExamTitle = "परीक्षा क्र.: " + exam.ExamNo.ToString();
                         break;
-                    case 2:
+                    case (long)TELRANOR.Core.Enum.Lists.Language.English:
                         exam.ExamTitle = "Test No: " + exam.ExamNo.ToString();
                         break;
                 }

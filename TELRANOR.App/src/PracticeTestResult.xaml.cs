@@ -28,11 +28,11 @@ public partial class PracticeTestResult : ContentPage
 
             switch (App.Member.SelectedStudent.Language.LanguageId)
             {
-                case 2:
+                case (long)TELRANOR.Core.Enum.Lists.Language.English:
                     html += "<h2>Practise Exam</h2>";
                     html += "<p><b>Total Questions: " + lstQuestion.Count.ToString() + "</b></p>";
                     break;
-                case 1:
+                case (long)TELRANOR.Core.Enum.Lists.Language.Marathi:
                     html += "<h2>सराव प्रश्नपत्रिका</h2>";
                     html += "<p><b>एकूण प्रश्न: " + lstQuestion.Count.ToString() + "</b></p>";
                     break;
@@ -54,10 +54,10 @@ public partial class PracticeTestResult : ContentPage
             }
             switch (App.Member.SelectedStudent.Language.LanguageId)
             {
-                case 2:
+                case (long)TELRANOR.Core.Enum.Lists.Language.English:
                     html = html + "<p><b>Correct Answers: " + rightAns.ToString() + "</b></p>";
                     break;
-                case 1:
+                case (long)TELRANOR.Core.Enum.Lists.Language.Marathi:
                     html = html + "<p><b>बरोबर उत्तरे: " + rightAns.ToString() + "</b></p>";
                     break;
             }

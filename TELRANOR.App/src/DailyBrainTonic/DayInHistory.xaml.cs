@@ -43,10 +43,10 @@ public partial class DayInHistory : ContentPage
             // Language 1 and 2 get a localized title; any other keeps the title from the XAML.
             switch (App.Member.SelectedStudent.Language.LanguageId)
             {
-                case 1:
+                case (long)TELRANOR.Core.Enum.Lists.Language.Marathi:
                     Title = "आजचे दिनविशेष: " + DateTime.Now.ToShortDateString();
                     break;
-                case 2:
+                case (long)TELRANOR.Core.Enum.Lists.Language.English:
                     Title = "Today in History: " + DateTime.Now.ToShortDateString();
                     break;
                 default:

@@ -30,7 +30,9 @@ public partial class GalravoStudentHome : ContentPage
             // below.
             if (App.Member.SelectedStudent.LearningMedium.LearningMediumId == 0)
             {
-                if (App.Member.SelectedStudent.Role.RoleId == 18 || App.Member.SelectedStudent.Role.RoleId == 21 || App.Member.SelectedStudent.Role.RoleId==20)
+                if (App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Scholar ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.SchoolHead ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Admin)
                 {
                     await DisplayAlert(App.AppName, "You can't use this service in this role. You can create new profile as STUDENT and experience it.", "Ok");
 
@@ -40,8 +42,10 @@ public partial class GalravoStudentHome : ContentPage
                 return;
             }
 
-            // Roles 18, 20 and 21 may open only SchoolRank; other menus stop here.
-            if ((App.Member.SelectedStudent.Role.RoleId == 18 || App.Member.SelectedStudent.Role.RoleId == 21 || App.Member.SelectedStudent.Role.RoleId == 20) && selectedMenu != "SchoolRank")
+            // Scholar, SchoolHead and Admin roles may open only SchoolRank; other menus stop here.
+            if ((App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Scholar ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.SchoolHead ||
+                    App.Member.SelectedStudent.Role.RoleId == (int)MemberRoleEnum.Admin) && selectedMenu != "SchoolRank")
             {
                 await DisplayAlert(App.AppName, "You can't use this service in this role. You can create new profile as STUDENT and experience it.", "Ok");
 

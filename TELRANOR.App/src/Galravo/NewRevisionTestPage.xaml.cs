@@ -25,7 +25,7 @@ public partial class NewRevisionTestPage : ContentPage
     {
         base.OnAppearing();
 
-        if (App.Member.SelectedStudent.Language.LanguageId == 1)
+        if (App.Member.SelectedStudent.Language.LanguageId == (long)TELRANOR.Core.Enum.Lists.Language.Marathi)
             lblMessage.Text = "ज्या चॅप्टर/धड्याचे Assessment solve केले असतील त्याच चॅप्टर/धड्यांच्या revision test तयार करता येतात. म्हणून पहिले सर्व लाल रंगातील असेसमेंट सोडवा.";
         else
             lblMessage.Text = "A revision test can be prepared on chapters for which the assessment has been solved. So first solve all red color assessment.";

@@ -98,7 +98,7 @@ public partial class SchoolRegistration : ContentPage
                 school.lstStaff = new List<Student>();
                 Student principal = new Student();
                 principal.Role = new Role();
-                principal.Role.RoleId = 18;
+                principal.Role.RoleId = (long)TELRANOR.Core.Enum.Lists.Role.Principal;
                 principal.FirstName = txtPrincipalName.Text;
                 principal.MobileNo = txtPrincipalContactNo.Text;
                 school.lstStaff.Add(principal);

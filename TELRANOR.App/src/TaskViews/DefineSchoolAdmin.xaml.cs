@@ -43,7 +43,7 @@ public partial class DefineSchoolAdmin : ContentPage
             teacherNew.SecurityKey = App.Member.SecurityKey;
             teacherNew.Role = new Role();
             // This role id is what the update treats as the school administrator role.
-            teacherNew.Role.RoleId = 20;
+            teacherNew.Role.RoleId = (long)TELRANOR.Core.Enum.Lists.Role.SchoolAdmin;
             // The picker index matches lstTeacher because the items were projected from it in
             // order.
             teacherNew.StudentId = lstTeacher[pickerTeacher.SelectedIndex].StudentId;

@@ -67,9 +67,9 @@ public partial class EditProfile : ContentPage
             lstGender = gender.GetGender();
             pickGender.ItemsSource = lstGender.Select(x => x.GenderName).ToArray();
 
-            // Board, standard and medium lists are fetched only for role id 23. For other roles
+            // Board, standard and medium lists are fetched only for the Student role. For other roles
             // those pickers stay hidden and are not validated on submit.
-            if (App.Member.SelectedStudent.Role.RoleId == 23)
+            if (App.Member.SelectedStudent.Role.RoleId == (long)TELRANOR.Core.Enum.Lists.Role.Student)
             {
                 lstlearningMedium = await learningMedium.GetLearningMedium(App.Member.SecurityKey, App.Member.SelectedStudent.SchoolBoard.BoardId);
                 pickLearningMedium.ItemsSource = lstlearningMedium.Select(x => x.LearningMediumName).ToArray();
@@ -184,7 +184,7 @@ public partial class EditProfile : ContentPage
             await DisplayAlert(App.AppName, "Please select communication language.", "Ok");
             return;
         }
-        if (App.Member.SelectedStudent.Role.RoleId == 23)
+        if (App.Member.SelectedStudent.Role.RoleId == (long)TELRANOR.Core.Enum.Lists.Role.Student)
         {
             if (this.pickBoard.SelectedIndex == -1)
             {
@@ -230,7 +230,7 @@ public partial class EditProfile : ContentPage
             student.Pincode = this.txtPincode.Text;
             student.Language = new Language();
             student.Language.LanguageId = lstLanguage[this.pickLanguage.SelectedIndex].LanguageId;
-            if (App.Member.SelectedStudent.Role.RoleId == 23)
+            if (App.Member.SelectedStudent.Role.RoleId == (long)TELRANOR.Core.Enum.Lists.Role.Student)
             {
                 student.SchoolBoard = new SchoolBoard();
                 student.SchoolBoard.BoardId = lstSchoolBoard[this.pickBoard.SelectedIndex].BoardId;
@@ -276,10 +276,10 @@ public partial class EditProfile : ContentPage
 
             bool update = false;
 
-            // Students with role id 23 go through the student master update, which also carries
+            // Students (Role.Student) go through the student master update, which also carries
             // board, class, division and medium. Everyone else only updates the shared personal
             // fields.
-            if(App.Member.SelectedStudent.Role.RoleId == 23)
+            if(App.Member.SelectedStudent.Role.RoleId == (long)TELRANOR.Core.Enum.Lists.Role.Student)
             {
                update = studentDataService.UpdateStudentMaster(student);
             }

@@ -1,8 +1,9 @@
 namespace TELRANOR.Core.Model
 {
     /// <summary>
-    /// The roles that may not use the Galravo screens. The same check in GalravoStudentHome.Menu
-    /// compares Role.RoleId with 18, 21 and 20: Lists.Role.Principal, Teacher and SchoolAdmin.
+    /// The roles that may not use the Galravo screens. GalravoStudentHome.Menu and Home.Menus
+    /// compare Role.RoleId with these members, whose values equal Lists.Role.Principal,
+    /// SchoolAdmin and Teacher.
     /// </summary>
     public enum MemberRoleEnum
     {

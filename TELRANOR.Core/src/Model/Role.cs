@@ -109,27 +109,28 @@ namespace TELRANOR.Core.Model
         }
         /// <summary>
         /// Fixed list of the four roles offered at registration, in display order: Student,
-        /// Principal, Teacher, Parent. The ids must match the cases in GetRole (23, 18, 21, 14).
+        /// Principal, Teacher, Parent. The ids come from Lists.Role and match the cases in GetRole
+        /// (23, 18, 21, 14).
         /// </summary>
         public static List<Role> GetRegistrationRole()
         {
             List<Role> lstRole = new List<Role>();
             Role role = new Role();
             role = new Role();
-            role.RoleId = 23;
+            role.RoleId = (long)Enum.Lists.Role.Student;
             role.RoleName = "Student";
             lstRole.Add(role);
             role = new Role();
-            role.RoleId = 18;
+            role.RoleId = (long)Enum.Lists.Role.Principal;
             // The display name differs from the enum name Principal; only RoleId links the two.
             role.RoleName = "Principal/Head Master";
             lstRole.Add(role);
             role = new Role();
-            role.RoleId = 21;
+            role.RoleId = (long)Enum.Lists.Role.Teacher;
             role.RoleName = "Teacher";
             lstRole.Add(role);
             role = new Role();
-            role.RoleId = 14;
+            role.RoleId = (long)Enum.Lists.Role.Parent;
             role.RoleName = "Parent";
             lstRole.Add(role);
             return lstRole;

@@ -294,14 +294,14 @@ namespace TELRANOR.Core.Model
                 getMenu.Add(new SchoolMenu("MyChallenges", "My Challenges", Setting.Icon + "challenge.jpg", "Teacher"));
 
             // For roleId 18 or 20 the result has nine entries (ten for 18); for 19 or 21 seven; for any other value six.
-            if (roleId == 18 || roleId == 20)
+            if (roleId == (long)Enum.Lists.Role.Principal || roleId == (long)Enum.Lists.Role.SchoolAdmin)
             {
                 getMenu.Add(new SchoolMenu("TeacherMaster", "Teacher List", Setting.Icon + "ico_school_master.png", "Principal"));
                 getMenu.Add(new SchoolMenu("ClassMaster", "Classes List", Setting.Icon + "ico_school_master.png", "Principal"));
                 getMenu.Add(new SchoolMenu("SchoolPanel", "School Panel", Setting.Icon + "ico_school_master.png", "Principal"));
             }
             // The principal also names a teacher of the school as its admin.
-            if (roleId == 18)
+            if (roleId == (long)Enum.Lists.Role.Principal)
                 getMenu.Add(new SchoolMenu("defineSchoolAdmin", "School Admin", Setting.Icon + "ico_school_master.png", "Principal"));
 
 

@@ -20,7 +20,7 @@ namespace TELRANOR.BizLogics.BLogic
         public static bool IsDataCollector()
         {
             long roleId = GetMemberRoleId();
-            return (roleId >= 18 && roleId <= 22) || roleId == 38 || roleId == 39;
+            return (roleId >= 18 && roleId <= 22) || roleId == (long)TELRANOR.Core.Enum.Lists.Role.Telecaller || roleId == (long)TELRANOR.Core.Enum.Lists.Role.ScholarImplementation;
         }
 
         public static Task<bool> ExceptionHandler(Exception ex, string functionName)
