@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using GC = Microsoft.Maui.Controls;
 using TELRANOR.Core.Model.Galravo;
 
 namespace TELRANOR.App.Views.Galravo;
 
-public partial class DoubtListPage : GC.ContentPage
+public partial class DoubtListPage : ContentPage
 {
 	Doubt doubt = new Doubt();
 	List<Doubt> lstDoubt = new List<Doubt>();
