@@ -19,10 +19,10 @@ namespace TELRANOR.Core.Helper
             
                 try
                 {
-                    MethodBase basecName = e.TargetSite;
+                    MethodBase targetSite = e.TargetSite;
                     // TargetSite can be null, for example when the stack trace was never filled
                     // in; an empty name then comes out of ExtractBracketed as 'Emtpy'.
-                    string  funName = (basecName == null) ? "" : basecName.Name;
+                    string  funName = (targetSite == null) ? "" : targetSite.Name;
                    funName = ExtractBracketed(funName); 
                    
                     StackTrace st = new StackTrace(e, true);
@@ -68,11 +68,11 @@ namespace TELRANOR.Core.Helper
             {
                 // Frame 1 is the caller of SaveErrorLog; if the call is inlined, a different
                 // method is reported.
-                MethodBase basec = new StackFrame(1).GetMethod();
+                MethodBase caller = new StackFrame(1).GetMethod();
 
-                string fname = ExtractBracketed(basec.Name);
+                string fname = ExtractBracketed(caller.Name);
 
-                Trace.WriteLine(ThreadAndDateInfo + basec.DeclaringType + "." + fname + ": " + str);
+                Trace.WriteLine(ThreadAndDateInfo + caller.DeclaringType + "." + fname + ": " + str);
             }
             catch (Exception ee)
             {

@@ -54,10 +54,10 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<CallingContact>(this), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "Marketing/SaveCallingContact", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
+                    string result = await response.Content.ReadAsStringAsync();
                     // The HTTP status is not checked, so an error page fails this conversion and
                     // is handled by the catch, not by the else branch.
-                    if (Convert.ToBoolean(createdRequestString))
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }
@@ -90,8 +90,8 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<CallingContact>(this), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "Marketing/UpdateCallingContact", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(createdRequestString))
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }

@@ -92,8 +92,8 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<ChapterContent>(this), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "SyllabusChapter/SaveChapterContent", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(createdRequestString))
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }
@@ -134,8 +134,8 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<ChapterContent>(this), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "SyllabusChapter/UpdateChapterContent", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(createdRequestString))
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }

@@ -109,8 +109,8 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<ChapterQuestion>(question), Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(Setting.apiURI + "Galravo/SaveQuestion", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(createdRequestString))
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }
@@ -136,8 +136,8 @@ namespace TELRANOR.Core.Model
                 {
                     var content = new StringContent(JsonSerializer.Serialize<ChapterQuestion>(question), Encoding.UTF8, "application/json");
                     var response = await client.PutAsync(Setting.apiURI + "Galravo/UpdateQuestion", content);
-                    string createdRequestString = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(createdRequestString))
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         return true;
                     }

@@ -145,20 +145,20 @@ namespace TELRANOR.Core.Model
         private async Task<List<Member>> GetDataAsync(string uri)
         {
             List<Member> lstMember = new List<Member>();
-            string contentS = null;
+            string result = null;
             // A new HttpClient is created and disposed per call; no connection state is shared
             // between requests.
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    var content = await httpClient.GetAsync(uri);
-                    contentS = await content.Content.ReadAsStringAsync();
+                    var response = await httpClient.GetAsync(uri);
+                    result = await response.Content.ReadAsStringAsync();
                     // Only the exact text "[]" is short-circuited; "[ ]" or an error page still
                     // goes to the deserializer and, if it is not JSON, lands in the catch.
-                    if (contentS != "[]")
+                    if (result != "[]")
                     {
-                        return JsonSerializer.Deserialize<List<Member>>(contentS);
+                        return JsonSerializer.Deserialize<List<Member>>(result);
                     }
                     return lstMember;
                 }
@@ -184,12 +184,12 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(contact), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PostAsync(Setting.apiURI + "Marketing/SaveWASentMsgLog", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
+                    StringContent content = new StringContent(JsonSerializer.Serialize(contact), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PostAsync(Setting.apiURI + "Marketing/SaveWASentMsgLog", content);
+                    string result = await response.Content.ReadAsStringAsync();
                     // The response body must be "True" or "False" (any case); any other text makes
                     // Convert.ToBoolean throw, which is logged and returns false.
-                    if (Convert.ToBoolean(contentS))
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -208,10 +208,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(member), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PutAsync(Setting.apiURI + "user/UpdateAppUninstalledStatus", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(member), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PutAsync(Setting.apiURI + "user/UpdateAppUninstalledStatus", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -233,10 +233,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(member), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PutAsync(Setting.apiURI + "user/" + functionName, newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(member), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PutAsync(Setting.apiURI + "user/" + functionName, content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;

@@ -26,18 +26,18 @@ namespace TELRANOR.Core.Model
         private async Task<MobileValidation> GetDataAsync(string uri)
         {
             MobileValidation otp = new MobileValidation();
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    var content = await httpClient.GetAsync(uri);
-                    contentS = await content.Content.ReadAsStringAsync();
+                    var response = await httpClient.GetAsync(uri);
+                    result = await response.Content.ReadAsStringAsync();
                     // The body is expected to be a single JSON object; the "[]" check only catches
                     // an empty array, and any other array fails to deserialize and is logged.
-                    if (contentS != "[]")
+                    if (result != "[]")
                     {
-                        return JsonSerializer.Deserialize<MobileValidation>(contentS);
+                        return JsonSerializer.Deserialize<MobileValidation>(result);
                     }
                     return otp;
                 }

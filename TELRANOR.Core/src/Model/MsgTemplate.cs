@@ -30,16 +30,16 @@ namespace TELRANOR.Core.Model
         private async Task<List<MsgTemplate>> GetDataAsync(string uri)
         {
             List<MsgTemplate> lstMsg = new List<MsgTemplate>();
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    var content = await httpClient.GetAsync(uri);
-                    contentS = await content.Content.ReadAsStringAsync();
-                    if (contentS != "[]")
+                    var response = await httpClient.GetAsync(uri);
+                    result = await response.Content.ReadAsStringAsync();
+                    if (result != "[]")
                     {
-                        return JsonSerializer.Deserialize<List<MsgTemplate>>(contentS);
+                        return JsonSerializer.Deserialize<List<MsgTemplate>>(result);
                     }
                     return lstMsg;
                 }

@@ -52,16 +52,16 @@ namespace TELRANOR.Core.Model
         private async Task<List<NotificationMsg>> GetDataAsync(string uri)
         {
             List<NotificationMsg> lstNotification = new List<NotificationMsg>();
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    var content = await httpClient.GetAsync(uri);
-                    contentS = await content.Content.ReadAsStringAsync();
-                    if (contentS != "[]")
+                    var response = await httpClient.GetAsync(uri);
+                    result = await response.Content.ReadAsStringAsync();
+                    if (result != "[]")
                     {
-                        return JsonSerializer.Deserialize<List<NotificationMsg>>(contentS);
+                        return JsonSerializer.Deserialize<List<NotificationMsg>>(result);
                     }
                     return lstNotification;
                 }
@@ -80,8 +80,8 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                   var content = await httpClient.GetAsync(uri);
-                   return await content.Content.ReadAsStringAsync();
+                   var response = await httpClient.GetAsync(uri);
+                   return await response.Content.ReadAsStringAsync();
                 }
                 catch (Exception ex)
                 {

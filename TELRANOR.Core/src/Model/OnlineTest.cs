@@ -66,10 +66,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTest", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTest", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -99,10 +99,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTest", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTest", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -131,30 +131,30 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// contentS starts null, so the first branch always runs and the else branch is never
+        /// result starts null, so the first branch always runs and the else branch is never
         /// reached.
         /// </summary>
         private async Task<List<OnlineTest>> GetDataAsync(string uri)
         {
             List<OnlineTest> lstOnlineTest = new List<OnlineTest>();
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    if (string.IsNullOrWhiteSpace(contentS))
+                    if (string.IsNullOrWhiteSpace(result))
                     {
-                        var content = await httpClient.GetAsync(uri);
-                        contentS = await content.Content.ReadAsStringAsync();
+                        var response = await httpClient.GetAsync(uri);
+                        result = await response.Content.ReadAsStringAsync();
                         // An empty list is returned for "[]" and for any exception.
-                        if (contentS != "[]")
+                        if (result != "[]")
                         {
-                            lstOnlineTest = JsonSerializer.Deserialize<List<OnlineTest>>(contentS);
+                            lstOnlineTest = JsonSerializer.Deserialize<List<OnlineTest>>(result);
                         }
                     }
                     else
                     {
-                        lstOnlineTest = JsonSerializer.Deserialize<List<OnlineTest>>(contentS);
+                        lstOnlineTest = JsonSerializer.Deserialize<List<OnlineTest>>(result);
                     }
 
                     return lstOnlineTest;

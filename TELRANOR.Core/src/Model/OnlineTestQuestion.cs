@@ -77,10 +77,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTestQuestion", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/SaveOnlineTestQuestion", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -115,10 +115,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTestQuestion", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PutAsync(Setting.apiURI + "OnlineTest/UpdateOnlineTestQuestion", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -147,10 +147,10 @@ namespace TELRANOR.Core.Model
             {
                 try
                 {
-                    StringContent newMem = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
-                    var content = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/AddQuestionToTest", newMem);
-                    string contentS = await content.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(contentS))
+                    StringContent content = new StringContent(JsonSerializer.Serialize(this), Encoding.UTF8, "application/json");
+                    var response = await httpClient.PostAsync(Setting.apiURI + "OnlineTest/AddQuestionToTest", content);
+                    string result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                         return true;
 
                     return false;
@@ -169,20 +169,20 @@ namespace TELRANOR.Core.Model
         /// </summary>
         public async Task<bool> Delete(string securityKey, long questionId)
         {
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    // contentS is always null here, so the request is always made and the else
+                    // result is always null here, so the request is always made and the else
                     // branch never runs.
-                    if (string.IsNullOrWhiteSpace(contentS))
+                    if (string.IsNullOrWhiteSpace(result))
                     {
-                        var content = await httpClient.GetAsync(Setting.apiURI + "OnlineTest/DeleteQuestion?securityKey=" + securityKey + "&questionId=" + questionId);
-                        contentS = await content.Content.ReadAsStringAsync();
+                        var response = await httpClient.GetAsync(Setting.apiURI + "OnlineTest/DeleteQuestion?securityKey=" + securityKey + "&questionId=" + questionId);
+                        result = await response.Content.ReadAsStringAsync();
                         // A reply other than a boolean string throws, which is logged, and false
                         // is returned.
-                        return Convert.ToBoolean(contentS);
+                        return Convert.ToBoolean(result);
                     }
                     else
                         return false;
@@ -201,16 +201,16 @@ namespace TELRANOR.Core.Model
         /// </summary>
         public async Task<bool> DeleteQuestionFromTest(string securityKey, long mappingId)
         {
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    if (string.IsNullOrWhiteSpace(contentS))
+                    if (string.IsNullOrWhiteSpace(result))
                     {
-                        var content = await httpClient.GetAsync(Setting.apiURI + "OnlineTest/DeleteQuestionFromTest?securityKey=" + securityKey + "&mappingId=" + mappingId);
-                        contentS = await content.Content.ReadAsStringAsync();
-                        return Convert.ToBoolean(contentS);
+                        var response = await httpClient.GetAsync(Setting.apiURI + "OnlineTest/DeleteQuestionFromTest?securityKey=" + securityKey + "&mappingId=" + mappingId);
+                        result = await response.Content.ReadAsStringAsync();
+                        return Convert.ToBoolean(result);
                     }
                     else
                         return false;
@@ -244,29 +244,29 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// Gives an empty list on "[]" or on failure; the else branch is unreachable since contentS
+        /// Gives an empty list on "[]" or on failure; the else branch is unreachable since result
         /// starts null.
         /// </summary>
         private async Task<List<OnlineTestQuestion>> GetDataAsync(string uri)
         {
             List<OnlineTestQuestion> lstQuestion = new List<OnlineTestQuestion>();
-            string contentS = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    if (string.IsNullOrWhiteSpace(contentS))
+                    if (string.IsNullOrWhiteSpace(result))
                     {
-                        var content = await httpClient.GetAsync(uri);
-                        contentS = await content.Content.ReadAsStringAsync();
-                        if (contentS != "[]")
+                        var response = await httpClient.GetAsync(uri);
+                        result = await response.Content.ReadAsStringAsync();
+                        if (result != "[]")
                         {
-                            lstQuestion = JsonSerializer.Deserialize<List<OnlineTestQuestion>>(contentS);
+                            lstQuestion = JsonSerializer.Deserialize<List<OnlineTestQuestion>>(result);
                         }
                     }
                     else
                     {
-                        lstQuestion = JsonSerializer.Deserialize<List<OnlineTestQuestion>>(contentS);
+                        lstQuestion = JsonSerializer.Deserialize<List<OnlineTestQuestion>>(result);
                     }
 
                     return lstQuestion;

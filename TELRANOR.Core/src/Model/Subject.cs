@@ -50,17 +50,17 @@ namespace TELRANOR.Core.Model
         private async Task<List<Subject>> GetDataAsync(string uri)
         {
             List<Subject> lstSubject = new List<Subject>();
-            string s = null;
+            string result = null;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
                 {
-                    s = await (await httpClient.GetAsync(uri)).Content.ReadAsStringAsync();
+                    result = await (await httpClient.GetAsync(uri)).Content.ReadAsStringAsync();
                     // A body of "null" passes this check and makes the method return null instead
                     // of an empty list.
-                    if (s != "[]")
+                    if (result != "[]")
                     {
-                        return JsonSerializer.Deserialize<List<Subject>>(s);
+                        return JsonSerializer.Deserialize<List<Subject>>(result);
                     }
                     else
                     {

@@ -53,10 +53,10 @@ namespace TELRANOR.Core.Repository
             lstQuestion = new List<ATLQuestion>();
             
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 // Only the exact text "[]" counts as no records; whitespace or any other empty
                 // form goes on to deserialization.
@@ -76,14 +76,14 @@ namespace TELRANOR.Core.Repository
         }
         private async Task PostATLQuestionDataAsync(string uri,ATLQuestion question)
         {
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
                 var Content = new StringContent(JsonSerializer.Serialize(question), Encoding.UTF8, "application/json");
                 // The service is expected to answer with the text "true" or "false". Any other
                 // body makes Convert.ToBoolean throw, and that is logged with success left
                 // false, as SaveATLQuestion set it.
-                if (Convert.ToBoolean(await (await cnt.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
+                if (Convert.ToBoolean(await (await httpClient.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
                 {
                     success = true;
                 }
@@ -98,13 +98,13 @@ namespace TELRANOR.Core.Repository
 
         private async Task PutATLQuestionDataAsync(string uri, ATLQuestion question)
         {
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
                 var Content = new StringContent(JsonSerializer.Serialize(question), Encoding.UTF8, "application/json");
                 // This is sent with POST despite the method name, so the service must accept POST
                 // at this route.
-                if (Convert.ToBoolean(await (await cnt.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
+                if (Convert.ToBoolean(await (await httpClient.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
                 {
                     success = true;
                 }

@@ -36,9 +36,9 @@ namespace TELRANOR.Core.Repository
         {
 
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 // The reply must be "true" or "false"; any other text throws here and is only
                 // logged.

@@ -107,9 +107,9 @@ namespace TELRANOR.Core.Repository
             // The reset happens before the request so a failure returns an empty list rather than
             // stale titles.
             lstTitles = new List<ContentTitle>();
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {
@@ -133,10 +133,10 @@ namespace TELRANOR.Core.Repository
             
             string response = null;
             lstDBT = new List<DailyBrainTonic>();
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {
@@ -156,10 +156,10 @@ namespace TELRANOR.Core.Repository
 
             lstQuote = new List<Quote>();
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {
@@ -182,10 +182,10 @@ namespace TELRANOR.Core.Repository
         {
             lstContent = new List<Content>();
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {

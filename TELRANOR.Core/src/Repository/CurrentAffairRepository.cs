@@ -36,10 +36,10 @@ namespace TELRANOR.Core.Repository
         {
             lstAffairs = new List<CurrentAffair>();
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {
@@ -55,13 +55,13 @@ namespace TELRANOR.Core.Repository
         }
         private async Task PostCurrentAffairDataAsync(string uri,CurrentAffair affair )
         {
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
                 var Content = new StringContent(JsonSerializer.Serialize(affair), Encoding.UTF8, "application/json");
                 // The reply body must be exactly parseable as a boolean; anything else is logged
                 // and sets success to false.
-                if (Convert.ToBoolean(await(await cnt.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
+                if (Convert.ToBoolean(await(await httpClient.PostAsync(uri, Content)).Content.ReadAsStringAsync()))
                 {
                     success = true;
                 }

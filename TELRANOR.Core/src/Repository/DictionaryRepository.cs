@@ -30,9 +30,9 @@ namespace TELRANOR.Core.Repository
         {
             lstWords = new List<DictionaryWord>();
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 // A "[]" reply returns the freshly emptied list, so callers see an empty list, not
                 // null, for no words.

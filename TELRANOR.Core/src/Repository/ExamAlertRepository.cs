@@ -31,10 +31,10 @@ namespace TELRANOR.Core.Repository
             // alerts from an earlier call.
             lstExamAlert = new List<ExamAlert>();
             string response = null;
-            using var cnt = new HttpClient();
+            using var httpClient = new HttpClient();
             try
             {
-                var res = await cnt.GetAsync(uri);
+                var res = await httpClient.GetAsync(uri);
                 response = await res.Content.ReadAsStringAsync();
                 if (response == "[]")
                 {

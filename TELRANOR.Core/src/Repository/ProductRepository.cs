@@ -138,8 +138,8 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string v1 = JsonSerializer.Serialize(order);
-                    var content = new StringContent(v1, Encoding.UTF8, "application/json");
+                    string json = JsonSerializer.Serialize(order);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
                     var results = await response.Content.ReadAsStringAsync();
                     // Example: a body of "57" gives orderId 57. A body of "abc" throws
@@ -162,8 +162,8 @@ namespace TELRANOR.Core.Repository
             {
                 try
                 {
-                    string v1 = JsonSerializer.Serialize(order);
-                    var content = new StringContent(v1, Encoding.UTF8, "application/json");
+                    string json = JsonSerializer.Serialize(order);
+                    var content = new StringContent(json, Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
                     results = await response.Content.ReadAsStringAsync();
                     // Convert.ToBoolean accepts only "True" or "False", in any case and with

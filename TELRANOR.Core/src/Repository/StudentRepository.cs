@@ -1058,12 +1058,12 @@ namespace TELRANOR.Core.Repository
                     // The body is JSON encoded as UTF-8, with the content type application/json.
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleLocation), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Convert.ToBoolean accepts "true" or "false" in any letter case and with
                     // surrounding white space. Any other body, such as a JSON-quoted "\"true\"" or
                     // an error page, throws a FormatException. That exception is caught below and
                     // success is set to false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1096,10 +1096,10 @@ namespace TELRANOR.Core.Repository
                     // The body is JSON encoded as UTF-8, with the content type application/json.
                     StringContent content = new StringContent(JsonSerializer.Serialize(homeworkCompletionLog), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Same parse rule as the other helpers: any other body throws and sets
                     // success to false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1130,10 +1130,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1164,10 +1164,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(candidate), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Every Student update and the delete share this one success flag. Each call
                     // overwrites it, and a failure sets it to false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1198,9 +1198,9 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(homeworkCompletionLog), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Same parse rule: any other body throws and sets success to false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1231,9 +1231,9 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(student), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // Shared by all Student saves. A failed call sets the flag to false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1264,10 +1264,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1298,10 +1298,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(homework), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1332,8 +1332,8 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(lstStudent), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
-                    if (Convert.ToBoolean(repository))
+                    var result = await response.Content.ReadAsStringAsync();
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1364,10 +1364,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(lstAttendance), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // The whole list goes in one request, so the server gives one true or false
                     // answer for all the records together.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1398,10 +1398,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(mark), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1432,10 +1432,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(notice), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1466,10 +1466,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(notice), Encoding.UTF8, "application/json");
                     var response = await httpClient.PutAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1500,10 +1500,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(vehicleInfo), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }
@@ -1534,10 +1534,10 @@ namespace TELRANOR.Core.Repository
                 {
                     StringContent content = new StringContent(JsonSerializer.Serialize(assignment), Encoding.UTF8, "application/json");
                     var response = await httpClient.PostAsync(uri, content);
-                    var repository = await response.Content.ReadAsStringAsync();
+                    var result = await response.Content.ReadAsStringAsync();
                     // A body that is not a plain true or false throws, and success is set to
                     // false.
-                    if (Convert.ToBoolean(repository))
+                    if (Convert.ToBoolean(result))
                     {
                         success = true;
                     }

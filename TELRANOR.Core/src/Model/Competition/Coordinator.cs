@@ -44,7 +44,7 @@ namespace TELRANOR.Core.Model.Competition
         /// </summary>
         private async Task<List<Coordinator>> GetDataAsync(string uri)
         {
-            List<Coordinator> lstParticipantRole = new List<Coordinator>();
+            List<Coordinator> lstCoordinator = new List<Coordinator>();
             string content = null;
             using (HttpClient httpClient = new HttpClient())
             {
@@ -55,12 +55,12 @@ namespace TELRANOR.Core.Model.Competition
                     if (content != "[]")
                         return JsonSerializer.Deserialize<List<Coordinator>>(content);
                     else
-                        return lstParticipantRole;
+                        return lstCoordinator;
                 }
                 catch (Exception ex)
                 {
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
-                    return lstParticipantRole;
+                    return lstCoordinator;
                 }
             }
         }

@@ -128,7 +128,7 @@ namespace TELRANOR.Core.Model.Competition
         /// </summary>
         private async Task<List<Participant>> GetDataAsync(string uri)
         {
-            List<Participant> lstProject = new List<Participant>();
+            List<Participant> lstParticipant = new List<Participant>();
             string result = null;
             using (HttpClient _httpClient = new HttpClient())
             {
@@ -143,12 +143,12 @@ namespace TELRANOR.Core.Model.Competition
                         return JsonSerializer.Deserialize<List<Participant>>(result);
                     }
                     else
-                        return lstProject;
+                        return lstParticipant;
                 }
                 catch (Exception ex)
                 {
                     ExceptionLog.SaveErrorLog((ex.InnerException ?? ex).ToString());
-                    return lstProject;
+                    return lstParticipant;
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         /// <returns></returns>
         private async Task<List<Expert>> GetDataAsync(string uri)
         {
-            List<Expert> lstParticipantRole = new List<Expert>();
+            List<Expert> lstExpert = new List<Expert>();
 
             string data = null;
             try
@@ -55,14 +55,14 @@ namespace TELRANOR.Core.Model.ScienceExhibition
                     }
                     else
                     {
-                        return lstParticipantRole;
+                        return lstExpert;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ExceptionLog.SaveErrorLog(ex.InnerException?.ToString() ?? ex.ToString());
-                return lstParticipantRole;
+                return lstExpert;
             }
         }
     }

@@ -261,7 +261,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
         /// <returns></returns>
         private async Task<List<Participant>> GetDataAsync(string uri)
         {
-            List<Participant> lstProject = new List<Participant>();
+            List<Participant> lstParticipant = new List<Participant>();
 
             string data = null;
             try
@@ -281,14 +281,14 @@ namespace TELRANOR.Core.Model.ScienceExhibition
                     }
                     else
                     {
-                        return lstProject;
+                        return lstParticipant;
                     }
                 }
             }
             catch (Exception ex)
             {
                 ExceptionLog.SaveErrorLog(ex.InnerException?.ToString() ?? ex.ToString());
-                return lstProject;
+                return lstParticipant;
             }
         }
     }

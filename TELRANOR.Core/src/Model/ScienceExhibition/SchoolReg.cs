@@ -60,7 +60,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
             this.UdiseNo = udiseNo;
             this.SchoolLetterFileName = schoolLetterFileName;
             this.SchoolLetterFileData = fileData;
-            using (var httpConnect = new HttpClient())
+            using (var httpClient = new HttpClient())
             {
                 try
                 {
@@ -68,7 +68,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
                     // ProjectCount also go out with whatever values they hold at this point.
                     string req = JsonSerializer.Serialize(this);
                     var content = new StringContent(req, Encoding.UTF8, "application/json");
-                    var getRes = await httpConnect.PostAsync(Setting.apiURI + "ScienceExhibition/SaveSchool", content);
+                    var getRes = await httpClient.PostAsync(Setting.apiURI + "ScienceExhibition/SaveSchool", content);
                     var result = await getRes.Content.ReadAsStringAsync();
                     // Only "true" or "false" (any case, surrounding whitespace allowed) parse
                     // here. Any other body throws FormatException, which is caught below and
@@ -115,7 +115,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
             this.UdiseNo = udiseNo;
             this.SchoolLetterFileName = schoolLetterFileName;
             this.SchoolLetterFileData = fileData;
-            using (var httpConnect = new HttpClient())
+            using (var httpClient = new HttpClient())
             {
                 try
                 {
@@ -123,7 +123,7 @@ namespace TELRANOR.Core.Model.ScienceExhibition
                     // does not assign.
                     string req = JsonSerializer.Serialize(this);
                     var content = new StringContent(req, Encoding.UTF8, "application/json");
-                    var getRes = await httpConnect.PostAsync(Setting.apiURI + "VidnyanGanga/SaveSchool", content);
+                    var getRes = await httpClient.PostAsync(Setting.apiURI + "VidnyanGanga/SaveSchool", content);
                     var result = await getRes.Content.ReadAsStringAsync();
                     // Same parsing rule as Save: a body other than "true" or "false" ends in the
                     // catch block and returns false.
@@ -172,13 +172,13 @@ namespace TELRANOR.Core.Model.ScienceExhibition
             // The letter file name and file data are not assigned here. Whatever values the
             // instance already holds, possibly from an earlier Save, are serialized with the
             // update.
-            using (var httpConnect = new HttpClient())
+            using (var httpClient = new HttpClient())
             {
                 try
                 {
                     string req = JsonSerializer.Serialize(this);
                     var content = new StringContent(req, Encoding.UTF8, "application/json");
-                    var getRes = await httpConnect.PutAsync(Setting.apiURI + "ScienceExhibition/UpdateSchool", content);
+                    var getRes = await httpClient.PutAsync(Setting.apiURI + "ScienceExhibition/UpdateSchool", content);
                     var result = await getRes.Content.ReadAsStringAsync();
                     // A body that is not "true" or "false" throws and is reported as false through
                     // the catch block.
@@ -223,13 +223,13 @@ namespace TELRANOR.Core.Model.ScienceExhibition
 
             // As in Update, the letter fields keep their previous values on this instance and are
             // sent unchanged.
-            using (var httpConnect = new HttpClient())
+            using (var httpClient = new HttpClient())
             {
                 try
                 {
                     string req = JsonSerializer.Serialize(this);
                     var content = new StringContent(req, Encoding.UTF8, "application/json");
-                    var getRes = await httpConnect.PutAsync(Setting.apiURI + "VidnyanGanga/UpdateSchool", content);
+                    var getRes = await httpClient.PutAsync(Setting.apiURI + "VidnyanGanga/UpdateSchool", content);
                     var result = await getRes.Content.ReadAsStringAsync();
                     // Any body other than "true" or "false" is logged and reported as false.
                     if (Convert.ToBoolean(result))
@@ -300,11 +300,11 @@ namespace TELRANOR.Core.Model.ScienceExhibition
             List<SchoolReg> lstSchool = new List<SchoolReg>();
 
             string apiResponse = null;
-            using (var httpServers = new HttpClient())
+            using (var httpClient = new HttpClient())
             {
                 try
                 {
-                    var initialResponse = await httpServers.GetAsync(uri);
+                    var initialResponse = await httpClient.GetAsync(uri);
                     apiResponse = await initialResponse.Content.ReadAsStringAsync();
                     // This is an exact text match. An empty array written with whitespace, such as
                     // "[ ]", goes to Deserialize instead and still yields an empty list, but
