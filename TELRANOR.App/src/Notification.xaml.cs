@@ -21,8 +21,8 @@ public partial class Notification : ContentPage
 			// Reloads the list every time the page appears, so returning to it shows fresh
 			// messages. Any failure, including no signed-in member, is logged and the old list
 			// stays.
-			var msg = new NotificationService().GetMemberNotification(App.Member.SecurityKey);
-            cvNotification.ItemsSource = msg;
+			var notifications = new NotificationService().GetMemberNotification(App.Member.SecurityKey);
+            cvNotification.ItemsSource = notifications;
 		}
 		catch (Exception ex)
 		{

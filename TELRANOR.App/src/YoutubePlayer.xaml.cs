@@ -33,22 +33,22 @@ public partial class YoutubePlayer : ContentPage
         //Instance of YouTube Client
         var youtube = new YoutubeClient();
         //GetAsync Video
-        var conVideo = await youtube.Videos.GetAsync(contentLink);
+        var video = await youtube.Videos.GetAsync(contentLink);
 
         //GetAsync with Manifest
         var streamManifest = await youtube.Videos.Streams.GetManifestAsync(contentLink);
 
         //Assign highest video quality to a variable
-        var stramInfo = streamManifest.GetMuxedStreams().GetWithHighestVideoQuality();
+        var streamInfo = streamManifest.GetMuxedStreams().GetWithHighestVideoQuality();
 
-        //Chexk Stram Info
-        if (stramInfo != null)
+        //Chexk Stream Info
+        if (streamInfo != null)
         {
-            //GetAsync StramInfo
-            await youtube.Videos.Streams.GetAsync(stramInfo);
+            //GetAsync StreamInfo
+            await youtube.Videos.Streams.GetAsync(streamInfo);
             // Only muxed streams carry audio and video together, which a single MediaElement
             // source needs.
-            vpYoutube.Source = stramInfo.Url;   //Assign Url to Source
+            vpYoutube.Source = streamInfo.Url;   //Assign Url to Source
         }
         }
         catch (Exception)

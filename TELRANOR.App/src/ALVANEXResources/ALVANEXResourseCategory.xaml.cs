@@ -53,9 +53,9 @@ public partial class ALVANEXResourseCategory : ContentPage
     private async void cvCategory_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         // Null when the selection is cleared; nothing is pushed then.
-        var catList = e.CurrentSelection.FirstOrDefault() as ResourseCategory;
-        if (catList == null)
+        var selectedCategory = e.CurrentSelection.FirstOrDefault() as ResourseCategory;
+        if (selectedCategory == null)
             return;
-        await Navigation.PushAsync(new ALVANEXResourseContent(catList));
+        await Navigation.PushAsync(new ALVANEXResourseContent(selectedCategory));
     }
 }

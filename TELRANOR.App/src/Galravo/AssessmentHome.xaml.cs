@@ -255,8 +255,8 @@ public partial class AssessmentHome : ContentPage
     private void DisplayItems()
     {
         cvGalravoLevel.ItemsSource = null;
-        var cnt = onePageItems;
-        if (lstDisplayLevel.Count <= cnt)
+        var itemsToDisplay = onePageItems;
+        if (lstDisplayLevel.Count <= itemsToDisplay)
         {
             slPaging.IsVisible = false;
             cvGalravoLevel.ItemsSource = lstDisplayLevel;
@@ -278,10 +278,10 @@ public partial class AssessmentHome : ContentPage
         if (displyItemTo >= lstDisplayLevel.Count)
         {
             btnNext.IsEnabled = false;
-            // On the last partial page cnt becomes the real item count, e.g. 20 items on page
-            // three: to=27, cnt = 20 - (27 - 9) = 2, so items 18 and 19 are shown and to is
-            // clamped to 20.
-            cnt = lstDisplayLevel.Count - (displyItemTo - cnt);
+            // On the last partial page itemsToDisplay becomes the real item count, e.g. 20 items
+            // on page three: to=27, itemsToDisplay = 20 - (27 - 9) = 2, so items 18 and 19 are
+            // shown and to is clamped to 20.
+            itemsToDisplay = lstDisplayLevel.Count - (displyItemTo - itemsToDisplay);
 
             displyItemTo = lstDisplayLevel.Count;
         }
@@ -295,10 +295,10 @@ public partial class AssessmentHome : ContentPage
         // Guards GetRange against a window left over from another filter; if the window falls
         // outside the list the whole list is shown unpaged.
         if (displyItemFrom >= 0 && displyItemFrom < lstDisplayLevel.Count &&
-        cnt >= 0 && displyItemFrom + cnt <= lstDisplayLevel.Count)
+        itemsToDisplay >= 0 && displyItemFrom + itemsToDisplay <= lstDisplayLevel.Count)
         {
-            var r = lstDisplayLevel.GetRange(displyItemFrom, cnt);
-            cvGalravoLevel.ItemsSource = r;
+            var pageLevels = lstDisplayLevel.GetRange(displyItemFrom, itemsToDisplay);
+            cvGalravoLevel.ItemsSource = pageLevels;
         }
         else
         {
@@ -311,11 +311,11 @@ public partial class AssessmentHome : ContentPage
         displyItemFrom = displyItemFrom - onePageItems;
         // Going back from a clamped last page must drop only the partial remainder, e.g. to=20
         // gives remainder 2 and to returns to 18; a full page end like 18 drops by 9.
-        int namjam = displyItemTo % onePageItems;
-        if (namjam == 0)
+        int remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
             displyItemTo = displyItemTo - onePageItems;
         else
-            displyItemTo = displyItemTo - namjam;
+            displyItemTo = displyItemTo - remainder;
 
         DisplayItems();
     }

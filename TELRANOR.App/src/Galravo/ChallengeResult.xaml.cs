@@ -31,12 +31,12 @@ public partial class ChallengeResult : ContentPage
             // The source is set before the loop, so the item flags and image paths change after
             // binding and only show if the model raises change notifications.
             cvQuestion.ItemsSource = lstQuestion;
-            int m = 0;
+            int totalPoints = 0;
             foreach (TeacherChallengeQuestion que in lstQuestion)
             {
                 // Total adds each question's marks and time bonus, e.g. marks 4 plus bonus 2 and
                 // marks 0 plus bonus 1 gives 7.
-                m = m + que.Marks + que.TimeBonus;
+                totalPoints = totalPoints + que.Marks + que.TimeBonus;
                 // Only an empty string counts as no image; a null name is prefixed and flagged as
                 // available.
                 if (que.QuestionImageName != "")
@@ -75,7 +75,7 @@ public partial class ChallengeResult : ContentPage
                 else
                     que.IsOption4ImageAvailable = false;
             }
-            lblMarks.Text = "Total Earn Points: " + m.ToString();
+            lblMarks.Text = "Total Earn Points: " + totalPoints.ToString();
         }
         catch (Exception ex)
         {

@@ -14,15 +14,15 @@ public partial class ChapterLevelScoreReport : ContentPage
 	/// <summary>
 	/// Colors repeat in a cycle of 20, so levels 20 apart share a chart color.
 	/// </summary>
-	Student selectedtstudent = new Student();
+	Student selectedStudent = new Student();
 	List<UserLevel> lstUserLevel = new List<UserLevel>();
 	List<Color> myList = new List<Color>();
 	SyllabusChapter selectedChapter = new SyllabusChapter();
-	public ChapterLevelScoreReport(Student selectedtstudent,SyllabusChapter chapter)
+	public ChapterLevelScoreReport(Student selectedStudent,SyllabusChapter chapter)
 	{
 		InitializeComponent();
 		selectedChapter=chapter;
-        this.selectedtstudent = selectedtstudent;
+        this.selectedStudent = selectedStudent;
        
         myList.Add(Colors.DeepPink);
         myList.Add(Colors.DeepSkyBlue);
@@ -86,7 +86,7 @@ public partial class ChapterLevelScoreReport : ContentPage
             lblChapterName.Text = "Chapter Name: " + selectedChapter.ChapterName;
             // The load repeats on every appearance, so returning from a modal assessment refreshes
             // the scores.
-            lstUserLevel = await new UserLevel().GetLevelScoreByChapterId(App.Member.SecurityKey, selectedtstudent.StudentId, selectedChapter.ChapterId);
+            lstUserLevel = await new UserLevel().GetLevelScoreByChapterId(App.Member.SecurityKey, selectedStudent.StudentId, selectedChapter.ChapterId);
 
             cvLevel.ItemsSource = lstUserLevel;
             // The list sits inside a ScrollView, so it is sized to fit every row at 80 units each

@@ -6,14 +6,14 @@ namespace TELRANOR.App.Views.Galravo;
 
 public partial class ChapterList : ContentPage
 {
-    Student selectedtstudent = new Student();
+    Student selectedStudent = new Student();
     List<SyllabusChapter> lstChapter = new List<SyllabusChapter>();
     SyllabusChapter chapter = new SyllabusChapter();
     Subject subject = new Subject();
-    public ChapterList(Student selectedtstudent, Subject subject)
+    public ChapterList(Student selectedStudent, Subject subject)
     {
         InitializeComponent();
-        this.selectedtstudent = selectedtstudent;
+        this.selectedStudent = selectedStudent;
         this.subject = subject;
     }
 
@@ -23,7 +23,7 @@ public partial class ChapterList : ContentPage
         lblSubject.Text = "Subject: "+subject.SubjectName;
         // This runs on every appearance, so coming back from the score report fetches the counts
         // again and replaces the whole list.
-        lstChapter = await chapter.GetSubjectwiseChapterStatus(App.Member.SecurityKey,subject.SubjectId, selectedtstudent.StudentId);
+        lstChapter = await chapter.GetSubjectwiseChapterStatus(App.Member.SecurityKey,subject.SubjectId, selectedStudent.StudentId);
         cvChapterList.ItemsSource = lstChapter;
     }
 
@@ -37,7 +37,7 @@ public partial class ChapterList : ContentPage
         // The chapter list rows carry no subject of their own, so this page's subject is attached
         // to the chosen chapter before it goes to the score report.
         selected.Subject = subject;
-        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent, selected));
+        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedStudent, selected));
 
     }
 }

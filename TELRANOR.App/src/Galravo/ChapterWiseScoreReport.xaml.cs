@@ -5,15 +5,15 @@ namespace TELRANOR.App.Views.Galravo;
 
 public partial class ChapterWiseScoreReport : ContentPage
 {
-    Student selectedtstudent = new Student();
+    Student selectedStudent = new Student();
     List<SyllabusChapter> lstChapter = new List<SyllabusChapter>();
     SyllabusChapter chapter = new SyllabusChapter();
     Subject subject = new Subject();
 
-    public ChapterWiseScoreReport(Student selectedtstudent, Subject subject)
+    public ChapterWiseScoreReport(Student selectedStudent, Subject subject)
     {
         InitializeComponent();
-        this.selectedtstudent = selectedtstudent;
+        this.selectedStudent = selectedStudent;
         this.subject= subject;
     }
 
@@ -24,7 +24,7 @@ public partial class ChapterWiseScoreReport : ContentPage
 
         // Runs on every appearance, including returning from the detail page, so scores are
         // fetched again each time.
-        lstChapter = await chapter.GetChapterScoreBySubjectId(App.Member.SecurityKey, selectedtstudent.StudentId, subject.SubjectId);
+        lstChapter = await chapter.GetChapterScoreBySubjectId(App.Member.SecurityKey, selectedStudent.StudentId, subject.SubjectId);
         cvChapterList.ItemsSource = lstChapter;
     }
 
@@ -41,7 +41,7 @@ public partial class ChapterWiseScoreReport : ContentPage
         // The detail page reads the subject from the chapter.
         stChapter.Subject = subject;
 
-        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent,stChapter));
+        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedStudent,stChapter));
        
     }
 }

@@ -44,9 +44,9 @@ public partial class ClassGalravoRank : ContentPage
 
     private void DisplayItems()
     {
-		int n = onePageItems;
+		int itemsToDisplay = onePageItems;
         // Six or fewer students need no paging, so the range logic below is skipped.
-        if (lstUserLevel.Count <= n)
+        if (lstUserLevel.Count <= itemsToDisplay)
         {
             slPaging.IsVisible = false;
             cvStudents.ItemsSource= lstUserLevel;
@@ -68,8 +68,8 @@ public partial class ClassGalravoRank : ContentPage
 		{
 			btnNext.IsEnabled = false;
 			// On the last page the window is shortened to what remains: with 14 students, from 12
-			// to 18 gives n = 14 - (18 - 6) = 2 and the label reads "From 13 to 14".
-			n = lstUserLevel.Count - (displyItemTo - n);
+			// to 18 gives itemsToDisplay = 14 - (18 - 6) = 2 and the label reads "From 13 to 14".
+			itemsToDisplay = lstUserLevel.Count - (displyItemTo - itemsToDisplay);
 			displyItemTo = lstUserLevel.Count;
 		}
 		else
@@ -82,9 +82,9 @@ public partial class ClassGalravoRank : ContentPage
 		cvStudents.ItemsSource = null;
 		// Falls back to the whole list rather than letting GetRange throw on an out-of-range
 		// window.
-		if (displyItemFrom>=0 && displyItemFrom<lstUserLevel.Count && n>=0 && displyItemFrom+n<=lstUserLevel.Count)
+		if (displyItemFrom>=0 && displyItemFrom<lstUserLevel.Count && itemsToDisplay>=0 && displyItemFrom+itemsToDisplay<=lstUserLevel.Count)
 		{
-            List<UserLevel> displyList = lstUserLevel.GetRange(displyItemFrom, n);
+            List<UserLevel> displyList = lstUserLevel.GetRange(displyItemFrom, itemsToDisplay);
             cvStudents.ItemsSource = displyList;
         }
 		else
@@ -131,14 +131,14 @@ public partial class ClassGalravoRank : ContentPage
 		displyItemFrom-=onePageItems;
 		// Undoes a shortened last page: displyItemTo 14 drops by 14 % 6 = 2 back to 12, so from/to
 		// stay six apart and Next works again.
-		int numberCk = displyItemTo % onePageItems;
-		if(numberCk==0)
+		int remainder = displyItemTo % onePageItems;
+		if(remainder==0)
 		{
             displyItemTo -= onePageItems;
         }
 		else
 		{
-			displyItemTo-=numberCk;
+			displyItemTo-=remainder;
 		}
         DisplayItems();
     }

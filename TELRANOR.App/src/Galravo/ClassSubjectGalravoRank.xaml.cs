@@ -117,8 +117,8 @@ public partial class ClassSubjectGalravoRank : ContentPage
         if (displyItemFrom >= 0 && displyItemFrom < lstUserLevel.Count &&
             takeitems >= 0 && (displyItemFrom + takeitems) <= lstUserLevel.Count)
         {
-            List<Core.Model.Galravo.UserLevel> lstTodayAttendanceList = lstUserLevel.GetRange(displyItemFrom, takeitems);
-            cvStudents.ItemsSource = lstTodayAttendanceList;
+            List<Core.Model.Galravo.UserLevel> pageUserLevels = lstUserLevel.GetRange(displyItemFrom, takeitems);
+            cvStudents.ItemsSource = pageUserLevels;
         }
         else
         {
@@ -168,14 +168,14 @@ public partial class ClassSubjectGalravoRank : ContentPage
         displyItemFrom -= onePageItems;
         // The end index is clamped to the count on the last page, so it may not be a multiple of
         // the page size. With 14 items, to=14 gives 14 % 6 = 2, stepping back to 12 rather than 8.
-        var page = displyItemTo % onePageItems;
-        if (page == 0)
+        var remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= page;
+            displyItemTo -= remainder;
         }
         DisplayItems();
     }

@@ -75,50 +75,50 @@ public partial class NewTeacherChallengePage : ContentPage
     /// </summary>
     private void CheckBox_CheckChanged(object sender, EventArgs e)
     {
-        var pp = (sender as InputKit.Shared.Controls.CheckBox);
-            long ChapterId = Convert.ToInt64((pp.CommandParameter).ToString());
+        var checkBox = (sender as InputKit.Shared.Controls.CheckBox);
+            long ChapterId = Convert.ToInt64((checkBox.CommandParameter).ToString());
             for (int i = 0; i < lstChapter.Count; i++)
             {
                 if (lstChapter[i].ChapterId == ChapterId)
                 {
-                    lstChapter[i].IsChecked = pp.IsChecked;
+                    lstChapter[i].IsChecked = checkBox.IsChecked;
                 }
             }
     }
 
     private async void btnLearnedChapers_Clicked(object sender, EventArgs e)
     {
-        TeacherChallenge t = new TeacherChallenge();
-        t.lstChapter = new List<SyllabusChapter>();
+        TeacherChallenge challenge = new TeacherChallenge();
+        challenge.lstChapter = new List<SyllabusChapter>();
         foreach (var item in lstChapter)
         {
             if (item.IsChecked)
             {
-                t.lstChapter.Add(item);
+                challenge.lstChapter.Add(item);
             }
         }
-        if (t.lstChapter.Count > 0)
+        if (challenge.lstChapter.Count > 0)
         {
             if (pickBoard.SelectedIndex == -1 || pickMedium.SelectedIndex == -1 || pickStandard.SelectedIndex == -1 || pickSubject.SelectedIndex == -1)
             {
                 await DisplayAlert(Setting.ProductName, "Please select board, medium, standard and subject.", "OK");
                 return;
             }
-            t.Student = new Student();
-            t.Student.StudentId = App.Member.SelectedStudent.StudentId;
-            t.Standard = new SchoolClass();
-            t.Standard.ClassId = lstSchool[0].lstClass[pickStandard.SelectedIndex].ClassId;
-            t.Subject = new Subject();
-            t.Subject.SubjectId = lstSubject[pickSubject.SelectedIndex].SubjectId;
-            t.Board = new SchoolBoard();
-            t.Board.BoardId = lstSchool[0].lstBoard[pickBoard.SelectedIndex].BoardId;
-            t.LearningMedium = new LearningMedium();
-            t.LearningMedium.LearningMediumId = lstSchool[0].lstLearningMedium[pickMedium.SelectedIndex].LearningMediumId;
+            challenge.Student = new Student();
+            challenge.Student.StudentId = App.Member.SelectedStudent.StudentId;
+            challenge.Standard = new SchoolClass();
+            challenge.Standard.ClassId = lstSchool[0].lstClass[pickStandard.SelectedIndex].ClassId;
+            challenge.Subject = new Subject();
+            challenge.Subject.SubjectId = lstSubject[pickSubject.SelectedIndex].SubjectId;
+            challenge.Board = new SchoolBoard();
+            challenge.Board.BoardId = lstSchool[0].lstBoard[pickBoard.SelectedIndex].BoardId;
+            challenge.LearningMedium = new LearningMedium();
+            challenge.LearningMedium.LearningMediumId = lstSchool[0].lstLearningMedium[pickMedium.SelectedIndex].LearningMediumId;
             // The button is off while the save is pending so a second tap cannot post the same
             // challenge twice.
             btnTeacherChallenge.IsEnabled = false;
-            t.SecurityKey = App.Member.SecurityKey;
-            var IsSave = await t.Save(t);
+            challenge.SecurityKey = App.Member.SecurityKey;
+            var IsSave = await challenge.Save(challenge);
             btnTeacherChallenge.IsEnabled = true;
             // When the save fails, the page stays as it is and shows no message.
             if (IsSave)

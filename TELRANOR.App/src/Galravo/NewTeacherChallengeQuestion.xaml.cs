@@ -128,110 +128,110 @@ public partial class NewTeacherChallengeQuestion : ContentPage
                 // is re-enabled on both result paths.
                 btnSubmit.IsEnabled = false;
                 bool res = false;
-                TeacherChallengeQuestion _PracQue = new TeacherChallengeQuestion();
-                _PracQue.TeacherChallenge = new TeacherChallenge();
-                _PracQue.SecurityKey = App.Member.SecurityKey;
-                _PracQue.TeacherChallenge.TeacherChallengeId = selectedAssignmentChallange.TeacherChallengeId;
-                _PracQue.Chapter = new Core.Model.SyllabusChapter();
-                _PracQue.Chapter.ChapterId = selectedAssignmentChallange.lstChapter[pickChapter.SelectedIndex].ChapterId;
-                _PracQue.QuestionText = txtQuestion.Text;
-                _PracQue.Option1Text = txtOption1.Text;
-                _PracQue.Option2Text = txtOption2.Text;
-                _PracQue.Option3Text = txtOption3.Text;
-                _PracQue.Option4Text = txtOption4.Text;
-                _PracQue.CorrectAnsOption = Convert.ToInt32(txtAnsOption.Text);
-                _PracQue.Marks = Convert.ToInt32(txtMarks.Text);
+                TeacherChallengeQuestion newQuestion = new TeacherChallengeQuestion();
+                newQuestion.TeacherChallenge = new TeacherChallenge();
+                newQuestion.SecurityKey = App.Member.SecurityKey;
+                newQuestion.TeacherChallenge.TeacherChallengeId = selectedAssignmentChallange.TeacherChallengeId;
+                newQuestion.Chapter = new Core.Model.SyllabusChapter();
+                newQuestion.Chapter.ChapterId = selectedAssignmentChallange.lstChapter[pickChapter.SelectedIndex].ChapterId;
+                newQuestion.QuestionText = txtQuestion.Text;
+                newQuestion.Option1Text = txtOption1.Text;
+                newQuestion.Option2Text = txtOption2.Text;
+                newQuestion.Option3Text = txtOption3.Text;
+                newQuestion.Option4Text = txtOption4.Text;
+                newQuestion.CorrectAnsOption = Convert.ToInt32(txtAnsOption.Text);
+                newQuestion.Marks = Convert.ToInt32(txtMarks.Text);
                 if (QuestionImagePath != "")
                 {
                     // Upload names are made unique by the current Unix time in milliseconds, e.g.
                     // "pq_1700000000000.jpg"; the prefix tells the question image apart from
                     // option images picked in the same millisecond.
-                    _PracQue.QuestionImageName = string.Format("pq_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
-                    _PracQue.QuestionImageData = File.ReadAllBytes(QuestionImagePath);
+                    newQuestion.QuestionImageName = string.Format("pq_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
+                    newQuestion.QuestionImageData = File.ReadAllBytes(QuestionImagePath);
                 }
                 else
                 {
                     if (selectedQuestion == null)
-                        _PracQue.QuestionImageName = "";
+                        newQuestion.QuestionImageName = "";
                     else if (selectedQuestion.QuestionImageName == "")
-                        _PracQue.QuestionImageName = "";
+                        newQuestion.QuestionImageName = "";
                     else
-                        _PracQue.QuestionImageName = Path.GetFileName(selectedQuestion.QuestionImageName);
+                        newQuestion.QuestionImageName = Path.GetFileName(selectedQuestion.QuestionImageName);
                 }
                 if (Option1ImagePath != "")
                 {
-                    _PracQue.Option1ImageName = string.Format("pqop1_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
-                    _PracQue.Option1ImageData = File.ReadAllBytes(Option1ImagePath);
+                    newQuestion.Option1ImageName = string.Format("pqop1_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
+                    newQuestion.Option1ImageData = File.ReadAllBytes(Option1ImagePath);
                 }
                 else
                 {
                     if (selectedQuestion == null)
-                        _PracQue.Option1ImageName = "";
+                        newQuestion.Option1ImageName = "";
                     else if (selectedQuestion.Option1ImageName == "")
-                        _PracQue.Option1ImageName = "";
+                        newQuestion.Option1ImageName = "";
                     else
-                        _PracQue.Option1ImageName = Path.GetFileName(selectedQuestion.Option1ImageName);
+                        newQuestion.Option1ImageName = Path.GetFileName(selectedQuestion.Option1ImageName);
                 }
                 if (Option2ImagePath != "")
                 {
-                    _PracQue.Option2ImageName = string.Format("pqop2_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
-                    _PracQue.Option2ImageData = File.ReadAllBytes(Option2ImagePath);
+                    newQuestion.Option2ImageName = string.Format("pqop2_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
+                    newQuestion.Option2ImageData = File.ReadAllBytes(Option2ImagePath);
                 }
                 else
                 {
                     if (selectedQuestion == null)
-                        _PracQue.Option2ImageName = "";
+                        newQuestion.Option2ImageName = "";
                     else if (selectedQuestion.Option2ImageName == "")
-                        _PracQue.Option2ImageName = "";
+                        newQuestion.Option2ImageName = "";
                     else
-                        _PracQue.Option2ImageName = Path.GetFileName(selectedQuestion.Option2ImageName);
+                        newQuestion.Option2ImageName = Path.GetFileName(selectedQuestion.Option2ImageName);
                 }
                 if (Option3ImagePath != "")
                 {
-                    _PracQue.Option3ImageName = string.Format("pqop3_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
-                    _PracQue.Option3ImageData = File.ReadAllBytes(Option3ImagePath);
+                    newQuestion.Option3ImageName = string.Format("pqop3_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
+                    newQuestion.Option3ImageData = File.ReadAllBytes(Option3ImagePath);
                 }
                 else
                 {
                     if (selectedQuestion == null)
-                        _PracQue.Option3ImageName = "";
+                        newQuestion.Option3ImageName = "";
                     else if (selectedQuestion.Option3ImageName == "")
-                        _PracQue.Option3ImageName = "";
+                        newQuestion.Option3ImageName = "";
                     else
-                        _PracQue.Option3ImageName = Path.GetFileName(selectedQuestion.Option3ImageName);
+                        newQuestion.Option3ImageName = Path.GetFileName(selectedQuestion.Option3ImageName);
                 }
                 if (Option4ImagePath != "")
                 {
-                    _PracQue.Option4ImageName = string.Format("pqop4_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
-                    _PracQue.Option4ImageData = File.ReadAllBytes(Option4ImagePath);
+                    newQuestion.Option4ImageName = string.Format("pqop4_{0}.jpg", DateTimeOffset.Now.ToUnixTimeMilliseconds());
+                    newQuestion.Option4ImageData = File.ReadAllBytes(Option4ImagePath);
                 }
                 else
                 {
                     if (selectedQuestion == null)
-                        _PracQue.Option4ImageName = "";
+                        newQuestion.Option4ImageName = "";
                     else if (selectedQuestion.Option4ImageName == "")
-                        _PracQue.Option4ImageName = "";
+                        newQuestion.Option4ImageName = "";
                     else
-                        _PracQue.Option4ImageName = Path.GetFileName(selectedQuestion.Option4ImageName);
+                        newQuestion.Option4ImageName = Path.GetFileName(selectedQuestion.Option4ImageName);
                 }
 
                 // Edit mode keeps the original question number and id so the server updates the
                 // existing record rather than adding a new one.
                 if (selectedQuestion != null)
                 {
-                    _PracQue.QuestionNo = selectedQuestion.QuestionNo;
-                    _PracQue.Marks = _PracQue.Marks;
-                    _PracQue.TcQuestionId = selectedQuestion.TcQuestionId;
-                    _PracQue.SecurityKey = App.Member.SecurityKey;
-                    res = await _PracQue.UpdateChallengeQuestion(_PracQue);
+                    newQuestion.QuestionNo = selectedQuestion.QuestionNo;
+                    newQuestion.Marks = newQuestion.Marks;
+                    newQuestion.TcQuestionId = selectedQuestion.TcQuestionId;
+                    newQuestion.SecurityKey = App.Member.SecurityKey;
+                    res = await newQuestion.UpdateChallengeQuestion(newQuestion);
                 }
                 else
                 {
                     // New questions are numbered after the ones already in the list; this assumes
                     // numbers run 1..Count with no gaps.
-                    _PracQue.QuestionNo = lstAssignmentQuestion.Count + 1;
-                    _PracQue.SecurityKey = App.Member.SecurityKey;
-                    res = await _PracQue.SaveTeacherChallengeQuestion(_PracQue);
+                    newQuestion.QuestionNo = lstAssignmentQuestion.Count + 1;
+                    newQuestion.SecurityKey = App.Member.SecurityKey;
+                    res = await newQuestion.SaveTeacherChallengeQuestion(newQuestion);
                 }
                 if (res == true)
                 {

@@ -11,11 +11,11 @@ namespace TELRANOR.App.Views.Galravo;
 /// </summary>
 public partial class ReportCard : ContentPage
 {
-    Student selectedtstudent = new Student();
-    public ReportCard(Student selectedtstudent,bool isTeacherLogin)
+    Student selectedStudent = new Student();
+    public ReportCard(Student selectedStudent,bool isTeacherLogin)
     {
         InitializeComponent();
-        this.selectedtstudent = selectedtstudent;       
+        this.selectedStudent = selectedStudent;       
     }
     protected override async void OnAppearing()
     {
@@ -24,8 +24,8 @@ public partial class ReportCard : ContentPage
 		{
             // Every field below reads only the first dashboard row; an empty list throws here, the
             // catch logs it and the labels keep their previous text.
-            List<ReportCardDashboard> DasboardResult = await new ReportCardDashboard().GetReportCard(App.Member.SecurityKey, selectedtstudent.StudentId);
-            lblStudentNameValue.Text = selectedtstudent.FullName;
+            List<ReportCardDashboard> DasboardResult = await new ReportCardDashboard().GetReportCard(App.Member.SecurityKey, selectedStudent.StudentId);
+            lblStudentNameValue.Text = selectedStudent.FullName;
             lblSubscribedServiceValue.Text = DasboardResult[0].StandandName +" ("+ DasboardResult[0].Medium +")";
 
             // An empty OrderDate falls back to GalravoDate; a null OrderDate is not empty, so it
@@ -69,7 +69,7 @@ public partial class ReportCard : ContentPage
             Subject subject= new Subject();
 
            // The subject scores are fetched on every appearance.
-           List<Subject> SubjectlistResultComplete = await subject.GetSubjectScore(App.Member.SecurityKey, selectedtstudent.StudentId);
+           List<Subject> SubjectlistResultComplete = await subject.GetSubjectScore(App.Member.SecurityKey, selectedStudent.StudentId);
 
         }
         catch (Exception ex)
@@ -85,7 +85,7 @@ public partial class ReportCard : ContentPage
     /// </summary>
     private async void btnWeakness_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new WeaknessReport(selectedtstudent));
+        await Navigation.PushAsync(new WeaknessReport(selectedStudent));
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ public partial class ReportCard : ContentPage
     /// </summary>
     private async void btnStrength_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new StrengthReport(selectedtstudent));
+        await Navigation.PushAsync(new StrengthReport(selectedStudent));
     }
 
     /// <summary>
@@ -101,6 +101,6 @@ public partial class ReportCard : ContentPage
     /// </summary>
     private async void btnsubjectScore_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new SubjectScore(selectedtstudent));
+        await Navigation.PushAsync(new SubjectScore(selectedStudent));
     }
 }

@@ -35,12 +35,12 @@ public partial class RevisionTestAnswersheetPage : ContentPage
 			lblChapterName.Text = "Chapter:" + selectedTest.ChapterNames;
 			//get question and its result
 			lstQuestion = await new TELRANOR.Core.Model.ChapterQuestion().GetRevisionTestResult(App.Member.SecurityKey,selectedTest.RevisionTestId);
-			int cOrrect = 0;
+			int correctCount = 0;
 			foreach (var question in lstQuestion)
 			{
 				if(question.IsCorrect)
 				{
-					cOrrect++;
+					correctCount++;
 				}
 				// An empty image name means the item has no image and only its flag is cleared. A
 				// non-empty name is turned into a full path by prefixing the GalravoImage base.
@@ -92,7 +92,7 @@ public partial class RevisionTestAnswersheetPage : ContentPage
 			}
 			// Uses double arithmetic so the percentage is not cut to a whole number. For example,
 			// 7 correct out of 9 shows "7 (77.78%)".
-			lblCorrectAns.Text = "Correct Answers: " + cOrrect.ToString() + " (" + (100.0 * cOrrect / lstQuestion.Count).ToString("F2") + "%)";
+			lblCorrectAns.Text = "Correct Answers: " + correctCount.ToString() + " (" + (100.0 * correctCount / lstQuestion.Count).ToString("F2") + "%)";
 			// The first question has no previous one, so Back starts disabled.
 			if (currentQueIndex == 0)
 			{

@@ -49,7 +49,7 @@ public partial class RevisionTestReportPage : ContentPage
 
 	private void DisplayItems()
 	{
-		int n = onePageItems;
+		int itemsToDisplay = onePageItems;
 
 		if(lstRevisionTest.Count <= onePageItems)
 		{
@@ -71,9 +71,9 @@ public partial class RevisionTestReportPage : ContentPage
 			if(displyItemTo >= lstRevisionTest.Count)
 			{
 				btnNext.IsEnabled = false;
-				// When the last page is partial, n shrinks to the leftover count, e.g. 14 items,
-				// To=18: n = 14 - (18 - 6) = 2, and To is clamped to 14.
-				n = lstRevisionTest.Count - (displyItemTo - n);
+				// When the last page is partial, itemsToDisplay shrinks to the leftover count, e.g.
+				// 14 items, To=18: itemsToDisplay = 14 - (18 - 6) = 2, and To is clamped to 14.
+				itemsToDisplay = lstRevisionTest.Count - (displyItemTo - itemsToDisplay);
 				displyItemTo = lstRevisionTest.Count;
 			}
 			else
@@ -89,9 +89,9 @@ public partial class RevisionTestReportPage : ContentPage
 			
 			// Guards GetRange against an out-of-range window; on failure the whole list is shown
 			// instead of throwing.
-			if (displyItemFrom >= 0 && displyItemFrom < lstRevisionTest.Count && n >= 0 && displyItemFrom + n <= lstRevisionTest.Count)
+			if (displyItemFrom >= 0 && displyItemFrom < lstRevisionTest.Count && itemsToDisplay >= 0 && displyItemFrom + itemsToDisplay <= lstRevisionTest.Count)
 			{
-				List<RevisionTest> lstRevisionTestPage = lstRevisionTest.GetRange(displyItemFrom, n);
+				List<RevisionTest> lstRevisionTestPage = lstRevisionTest.GetRange(displyItemFrom, itemsToDisplay);
 				cvRevisionTest.ItemsSource = lstRevisionTestPage;
 			}
 			else
@@ -106,14 +106,14 @@ public partial class RevisionTestReportPage : ContentPage
 		displyItemFrom = displyItemFrom - onePageItems;
 		// Back must undo a clamped To: with To=14, 14 % 6 = 2 returns To to 12; a full page steps
 		// back by six.
-		var n = displyItemTo % onePageItems;
-		if(n == 0)
+		var remainder = displyItemTo % onePageItems;
+		if(remainder == 0)
 		{
 			displyItemTo = displyItemTo - onePageItems;
 		}
 		else
 		{
-            displyItemTo = displyItemTo - n;
+            displyItemTo = displyItemTo - remainder;
         }
 		DisplayItems();
 	}

@@ -142,14 +142,14 @@ public partial class SchoolRank : ContentPage
         // A short last page leaves displyItemTo off a multiple of six; stepping back by the
         // remainder restores the boundary. Example: 14 % 6 = 2, so 14 becomes 12 and the range
         // returns to 6..12.
-        int OneItemtoDisplay = displyItemTo % onePageItems;
-        if (OneItemtoDisplay == 0)
+        int remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= OneItemtoDisplay;
+            displyItemTo -= remainder;
         }
 
         DisplayItems();

@@ -11,16 +11,16 @@ namespace TELRANOR.App.Views.Galravo;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class StrengthReport 
 {
-    Student selectedtstudent = new Student();
+    Student selectedStudent = new Student();
     List<Core.Model.SyllabusChapter> lstChapter = new List<SyllabusChapter>();
     SyllabusChapter chapter = new SyllabusChapter();
 
     List<Core.Model.Subject> lstSubject = new List<Subject>();
     Subject subject = new Subject();
-    public StrengthReport(Student selectedtstudent)
+    public StrengthReport(Student selectedStudent)
 	{
 		InitializeComponent();
-        this.selectedtstudent = selectedtstudent;
+        this.selectedStudent = selectedStudent;
     }
 
     protected override async void OnAppearing()
@@ -62,7 +62,7 @@ public partial class StrengthReport
         pickSubject.ItemsSource = lstSubject.Select(x => x.SubjectName).ToArray();
         // Chapters load on every appearance, so returning from the detail page refetches the list
         // and replaces any subject filter.
-        lstChapter = await chapter.GetChapterScore(App.Member.SecurityKey, selectedtstudent.StudentId, false);
+        lstChapter = await chapter.GetChapterScore(App.Member.SecurityKey, selectedStudent.StudentId, false);
         cvChapterList.ItemsSource = lstChapter;
     }
 
@@ -73,7 +73,7 @@ public partial class StrengthReport
         var chapter = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
         if (chapter == null)
             return;
-        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent, chapter));
+        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedStudent, chapter));
     }
 
     private void pickSubject_SelectedIndexChanged(object sender, EventArgs e)

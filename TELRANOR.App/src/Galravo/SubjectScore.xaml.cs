@@ -8,12 +8,12 @@ namespace TELRANOR.App.Views.Galravo;
 public partial class SubjectScore : ContentPage
 {
 
-    Student selectedtstudent = new Student();
+    Student selectedStudent = new Student();
     List<Color> myList = new List<Color>();
-    public SubjectScore(Student selectedtstudent)
+    public SubjectScore(Student selectedStudent)
     {
         InitializeComponent();
-        this.selectedtstudent = selectedtstudent;
+        this.selectedStudent = selectedStudent;
         // The palette order is the bar order. The sequence repeats, so subjects that are 20 places
         // apart share a colour.
         myList.Add(Colors.DeepPink);
@@ -80,7 +80,7 @@ public partial class SubjectScore : ContentPage
         try
         {
             Subject aSubject = new Subject();
-            List<Subject> aSubjectList = await aSubject.GetSubjectScore(App.Member.SecurityKey, selectedtstudent.StudentId);
+            List<Subject> aSubjectList = await aSubject.GetSubjectScore(App.Member.SecurityKey, selectedStudent.StudentId);
 
             // Each row is given 60 units of height so the list sizes itself to fit inside the
             // outer ScrollView.
@@ -140,6 +140,6 @@ public partial class SubjectScore : ContentPage
         var aSubject = e.CurrentSelection.FirstOrDefault() as Subject;
         if (aSubject == null)
             return;
-        await Navigation.PushAsync(new ChapterWiseScoreReport(selectedtstudent, aSubject));
+        await Navigation.PushAsync(new ChapterWiseScoreReport(selectedStudent, aSubject));
     }
 }

@@ -35,8 +35,8 @@ public partial class TeacherChallengeDashboardPage : ContentPage
         var btnQuestions = sender as Button;
         // Each card's buttons bind CommandParameter to their own item, so the sender identifies
         // which challenge was tapped.
-        var tcamodel = btnQuestions.CommandParameter as TeacherChallenge;
-        await Navigation.PushAsync(new ChallengeQB(tcamodel));
+        var challenge = btnQuestions.CommandParameter as TeacherChallenge;
+        await Navigation.PushAsync(new ChallengeQB(challenge));
     }
 
     private async void btnPublish_Clicked(object sender, EventArgs e)

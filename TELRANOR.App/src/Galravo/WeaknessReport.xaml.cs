@@ -1,21 +1,20 @@
 using TELRANOR.App.Model;
 using TELRANOR.Core.Model;
 using System.Text.Json;
-using AppScript = TELRANOR.App.App;
 using Student = TELRANOR.Core.Model.Student;
 
 namespace TELRANOR.App.Views.Galravo;
 public partial class WeaknessReport : ContentPage
 {
-	Student selectedtstudent = new Student();
+	Student selectedStudent = new Student();
 	List<SyllabusChapter> lstChapter = new List<SyllabusChapter>();
 	SyllabusChapter chapter = new SyllabusChapter();
 	List<Subject> lstSubject = new List<Subject>();
 	Subject subject = new Subject();
-	public WeaknessReport(Student selectedtstudent)
+	public WeaknessReport(Student selectedStudent)
 	{
 		InitializeComponent();
-		this.selectedtstudent = selectedtstudent;
+		this.selectedStudent = selectedStudent;
 	}
 
 	protected override async void OnAppearing()
@@ -25,8 +24,8 @@ public partial class WeaknessReport : ContentPage
         #region "Message"
         // The learning medium id picks the note's language; ids 2 and 3 share the Marathi text,
         // and any other id leaves the label empty.
-        long subjectID = AppScript.Member.SelectedStudent.LearningMedium.LearningMediumId;
-        switch (subjectID)
+        long learningMediumId = App.Member.SelectedStudent.LearningMedium.LearningMediumId;
+        switch (learningMediumId)
         {
             case 1:
                 lblMessage.Text = "If the Galravo score is less than 80%, only those chapters are included in this list.";
@@ -46,7 +45,7 @@ public partial class WeaknessReport : ContentPage
         string subjectJson = "";
         // Class, board and medium ids are joined without a separator, so key "GalravoSubject" + 1 +
         // 23 + 4 equals 12 + 3 + 4; both read "GalravoSubject1234" and share one cached list.
-        string storeKey = "GalravoSubject" + AppScript.Member.SelectedStudent.SchoolClass.ClassId + AppScript.Member.SelectedStudent.SchoolBoard.BoardId + AppScript.Member.SelectedStudent.LearningMedium.LearningMediumId;
+        string storeKey = "GalravoSubject" + App.Member.SelectedStudent.SchoolClass.ClassId + App.Member.SelectedStudent.SchoolBoard.BoardId + App.Member.SelectedStudent.LearningMedium.LearningMediumId;
 
         if (!MonkeyCache.FileStore.Barrel.Current.IsExpired(storeKey))
         {
@@ -55,7 +54,7 @@ public partial class WeaknessReport : ContentPage
         }
         else
         {
-            lstSubject = await subject.GetGalravoSubject(AppScript.Member.SecurityKey, AppScript.Member.SelectedStudent.SchoolClass.ClassId, AppScript.Member.SelectedStudent.SchoolBoard.BoardId, AppScript.Member.SelectedStudent.LearningMedium.LearningMediumId);
+            lstSubject = await subject.GetGalravoSubject(App.Member.SecurityKey, App.Member.SelectedStudent.SchoolClass.ClassId, App.Member.SelectedStudent.SchoolBoard.BoardId, App.Member.SelectedStudent.LearningMedium.LearningMediumId);
             // The list is stored as JSON and deserialized on the cached path, so both paths yield
             // List<Subject>; the entry expires after seven days.
             MonkeyCache.FileStore.Barrel.Current.Add(storeKey, JsonSerializer.Serialize(lstSubject), TimeSpan.FromDays(7));
@@ -66,7 +65,7 @@ public partial class WeaknessReport : ContentPage
         pickSubject.ItemsSource = lstSubject.Select(x => x.SubjectName).ToArray();
         #endregion
 
-        lstChapter = await chapter.GetChapterScore(AppScript.Member.SecurityKey, selectedtstudent.StudentId, true);
+        lstChapter = await chapter.GetChapterScore(App.Member.SecurityKey, selectedStudent.StudentId, true);
         cvChapterList.ItemsSource = lstChapter;
     }
 
@@ -75,7 +74,7 @@ public partial class WeaknessReport : ContentPage
         var chapter = e.CurrentSelection.FirstOrDefault() as SyllabusChapter;
         // A deselect gives an empty CurrentSelection, and then chapter is null here.
         if (chapter == null) return;
-        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedtstudent, chapter));
+        await Navigation.PushAsync(new ChapterLevelScoreReport(selectedStudent, chapter));
     }
 
     private void pickSubject_SelectedIndexChanged(object sender, EventArgs e)

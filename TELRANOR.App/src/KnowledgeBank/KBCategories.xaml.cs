@@ -256,11 +256,11 @@ public partial class KBCategories : ContentPage
         displyItemFrom = displyItemFrom - onePageItems;
 
         //Adjust next display upto page   
-        int a = displyItemTo % onePageItems;
-        if (a == 0)
+        int remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
             displyItemTo = displyItemTo - onePageItems;
         else
-            displyItemTo = displyItemTo - a;
+            displyItemTo = displyItemTo - remainder;
 
         DisplayItems();
     }

@@ -19,16 +19,16 @@ public partial class FranchiseDashboard : ContentPage
     {
         base.OnAppearing();
 
-		Dashboard od = new Dashboard();
+		Dashboard dashboard = new Dashboard();
 		// Only the exact string "Dashboard" loads franchise figures. Any other value, including
 		// empty, loads the business-associate dashboard.
 		if (strDashboardFor == "Dashboard")
 		{
-			lstDashboard = await od.GetFranchiseDashboard(App.Member.SecurityKey);
+			lstDashboard = await dashboard.GetFranchiseDashboard(App.Member.SecurityKey);
 		}
 		else
 		{
-            lstDashboard = await od.GetBADashboard(App.Member.SecurityKey);
+            lstDashboard = await dashboard.GetBADashboard(App.Member.SecurityKey);
         }
         cvFranchiseDashboard.ItemsSource = lstDashboard;
     }

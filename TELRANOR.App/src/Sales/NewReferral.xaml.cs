@@ -51,18 +51,18 @@ namespace TELRANOR.App.Views.Sales
                         await this.DisplayAlert(App.AppName, "Mobile number not correct.", "Ok");
                         return;
                     }
-                    CallingContact bll = new CallingContact();
+                    CallingContact callingContact = new CallingContact();
                     var result = false;
 
                     // An edit is keyed by the lead's AllocationId; a new lead is tied to the
                     // signed-in member instead.
                     if (selectedContact != null)
                     {
-                        result = await bll.Update(App.Member.SecurityKey, selectedContact.AllocationId, txtName.Text, txtDescription.Text, txtMobileNo.Text);
+                        result = await callingContact.Update(App.Member.SecurityKey, selectedContact.AllocationId, txtName.Text, txtDescription.Text, txtMobileNo.Text);
                     }
                     else
                     {                        
-                        result = await bll.Save(App.Member.SecurityKey, App.Member.MemberId, txtName.Text, txtDescription.Text, txtMobileNo.Text, 46);
+                        result = await callingContact.Save(App.Member.SecurityKey, App.Member.MemberId, txtName.Text, txtDescription.Text, txtMobileNo.Text, 46);
                     }
 
                     if (result)

@@ -119,15 +119,15 @@ public partial class ClasswiseStudents : ContentPage
     private async void btnApprove_Clicked(object sender, EventArgs e)
     {
         var btn = sender as Button;
-        var seletedStudent = btn.CommandParameter as Student; 
+        var selectedStudent = btn.CommandParameter as Student; 
 
         try
         {
             Student stu = new Student();
             // Accept approves; cancel removes the student from this section's list.
-            if (await DisplayAlert(App.AppName, "Please approve " + seletedStudent.FullName + " as student of your class.", "Approval", "Reject"))
+            if (await DisplayAlert(App.AppName, "Please approve " + selectedStudent.FullName + " as student of your class.", "Approval", "Reject"))
             {
-                stu = seletedStudent;
+                stu = selectedStudent;
                 stu.SecurityKey = App.Member.SecurityKey;
                 stu.IsApproved = true;
                 stu.School = new School();
@@ -141,7 +141,7 @@ public partial class ClasswiseStudents : ContentPage
             else
             {
                 // delete user it means not teacher's students.
-                stu = seletedStudent;
+                stu = selectedStudent;
                 stu.SecurityKey = App.Member.SecurityKey;
                 stu.IsApproved = false;
                 stu.School = new School();
@@ -164,18 +164,18 @@ public partial class ClasswiseStudents : ContentPage
 
     private async void cvStudents_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        var lst_student = e.CurrentSelection.FirstOrDefault() as Student;
-        await Navigation.PushAsync(new ReportCard(lst_student, true));
+        var student = e.CurrentSelection.FirstOrDefault() as Student;
+        await Navigation.PushAsync(new ReportCard(student, true));
     }
 
     private async void ibCall_Clicked(object sender, EventArgs e)
     {
         var ibtn = sender as ImageButton;
-        var lst_student = ibtn.CommandParameter as Student;
+        var student = ibtn.CommandParameter as Student;
         // Only a 10-character number counts as callable; anything else gets the not-available
         // message.
-        if (lst_student.MobileNo != string.Empty && lst_student.MobileNo.Length == 10)
-            PhoneDialer.Open(lst_student.MobileNo);
+        if (student.MobileNo != string.Empty && student.MobileNo.Length == 10)
+            PhoneDialer.Open(student.MobileNo);
         else
             await DisplayAlert(App.AppName, "Mobile No not available.","Ok");
     }
@@ -183,10 +183,10 @@ public partial class ClasswiseStudents : ContentPage
     private async void ibShare_Clicked(object sender, EventArgs e)
     {
         var ibtn = sender as ImageButton;
-        var lst_student = ibtn.CommandParameter as Student;
+        var student = ibtn.CommandParameter as Student;
         // The share link is sent only when the student has a 10-character mobile number; the
         // number itself is not passed to the share sheet.
-        if (lst_student.MobileNo != string.Empty && lst_student.MobileNo.Length == 10)
+        if (student.MobileNo != string.Empty && student.MobileNo.Length == 10)
             await ShareUri(Setting.appURI);
         else
             await DisplayAlert(App.AppName, "Mobile No not available.", "Ok");
@@ -206,8 +206,8 @@ public partial class ClasswiseStudents : ContentPage
     private async void ImageButton_Clicked(object sender, EventArgs e)
     {
         var ibtn = sender as ImageButton;
-        var selected_student = ibtn.CommandParameter as Student;
-        await Navigation.PushAsync(new StudentDetail(selected_student, selectedSection));
+        var student = ibtn.CommandParameter as Student;
+        await Navigation.PushAsync(new StudentDetail(student, selectedSection));
     }
 
     private void sbSearch_TextChanged(object sender, TextChangedEventArgs e)

@@ -17,7 +17,7 @@ namespace TELRANOR.App.Views.SchoolViews;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class StudentProfile : ContentPage
 {
-    Student selectedtstudent = new Student();
+    Student selectedStudent = new Student();
     School selectedSchool = new School();
     SchoolDataService schoolDataService = new SchoolDataService();
     StudentDataService studentDataService = new StudentDataService();
@@ -28,7 +28,7 @@ public partial class StudentProfile : ContentPage
     public StudentProfile(Student selectedStudent, SchoolDivision selectedSection)
     {
         InitializeComponent();
-        selectedtstudent = selectedStudent;
+        this.selectedStudent = selectedStudent;
         this.selectedSection = selectedSection;
 
 
@@ -52,27 +52,27 @@ public partial class StudentProfile : ContentPage
             {
                 btnDelete.IsVisible = true;
             }
-            if (selectedtstudent != null)
+            if (selectedStudent != null)
             {
-                txtFirstName.Text = selectedtstudent.FirstName;
-                txtMiddleName.Text=selectedtstudent.MiddleName;
-                txtLastName.Text=selectedtstudent.LastName;
+                txtFirstName.Text = selectedStudent.FirstName;
+                txtMiddleName.Text=selectedStudent.MiddleName;
+                txtLastName.Text=selectedStudent.LastName;
                 // FindIndex gives -1 when the student's language is not in the school list, which
                 // leaves the picker with no selection, so the submit check will then fail.
-                pickLanguage.SelectedIndex = selectedSchool.lstLanguage.FindIndex(a => a.LanguageId == selectedtstudent.Language.LanguageId);
-                if (selectedtstudent.PhotoFileName == "")
+                pickLanguage.SelectedIndex = selectedSchool.lstLanguage.FindIndex(a => a.LanguageId == selectedStudent.Language.LanguageId);
+                if (selectedStudent.PhotoFileName == "")
                 {
                     btnPhoto.Source = "image_gallery.svg";
                 }
                 else
                 {
-                    btnPhoto.Source = Setting.studentImageURI + selectedtstudent.PhotoFileName;
+                    btnPhoto.Source = Setting.studentImageURI + selectedStudent.PhotoFileName;
 
                 }
                 // Setting the class index raises pickClass_SelectedIndexChanged, which builds the
                 // section list and selects the student's section. It must run after
                 // GetSchoolMaster has filled pickClass, or the index has nothing to point at.
-                pickClass.SelectedIndex=selectedSchool.lstClass.FindIndex(a=>a.ClassId== selectedtstudent.SchoolClass.ClassId);
+                pickClass.SelectedIndex=selectedSchool.lstClass.FindIndex(a=>a.ClassId== selectedStudent.SchoolClass.ClassId);
             }
 
 
@@ -125,16 +125,16 @@ public partial class StudentProfile : ContentPage
                 postObj.SchoolClass = new SchoolClass();
                 postObj.SchoolClass.ClassId = selectedSchool.lstClass[pickClass.SelectedIndex].ClassId;
                 postObj.SchoolDivision.DivisionId = lstSection[pickSection.SelectedIndex].DivisionId;
-                if (selectedtstudent != null)
+                if (selectedStudent != null)
                 {
-                    postObj.StudentId = selectedtstudent.StudentId;
-                    if (selectedtstudent.PhotoFileName == "")
+                    postObj.StudentId = selectedStudent.StudentId;
+                    if (selectedStudent.PhotoFileName == "")
                     {
                         postObj.PhotoFileName = "";
                     }
                     else
                     {
-                        postObj.PhotoFileName = selectedtstudent.PhotoFileName;
+                        postObj.PhotoFileName = selectedStudent.PhotoFileName;
                     }
                 }
                 else
@@ -156,7 +156,7 @@ public partial class StudentProfile : ContentPage
 
 
                 bool isComplete=false;
-                if (selectedtstudent != null)
+                if (selectedStudent != null)
                 {
                     isComplete = studentDataService.UpdateStudentMaster(postObj);
                 }
@@ -248,12 +248,12 @@ public partial class StudentProfile : ContentPage
             lstSection= selectedSchool.lstSection.Where(section => section.SchoolClass.ClassId ==
             selectedSchool.lstClass[pickClass.SelectedIndex].ClassId).ToList();
             pickSection.ItemsSource = lstSection.Select(a => a.DivisionName).ToArray();
-            if (selectedtstudent!=null)
+            if (selectedStudent!=null)
             {
                 // The student's current section is preselected only when editing an existing
                 // student. If that section is not in the class's list, the index is -1 and the
                 // section stays empty.
-                pickSection.SelectedIndex=lstSection.FindIndex(a=>a.DivisionId== selectedtstudent.SchoolDivision.DivisionId);
+                pickSection.SelectedIndex=lstSection.FindIndex(a=>a.DivisionId== selectedStudent.SchoolDivision.DivisionId);
             }
         }
     }
@@ -265,9 +265,9 @@ public partial class StudentProfile : ContentPage
         {
             if (await DisplayAlert(App.AppName, "Are you sure to remove this student?", "yes", "no"))
             {
-                selectedtstudent.SecurityKey = App.Member.SecurityKey;
+                selectedStudent.SecurityKey = App.Member.SecurityKey;
 
-                var result=await selectedtstudent.RemoveFromSchoolStaff(App.Member.SecurityKey, selectedtstudent.StudentId);
+                var result=await selectedStudent.RemoveFromSchoolStaff(App.Member.SecurityKey, selectedStudent.StudentId);
                 // The removal counts as done only when the returned list has at least one entry.
                 if (result.Count>0)
                 {

@@ -25,15 +25,15 @@ namespace TELRANOR.App.Views.ScienceExhibition
         {
             Button b = sender as Button;
 
-            Core.Model.ScienceExhibition.Participant selProject = b.CommandParameter as Core.Model.ScienceExhibition.Participant;
+            Core.Model.ScienceExhibition.Participant selectedParticipant = b.CommandParameter as Core.Model.ScienceExhibition.Participant;
 
             string PdfFile = "";
 
             try
             {
-                await new Core.Model.Competition.CompetitionReport().GetGMRTParticipantCertificate(App.Member.SecurityKey, selProject.ParticipantId);
+                await new Core.Model.Competition.CompetitionReport().GetGMRTParticipantCertificate(App.Member.SecurityKey, selectedParticipant.ParticipantId);
 
-                PdfFile = "GMRTSEP2024" + selProject.ParticipantId.ToString();
+                PdfFile = "GMRTSEP2024" + selectedParticipant.ParticipantId.ToString();
 
                 // Opens the file by a name built here rather than one returned by the fetch, so this
                 // prefix and the participant id must match the name the certificate is saved under in

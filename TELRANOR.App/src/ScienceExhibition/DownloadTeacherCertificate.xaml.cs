@@ -18,17 +18,17 @@ public partial class DownloadTeacherCertificate : ContentPage
         Button btn = sender as Button;
         // The CommandParameter is bound to the item itself, so this cast yields the Participant
         // shown in that frame.
-        Participant selProject = btn.CommandParameter as Participant;
+        Participant selectedParticipant = btn.CommandParameter as Participant;
         string filename = "";
         // The certificate must be generated on the server before the PDF is opened; the launch
         // below relies on this awaited call finishing first.
         await new TELRANOR.Core.Model.Competition.CompetitionReport().GetGuideTeacherCertificate(App.Member.SecurityKey,
-       selProject.ScienceProject.ProjectNo, Convert.ToInt32(selProject.ParticipantId));
+       selectedParticipant.ScienceProject.ProjectNo, Convert.ToInt32(selectedParticipant.ParticipantId));
           // The file name joins a fixed prefix, the project number and the participant id with no
           // separator, e.g. project 12 and id 3 give "GMRTSEGT2024123".
           filename = "GMRTSEGT2024"+ 
-            selProject.ScienceProject.ProjectNo.ToString()+ 
-              selProject.ParticipantId.ToString();
+            selectedParticipant.ScienceProject.ProjectNo.ToString()+ 
+              selectedParticipant.ParticipantId.ToString();
         await Launcher.OpenAsync(TELRANOR.Core.Model.Setting.reportPath + filename + ".pdf");
         }
         catch (Exception ex)

@@ -197,14 +197,14 @@ public partial class ParticipantInfo : ContentPage
         try
         {
             var btn = sender as Button;
-            TELRANOR.Core.Model.ScienceExhibition.Participant selProject = btn.CommandParameter as TELRANOR.Core.Model.ScienceExhibition.Participant;
+            TELRANOR.Core.Model.ScienceExhibition.Participant selectedParticipant = btn.CommandParameter as TELRANOR.Core.Model.ScienceExhibition.Participant;
             string filePath = "";
             // The report call must finish before launching, because the PDF is opened by a path
             // built from the participant id.
-            await new CompetitionReport().GetVELSAFENParticipantCertificate(App.Member.SecurityKey, selProject.ParticipantId);
+            await new CompetitionReport().GetVELSAFENParticipantCertificate(App.Member.SecurityKey, selectedParticipant.ParticipantId);
             // The file name is the fixed prefix plus the id, e.g. participant 42 gives
             // "GMRTSEP202542.pdf".
-            filePath = "GMRTSEP2025" + selProject.ParticipantId.ToString();
+            filePath = "GMRTSEP2025" + selectedParticipant.ParticipantId.ToString();
             await Launcher.OpenAsync(TELRANOR.Core.Model.Setting.reportPath + filePath + ".pdf");
         }
         catch (Exception ex)

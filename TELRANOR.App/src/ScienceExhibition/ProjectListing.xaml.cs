@@ -108,8 +108,8 @@ public partial class ProjectListing : ContentPage
     /// </summary>
     void DisplayItems()
     {
-        int i = onePageItems;
-        if (lstProject.Count <= i)
+        int itemsToDisplay = onePageItems;
+        if (lstProject.Count <= itemsToDisplay)
         {
             slPaging.IsVisible = false;
             cvSEVideos.ItemsSource = lstProject;
@@ -128,10 +128,11 @@ public partial class ProjectListing : ContentPage
         if (displyItemTo >= lstProject.Count)
         {
             btnNext.IsEnabled = false;
-            // On the last page i becomes the count left. With 14 projects and the window 12..18,
-            // yu is 12 and i is 2, so rows 13 to 14 show and displyItemTo is clamped to 14.
-            var yu = displyItemTo - i;
-            i = lstProject.Count - yu;
+            // On the last page itemsToDisplay becomes the count left. With 14 projects and the
+            // window 12..18, pageStart is 12 and itemsToDisplay is 2, so rows 13 to 14 show and
+            // displyItemTo is clamped to 14.
+            var pageStart = displyItemTo - itemsToDisplay;
+            itemsToDisplay = lstProject.Count - pageStart;
             displyItemTo = lstProject.Count;
         }
         else
@@ -145,12 +146,12 @@ public partial class ProjectListing : ContentPage
         cvSEVideos.ItemsSource = null;
         // GetRange throws when the window runs past the list, so any out-of-range window shows the
         // whole list instead.
-        if (displyItemFrom >= 0 && displyItemFrom < lstProject.Count && i >= 0 && displyItemFrom + i <= lstProject.Count)
+        if (displyItemFrom >= 0 && displyItemFrom < lstProject.Count && itemsToDisplay >= 0 && displyItemFrom + itemsToDisplay <= lstProject.Count)
         {
-            List<ScienceProject> scData = new List<ScienceProject>();
-            scData = lstProject.GetRange(displyItemFrom, i);
+            List<ScienceProject> pageProjects = new List<ScienceProject>();
+            pageProjects = lstProject.GetRange(displyItemFrom, itemsToDisplay);
 
-            cvSEVideos.ItemsSource = scData;
+            cvSEVideos.ItemsSource = pageProjects;
         }
         else
         {
@@ -161,16 +162,16 @@ public partial class ProjectListing : ContentPage
     void btnBack_Clicked(System.Object sender, System.EventArgs e)
     {
         displyItemFrom -= onePageItems;
-        // A clamped last page leaves displyItemTo off a multiple of six. With 14 projects, a is 2,
-        // so Back gives 8..12; an unclamped 12..18 gives 6..12.
-        int a = displyItemTo % onePageItems;
-        if (a == 0)
+        // A clamped last page leaves displyItemTo off a multiple of six. With 14 projects,
+        // remainder is 2, so Back gives 8..12; an unclamped 12..18 gives 6..12.
+        int remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= a;
+            displyItemTo -= remainder;
         }
 
         DisplayItems();

@@ -114,14 +114,14 @@ public partial class SchoolProjectListing : ContentPage
         displyItemFrom -= onePageItems;
         // A nonzero remainder means the end index was clipped on the last page. Subtracting it
         // returns to the page boundary, so an end index of 14 becomes 12.
-        var divide = displyItemTo % onePageItems;
-        if (divide == 0)
+        var remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= divide;
+            displyItemTo -= remainder;
         }
         DisplayItems();
     }

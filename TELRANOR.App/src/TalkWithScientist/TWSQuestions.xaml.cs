@@ -95,11 +95,11 @@ public partial class TWSQuestions : ContentPage
 
     void DisplayItems()
     {
-        var pageItmes = onePageItems;
+        var itemsToDisplay = onePageItems;
 
         // Five or fewer questions, including none, fit on one page, so the paging bar is hidden
         // and the paging indices are ignored.
-        if (lstQuestion.Count <= pageItmes)
+        if (lstQuestion.Count <= itemsToDisplay)
         {
             slPaging.IsVisible = false;
             cvQuestion.ItemsSource = lstQuestion;
@@ -123,7 +123,7 @@ public partial class TWSQuestions : ContentPage
             btnNext.IsEnabled = false;
             // The last page shrinks to what remains. With 12 questions on page three, From = 10
             // and To = 15, so 12 - (15 - 5) = 2 items are taken and To is clipped to 12.
-            pageItmes = lstQuestion.Count - (displyItemTo - pageItmes);
+            itemsToDisplay = lstQuestion.Count - (displyItemTo - itemsToDisplay);
             displyItemTo = lstQuestion.Count;
         }
         else
@@ -134,10 +134,10 @@ public partial class TWSQuestions : ContentPage
         cvQuestion.ItemsSource = null;
         // GetRange throws when the range is outside the list, so out-of-range paging falls back to
         // showing the whole list.
-        if (displyItemFrom >= 0 && displyItemFrom < lstQuestion.Count && pageItmes >= 0 && (displyItemFrom + pageItmes) <= lstQuestion.Count)
+        if (displyItemFrom >= 0 && displyItemFrom < lstQuestion.Count && itemsToDisplay >= 0 && (displyItemFrom + itemsToDisplay) <= lstQuestion.Count)
         {
             List<TELRANOR.Core.Model.TalkWithScientist.Question> subQuestions = new List<TELRANOR.Core.Model.TalkWithScientist.Question>();
-            subQuestions = lstQuestion.GetRange(displyItemFrom, pageItmes);
+            subQuestions = lstQuestion.GetRange(displyItemFrom, itemsToDisplay);
             cvQuestion.ItemsSource = subQuestions;
         }
         else
@@ -150,14 +150,14 @@ public partial class TWSQuestions : ContentPage
         // Moving back must undo any clipping of the last page. With 12 questions, the last page
         // has To = 12; 12 % 5 = 2, so To drops to 10 and From to 5, giving "From 6 to 10".
         displyItemFrom -= onePageItems;
-        var tempMode = displyItemTo % onePageItems;
-        if (tempMode == 0)
+        var remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= tempMode;
+            displyItemTo -= remainder;
         }
         DisplayItems();
     }

@@ -74,7 +74,7 @@ public partial class NewUserReg : ContentPage
             }
             else
             {
-                Student students = new Student
+                Student student = new Student
                 {
                     Role = new Role
                     {
@@ -89,7 +89,7 @@ public partial class NewUserReg : ContentPage
                     SecurityKey = App.Member.SecurityKey
                 };
 
-                var isCreated = await students.SaveStudent(students);
+                var isCreated = await student.SaveStudent(student);
                 if (isCreated)
                 {
                     SubmitButton.IsEnabled = true;

@@ -19,18 +19,18 @@ public partial class GDCoinStatement : ContentPage
     {
         base.OnAppearing();
 
-        List<GDCoin> LGdCoin = new List<GDCoin>();
-        GDCoin GdCoin = new GDCoin();
+        List<GDCoin> lstGDCoin = new List<GDCoin>();
+        GDCoin gdCoin = new GDCoin();
 
         // The balance is fetched before the transaction list, so the label text is set before the
         // list is requested.
         try
         {
-            GdCoin = await GdCoin.GetGDCoinBalance(App.Member.SecurityKey);
-            lblGDCoin.Text = "GD Coins Balance: " + GdCoin.GDCoinQty.ToString();
+            gdCoin = await gdCoin.GetGDCoinBalance(App.Member.SecurityKey);
+            lblGDCoin.Text = "GD Coins Balance: " + gdCoin.GDCoinQty.ToString();
 
-            LGdCoin = await GdCoin.GetGDCoinTranByMemberId(App.Member.SecurityKey);
-            cvGDCoinStatement.ItemsSource = LGdCoin;
+            lstGDCoin = await gdCoin.GetGDCoinTranByMemberId(App.Member.SecurityKey);
+            cvGDCoinStatement.ItemsSource = lstGDCoin;
         }
         catch (Exception ex)
         {

@@ -52,16 +52,16 @@ public partial class Profile : ContentPage
             // The whole cache is emptied before fetching, so if the fetch fails the stored member
             // is gone too.
             Barrel.Current.EmptyAll();
-            var xmember = new MemberDataService().GetMemberById(App.Member.SecurityKey, App.Member.MemberId);
+            var freshMember = new MemberDataService().GetMemberById(App.Member.SecurityKey, App.Member.MemberId);
 
-            if (xmember != null)
+            if (freshMember != null)
             {
                 // The security key is copied over from the current member before the swap, so
                 // later calls can keep using it.
-                xmember.SecurityKey = App.Member.SecurityKey;
-                App.Member = xmember;
+                freshMember.SecurityKey = App.Member.SecurityKey;
+                App.Member = freshMember;
                 // Caches the fresh member under "GetMember" for seven days.
-                Barrel.Current.Add<string>("GetMember", JsonSerializer.Serialize(xmember), TimeSpan.FromDays(7));
+                Barrel.Current.Add<string>("GetMember", JsonSerializer.Serialize(freshMember), TimeSpan.FromDays(7));
                 btnClearCache.Text = "Refresh data";
                 btnClearCache.IsEnabled = true;
                 await DisplayAlert(App.AppName, "App data refreshed from server succefully. ", "Ok");

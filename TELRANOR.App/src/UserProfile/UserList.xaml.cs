@@ -35,7 +35,7 @@ public partial class UserList : ContentPage
 				App.Member = memberDataService.GetMemberById(securitykey, MemberId);
 				App.Member.SecurityKey = securitykey;
 
-                bool is_all_parent = true;
+                bool allProfilesAreStudents = true;
                 
                 foreach (var st in App.Member.lstStudent)
                 {
@@ -48,7 +48,7 @@ public partial class UserList : ContentPage
                     // shows only when every profile has role 23.
                     if (st.Role.RoleId != 23)
 					{
-                        is_all_parent = false;
+                        allProfilesAreStudents = false;
                     }
                 }
                 Student student = new Student();
@@ -57,7 +57,7 @@ public partial class UserList : ContentPage
 				
 				App.Member.lstStudent.Add(student);
 
-				if (is_all_parent)
+				if (allProfilesAreStudents)
 				{
 					Student parent = new Student();
 					parent.FirstName = "Add Parent profile";

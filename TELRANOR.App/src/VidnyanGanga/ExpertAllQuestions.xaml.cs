@@ -95,10 +95,10 @@ public partial class ExpertAllQuestions : ContentPage
 
     private void DisplayItems()
     {
-        int totlitm = onePageItems;
+        int itemsToDisplay = onePageItems;
         // Five or fewer items fit on one page, so the paging bar is hidden and the whole list is
         // shown.
-        if (lstExpertQue.Count <= totlitm)
+        if (lstExpertQue.Count <= itemsToDisplay)
         {
             slPaging.IsVisible = false;
             cvExpertAllQuestion.ItemsSource = lstExpertQue;
@@ -119,9 +119,9 @@ public partial class ExpertAllQuestions : ContentPage
             btnNext.IsEnabled = false;
             
             // On the last page the window is clamped to the list end and the take count shrinks to
-            // the leftover items, e.g. 12 items, from 10, to 15: totlitm = 12 - (15 - 5) = 2,
-            // showing items 11 to 12.
-            totlitm = lstExpertQue.Count - (displyItemTo - totlitm);
+            // the leftover items, e.g. 12 items, from 10, to 15:
+            // itemsToDisplay = 12 - (15 - 5) = 2, showing items 11 to 12.
+            itemsToDisplay = lstExpertQue.Count - (displyItemTo - itemsToDisplay);
             displyItemTo = lstExpertQue.Count;
 
         }
@@ -138,10 +138,10 @@ public partial class ExpertAllQuestions : ContentPage
         cvExpertAllQuestion.ItemsSource = null;
         // Shows the slice only when the range fits within the list; if it does not, the whole list
         // is shown unpaged.
-        if (displyItemFrom >= 0 && displyItemFrom < lstExpertQue.Count && totlitm >= 0 && displyItemFrom + totlitm <= lstExpertQue.Count)
+        if (displyItemFrom >= 0 && displyItemFrom < lstExpertQue.Count && itemsToDisplay >= 0 && displyItemFrom + itemsToDisplay <= lstExpertQue.Count)
         {
-            var dsdsd = lstExpertQue.GetRange(displyItemFrom, totlitm);
-            cvExpertAllQuestion.ItemsSource = dsdsd;
+            var pageQuestions = lstExpertQue.GetRange(displyItemFrom, itemsToDisplay);
+            cvExpertAllQuestion.ItemsSource = pageQuestions;
         }
         else
         {
@@ -154,14 +154,14 @@ public partial class ExpertAllQuestions : ContentPage
         displyItemFrom = displyItemFrom - onePageItems;
         // After a clamped last page, displyItemTo is not a multiple of the page size, so only the
         // remainder is removed to get back to a page boundary, e.g. 12 - 2 = 10.
-        int rmd = displyItemTo % onePageItems;
-        if (rmd == 0)
+        int remainder = displyItemTo % onePageItems;
+        if (remainder == 0)
         {
             displyItemTo = displyItemTo - onePageItems;
         }
         else
         {
-            displyItemTo = displyItemTo - rmd;
+            displyItemTo = displyItemTo - remainder;
         }
         DisplayItems();
     }

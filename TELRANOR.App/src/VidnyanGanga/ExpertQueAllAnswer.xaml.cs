@@ -9,12 +9,12 @@ public partial class ExpertQueAllAnswer : ContentPage
     private int onePageItems = 5;
 
     private List<VGHCExpertQueAns> lstAnswer = new List<VGHCExpertQueAns>();
-    private VGHCExpertQue selectedStudentQue = new VGHCExpertQue();
+    private VGHCExpertQue selectedExpertQue = new VGHCExpertQue();
 
-    public ExpertQueAllAnswer(VGHCExpertQue selectedStudentQue)
+    public ExpertQueAllAnswer(VGHCExpertQue selectedExpertQue)
     {
         InitializeComponent();
-        this.selectedStudentQue = selectedStudentQue;
+        this.selectedExpertQue = selectedExpertQue;
     }
 
     protected override async void OnAppearing()
@@ -27,9 +27,9 @@ public partial class ExpertQueAllAnswer : ContentPage
 
         try
         {
-            lblQuestion.Text = "Que: " + selectedStudentQue.QueText;
-            lblSession.Text = "Session: " + selectedStudentQue.Session.SessionName;
-            lstAnswer = await new VGHCExpertQueAns().GetExpertQueAnsByQuestionId(selectedStudentQue.QueId);
+            lblQuestion.Text = "Que: " + selectedExpertQue.QueText;
+            lblSession.Text = "Session: " + selectedExpertQue.Session.SessionName;
+            lstAnswer = await new VGHCExpertQueAns().GetExpertQueAnsByQuestionId(selectedExpertQue.QueId);
             DisplayItems();
         }
         catch (Exception ex)
@@ -41,7 +41,7 @@ public partial class ExpertQueAllAnswer : ContentPage
     private async void btnviewAnswer_Clicked(object sender, EventArgs e)
     {
         VGHCExpertQueAns ques = (sender as Button).CommandParameter as VGHCExpertQueAns;
-        await Navigation.PushAsync(new ViewExpertQueAns(ques, selectedStudentQue));
+        await Navigation.PushAsync(new ViewExpertQueAns(ques, selectedExpertQue));
     }
 
     #region Display Item Paging
@@ -107,15 +107,15 @@ public partial class ExpertQueAllAnswer : ContentPage
         displyItemFrom -= onePageItems;
         // A remainder means the last page was short and its upper bound was cut to the list count.
         // For example, an upper bound of 12 gives 12 % 5 = 2, which steps back to 10 instead of 7.
-        int itemCount = displyItemTo % onePageItems;
+        int remainder = displyItemTo % onePageItems;
 
-        if (itemCount == 0)
+        if (remainder == 0)
         {
             displyItemTo -= onePageItems;
         }
         else
         {
-            displyItemTo -= itemCount;
+            displyItemTo -= remainder;
         }
         DisplayItems();
     }

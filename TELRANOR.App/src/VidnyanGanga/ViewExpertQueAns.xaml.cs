@@ -6,13 +6,13 @@ namespace TELRANOR.App.Views.VidnyanGanga;
 public partial class ViewExpertQueAns : ContentPage
 {
     VGHCExpertQueAns selectedExpertQueAnswer = new VGHCExpertQueAns();
-    VGHCExpertQue selectedStudentQue = new VGHCExpertQue();
-    public ViewExpertQueAns(VGHCExpertQueAns selectedExpertQueAnswer, VGHCExpertQue selectedStudentQue)
+    VGHCExpertQue selectedExpertQue = new VGHCExpertQue();
+    public ViewExpertQueAns(VGHCExpertQueAns selectedExpertQueAnswer, VGHCExpertQue selectedExpertQue)
     {
         InitializeComponent();
 
         this.selectedExpertQueAnswer = selectedExpertQueAnswer;
-        this.selectedStudentQue = selectedStudentQue;
+        this.selectedExpertQue = selectedExpertQue;
     }
 
     protected override void OnAppearing()
@@ -25,7 +25,7 @@ public partial class ViewExpertQueAns : ContentPage
 
             // A null question means the page was opened from the expert's own answers, so the
             // author line is hidden.
-            if(selectedStudentQue==null)
+            if(selectedExpertQue==null)
             {
                 lblAnsweredBy.IsVisible = false;
             }
@@ -60,13 +60,13 @@ public partial class ViewExpertQueAns : ContentPage
     {
         // Same null check picks the return list: the expert's answers, or all answers for that
         // question.
-        if(selectedStudentQue==null)
+        if(selectedExpertQue==null)
         {
             await Navigation.PushAsync(new ExpertMyAnswer());
         }
         else
         {
-            await Navigation.PushAsync(new ExpertQueAllAnswer(selectedStudentQue));
+            await Navigation.PushAsync(new ExpertQueAllAnswer(selectedExpertQue));
         }
     }
 }
