@@ -56,7 +56,12 @@ public class GalravoHubTests : PhoneTest
         Do("pick Q1 3");
         Do(Enumerable.Repeat("tap NextButton", 9).ToArray());
         Assert.Contains("(DemoRevisionTestAnswersheet)", Do("tap NextButton"));
-        Assert.Contains("AnswerQ1Label Label: Your Answer: The difference between the first and last terms", Do("show"));
+        string sheet = Do("show");
+        Assert.Contains("AnswerQ1Label Label: Your Answer: The difference between the first and last terms", sheet);
+        Assert.Contains("CorrectAnswerQ4Label Label: Correct Answer: 32", sheet);
+        Assert.Contains("5 + 27 = 32", sheet);
+        Assert.Contains("CorrectAnswerQ6Label Label: Correct Answer: 3\n", sheet);
+        Assert.Contains("(4d = 12), so (d = 3)", sheet);
         Do("back", "back", "pick cvGalravoMenu Study Status", "pick cvGalravoMenu Relearn");
         Assert.Contains("(DemoContentActivity)", Do("tap btnContentActivity"));
         Assert.Contains("[launcher] https://www.youtube.com/results?", Do("tap Watch Video"));

@@ -132,7 +132,7 @@ public partial class DemoRevisionTest : ContentPage
     void Button_Clicked(Object sender, EventArgs e)
     {
         // Sample working for Q9: s10 = 10/2 * [2*5 + 9*5] = 5 * 55 = 275.
-        descriptiveAnswerQ9 = "s10 = \\frac{10}{2} [2 * 5 + (10 - 1) * 5] \r\n s10 = 5 [10 + 45] \r\n s10= 5 * 55 \r\n s10= 275  ";
+        descriptiveAnswerQ9 = "s10 = \\frac{10}{2} [2 * 5 + (10 - 1) * 5]  \r\ns10 = 5 [10 + 45]\r\n s10= 5 * 55 \r\n s10= 275";
         DescriptiveEditorQ9.Text = descriptiveAnswerQ9;
     }
     private void OnUploadImageClicked(object sender, EventArgs e)

@@ -12,17 +12,17 @@ public partial class DemoRevisionTestAnswersheet : ContentPage
         // the XAML loads.
         InitializeComponent();
 
-        string q1Ans = "C) The fixed number added to each term to get the next term";
-        string q2Ans = "A) (a + (n-1)d).";
+        string q1Ans = "The fixed number added to each term to get the next term ";
+        string q2Ans = "(a + (n-1)d)";
         string q3Ans = "a15 = 7 + (15 - 1) *3  \r\na15 = 7 + 42  \r\na15 = 49 ";
-        // The trailing space is part of the expected text; option answers are compared untrimmed,
-        // so the caller must pass the same spacing.
-        string q4Ans = "B) 35 ";
-        string q5Ans = "B) 3, 6, 9, 12";
+        // Option answers are the option texts as the radio buttons carry them (Q2 its Value),
+        // trailing spaces included, since they are compared untrimmed.
+        string q4Ans = "32 ";
+        string q5Ans = "3, 6, 9, 12";
 
-        string q6Ans = "B) 4";
-        string q7Ans = "B) 16th ";
-        string q8Ans = "B) 3 ";
+        string q6Ans = "3";
+        string q7Ans = "16th";
+        string q8Ans = "3";
 
         // Here the doubled backslash becomes a single one in the string, so the shown answer
         // contains the TeX fragment as typed. The learner's answer is compared against this whole
@@ -39,10 +39,10 @@ public partial class DemoRevisionTestAnswersheet : ContentPage
         string info1 = "In an AP, the common difference (d) is the fixed number added to each term to get the next term, except for the first term.\r\n";
         string info2 = "The nth term of an AP is given by an = a + (n-1)d, where (a) is the first term and (d) is the common difference.";
         string info3 = "First term (a) = 7  \r\nCommon difference (d) = (10 - 7 = 3)  \r\n Term to find ((n)) = 15  \r\n\r\nUsing the formula:\r\n[an = a + (n - 1)d]  \r\nSubstitute the values:\r\na15 = 7 + (15 - 1) *3  \r\na15 = 7 + 42  \r\na15 = 49 ";
-        string info4 = "Using the formula (an = a + (n-1)d), \r\n   (a10 = 5 + (10-1) * 3 = 5 + 27 = 35).";
+        string info4 = "Using the formula (an = a + (n-1)d), \r\n   (a10 = 5 + (10-1) * 3 = 5 + 27 = 32).";
         string info5 = "Differences:\r\n6−3=3,\r\n9−6=3,\r\n12−9=3.\r\nThe differences are constant (𝑑 =3)\r\nThis is an AP";
         // Worked step: (a + 6d) − (a + 2d) = 24 − 12, so 4d = 12.
-        string info6 = "Using (a3 = a + 2d = 12) and (a7 = a + 6d = 24), subtracting the equations gives (4d = 12), so (d = 4).";
+        string info6 = "Using (a3 = a + 2d = 12) and (a7 = a + 6d = 24), subtracting the equations gives (4d = 12), so (d = 3).";
         // Worked step: 78 − 3 = 75 and 75 / 5 = 15, so n − 1 = 15 and n = 16.
         string info7 = "Using (an = a + (n-1)d), solve (78 = 3 + (n-1)5). Simplifying: (75 = (n-1)5), (n-1 = 15), so (n = 16).";
         string info8 = "Step 1: Calculate the differences between consecutive terms\r\nBetween 5 And 2 : d=5-2=3\r\nBetween 8 And 5 : d=8-5=3\r\nBetween 11 And 8 : d=11-8=3\r\n\r\nStep 2: Verify consistency\r\nSince the difference is the same (d=3) for all consecutive terms, the sequence is an AP with a common difference of 3.";
@@ -142,8 +142,8 @@ public partial class DemoRevisionTestAnswersheet : ContentPage
 
     private void CheckAnswerCorrectness(string userAnswer, string correctAnswer, Label answerLabel)
     {
-        // Plain string equality is ordinal and case-sensitive, so "b) 35" or a missing option
-        // letter counts as wrong.
+        // Plain string equality is ordinal and case-sensitive, so "32" for "32 " counts as
+        // wrong.
         if (userAnswer == correctAnswer)
         {
             answerLabel.TextColor = Colors.Green;
