@@ -563,7 +563,6 @@ public partial class Home : ContentPage
         catch (Exception ex)
         {
             _ = await Tool.ExceptionHandler(ex, "TELRANOR.App/Views/Home.xaml.cs");
-            throw new Exception();
         }
     }
 
@@ -616,7 +615,6 @@ public partial class Home : ContentPage
         catch (Exception ex)
         {
             _ = await Tool.ExceptionHandler(ex, "TELRANOR.App/Views/Home.xaml.cs");
-            throw new Exception();
         }
     }
 
@@ -669,7 +667,6 @@ public partial class Home : ContentPage
         catch (Exception ex)
         {
             _ = await Tool.ExceptionHandler(ex, "TELRANOR.App/Views/Home.xaml.cs");
-            throw new Exception();
         }
     }
 #if INDIA
