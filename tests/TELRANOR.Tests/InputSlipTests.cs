@@ -39,8 +39,9 @@ public class InputSlipTests : PhoneTest
         Reply("api/client/GetSchoolMaster.json", """[{"SchoolId":7,"lstLanguage":[{"LanguageId":1,"LanguageName":"English"},{"LanguageId":2,"LanguageName":"Marathi"}],"lstBoard":[{"BoardId":1,"BoardName":"State Board"},{"BoardId":2,"BoardName":"CBSE"}],"lstAllClasses":[{"ClassId":8,"ClassName":"8th"},{"ClassId":9,"ClassName":"9th"}],"lstLearningMedium":[{"LearningMediumId":1,"LearningMediumName":"English"},{"LearningMediumId":2,"LearningMediumName":"Marathi"}]}]""");
         Reply("api/Common/GetDistrict.json", """[{"DistrictId":21,"DistrictName":"Pune"},{"DistrictId":22,"DistrictName":"Satara"}]""");
         Reply("api/Institute/GetScholarSchool.json", """[{"SchoolId":7,"SchoolName":"Sunrise School"},{"SchoolId":8,"SchoolName":"Lotus School"}]""");
-        Reply("api/client/GetClassSectionBySchoolId.json", """[{"DivisionId":31,"DivisionName":"A","SchoolClass":{"ClassId":8,"ClassName":"8th"}},{"DivisionId":32,"DivisionName":"B","SchoolClass":{"ClassId":9,"ClassName":"9th"}}]""");
+        Reply("api/client/GetClassSectionBySchoolId.json", """[{"DivisionId":31,"DivisionName":"A","StudentCapacity":40,"SchoolClass":{"ClassId":8,"ClassName":"8th"},"LearningMedium":{"LearningMediumId":1},"SchoolBoard":{"BoardId":1}},{"DivisionId":32,"DivisionName":"B","SchoolClass":{"ClassId":9,"ClassName":"9th"}}]""");
         Reply("api/client/SaveClassSection", "true");
+        Reply("api/client/UpdateClassSection", "true");
         SignIn(38);
 
         Do("pick cvTelecallerMenu 1", "type txtSchoolName Hilltop School", "pick pickDistrict 1", "pick pickLanguage 1", "pick pickBoard 0", "type txtTotalStudents 420",
@@ -52,6 +53,9 @@ public class InputSlipTests : PhoneTest
         Assert.Contains("Class and devision added successfully.", Do("Ok", "type txtSectionName C", "tap btnSubmit"));
         Assert.DoesNotContain("POST /api/Institute/SaveSchool", Requests);
         Assert.Single(Requests, r => r == "POST /api/Client/SaveClassSection");
+        Do("Ok", "pick cvSchoolMenu 1", "pick cvClass 0", "pick pickBoard 1");
+        Assert.Contains("Class section/devision updated successfully.", Do("tap btnSubmit"));
+        Assert.Contains("\"SchoolBoard\":{\"BoardId\":2", Do("Ok", "requests"));
     }
 
     [Fact]

@@ -95,7 +95,7 @@ public partial class NewClassSection : ContentPage
                 }
                 else
                 {
-                    if (await division.Update(App.Member.SecurityKey, selectedSection.DivisionId, school.lstAllClasses[pickClass.SelectedIndex].ClassId, txtSectionName.Text, Convert.ToInt32(txtStudentCapacity.Text), school.lstLearningMedium[pickMedium.SelectedIndex].LearningMediumId, 0, school.SchoolId, 44))
+                    if (await division.Update(App.Member.SecurityKey, selectedSection.DivisionId, school.lstAllClasses[pickClass.SelectedIndex].ClassId, txtSectionName.Text, Convert.ToInt32(txtStudentCapacity.Text), school.lstLearningMedium[pickMedium.SelectedIndex].LearningMediumId, 0, school.SchoolId, 44, school.lstBoard[pickBoard.SelectedIndex].BoardId))
                     {
                         await DisplayAlert(App.AppName, "Class section/devision updated successfully.", "Ok");
                         await Navigation.PopAsync();

@@ -163,10 +163,9 @@ namespace TELRANOR.Core.Model
         }
 
         /// <summary>
-        /// Unlike Save, this does not set SchoolBoard. Whatever board the instance already holds,
-        /// possibly null, is sent as is.
+        /// Sets the same fields as Save, the board included, and also DivisionId.
         /// </summary>
-        public async Task<bool> Update(string securityKey, long sectionId, long classId, string sectionName, int studentCapacity, long learningMediumId, long classTeacherId, long schoolId, long schoolAcademicYearId)
+        public async Task<bool> Update(string securityKey, long sectionId, long classId, string sectionName, int studentCapacity, long learningMediumId, long classTeacherId, long schoolId, long schoolAcademicYearId, long boardId)
         {
             // DivisionId identifies the row to update; Save leaves it at whatever the instance
             // already held.
@@ -184,6 +183,8 @@ namespace TELRANOR.Core.Model
             LearningMedium.LearningMediumId = learningMediumId;
             ClassTeacher = new SchoolStaff();
             ClassTeacher.StaffId = classTeacherId;
+            SchoolBoard = new SchoolBoard();
+            SchoolBoard.BoardId = boardId;
             using (HttpClient httpClient = new HttpClient())
             {
                 try
