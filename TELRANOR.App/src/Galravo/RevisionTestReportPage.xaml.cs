@@ -35,6 +35,8 @@ public partial class RevisionTestReportPage : ContentPage
 	private async void cvRevisionTest_SelectionChanged(object sender, SelectionChangedEventArgs e)
 	{
 		var revisionTest = e.CurrentSelection.FirstOrDefault() as RevisionTest;
+		if (revisionTest == null)
+			return;
 
 		// A test counts as finished once solved reaches total; otherwise it resumes.
 		if(revisionTest.TotalQues <= revisionTest.SolvedQues)

@@ -36,6 +36,8 @@ public partial class SchoolList : ContentPage
     {
         // SelectedItem is null when the selection is cleared.
         var data = e.SelectedItem as SchoolReg;
+        if (data == null)
+            return;
         await Navigation.PushAsync(new SchoolRegistration(data.SchoolId, "Dashboard", null));
     }
 
