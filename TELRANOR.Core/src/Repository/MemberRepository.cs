@@ -32,8 +32,7 @@ namespace TELRANOR.Core.Repository
                 {
                     try
                     {
-                        Client.PostAsync("", member.AsJson());
-                        return true;
+                        return Client.PostAsync("", member.AsJson()).Result.IsSuccessStatusCode;
                     }
                     catch (Exception ex)
                     {
