@@ -45,9 +45,14 @@ public class SchoolMenuTests : PhoneTest
         Assert.Contains("(TeacherChallengeDashboardPage)", Do("Ok", "check Light", "tap btnTeacherChallenge"));
         Assert.Contains("Question No: 3", Do("tap Questions 1", "tap btnNewQuestion", "show"));
         Assert.Contains("Please fill all red mark fields.", Do("tap btnSubmit"));
-        Do("Ok", "pick pickChapter 0", "type txtQuestion Light bends in?", "type txtOption1 Glass", "type txtOption2 Air", "type txtOption3 Vacuum", "type txtOption4 None", "type txtAnsOption 1", "type txtMarks 2");
+        Do("Ok", "pick pickChapter 0", "type txtQuestion Light bends in?", "type txtOption1 Glass", "type txtOption2 Air", "type txtOption3 Vacuum", "type txtOption4 None", "type txtAnsOption 1", "type txtMarks two");
+        Assert.Contains("Question not saved successfully.", Do("tap btnSubmit"));
+        string photo = Path.Combine(Replies, "light.jpg");
+        File.WriteAllBytes(photo, new byte[] { 1, 2, 3 });
+        Do("Ok", "type txtMarks 2", "file " + photo, "tap imgQuestion", "tap imgOption1");
         Assert.Contains("Question saved successfully.", Do("tap btnSubmit"));
-        Assert.Contains("txtOption1 Entry: \"Vacuum\"", Do("Ok", "tap btnEdit 1", "show"));
+        Assert.Contains("\"QuestionImageName\":\"pq_", Do("Ok", "requests"));
+        Assert.Contains("txtOption1 Entry: \"Vacuum\"", Do("tap btnEdit 1", "show"));
         Assert.Contains("Question saved successfully.", Do("type txtMarks 3", "tap Update"));
         Do("Ok", "back");
         Assert.Contains("Complete 10 question in challenge.", Do("tap Publish 1"));

@@ -57,9 +57,10 @@ public partial class NewTeacherChallengeQuestion : ContentPage
         {
         }
     }
+    bool questionPrefilled;
     /// <summary>
-    /// Runs on every appearance, including a return from the gallery picker, so prefilling here
-    /// rewrites the text fields with the stored question and discards unsaved edits in edit mode.
+    /// Runs on every appearance, including a return from the gallery picker, so in edit mode the
+    /// stored question is prefilled only the first time, keeping unsaved edits.
     /// </summary>
     protected override void OnAppearing()
     {
@@ -67,8 +68,9 @@ public partial class NewTeacherChallengeQuestion : ContentPage
 
         try
         {
-            if (selectedQuestion != null)
+            if (selectedQuestion != null && !questionPrefilled)
             {
+                questionPrefilled = true;
                 // Selects the chapter by matching ChapterId; if no chapter matches, the picker
                 // stays unselected and submit will refuse until one is chosen.
                 for (int i = 0; i < selectedAssignmentChallange.lstChapter.Count; i++)
@@ -97,7 +99,7 @@ public partial class NewTeacherChallengeQuestion : ContentPage
                 lblQueNo.Text = "Question No: " + selectedQuestion.QuestionNo.ToString();
                 btnSubmit.Text = "Update";
             }
-            else
+            else if (selectedQuestion == null)
             {
                 lblQueNo.Text = "Question No: " + (lstAssignmentQuestion.Count + 1).ToString();
             }
@@ -113,8 +115,8 @@ public partial class NewTeacherChallengeQuestion : ContentPage
         try
         {
             // Only presence is checked here; a non-numeric answer or marks value makes
-            // Convert.ToInt32 throw, which is caught and logged below without any message to the
-            // user and with the button left disabled.
+            // Convert.ToInt32 throw, which is caught below: logged, the button enabled again and
+            // the question reported not saved.
             if (!string.IsNullOrWhiteSpace(txtQuestion.Text)
                 && !string.IsNullOrWhiteSpace(txtOption1.Text)
                 && !string.IsNullOrWhiteSpace(txtOption2.Text)
@@ -256,6 +258,8 @@ public partial class NewTeacherChallengeQuestion : ContentPage
         catch (Exception ex)
         {
             ExceptionLog.SaveErrorLog(ex, App.Member, "NewTeacherChallengeQuestion.btnSubmit_Clicked");
+            btnSubmit.IsEnabled = true;
+            await DisplayAlert(App.AppName, "Question not saved successfully.", "Ok");
         }
     }
 
@@ -321,18 +325,13 @@ public partial class NewTeacherChallengeQuestion : ContentPage
         }
     }
     /// <summary>
-    /// A cancelled pick (null photo) clears all five pending image paths, not just the one for the
-    /// tapped button, so any pictures chosen earlier on this page are dropped from the next submit.
+    /// A cancelled pick (null photo) changes nothing, so the pictures chosen earlier on this page
+    /// are still uploaded on submit.
     /// </summary>
     private async Task LoadPhotoAsync(FileResult photo, string imgPhoto)
     {
         if (photo == null)
         {
-            QuestionImagePath = "";
-            Option1ImagePath = "";
-            Option2ImagePath = "";
-            Option3ImagePath = "";
-            Option4ImagePath = "";
             return;
         }
         // Save the file into local storage
