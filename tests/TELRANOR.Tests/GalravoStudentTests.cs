@@ -37,7 +37,10 @@ public class GalravoStudentTests : PhoneTest
         Assert.Contains("(MarkLearnedChapters)", Do("tap btnMarkChapters"));
         Assert.Contains("[alert] Growing Dots | Please select chapters.", Do("tap btnLearnedChapers"));
         Do("Ok", "pick pickSubject Science", "check Water");
-        Assert.Contains("(AssessmentHome)", Do("tap btnLearnedChapers"));
+        string returned = Do("tap btnLearnedChapers", "show");
+        Assert.Contains("(AssessmentHome)", returned);
+        Assert.Contains("[0] L3 | Assessment | Light", returned);
+        Assert.DoesNotContain("L2 |", returned);
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetSubjectwiseUnlearnedChapter?") && r.Contains("subjectId=1&studentId=501"));
         Assert.Single(Requests, r => r == "POST /api/galravo/SaveUserChapter");
     }
@@ -278,6 +281,7 @@ public class GalravoStudentTests : PhoneTest
         Reply("api/galravo/GetTeacherChallangesRandom.json", """[{"TeacherChallengeId":31,"ChallengeNo":31,"Student":{"FirstName":"Neha","LastName":"Sir"},"TotalParticipant":3},{"TeacherChallengeId":32,"ChallengeNo":32,"TotalParticipant":5}]""");
         Reply("api/galravo/GetChallengeRanking.json", """[{"StudentId":502,"FirstName":"Ravi","LastName":"K","Rank":1,"TotalPoint":300},{"StudentId":501,"FirstName":"Asha","LastName":"Patil","Rank":2,"TotalPoint":250}]""");
         Reply("api/galravo/SaveUserTeacherChallenge", "true");
+        Reply("api/galravo/UpdateChallengeAnswer", "true");
         Reply("api/galravo/GetTeacherChallengeQuestion.json", """[{"QuestionNo":1,"QuestionText":"Speed of light?","QuestionImageName":"","Option1ImageName":"","Option2ImageName":"","Option3ImageName":"","Option4ImageName":"","CorrectAnsOption":1}]""");
         SignInAsStudent();
         Do("pick cvGalravoMenu Teacher Challenges");
@@ -294,7 +298,12 @@ public class GalravoStudentTests : PhoneTest
         Assert.Contains("[alert] Growing Dots | Once the question comes up, it has to be answered.", Do("tap btnSolveChallenge 0"));
         Assert.Contains("(ChallengeExam)", Do("yes"));
         Assert.Contains("1) Speed of light?", Do("show"));
+        Thread.Sleep(TimeSpan.FromSeconds(32));
+        Assert.Contains("Your time elapsed.", Do("show"));
+        Do("Ok", "Ok", "yes");
+        Assert.Contains("\"UserAns\":0", Do("requests"));
         Assert.Single(Requests, r => r == "POST /api/galravo/SaveUserTeacherChallenge");
+        Assert.Single(Requests, r => r == "PUT /api/galravo/UpdateChallengeAnswer");
         Assert.Contains(Requests, r => r.StartsWith("GET /api/galravo/GetTeacherChallangesRandom?") && r.EndsWith("&studentId=501&standardId=8&boardId=1&mediumId=1"));
     }
 }

@@ -54,8 +54,8 @@ public partial class AssessmentHome : ContentPage
             lstUserLevel = await userLevel.GenerateUserLevel(App.Member.SecurityKey, App.Member.SelectedStudent.StudentId, App.Member.SelectedStudent.SchoolDivision.DivisionId);
              lstUserLevel = await userLevel.GetUserGalravoAssignmentLevels(App.Member.SecurityKey, App.Member.SelectedStudent.StudentId);
 
-            lstDisplayLevel = lstUserLevel;
-            DisplayItems();
+            // The reloaded list is shown through the status filter the picker still shows.
+            pickAssessmentType_SelectedIndexChanged(pickAssessmentType, EventArgs.Empty);
 
             // Subject and chapter filters are shown only from 25 levels up; below that the subject
             // list is not loaded and lstSubject stays empty.

@@ -316,6 +316,9 @@ public partial class ChallengeExam : ContentPage
 
                         //dispaly alert on UI thread and wait for response.
                         await DisplayAlert(App.AppName, "Your time elapsed. You earn 0 points for this question. ", "Ok");
+                        // The timed-out question is still recorded, unanswered and for 0 points.
+                        lstQuestion[0].UserAns = 0;
+                        await SaveAsnwer();
 
                         //continue after user has responded.
                         if (await this.DisplayAlert(App.AppName, "Now the next question will appear. Once the question comes up, it has to be answered.", "yes", "no"))
