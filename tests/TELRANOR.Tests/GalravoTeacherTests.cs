@@ -31,7 +31,7 @@ public class GalravoTeacherTests : PhoneTest
     [Fact]
     public void A_teacher_ranks_a_class_overall_by_subject_and_chapter_and_opens_a_report_card()
     {
-        string names = string.Join(",", Enumerable.Range(0, 12).Select(i => "{\"Score\":" + (90 - i) + ",\"Student\":{\"StudentId\":" + (501 + i) + ",\"FirstName\":\"Pupil" + i + "\",\"LastName\":\"Rao\"}}"));
+        string names = string.Join(",", Enumerable.Range(0, 14).Select(i => "{\"Score\":" + (90 - i) + ",\"Student\":{\"StudentId\":" + (501 + i) + ",\"FirstName\":\"Pupil" + i + "\",\"LastName\":\"Rao\"}}"));
         Reply("api/Client/GetClassSectionBySchoolId.json", """[{"DivisionId":31,"DivisionName":"A","SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":1}},{"DivisionId":32,"DivisionName":"B","SchoolClass":{"ClassId":8,"ClassName":"8th"},"SchoolBoard":{"BoardId":1},"LearningMedium":{"LearningMediumId":1}}]""");
         Reply("api/galravo/GetClassGalravoRank.json", "[" + names + "]");
         Reply("api/Galravo/GetSubject.json", """[{"SubjectId":3,"SubjectName":"Science"},{"SubjectId":4,"SubjectName":"Maths"}]""");
@@ -43,11 +43,15 @@ public class GalravoTeacherTests : PhoneTest
 
         Assert.Contains("(ClassesAllList)", Do("pick cvSchoolMenu 3"));
         Assert.Contains("8th (B) (ClassDetail)", Do("pick cvClass 1"));
-        Do("pick cvClassActivityMenu 2", "tap btnNext");
+        Do("pick cvClassActivityMenu 2", "tap btnNext", "tap btnNext");
         string lastPage = Do("show");
-        Assert.Contains("From 7 to 12 out of 12", lastPage);
+        Assert.Contains("From 13 to 14 out of 14", lastPage);
         Assert.Contains("btnNext Button: [Next] (disabled)", lastPage);
-        Assert.Contains("[5] Pupil11 Rao", lastPage);
+        Assert.Contains("[1] Pupil13 Rao", lastPage);
+        Assert.Contains("(ReportCard)", Do("pick cvStudents 1"));
+        string returned = Do("back", "show");
+        Assert.Contains("From 13 to 14 out of 14", returned);
+        Assert.DoesNotContain("Pupil0 Rao", returned);
         Do("back", "pick cvClassActivityMenu 3", "pick pickSubject 1");
         Assert.Contains("[1] Chitra Joshi | Score: 70.00", Do("show"));
         Do("back", "pick cvClassActivityMenu 4", "pick pickChapter 1");

@@ -68,8 +68,9 @@ public partial class ClassGalravoRank : ContentPage
 		{
 			btnNext.IsEnabled = false;
 			// On the last page the window is shortened to what remains: with 14 students, from 12
-			// to 18 gives itemsToDisplay = 14 - (18 - 6) = 2 and the label reads "From 13 to 14".
-			itemsToDisplay = lstUserLevel.Count - (displyItemTo - itemsToDisplay);
+			// gives itemsToDisplay = 14 - 12 = 2 and the label reads "From 13 to 14", also when a
+			// return from a report card finds to already clamped to 14.
+			itemsToDisplay = lstUserLevel.Count - displyItemFrom;
 			displyItemTo = lstUserLevel.Count;
 		}
 		else
