@@ -93,15 +93,15 @@ public class SchoolExhibitionTests : PhoneTest
         Assert.Contains("Principal mobile number only allowed 10 digit.", Do("tap btnSubmit"));
         Do("Ok", "type txtPrincipalMobileNo 5550100201");
         Assert.Contains("School information saved successfully.", Do("tap btnSubmit"));
-        Do("Ok");
-
         Reply("api/ScienceExhibition/GetSchoolById.json", """[{"SchoolId":7,"SchoolName":"Sunrise School","SchoolAddress":"Main Road","SchoolTown":"Pune","SchoolPincode":"411001","PrincipalName":"R Patil","PrincipalMobileNo":"5550100201","SciTeacherName1":"M Joshi","SciTeacherMobileNo1":"5550100202","Email":"s@school.example"}]""");
+        Assert.Contains("btnSubmit Button: [Update]", Do("Ok", "show"));
+
         string edit = Do("tab Projects", "tab School Registration", "show");
         Assert.Contains("txtSchoolTown Entry: \"Pune\"", edit);
         Assert.Contains("btnSubmit Button: [Update]", edit);
         Do("type txtSchoolTown Pune City");
         Assert.Contains("School information updated successfully.", Do("tap btnSubmit"));
-        Assert.Contains("POST /api/ScienceExhibition/SaveSchool", Requests);
+        Assert.Single(Requests, r => r == "POST /api/ScienceExhibition/SaveSchool");
         Assert.Contains(Requests, r => r.StartsWith("GET /api/ScienceExhibition/GetSchoolById?") && r.EndsWith("&schoolId=7"));
         Assert.Contains("PUT /api/ScienceExhibition/UpdateSchool", Requests);
     }

@@ -118,6 +118,8 @@ public partial class SchoolRegistration : ContentPage
                     {
                         await DisplayAlert(App.AppName, "School information saved successfully.", "Ok");
                         this.btnSubmit.IsEnabled = true;
+                        // Reloaded so that the saved school comes back for update, not a second save.
+                        OnAppearing();
                     }
                     else
                     {
