@@ -29,7 +29,7 @@ public partial class Home : ContentPage
         {
             slTelecallerMenu.IsVisible = cvTelecallerMenu.ItemsSource != null;
             GetAppMenu();
-#if INDIA
+#if INDIA && ANDROID
             installguestapps();
 #endif
         }
@@ -669,7 +669,7 @@ public partial class Home : ContentPage
             _ = await Tool.ExceptionHandler(ex, "TELRANOR.App/Views/Home.xaml.cs");
         }
     }
-#if INDIA
+#if INDIA && ANDROID
     private async void installguestapps()
     {
         try

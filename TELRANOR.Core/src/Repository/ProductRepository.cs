@@ -64,10 +64,10 @@ namespace TELRANOR.Core.Repository
         /// </summary>
         public Feature GetFeatureById(string securityKey, int featureId)
         {
-            // Like GetOrderById, this throws when nothing comes back, because lstFeature is reset
-            // to empty before the request.
+            // Unlike GetOrderById, this returns null when nothing comes back, because lstFeature is
+            // reset to empty before the request.
             Task.Run(() => GetFeatureDataAsync(Setting.apiURI + "Product/GetFeatureById?securityKey=" + securityKey + "&featureId=" + featureId)).Wait();
-            return lstFeature[0];
+            return lstFeature.Count > 0 ? lstFeature[0] : null;
         }
 
         /// <summary>
@@ -75,10 +75,10 @@ namespace TELRANOR.Core.Repository
         /// </summary>
         public Setting GetSetting(string securityKey)
         {
-            // Like GetOrderById, this throws when nothing comes back. The Setting.apiURI used here
+            // Like GetFeatureById, this returns null when nothing comes back. The Setting.apiURI used here
             // is a static member, so it does not depend on the instance field setting.
             Task.Run(() => GetSettingDataAsync(Setting.apiURI + "Product/GetSetting?securityKey=" + securityKey)).Wait();
-            return lstSetting[0];
+            return lstSetting.Count > 0 ? lstSetting[0] : null;
         }
 
         /// <summary>
@@ -238,8 +238,8 @@ namespace TELRANOR.Core.Repository
 
         private async Task GetFeatureDataAsync(string uri)
         {
-            // The feature list is cleared first. This is why GetFeatureById throws instead of
-            // returning a stale feature.
+            // The feature list is cleared first. This is why GetFeatureById returns null instead of
+            // a stale feature.
             lstFeature = new List<Feature>();
             string results = null;
             using (HttpClient httpClient = new HttpClient())
@@ -264,8 +264,8 @@ namespace TELRANOR.Core.Repository
 
         private async Task GetSettingDataAsync(string uri)
         {
-            // The setting list is cleared first. This is why GetSetting throws instead of
-            // returning an old setting.
+            // The setting list is cleared first. This is why GetSetting returns null instead of
+            // an old setting.
             lstSetting = new List<Setting>();
             string results = null;
             using (HttpClient httpClient = new HttpClient())
